@@ -1,0 +1,10 @@
+namespace PrilaDex.FK.ManagedExtensions.Interfaces
+{
+    public interface INavigationItemsAdder
+    {
+        /// <summary>
+        /// Inserts the created navigation commands.
+        /// </summary>
+        void InsertCommands();
+    }
+}
