@@ -1,0 +1,11 @@
+// The files name Unity and CommonServiceLocator under their older namespaces
+// (Microsoft.Practices.Unity, Microsoft.Practices.ServiceLocation); the served packages
+// Unity 5.11.10 and CommonServiceLocator 2.0.5 hold the same types under these.
+global using Unity;
+global using Unity.Injection;
+global using Unity.Lifetime;
+global using Unity.Resolution;
+global using CommonServiceLocator;
+
+namespace Microsoft.Practices.Unity { }
+namespace Microsoft.Practices.ServiceLocation { }
