@@ -1,0 +1,7 @@
+// Stands in for DevExpress (DevExpress.Xpf.Bars.BarButtonItem).
+namespace DevExpress.Xpf.Bars
+{
+    public class BarButtonItem : BarItem
+    {
+    }
+}

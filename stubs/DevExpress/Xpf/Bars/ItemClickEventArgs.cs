@@ -1,0 +1,17 @@
+// Stands in for DevExpress (DevExpress.Xpf.Bars.ItemClickEventArgs).
+using System.Windows;
+
+namespace DevExpress.Xpf.Bars
+{
+    public delegate void ItemClickEventHandler(object sender, ItemClickEventArgs e);
+
+    public class ItemClickEventArgs : RoutedEventArgs
+    {
+        public ItemClickEventArgs(BarItem item)
+        {
+            Item = item;
+        }
+
+        public BarItem Item { get; }
+    }
+}

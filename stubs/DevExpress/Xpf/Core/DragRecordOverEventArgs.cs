@@ -1,0 +1,23 @@
+// Stands in for DevExpress (DevExpress.Xpf.Core.DragRecordOverEventArgs): rows dragged onto a target row.
+using System.Windows;
+
+namespace DevExpress.Xpf.Core
+{
+    public delegate void DragRecordOverEventHandler(object sender, DragRecordOverEventArgs e);
+
+    public class DragRecordOverEventArgs : RoutedEventArgs
+    {
+        public DragRecordOverEventArgs(IDataObject data, object targetRecord)
+        {
+            Data = data;
+            TargetRecord = targetRecord;
+        }
+
+        /// <summary>The dragged data; holds a <see cref="RecordDragDropData"/>.</summary>
+        public IDataObject Data { get; }
+
+        public object TargetRecord { get; }
+
+        public DragDropEffects Effects { get; set; } = DragDropEffects.Move;
+    }
+}

@@ -1,0 +1,20 @@
+// Stands in for DevExpress (DevExpress.Xpf.Editors.EditValueChangedEventArgs).
+using System.Windows;
+
+namespace DevExpress.Xpf.Editors
+{
+    public delegate void EditValueChangedEventHandler(object sender, EditValueChangedEventArgs e);
+
+    public class EditValueChangedEventArgs : RoutedEventArgs
+    {
+        public EditValueChangedEventArgs(object oldValue, object newValue)
+        {
+            OldValue = oldValue;
+            NewValue = newValue;
+        }
+
+        public object OldValue { get; }
+
+        public object NewValue { get; }
+    }
+}

@@ -1,0 +1,7 @@
+// Stands in for DevExpress (DevExpress.Xpf.Editors.TextEdit).
+namespace DevExpress.Xpf.Editors
+{
+    public class TextEdit : TextEditBase
+    {
+    }
+}

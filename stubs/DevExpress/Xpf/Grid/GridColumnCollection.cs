@@ -1,0 +1,19 @@
+// Stands in for DevExpress (DevExpress.Xpf.Grid.GridColumnCollection): the columns, also found by field name.
+using System.Collections.ObjectModel;
+using System.Linq;
+
+namespace DevExpress.Xpf.Grid
+{
+    public class GridColumnCollection : ObservableCollection<GridColumn>
+    {
+        public GridColumn this[string fieldName] => this.FirstOrDefault(c => c.FieldName == fieldName);
+
+        public void BeginUpdate()
+        {
+        }
+
+        public void EndUpdate()
+        {
+        }
+    }
+}

@@ -1,0 +1,7 @@
+// Stands in for DevExpress (DevExpress.Xpf.Grid.TreeListColumn).
+namespace DevExpress.Xpf.Grid
+{
+    public class TreeListColumn : ColumnBase
+    {
+    }
+}

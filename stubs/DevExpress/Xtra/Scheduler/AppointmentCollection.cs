@@ -1,0 +1,9 @@
+// Stands in for DevExpress (DevExpress.XtraScheduler.AppointmentCollection).
+using System.Collections.ObjectModel;
+
+namespace DevExpress.XtraScheduler
+{
+    public class AppointmentCollection : ObservableCollection<Appointment>
+    {
+    }
+}

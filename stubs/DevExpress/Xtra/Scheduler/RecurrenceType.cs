@@ -1,0 +1,13 @@
+// Stands in for DevExpress (DevExpress.XtraScheduler.RecurrenceType).
+namespace DevExpress.XtraScheduler
+{
+    public enum RecurrenceType
+    {
+        Daily,
+        Weekly,
+        Monthly,
+        Yearly,
+        Minutely,
+        Hourly
+    }
+}
