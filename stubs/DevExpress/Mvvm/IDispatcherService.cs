@@ -1,0 +1,13 @@
+// Stands in for DevExpress (DevExpress.Mvvm): written from the callers in this repository.
+using System;
+
+namespace DevExpress.Mvvm
+{
+    /// <summary>
+    /// Queues work on the UI thread of the view; the view supplies it.
+    /// </summary>
+    public interface IDispatcherService
+    {
+        void BeginInvoke(Action action);
+    }
+}
