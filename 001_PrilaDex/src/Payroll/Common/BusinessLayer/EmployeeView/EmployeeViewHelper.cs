@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Media;
 using PrilaDex.Payroll.ApplicationLayer;
 using PrilaDex.Payroll.BusinessLayer;
-using PrilaDex.Payroll.Common.Interfaces.EmployeeView;
 using PrilaDex.Payroll.Interfaces.Business;
 using PrilaDex.Payroll.Common.BusinessLayer.Absence;
 

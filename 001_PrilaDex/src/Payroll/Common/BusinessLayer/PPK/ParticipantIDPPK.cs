@@ -1,4 +1,3 @@
-using PrilaDex.Payroll.Common.Interfaces.PPK.Entities;
 using PrilaDex.Payroll.Common.Interfaces.PPK.Enums;
 using System;
 

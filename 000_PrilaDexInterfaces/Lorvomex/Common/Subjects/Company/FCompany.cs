@@ -1,0 +1,21 @@
+using System;
+
+namespace Lorvomex.Common.Subjects.Company
+{
+    /// <summary>
+    /// Access to the current company's data, which the shell provides through Source.
+    /// </summary>
+    public static class FCompany
+    {
+        /// <summary>
+        /// Set by the shell; returns the current company or null when none is open.
+        /// </summary>
+        public static Func<Company> Source { get; set; }
+
+        public static CompanyResult GetCompany(out Company company)
+        {
+            company = Source?.Invoke();
+            return new CompanyResult(company != null);
+        }
+    }
+}

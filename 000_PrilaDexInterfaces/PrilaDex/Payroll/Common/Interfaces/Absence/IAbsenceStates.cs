@@ -1,0 +1,6 @@
+namespace PrilaDex.Payroll.Common.Interfaces.Absence
+{
+    public interface IAbsenceStates
+    {
+    }
+}

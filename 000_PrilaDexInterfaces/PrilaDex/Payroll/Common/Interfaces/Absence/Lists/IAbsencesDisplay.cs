@@ -1,0 +1,6 @@
+namespace PrilaDex.Payroll.Common.Interfaces.Absence.Lists
+{
+    public interface IAbsencesDisplay
+    {
+    }
+}

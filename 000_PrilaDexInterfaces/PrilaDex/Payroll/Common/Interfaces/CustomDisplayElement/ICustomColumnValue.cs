@@ -1,0 +1,6 @@
+namespace PrilaDex.Payroll.Common.Interfaces.CustomDisplayElement
+{
+    public interface ICustomColumnValue
+    {
+    }
+}

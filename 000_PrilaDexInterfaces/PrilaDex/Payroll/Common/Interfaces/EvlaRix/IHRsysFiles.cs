@@ -1,0 +1,6 @@
+namespace PrilaDex.Payroll.Common.Interfaces.EvlaRix
+{
+    public interface IHRsysFiles
+    {
+    }
+}

@@ -1,0 +1,11 @@
+namespace PrilaDex.Payroll.Common.Interfaces.ImportExcel.Enums
+{
+    public enum ArrangementTypeEnum
+    {
+        New,
+        Change,
+        EmployeeFunct,
+        Coeficienciency,
+        Dateleases,
+    }
+}

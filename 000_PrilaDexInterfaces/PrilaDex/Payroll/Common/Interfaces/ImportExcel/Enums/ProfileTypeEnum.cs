@@ -1,0 +1,10 @@
+namespace PrilaDex.Payroll.Common.Interfaces.ImportExcel.Enums
+{
+    public enum ProfileTypeEnum
+    {
+        Employee,
+        ContractOfEmployment,
+        Career,
+        DataChange,
+    }
+}

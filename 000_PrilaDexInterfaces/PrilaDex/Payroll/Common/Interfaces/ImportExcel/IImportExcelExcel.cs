@@ -1,0 +1,6 @@
+namespace PrilaDex.Payroll.Common.Interfaces.ImportExcel
+{
+    public interface IImportExcelExcel
+    {
+    }
+}

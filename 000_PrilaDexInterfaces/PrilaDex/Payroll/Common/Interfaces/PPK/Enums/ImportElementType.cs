@@ -1,0 +1,14 @@
+namespace PrilaDex.Payroll.Common.Interfaces.PPK.Enums
+{
+    public enum ImportElementType
+    {
+        Employee,
+        PPK,
+        StatusPPK,
+        Payment,
+        Refund,
+        RefundSubscription,
+        Withdrawal,
+        WithdrawalFunds,
+    }
+}

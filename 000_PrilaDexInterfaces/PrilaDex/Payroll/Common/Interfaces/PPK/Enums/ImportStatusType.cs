@@ -1,0 +1,8 @@
+namespace PrilaDex.Payroll.Common.Interfaces.PPK.Enums
+{
+    public enum ImportStatusType
+    {
+        Success,
+        Error,
+    }
+}

@@ -1,0 +1,7 @@
+namespace PrilaDex.Payroll.Common.Interfaces.PPK.Enums
+{
+    public enum SettingType
+    {
+        OptionalData,
+    }
+}

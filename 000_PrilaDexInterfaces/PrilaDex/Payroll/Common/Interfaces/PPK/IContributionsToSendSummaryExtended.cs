@@ -1,0 +1,6 @@
+namespace PrilaDex.Payroll.Common.Interfaces.PPK
+{
+    public interface IContributionsToSendSummaryExtended
+    {
+    }
+}

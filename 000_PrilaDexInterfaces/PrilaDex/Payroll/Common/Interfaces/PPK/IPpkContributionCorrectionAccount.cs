@@ -1,0 +1,13 @@
+namespace PrilaDex.Payroll.Common.Interfaces.PPK
+{
+    public interface IPpkContributionCorrectionAccount
+    {
+        double WPL_Dod_Firma { get; set; }
+
+        double WPL_Dod_Prac { get; set; }
+
+        double WPL_Podst_Firma { get; set; }
+
+        double WPL_Podst_Prac { get; set; }
+    }
+}

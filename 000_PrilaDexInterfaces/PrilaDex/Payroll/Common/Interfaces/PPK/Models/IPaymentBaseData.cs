@@ -1,0 +1,6 @@
+namespace PrilaDex.Payroll.Common.Interfaces.PPK.Models
+{
+    public interface IPaymentBaseData
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace PrilaDex.Payroll.Common.Interfaces.Raporty.MapRap
+{
+    public interface IReportsDocumentType
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace PrilaDex.Payroll.EvlaRix.Interfaces
+{
+    public interface IHRsysRemoveUserRequest
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace PrilaDex.Payroll.EvlaRix.Interfaces
+{
+    public enum SynchronizationItemType
+    {
+        Employee,
+        Events,
+        EmployeeBalanceChanged,
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+
+namespace PrilaDex.Payroll.Interfaces.Attributes
+{
+    /// <summary>
+    /// Names the result column of a stored procedure that fills the marked property.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
+    public class StoredProcedureNameAttribute : Attribute
+    {
+        public StoredProcedureNameAttribute(string name)
+        {
+            Name = name;
+        }
+
+        /// <summary>
+        /// Column name in the procedure's result.
+        /// </summary>
+        public string Name { get; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace PrilaDex.Payroll.Interfaces.Business.Enums
+{
+    public enum ElementValueTypeEnum
+    {
+        Number,
+        Date,
+    }
+}

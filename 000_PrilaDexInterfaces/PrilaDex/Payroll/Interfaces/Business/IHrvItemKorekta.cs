@@ -1,0 +1,6 @@
+namespace PrilaDex.Payroll.Interfaces.Business
+{
+    public interface IHrvItemKorekta
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace PrilaDex.Payroll.Interfaces.Enums
+{
+    public enum FindEmploeeStatus
+    {
+        NotFound,
+        Found,
+        FoundEmployee,
+        Inactive,
+    }
+}

@@ -1,0 +1,6 @@
+namespace PrilaDex.Payroll.PersonalFiles.Interfaces
+{
+    public interface IDocumentExtended
+    {
+    }
+}
