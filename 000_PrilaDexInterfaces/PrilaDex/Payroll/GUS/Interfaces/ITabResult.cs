@@ -1,0 +1,9 @@
+namespace PrilaDex.Payroll.GUS.Interfaces
+{
+    public interface ITabResult
+    {
+        int Id { get; set; }
+
+        double Value { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace PrilaDex.Payroll.GUS.Interfaces
+{
+    public interface IZ03MainData
+    {
+    }
+}

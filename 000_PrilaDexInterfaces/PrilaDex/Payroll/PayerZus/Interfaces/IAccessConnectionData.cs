@@ -1,0 +1,11 @@
+namespace PrilaDex.Payroll.PayerZus.Interfaces
+{
+    public interface IAccessConnectionData
+    {
+        string FilePath { get; set; }
+
+        string UserName { get; set; }
+
+        string UserPassword { get; set; }
+    }
+}
