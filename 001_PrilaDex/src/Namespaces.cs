@@ -8,3 +8,6 @@ namespace PrilaDex.Payroll.Common.BusinessLayer.Utils { }
 namespace PrilaDex.Payroll.Common.BusinessLayer.Z20 { }
 namespace PrilaDex.Common { }
 namespace PrilaDex.Payroll.Common.Interfaces { }
+namespace PrilaDex.Common.Tools { }
+namespace PrilaDex.Payroll.Entities.Interfaces { }
+namespace PrilaDex.Payroll.eZLA.BusinessLayer.PayrollModel { }

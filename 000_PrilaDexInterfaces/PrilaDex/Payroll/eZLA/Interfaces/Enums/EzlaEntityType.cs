@@ -1,0 +1,13 @@
+namespace PrilaDex.Payroll.eZLA.Interfaces.Enums
+{
+    /// <summary>
+    /// Source a stored e-ZLA entry was read from.
+    /// </summary>
+    public enum EzlaEntityType
+    {
+        ez_zla_unknown = 0,
+        ez_zla_csv,
+        ez_zla_odebraneWyszukanieWExe,
+        AccidentReport,
+    }
+}

@@ -1,0 +1,7 @@
+namespace PrilaDex.Payroll.eZLA.Interfaces
+{
+    public interface IEzlaDisplayInfoExt : IEzlaDisplayInfo
+    {
+        int IconState { get; }
+    }
+}

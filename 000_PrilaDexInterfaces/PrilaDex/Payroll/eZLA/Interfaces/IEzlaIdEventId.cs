@@ -1,0 +1,9 @@
+using System;
+
+namespace PrilaDex.Payroll.eZLA.Interfaces
+{
+    public interface IEzlaIdEventId
+    {
+        Int64 EventId { get; set; }
+    }
+}
