@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Xml.Serialization;
 using PrilaDex.Payroll.eZLA.BusinessLayer;
@@ -34,6 +35,21 @@ namespace PrilaDex.Tests.eZLA
             Assert.Null(second.PESEL);
             Assert.Equal("XK998877", second.SeriaINumerPaszportu);
             Assert.Equal(string.Empty, second.StartDate);
+        }
+
+        [Fact]
+        public void MatchingTheEmployeeClearsTheStateAndAnnouncesTheId()
+        {
+            var toImport = new EzlaDataToImport();
+            var changed = new List<string>();
+            toImport.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
+
+            Assert.NotEqual(string.Empty, toImport.State);
+            toImport.EzlaEmployeeData.id = 5;
+
+            Assert.Equal(string.Empty, toImport.State);
+            Assert.Equal(5, toImport.EmpId);
+            Assert.Contains("EmpId", changed);
         }
     }
 }

@@ -3,9 +3,9 @@ using System;
 namespace PrilaDex.Payroll.Interfaces.Attributes
 {
     /// <summary>
-    /// Names the stored procedure result column that fills the marked property.
+    /// Names the result column of a stored procedure that fills the marked property.
     /// </summary>
-    [AttributeUsage(AttributeTargets.Property)]
+    [AttributeUsage(AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
     public class StoredProcedureNameAttribute : Attribute
     {
         public StoredProcedureNameAttribute(string name)
@@ -13,6 +13,9 @@ namespace PrilaDex.Payroll.Interfaces.Attributes
             Name = name;
         }
 
+        /// <summary>
+        /// Column name in the procedure's result.
+        /// </summary>
         public string Name { get; }
     }
 }
