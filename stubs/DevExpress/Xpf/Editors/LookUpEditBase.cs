@@ -11,6 +11,16 @@ namespace DevExpress.Xpf.Editors
         public static readonly DependencyProperty ItemsSourceProperty = DependencyProperty.Register(
             nameof(ItemsSource), typeof(object), typeof(LookUpEditBase));
 
+        public static readonly DependencyProperty SelectedItemProperty = DependencyProperty.Register(
+            nameof(SelectedItem), typeof(object), typeof(LookUpEditBase),
+            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+
+        public object SelectedItem
+        {
+            get => GetValue(SelectedItemProperty);
+            set => SetValue(SelectedItemProperty, value);
+        }
+
         public EditorPlacement AddNewButtonPlacement
         {
             get => (EditorPlacement)GetValue(AddNewButtonPlacementProperty);

@@ -1,6 +1,8 @@
 // Stands in for DevExpress (DevExpress.Xpf.Grid.ColumnBase): a grid column bound to a field of the row.
 using System.Windows;
 using System.Windows.Data;
+using DevExpress.Data.Filtering;
+using DevExpress.Utils;
 using DevExpress.Xpf.Editors.Settings;
 
 namespace DevExpress.Xpf.Grid
@@ -29,7 +31,7 @@ namespace DevExpress.Xpf.Grid
             nameof(SortIndex), typeof(int), typeof(ColumnBase), new PropertyMetadata(-1));
 
         public static readonly DependencyProperty AllowBestFitProperty = DependencyProperty.Register(
-            nameof(AllowBestFit), typeof(bool), typeof(ColumnBase), new PropertyMetadata(true));
+            nameof(AllowBestFit), typeof(DefaultBoolean), typeof(ColumnBase), new PropertyMetadata(DefaultBoolean.Default));
 
         public static readonly DependencyProperty FilterPopupModeProperty = DependencyProperty.Register(
             nameof(FilterPopupMode), typeof(FilterPopupMode), typeof(ColumnBase));
@@ -43,9 +45,9 @@ namespace DevExpress.Xpf.Grid
             set => SetValue(SortIndexProperty, value);
         }
 
-        public bool AllowBestFit
+        public DefaultBoolean AllowBestFit
         {
-            get => (bool)GetValue(AllowBestFitProperty);
+            get => (DefaultBoolean)GetValue(AllowBestFitProperty);
             set => SetValue(AllowBestFitProperty, value);
         }
 
@@ -60,6 +62,9 @@ namespace DevExpress.Xpf.Grid
             get => (HorizontalAlignment)GetValue(HorizontalHeaderContentAlignmentProperty);
             set => SetValue(HorizontalHeaderContentAlignmentProperty, value);
         }
+
+        /// <summary>The column's filter, null when it filters nothing.</summary>
+        public CriteriaOperator FilterCriteria { get; set; }
 
         /// <summary>Binding used for the cell values instead of FieldName.</summary>
         public BindingBase Binding { get; set; }

@@ -10,6 +10,7 @@ using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 using DevExpress.Data;
+using DevExpress.Data.Filtering;
 
 namespace DevExpress.Xpf.Grid
 {
@@ -115,6 +116,25 @@ namespace DevExpress.Xpf.Grid
         }
 
         public GridSortInfoCollection SortInfo { get; } = new GridSortInfoCollection();
+
+        /// <summary>The column filters joined with And; null when no column filters.</summary>
+        public CriteriaOperator ActiveFilterInfo
+        {
+            get
+            {
+                var filters = GetColumns().Select(c => c.FilterCriteria).Where(f => !ReferenceEquals(f, null)).ToArray();
+                return filters.Length == 0 ? null : new GroupOperator(GroupOperatorType.And, filters);
+            }
+        }
+
+        public void ClearColumnFilter(ColumnBase column) => column.FilterCriteria = null;
+
+        public void ClearSorting()
+        {
+            SortInfo.Clear();
+            foreach (var column in GetColumns())
+                column.SortIndex = -1;
+        }
 
         public int[] GetSelectedRowHandles() => _selected.ToArray();
 

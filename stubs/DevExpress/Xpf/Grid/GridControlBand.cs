@@ -14,6 +14,24 @@ namespace DevExpress.Xpf.Grid
             set => SetValue(HeaderProperty, value);
         }
 
+        public static readonly DependencyProperty HorizontalHeaderContentAlignmentProperty = DependencyProperty.Register(
+            nameof(HorizontalHeaderContentAlignment), typeof(HorizontalAlignment), typeof(GridControlBand));
+
+        public static readonly DependencyProperty HeaderStyleProperty = DependencyProperty.Register(
+            nameof(HeaderStyle), typeof(Style), typeof(GridControlBand));
+
+        public HorizontalAlignment HorizontalHeaderContentAlignment
+        {
+            get => (HorizontalAlignment)GetValue(HorizontalHeaderContentAlignmentProperty);
+            set => SetValue(HorizontalHeaderContentAlignmentProperty, value);
+        }
+
+        public Style HeaderStyle
+        {
+            get => (Style)GetValue(HeaderStyleProperty);
+            set => SetValue(HeaderStyleProperty, value);
+        }
+
         public GridColumnCollection Columns { get; } = new GridColumnCollection();
     }
 }

@@ -3,13 +3,17 @@ namespace DevExpress.Xpf.Grid
 {
     public class GridGroupValueData
     {
-        public GridGroupValueData(RowData rowData, object value)
+        public GridGroupValueData(RowData rowData, ColumnBase column, object value)
         {
+            Column = column;
             RowData = rowData;
             Value = value;
         }
 
         public RowData RowData { get; }
+
+        /// <summary>The column the rows are grouped by.</summary>
+        public ColumnBase Column { get; }
 
         public object Value { get; }
     }

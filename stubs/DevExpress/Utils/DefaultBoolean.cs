@@ -1,0 +1,10 @@
+// Stands in for DevExpress (DevExpress.Utils.DefaultBoolean): true, false, or the default.
+namespace DevExpress.Utils
+{
+    public enum DefaultBoolean
+    {
+        True,
+        False,
+        Default
+    }
+}
