@@ -11,19 +11,10 @@ namespace DevExpress.Xpf.Editors
             new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault,
                 (d, e) => ((BaseEdit)d).OnEditValueChanged(e.OldValue, e.NewValue)));
 
-        public static readonly DependencyProperty IsReadOnlyProperty = DependencyProperty.Register(
-            nameof(IsReadOnly), typeof(bool), typeof(BaseEdit));
-
         public object EditValue
         {
             get => GetValue(EditValueProperty);
             set => SetValue(EditValueProperty, value);
-        }
-
-        public bool IsReadOnly
-        {
-            get => (bool)GetValue(IsReadOnlyProperty);
-            set => SetValue(IsReadOnlyProperty, value);
         }
 
         /// <summary>The edit value as text.</summary>

@@ -30,7 +30,5 @@ namespace DevExpress.Xpf.Editors
             IsPopupOpen = true;
             PopupOpened?.Invoke(this, new RoutedEventArgs());
         }
-
-        public void ClosePopup() => IsPopupOpen = false;
     }
 }

@@ -35,9 +35,6 @@ namespace DevExpress.Xpf.Grid
         public static readonly DependencyProperty SelectedItemProperty = DependencyProperty.Register(
             nameof(SelectedItem), typeof(object), typeof(DataControlBase));
 
-        public static readonly DependencyProperty CurrentItemProperty = DependencyProperty.Register(
-            nameof(CurrentItem), typeof(object), typeof(DataControlBase));
-
         private readonly List<int> _selected = new List<int>();
         private int _selectionLock;
         private bool _selectionChangedWhileLocked;
@@ -64,12 +61,6 @@ namespace DevExpress.Xpf.Grid
         {
             get => GetValue(SelectedItemProperty);
             set => SetValue(SelectedItemProperty, value);
-        }
-
-        public object CurrentItem
-        {
-            get => GetValue(CurrentItemProperty);
-            set => SetValue(CurrentItemProperty, value);
         }
 
         /// <summary>The controller over the items source (server mode when the source is an <see cref="IListServer"/>).</summary>
@@ -159,24 +150,11 @@ namespace DevExpress.Xpf.Grid
             RaiseSelectionChanged();
         }
 
-        public void UnselectItem(int rowHandle)
-        {
-            if (_selected.Remove(rowHandle))
-                RaiseSelectionChanged();
-        }
-
         public void UnselectAll()
         {
             if (_selected.Count == 0)
                 return;
             _selected.Clear();
-            RaiseSelectionChanged();
-        }
-
-        public void SelectAll()
-        {
-            _selected.Clear();
-            _selected.AddRange(Enumerable.Range(0, DataController.ListSourceRowCount));
             RaiseSelectionChanged();
         }
 

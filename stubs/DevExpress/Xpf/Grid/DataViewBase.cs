@@ -80,8 +80,6 @@ namespace DevExpress.Xpf.Grid
 
         public void ShowEditor() => IsEditing = true;
 
-        public void HideEditor() => IsEditing = false;
-
         public void ExportToXlsx(string filePath) => ExportToXlsx(filePath, null);
 
         public void ExportToXlsx(string filePath, XlsxExportOptions options) =>

@@ -12,8 +12,6 @@ namespace DevExpress.Xpf.Scheduler
 
         public AppointmentStorage AppointmentStorage { get; } = new AppointmentStorage();
 
-        public bool IsUpdateLocked => _updateLock > 0;
-
         public event ReminderEventHandler ReminderAlert;
 
         public Appointment CreateAppointment(AppointmentType type) => new Appointment(type);

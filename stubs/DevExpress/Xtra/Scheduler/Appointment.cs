@@ -64,8 +64,6 @@ namespace DevExpress.XtraScheduler
 
         public bool IsRecurring => Type != AppointmentType.Normal;
 
-        public bool IsUpdateLocked => _updateLock > 0;
-
         public Reminder CreateNewReminder() => new Reminder(this);
 
         public void BeginUpdate() => _updateLock++;
