@@ -9,3 +9,12 @@ global using CommonServiceLocator;
 
 namespace Microsoft.Practices.Unity { }
 namespace Microsoft.Practices.ServiceLocation { }
+
+// Prism namespaces that files import without using any of their types.
+namespace Microsoft.Practices.Prism.Regions { }
+namespace Microsoft.Practices.Prism.ViewModel { }
+namespace Prism.Commands { }
+namespace Prism.Ioc { }
+namespace Prism.Mvvm { }
+namespace Prism.Properties { }
+namespace Prism.Regions { }

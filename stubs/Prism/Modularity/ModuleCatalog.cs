@@ -1,0 +1,54 @@
+// Stands in for Prism's module loading (Microsoft.Practices.Prism.Modularity).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Microsoft.Practices.Prism.Modularity
+{
+    /// <summary>
+    /// Holds the modules to load and hands them out sorted so that every module comes after the
+    /// modules it depends on.
+    /// </summary>
+    public class ModuleCatalog
+    {
+        private readonly List<ModuleInfo> items = new List<ModuleInfo>();
+
+        public IEnumerable<ModuleInfo> Modules => Sort(items);
+
+        public void AddModule(ModuleInfo moduleInfo)
+        {
+            items.Add(moduleInfo);
+        }
+
+        /// <summary>
+        /// Dependency order; otherwise the order the modules were added in. Throws on a cycle or a
+        /// dependency on a module the list does not hold.
+        /// </summary>
+        protected virtual IEnumerable<ModuleInfo> Sort(IEnumerable<ModuleInfo> modules)
+        {
+            var pending = modules.ToList();
+            var sorted = new List<ModuleInfo>();
+            var done = new HashSet<string>();
+            var names = new HashSet<string>(pending.Select(m => m.ModuleName));
+
+            foreach (var module in pending)
+            {
+                var missing = module.DependsOn.FirstOrDefault(d => !names.Contains(d));
+                if (missing != null)
+                    throw new InvalidOperationException($"Module '{module.ModuleName}' depends on the unknown module '{missing}'.");
+            }
+
+            while (pending.Count > 0)
+            {
+                var ready = pending.FirstOrDefault(m => m.DependsOn.All(done.Contains));
+                if (ready == null)
+                    throw new InvalidOperationException("The module dependencies form a cycle: " + string.Join(", ", pending.Select(m => m.ModuleName)));
+                pending.Remove(ready);
+                sorted.Add(ready);
+                done.Add(ready.ModuleName);
+            }
+
+            return sorted;
+        }
+    }
+}
