@@ -21,31 +21,23 @@ namespace Microsoft.Practices.Prism.Modularity
         }
 
         /// <summary>
-        /// Dependency order; otherwise the order the modules were added in. Throws on a cycle or a
-        /// dependency on a module the list does not hold.
+        /// Dependency order; otherwise the order the modules were added in. A dependency on a
+        /// module the list does not hold (one of the shell's own) counts as met. Throws on a cycle.
         /// </summary>
         protected virtual IEnumerable<ModuleInfo> Sort(IEnumerable<ModuleInfo> modules)
         {
             var pending = modules.ToList();
             var sorted = new List<ModuleInfo>();
-            var done = new HashSet<string>();
-            var names = new HashSet<string>(pending.Select(m => m.ModuleName));
-
-            foreach (var module in pending)
-            {
-                var missing = module.DependsOn.FirstOrDefault(d => !names.Contains(d));
-                if (missing != null)
-                    throw new InvalidOperationException($"Module '{module.ModuleName}' depends on the unknown module '{missing}'.");
-            }
+            var waiting = new HashSet<string>(pending.Select(m => m.ModuleName));
 
             while (pending.Count > 0)
             {
-                var ready = pending.FirstOrDefault(m => m.DependsOn.All(done.Contains));
+                var ready = pending.FirstOrDefault(m => !m.DependsOn.Any(waiting.Contains));
                 if (ready == null)
                     throw new InvalidOperationException("The module dependencies form a cycle: " + string.Join(", ", pending.Select(m => m.ModuleName)));
                 pending.Remove(ready);
                 sorted.Add(ready);
-                done.Add(ready.ModuleName);
+                waiting.Remove(ready.ModuleName);
             }
 
             return sorted;
