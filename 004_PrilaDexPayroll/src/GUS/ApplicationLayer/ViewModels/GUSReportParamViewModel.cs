@@ -43,7 +43,7 @@ namespace PrilaDex.Payroll.GUS.ApplicationLayer.ViewModels
 
         public string FooterText { get; set; }
 
-        private Microsoft.Practices.Unity.IUnityContainer container;
+        private Unity.IUnityContainer container;
         
         public List<Int32> EmployeeListId { get; set; }
 
@@ -63,7 +63,7 @@ namespace PrilaDex.Payroll.GUS.ApplicationLayer.ViewModels
         /// Periods must exist before GeneratePeriods runs, because it clears and refills that same
         /// collection.
         /// </summary>
-        public GUSReportParamViewModel(Microsoft.Practices.Unity.IUnityContainer container, DateTime defaultPeriodDate)
+        public GUSReportParamViewModel(Unity.IUnityContainer container, DateTime defaultPeriodDate)
         {
             this.container = container;
             this.DefaultPeriodDate = defaultPeriodDate;

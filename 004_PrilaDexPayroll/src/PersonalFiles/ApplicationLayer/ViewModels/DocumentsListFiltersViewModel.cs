@@ -24,7 +24,7 @@ namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer.ViewModels
     /// </summary>
     public class DocumentsListFiltersViewModel
     {
-        private Microsoft.Practices.Unity.IUnityContainer container;
+        private Unity.IUnityContainer container;
         private IDocumentFilters filters;
         private bool reportMode;
         private string applicationName;
@@ -139,7 +139,7 @@ namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer.ViewModels
 
         public virtual bool WaitShow { get; set; }
 
-        public DocumentsListFiltersViewModel(Microsoft.Practices.Unity.IUnityContainer container, IDocumentFilters filters)
+        public DocumentsListFiltersViewModel(Unity.IUnityContainer container, IDocumentFilters filters)
         {
             this.container = container;
             this.filters = filters;
