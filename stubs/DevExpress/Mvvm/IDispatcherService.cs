@@ -1,5 +1,6 @@
 // Stands in for DevExpress (DevExpress.Mvvm): written from the callers in this repository.
 using System;
+using System.Threading.Tasks;
 
 namespace DevExpress.Mvvm
 {
@@ -8,6 +9,6 @@ namespace DevExpress.Mvvm
     /// </summary>
     public interface IDispatcherService
     {
-        void BeginInvoke(Action action);
+        Task BeginInvoke(Action action);
     }
 }

@@ -31,7 +31,8 @@ namespace DevExpress.Mvvm.POCO
             var init = constructorExpression.Body as MemberInitExpression;
             var newExpression = init != null ? init.NewExpression : (NewExpression)constructorExpression.Body;
             Type type = GetPOCOType(newExpression.Type);
-            Type[] parameterTypes = newExpression.Constructor.GetParameters().Select(x => x.ParameterType).ToArray();
+            // new T() of a type parameter may carry no constructor: the parameterless one is meant.
+            Type[] parameterTypes = newExpression.Constructor?.GetParameters().Select(x => x.ParameterType).ToArray() ?? Type.EmptyTypes;
             object[] arguments = newExpression.Arguments.Select(Evaluate).ToArray();
             var viewModel = (T)Invoke(type.GetConstructor(parameterTypes), arguments);
             if (init != null)
