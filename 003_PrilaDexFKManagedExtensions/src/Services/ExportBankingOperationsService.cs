@@ -9,9 +9,9 @@ using PrilaDex.FK.Api.Interfaces;
 using PrilaDex.FK.Api.Interfaces.Repositories;
 using PrilaDex.FK.ManagedExtensions.Forms.Dialogs;
 using PrilaDex.FK.ManagedExtensions.Interfaces;
-using Symfonia.Common.Application;
-using Symfonia.Common.Defs;
-using Symfonia.Common.UI.Controls;
+using Lorvomex.Common.Application;
+using Lorvomex.Common.Defs;
+using Lorvomex.Common.UI.Controls;
 using System.Windows;
 using static PrilaDex.FK.ManagedExtensions.Forms.Dialogs.BankingOperationsExportDlg;
 

@@ -3,8 +3,8 @@ using PrilaDex.Common.Interfaces;
 using PrilaDex.FK.ManagedExtensions.Interfaces;
 using PrilaDex.Users.Interfaces;
 using PrilaDex.Users.Interfaces.DTO;
-using Symfonia.Common.Defs;
-using Symfonia.Common.Users;
+using Lorvomex.Common.Defs;
+using Lorvomex.Common.Users;
 using System;
 using System.ComponentModel;
 using UserLoginService = PrilaDex.Users.Interfaces.Services.ILoginService;
@@ -54,7 +54,7 @@ namespace PrilaDex.FK.ManagedExtensions.Services
             }
         }
 
-        private void FCommonServer_SessionOpened(object obj, Symfonia.Common.Defs.SessionArgs args)
+        private void FCommonServer_SessionOpened(object obj, Lorvomex.Common.Defs.SessionArgs args)
         {
             // Other sessions may open in the same process. Comparing ids keeps this instance from
             // handling logins that belong to them.
@@ -210,7 +210,7 @@ namespace PrilaDex.FK.ManagedExtensions.Services
                         return null;
                     }
 
-                    if (Symfonia.Common.Application.FApplication.State != Symfonia.Common.Application.ApplicationState.Mounted)
+                    if (Lorvomex.Common.Application.FApplication.State != Lorvomex.Common.Application.ApplicationState.Mounted)
                     {
                         return null;
                     }
@@ -229,7 +229,7 @@ namespace PrilaDex.FK.ManagedExtensions.Services
 
                         IUser user = null;
 
-                        SCTUtility.Verify(Symfonia.Common.Users.FUsers.GetUser(userId, out user));
+                        SCTUtility.Verify(Lorvomex.Common.Users.FUsers.GetUser(userId, out user));
                         if (user == null)
                         {
                             return null;

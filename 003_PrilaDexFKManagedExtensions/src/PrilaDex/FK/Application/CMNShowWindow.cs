@@ -1,6 +1,6 @@
 using System.Windows;
 using PrilaDex.App.Interfaces;
-using Symfonia.Common.UI.Controls.Interfaces;
+using Lorvomex.Common.UI.Controls.Interfaces;
 
 namespace PrilaDex.FK.Application
 {
@@ -33,7 +33,7 @@ namespace PrilaDex.FK.Application
         {
             // The windowLayoutType argument is not passed on; ScreenFraction is always used. A
             // control that is not a UserControl arrives as null.
-            return shellNavigator.ShowDialog(control as System.Windows.Controls.UserControl, title, WindowLayoutType.ScreenFraction);
+            return shellNavigator.ShowDialog(control as System.Windows.Controls.UserControl, title, PrilaDex.App.Interfaces.Enums.WindowLayoutType.ScreenFraction);
         }
 
         //
@@ -59,7 +59,7 @@ namespace PrilaDex.FK.Application
         {
             // Both windowLayoutType and isSingleInstanceWindow are ignored here: the layout is
             // always ScreenFraction and the single-instance flag is never forwarded.
-            return shellNavigator.ShowWindow(control as System.Windows.Controls.UserControl, title, WindowLayoutType.ScreenFraction);
+            return shellNavigator.ShowWindow(control as System.Windows.Controls.UserControl, title, PrilaDex.App.Interfaces.Enums.WindowLayoutType.ScreenFraction);
         }
     }
 }

@@ -1,0 +1,8 @@
+namespace Lorvomex.Common.Application
+{
+    public enum ApplicationState
+    {
+        NotMounted,
+        Mounted
+    }
+}

@@ -1,0 +1,10 @@
+namespace Lorvomex.Common.Application
+{
+    /// <summary>
+    /// State of the shell application.
+    /// </summary>
+    public static class FApplication
+    {
+        public static ApplicationState State { get; set; }
+    }
+}

@@ -1,0 +1,30 @@
+using System;
+using System.Collections.Generic;
+
+namespace Lorvomex.Common.Defs
+{
+    /// <summary>
+    /// A result named after the operation that returns it; it fails once an error is added.
+    /// </summary>
+    public class CResult : IResult
+    {
+        private readonly List<Exception> errors = new List<Exception>();
+
+        public CResult(string operation)
+        {
+            Operation = operation;
+        }
+
+        public string Operation { get; }
+
+        public IEnumerable<Exception> Errors => errors;
+
+        public bool Succeeded => errors.Count == 0;
+
+        public CResult Add(Exception error)
+        {
+            errors.Add(error);
+            return this;
+        }
+    }
+}

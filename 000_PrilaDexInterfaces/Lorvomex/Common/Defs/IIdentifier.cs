@@ -1,0 +1,10 @@
+namespace Lorvomex.Common.Defs
+{
+    /// <summary>
+    /// Identifier of a common-library object.
+    /// </summary>
+    public interface IIdentifier
+    {
+        int IntId { get; }
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace Lorvomex.Common.Defs
+{
+    public class SessionArgs : EventArgs
+    {
+    }
+}

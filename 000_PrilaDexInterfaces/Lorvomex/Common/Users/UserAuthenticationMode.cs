@@ -1,0 +1,8 @@
+namespace Lorvomex.Common.Users
+{
+    public enum UserAuthenticationMode
+    {
+        Standard,
+        Integrated
+    }
+}

@@ -1,0 +1,11 @@
+using System.Windows.Controls;
+
+namespace PrilaDex.Common.Controls
+{
+    /// <summary>
+    /// A group of command buttons shown over a view.
+    /// </summary>
+    public class CommandButtonsGroup : ItemsControl
+    {
+    }
+}

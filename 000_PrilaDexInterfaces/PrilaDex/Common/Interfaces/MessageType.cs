@@ -1,0 +1,8 @@
+namespace PrilaDex.Common.Interfaces
+{
+    public enum MessageType
+    {
+        Warning,
+        Error
+    }
+}

@@ -1,0 +1,7 @@
+namespace PrilaDex.Common.Wpf.Validation.ErrorInformation
+{
+    public enum ErrorSeverity
+    {
+        Error
+    }
+}

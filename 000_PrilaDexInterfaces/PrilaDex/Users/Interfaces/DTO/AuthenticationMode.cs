@@ -1,0 +1,8 @@
+namespace PrilaDex.Users.Interfaces.DTO
+{
+    public enum AuthenticationMode
+    {
+        Standard,
+        Integrated
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+
+namespace PrilaDex.FK.ManagedExtensions.DTO
+{
+    /// <summary>
+    /// One day of a series: the mid rate (tables A and B) or the bid and ask rates (table C).
+    /// </summary>
+    public class Rate
+    {
+        public string No { get; set; }
+        public DateTime EffectiveDate { get; set; }
+        public decimal? Mid { get; set; }
+        public decimal? Bid { get; set; }
+        public decimal? Ask { get; set; }
+    }
+}

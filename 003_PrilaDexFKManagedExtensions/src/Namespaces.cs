@@ -1,0 +1,3 @@
+// Namespaces that first-commit files import but whose types none of the built files use.
+
+namespace PrilaDex.FK.ManagedExtensions.Commands { }
