@@ -1,0 +1,61 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using PrilaDex.FK.Api.BusinessLayer.Entities;
+using PrilaDex.FK.ManagedExtensions.Enums;
+using PrilaDex.FK.ManagedExtensions.Services;
+using PrilaDex.FK.ManagedExtensions.ViewModels;
+using Stubs.Host;
+using Stubs.Nbp;
+using Xunit;
+
+namespace PrilaDex.Tests.FK
+{
+    public class ImportCurrencyRateViewModelTests
+    {
+        [Fact]
+        public void ImportSavesRatesOfListedCurrenciesThatAreNotExcluded()
+        {
+            using (var nbp = new NbpApiServer())
+            {
+                nbp.AddRate("A", "USD", "dolar amerykański", "001/A/NBP/2024", new DateTime(2024, 1, 2), 3.9432m);
+                nbp.AddRate("A", "EUR", "euro", "001/A/NBP/2024", new DateTime(2024, 1, 2), 4.3480m);
+                var rates = new CurrencyRateRepository { Settings = { ExcludedCurrencies = new List<string> { "eur" } } };
+                var currencies = new CurrencyRepository();
+                currencies.Currencies.AddRange(new[] { "USD", "EUR", "XYZ" }.Select(c => new Currency { Shortcut = c }));
+                var errors = new List<string>();
+                var viewModel = new ImportCurrencyRateViewModel(rates, new NbpCurrencyRateService { ServiceURL = nbp.BaseUrl },
+                    currencies, new ShowMessage())
+                {
+                    TableType = CurrencyRateTableType.A,
+                    DateFrom = new DateTime(2024, 1, 1),
+                    DateTo = new DateTime(2024, 1, 5)
+                };
+
+                viewModel.ImportAsync(errors.Add).Wait();
+
+                Assert.Empty(errors);
+                var rate = Assert.Single(rates.Rates);
+                Assert.Equal("USD", rate.Currency);
+                Assert.Equal("001/A/NBP/2024", rate.Remarks);
+                Assert.Equal(3.9432m, rate.BuyingRate);
+                Assert.Equal(3.9432m, rate.SellingRate);
+            }
+        }
+
+        [Fact]
+        public void MissingTableIsReportedAsNotYetPublished()
+        {
+            using (var nbp = new NbpApiServer())
+            {
+                var errors = new List<string>();
+                var viewModel = new ImportCurrencyRateViewModel(new CurrencyRateRepository(),
+                    new NbpCurrencyRateService { ServiceURL = nbp.BaseUrl }, new CurrencyRepository(), new ShowMessage());
+
+                viewModel.ImportAsync(errors.Add).Wait();
+
+                Assert.EndsWith("nie zostały jeszcze opublikowane.", Assert.Single(errors));
+            }
+        }
+    }
+}
