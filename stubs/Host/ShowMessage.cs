@@ -26,7 +26,7 @@ namespace Stubs.Host
             Messages.Add(message);
         }
 
-        public DevExpress.Mvvm.MessageResult ShowMessage(string message, string caption, PossibleResults possibleResults,
+        DevExpress.Mvvm.MessageResult IShowMessage.ShowMessage(string message, string caption, PossibleResults possibleResults,
             MessageType messageType, DevExpress.Mvvm.MessageResult defaultResult)
         {
             Messages.Add(message);

@@ -98,32 +98,15 @@ namespace PrilaDex.Tests.PPK
         {
             var stored = new PRACODAWCA { NIP = "123-456-78-90", DOK_TOZ_TYP = "D", DOK_TOZ_SYM = "X1", NR_UMOWY_PPK = "U/1" };
 
-            var company = new PPKContractCompanyData(new OneRowProcedures(stored));
+            var procedures = new Stubs.Host.StoredProcedureManager();
+            procedures.Register("[KD].[kd_PPK_GetCompanyData]", stored);
+
+            var company = new PPKContractCompanyData(procedures);
 
             Assert.Equal("1234567890", company.NIP);
             Assert.Equal(string.Empty, company.REGON);
             Assert.Null(company.CompanyDocumentNumber);
             Assert.Equal("U/1", company.PPKContractNumber);
-        }
-
-        private class OneRowProcedures : IStoredProcedureManager
-        {
-            private readonly object row;
-
-            public OneRowProcedures(object row)
-            {
-                this.row = row;
-            }
-
-            public List<T> RunProcedure<T>(string procedureName, params SqlParameter[] parameters)
-            {
-                return new List<T> { (T)row };
-            }
-
-            public T RunProcedureWithSingleResult<T>(string procedureName, params SqlParameter[] parameters)
-            {
-                return (T)row;
-            }
         }
     }
 }

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.Data.SqlClient;
+using System.Threading;
+using PrilaDex.Payroll.Interfaces.Enums;
 
 namespace PrilaDex.Payroll.Interfaces
 {
@@ -10,6 +12,32 @@ namespace PrilaDex.Payroll.Interfaces
     {
         List<T> RunProcedure<T>(string procedureName, params SqlParameter[] parameters);
 
+        List<T> RunProcedure<T>(string procedureName, SqlParameter[] parameters, CancellationToken token);
+
+        /// <summary>
+        /// Fills the temporary table tempTableName with ids before the procedure runs.
+        /// </summary>
+        List<T> RunProcedure<T>(string procedureName, SqlParameter[] parameters, string tempTableName, int[] ids, TempTableMode mode, bool dropAfter);
+
+        /// <summary>
+        /// Runs a procedure that returns no rows.
+        /// </summary>
+        void RunProcedure(string procedureName, params SqlParameter[] parameters);
+
         T RunProcedureWithSingleResult<T>(string procedureName, params SqlParameter[] parameters);
+
+        T RunProcedureWithSingleResult<T>(string procedureName, SqlParameter[] parameters, CancellationToken token);
+
+        /// <summary>
+        /// Runs a query text and maps its result rows onto T.
+        /// </summary>
+        List<T> ExecuteQuery<T>(string query, params SqlParameter[] parameters);
+
+        T ExecuteQueryWithSingleResult<T>(string query, params SqlParameter[] parameters);
+
+        /// <summary>
+        /// A table-valued parameter of the ids.
+        /// </summary>
+        SqlParameter CreateIntTableParameter(string name, IEnumerable<int> ids);
     }
 }

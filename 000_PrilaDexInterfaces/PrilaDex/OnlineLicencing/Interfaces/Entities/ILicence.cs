@@ -1,0 +1,9 @@
+namespace PrilaDex.OnlineLicencing.Interfaces.Entities
+{
+    /// <summary>
+    /// A module licence.
+    /// </summary>
+    public interface ILicence
+    {
+    }
+}
