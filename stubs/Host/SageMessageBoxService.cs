@@ -1,5 +1,6 @@
 // Stands in for the shell's message boxes (ISageMessageBoxService): it shows nothing, keeps the
-// messages and answers questions with the answer the test or run sets.
+// messages and answers each question with the answer the caller preselects, as a user
+// pressing Enter would.
 using System.Collections.Generic;
 using System.Windows;
 using PrilaDex.Common.Styles.Generic.Services;
@@ -9,8 +10,6 @@ namespace Stubs.Host
     public class SageMessageBoxService : ISageMessageBoxService
     {
         public List<string> Messages { get; } = new List<string>();
-
-        public MessageBoxResult Answer { get; set; } = MessageBoxResult.None;
 
         public void ShowError(string message)
         {
@@ -30,13 +29,13 @@ namespace Stubs.Host
         public MessageBoxResult ShowQuestion(string message, MessageBoxResult defaultResult)
         {
             Messages.Add(message);
-            return Answer;
+            return defaultResult;
         }
 
         public MessageBoxResult ShowQuestionWarning(string message, MessageBoxResult defaultResult)
         {
             Messages.Add(message);
-            return Answer;
+            return defaultResult;
         }
     }
 }

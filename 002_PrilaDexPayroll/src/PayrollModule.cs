@@ -1,0 +1,60 @@
+using System;
+using Microsoft.Practices.Prism.Modularity;
+using Microsoft.Practices.Unity;
+using PrilaDex.Common.Application;
+using PrilaDex.Payroll.Common.Interfaces.PPK;
+using PrilaDex.Payroll.EvlaRix.Interfaces;
+using PrilaDex.Payroll.eZLA.Interfaces;
+using PrilaDex.Payroll.Reminders.Interfaces;
+
+namespace PrilaDex.Payroll.Common.ViewLayer
+{
+    /// <summary>
+    /// The payroll part's start: registers each payroll class under the interface the shell and
+    /// the other classes resolve, then creates the loaders, which hook themselves to the shell's
+    /// main-frame events.
+    /// </summary>
+    [Module(ModuleName = "PayrollModule", OnDemand = false)]
+    public class PayrollModule : IModule
+    {
+        private readonly IUnityContainer container;
+
+        public PayrollModule(IUnityContainer container)
+        {
+            this.container = container;
+        }
+
+        public void Initialize()
+        {
+            using (var scope = new ModuleInitializeScope(this))
+            {
+                RegisterTypes();
+                CreateLoaders();
+            }
+        }
+
+        /// <summary>
+        /// One line per payroll class, as each area comes into the build, e.g.
+        /// container.RegisterType&lt;IEzlaLoader, EzlaLoader&gt;(new ContainerControlledLifetimeManager());
+        /// UI services, services and loaders are single instances; notification plugins are named.
+        /// </summary>
+        private void RegisterTypes()
+        {
+        }
+
+        /// <summary>
+        /// Each loader subscribes to ShowMainFrame in its constructor, so the shell creates one
+        /// instance of each before it raises the event.
+        /// </summary>
+        private void CreateLoaders()
+        {
+            foreach (var loaderType in new[] { typeof(IEzlaLoader), typeof(IRemindersLoader), typeof(IHRsysLoader), typeof(IPpkLoader) })
+            {
+                if (container.IsRegistered(loaderType))
+                {
+                    container.Resolve(loaderType);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using System;
+using System.Collections.Generic;
+using CommonServiceLocator;
+
+namespace Host
+{
+    /// <summary>
+    /// The service locator Prism's module initializer creates the modules through: the container.
+    /// </summary>
+    public class UnityServiceLocator : ServiceLocatorImplBase
+    {
+        private readonly IUnityContainer container;
+
+        public UnityServiceLocator(IUnityContainer container)
+        {
+            this.container = container;
+        }
+
+        protected override object DoGetInstance(Type serviceType, string key)
+        {
+            return container.Resolve(serviceType, key);
+        }
+
+        protected override IEnumerable<object> DoGetAllInstances(Type serviceType)
+        {
+            return container.ResolveAll(serviceType);
+        }
+    }
+}

@@ -1,0 +1,50 @@
+// Stands in for the shell's start-up: it registers the shell's services (the stand-ins of this
+// folder) in the container, one instance each, before the modules are initialized.
+using PrilaDex.Administration.Interfaces;
+using PrilaDex.App.Interfaces;
+using PrilaDex.Common.Interfaces;
+using PrilaDex.Common.Styles.Generic.Services;
+using PrilaDex.Company.Interfaces.Services;
+using PrilaDex.FK.Api.Interfaces;
+using PrilaDex.FK.Api.Interfaces.Repositories;
+using PrilaDex.FK.ManagedExtensions.Interfaces;
+using PrilaDex.Navigation.Interfaces;
+using PrilaDex.OnlineLicencing.Interfaces;
+using PrilaDex.Payroll.Interfaces;
+using PrilaDex.Users.Interfaces.Services;
+
+namespace Stubs.Host
+{
+    public static class HostServices
+    {
+        public static void Register(IUnityContainer container)
+        {
+            container.RegisterInstance<IShellNavigator>(new ShellNavigator());
+            container.RegisterInstance<IApplicationInfo>(new ApplicationInfo());
+            container.RegisterInstance<IHelpOnline>(new HelpOnline());
+            container.RegisterInstance<IAdministrationStateManager>(new AdministrationStateManager());
+            container.RegisterInstance<ILoginService>(new LoginService());
+            container.RegisterInstance<ILicencingManager>(new LicencingManager());
+            container.RegisterInstance<ICompanyDataService>(new CompanyDataService());
+            container.RegisterInstance<ISettingsSafe>(new SettingsSafe());
+            container.RegisterInstance<ISettingsService>(new SettingsService());
+            container.RegisterInstance<IStoredProcedureManager>(new StoredProcedureManager());
+            container.RegisterInstance<IStatusItemsRegistry>(new StatusItemsRegistry());
+            container.RegisterInstance<IShowMessage>(new ShowMessage());
+            container.RegisterInstance<IDateProvider>(new DateProvider());
+            container.RegisterInstance<ICurrencyRepository>(new CurrencyRepository());
+            var currencyRates = new CurrencyRateRepository();
+            container.RegisterInstance<ICurrencyRateRepository>(currencyRates);
+            container.RegisterInstance<IDynamicCurrencyRateRepository>(currencyRates);
+            container.RegisterInstance<ISageConnectStateProvider>(new SageConnectStateProvider());
+        }
+
+        /// <summary>
+        /// Kept apart: its answers are WPF message-box results, so it needs the WPF assemblies.
+        /// </summary>
+        public static void RegisterMessageBoxes(IUnityContainer container)
+        {
+            container.RegisterInstance<ISageMessageBoxService>(new SageMessageBoxService());
+        }
+    }
+}
