@@ -6,9 +6,9 @@ namespace PrilaDex.FK.ManagedExtensions
 {
     public class ViewNavigator : IViewNavigator
     {
-        private readonly Microsoft.Practices.Unity.IUnityContainer _container;
+        private readonly Unity.IUnityContainer _container;
 
-        public ViewNavigator(Microsoft.Practices.Unity.IUnityContainer container)
+        public ViewNavigator(Unity.IUnityContainer container)
         {
             _container = container;
         }

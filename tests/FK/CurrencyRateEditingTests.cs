@@ -14,7 +14,7 @@ namespace PrilaDex.Tests.FK
         [Fact]
         public void AddedRateIsSavedWithAverageOfBuyingAndSelling()
         {
-            var viewModel = new AddCurrencyRateViewModel(repository, repository, new CurrencyRepository(), new ShowMessage());
+            var viewModel = new AddCurrencyRateViewModel(repository, repository, new CurrencyRepository(), new MessageService());
             viewModel.CurrencyRates.Add(new CurrencyRateViewModel { Currency = "USD", Date = new DateTime(2024, 1, 2), BuyingRate = 4.10m, SellingRate = 4.30m, Remarks = "001/A/NBP/2024" });
 
             viewModel.Save();
@@ -28,7 +28,7 @@ namespace PrilaDex.Tests.FK
         public void RateForSameDateCurrencyAndTableCannotBeAddedTwice()
         {
             repository.Save(new[] { new CurrencyRate { Currency = "USD", Date = new DateTime(2024, 1, 2), BuyingRate = 4m, SellingRate = 4m, Remarks = "001/A/NBP/2024" } });
-            var viewModel = new AddCurrencyRateViewModel(repository, repository, new CurrencyRepository(), new ShowMessage());
+            var viewModel = new AddCurrencyRateViewModel(repository, repository, new CurrencyRepository(), new MessageService());
             var row = new CurrencyRateViewModel { Currency = "USD", Date = new DateTime(2024, 1, 2), BuyingRate = 4.10m, SellingRate = 4.30m, Remarks = "001/A/NBP/2024" };
             viewModel.CurrencyRates.Add(row);
 
@@ -40,7 +40,7 @@ namespace PrilaDex.Tests.FK
         [Fact]
         public void RateWithoutPositiveRatesIsNotSaved()
         {
-            var viewModel = new AddCurrencyRateViewModel(repository, repository, new CurrencyRepository(), new ShowMessage());
+            var viewModel = new AddCurrencyRateViewModel(repository, repository, new CurrencyRepository(), new MessageService());
             viewModel.CurrencyRates.Add(new CurrencyRateViewModel { Currency = "USD", BuyingRate = 4.10m });
 
             viewModel.Save();
@@ -53,7 +53,7 @@ namespace PrilaDex.Tests.FK
         {
             var rate = new CurrencyRate { Currency = "USD", Date = new DateTime(2024, 1, 2), BuyingRate = 4m, SellingRate = 4.2m };
             repository.Save(new[] { rate });
-            var viewModel = new EditCurrencyRateViewModel(repository, new CurrencyRepository(), new ShowMessage());
+            var viewModel = new EditCurrencyRateViewModel(repository, new CurrencyRepository(), new MessageService());
             viewModel.Edit(new[] { rate.Id });
             Assert.False(viewModel.CanSave());
 

@@ -25,7 +25,7 @@ namespace PrilaDex.Tests.FK
                 currencies.Currencies.AddRange(new[] { "USD", "EUR", "XYZ" }.Select(c => new Currency { Shortcut = c }));
                 var errors = new List<string>();
                 var viewModel = new ImportCurrencyRateViewModel(rates, new NbpCurrencyRateService { ServiceURL = nbp.BaseUrl },
-                    currencies, new ShowMessage())
+                    currencies, new MessageService())
                 {
                     TableType = CurrencyRateTableType.A,
                     DateFrom = new DateTime(2024, 1, 1),
@@ -50,7 +50,7 @@ namespace PrilaDex.Tests.FK
             {
                 var errors = new List<string>();
                 var viewModel = new ImportCurrencyRateViewModel(new CurrencyRateRepository(),
-                    new NbpCurrencyRateService { ServiceURL = nbp.BaseUrl }, new CurrencyRepository(), new ShowMessage());
+                    new NbpCurrencyRateService { ServiceURL = nbp.BaseUrl }, new CurrencyRepository(), new MessageService());
 
                 viewModel.ImportAsync(errors.Add).Wait();
 

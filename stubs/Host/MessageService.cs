@@ -7,7 +7,7 @@ using PrilaDex.Common.Interfaces;
 
 namespace Stubs.Host
 {
-    public class ShowMessage : IShowMessage
+    public class MessageService : IShowMessage
     {
         public List<string> Messages { get; } = new List<string>();
 
