@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Practices.Prism.Modularity;
 using PrilaDex.Administration.Interfaces;
+using PrilaDex.App.Interfaces;
 using PrilaDex.FK.ManagedExtensions;
+using PrilaDex.Navigation.Interfaces;
 using PrilaDex.Payroll.Common.ViewLayer;
 using Stubs.Host;
 
@@ -64,6 +66,13 @@ namespace Host
                     Console.WriteLine("Module {0} stopped: {1}", name, ex.GetBaseException().Message);
                 }
             }
+
+            var statusItems = ((StatusItemsRegistry)container.Resolve<IStatusItemsRegistry>()).Items;
+            Console.WriteLine("Status items added: {0}", statusItems.Count);
+            statusItems.ForEach(item => Console.WriteLine("  " + item.GetType().Name));
+            var menuItems = ((ShellNavigator)container.Resolve<IShellNavigator>()).MenuItems;
+            Console.WriteLine("Menu items added: {0}", menuItems.Count);
+            menuItems.ForEach(item => Console.WriteLine("  " + item.Item1 + " / " + (item.Item3 ?? item.Item2.GetType().Name)));
 
             var state = (AdministrationStateManager)container.Resolve<IAdministrationStateManager>();
             state.RaiseShowMainFrame();

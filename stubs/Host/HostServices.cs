@@ -30,7 +30,7 @@ namespace Stubs.Host
             container.RegisterInstance<ISettingsService>(new SettingsService());
             container.RegisterInstance<IStoredProcedureManager>(new StoredProcedureManager());
             container.RegisterInstance<IStatusItemsRegistry>(new StatusItemsRegistry());
-            container.RegisterInstance<IShowMessage>(new ShowMessage());
+            container.RegisterInstance<IShowMessage>(new MessageService());
             container.RegisterInstance<IDateProvider>(new DateProvider());
             container.RegisterInstance<ICurrencyRepository>(new CurrencyRepository());
             var currencyRates = new CurrencyRateRepository();

@@ -46,7 +46,7 @@ namespace PrilaDex.Tests.Start
         [Fact]
         public void ModuleRegistersEveryPayrollClassInTheBuild()
         {
-            var container = new UnityContainer();
+            IUnityContainer container = new UnityContainer();
             HostServices.Register(container);
             new PayrollModule(container).Initialize();
 
