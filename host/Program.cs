@@ -37,7 +37,7 @@ namespace Host
             try
             {
                 HostServices.RegisterMessageBoxes(container);
-                Console.WriteLine("  ISageMessageBoxService -> SageMessageBoxService");
+                Console.WriteLine("  ISageMessageBoxService -> MessageBoxService");
             }
             catch (Exception ex)
             {

@@ -44,7 +44,7 @@ namespace Stubs.Host
         /// </summary>
         public static void RegisterMessageBoxes(IUnityContainer container)
         {
-            container.RegisterInstance<ISageMessageBoxService>(new SageMessageBoxService());
+            container.RegisterInstance<ISageMessageBoxService>(new MessageBoxService());
         }
     }
 }

@@ -7,7 +7,7 @@ using PrilaDex.Common.Styles.Generic.Services;
 
 namespace Stubs.Host
 {
-    public class SageMessageBoxService : ISageMessageBoxService
+    public class MessageBoxService : ISageMessageBoxService
     {
         public List<string> Messages { get; } = new List<string>();
 
