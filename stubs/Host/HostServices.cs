@@ -11,6 +11,8 @@ using PrilaDex.FK.ManagedExtensions.Interfaces;
 using PrilaDex.Navigation.Interfaces;
 using PrilaDex.OnlineLicencing.Interfaces;
 using PrilaDex.Payroll.Interfaces;
+using PrilaDex.Payroll.Interfaces.Business;
+using PrilaDex.Payroll.Interfaces.Cpp;
 using PrilaDex.Users.Interfaces.Services;
 
 namespace Stubs.Host
@@ -37,6 +39,11 @@ namespace Stubs.Host
             container.RegisterInstance<ICurrencyRateRepository>(currencyRates);
             container.RegisterInstance<IDynamicCurrencyRateRepository>(currencyRates);
             container.RegisterInstance<ISageConnectStateProvider>(new SageConnectStateProvider());
+            container.RegisterInstance<IMainFrame>(new MainFrame());
+            container.RegisterInstance<IEmployeeMgr>(new EmployeeMgr());
+            container.RegisterInstance<ICppEmployeeMgr>(new CppEmployeeMgr());
+            container.RegisterInstance<IPeriodMgr>(new PeriodMgr());
+            container.RegisterInstance<IReportMgr>(new ReportMgr());
         }
 
         /// <summary>
