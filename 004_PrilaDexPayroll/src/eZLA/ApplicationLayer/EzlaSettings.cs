@@ -6,7 +6,7 @@ namespace PrilaDex.Payroll.eZLA.ApplicationLayer
 	using System.Data.SqlClient;
 	using System.Linq;
     using PrilaDex.Payroll.BusinessLayer;
-    using PrilaDex.Payroll.BusinessLayer.SqlResultTypes;
+    using PrilaDex.PIT.ApplicationLayer;
     using PrilaDex.Payroll.eZLA.Interfaces;
     using PrilaDex.Payroll.Interfaces;
 	

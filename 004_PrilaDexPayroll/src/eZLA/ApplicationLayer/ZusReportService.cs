@@ -38,8 +38,8 @@ using System.Xml;
 using System.Xml.Serialization;
 using System.Xml.XPath;
 using System.Windows.Threading;
-using Symfonia.Common.Dictionaries;
-using Symfonia.Common.Dictionaries.Containers;
+using Lorvomex.Common.Dictionaries;
+using Lorvomex.Common.Dictionaries.Containers;
 
 namespace PrilaDex.Payroll.eZLA.ApplicationLayer
 {

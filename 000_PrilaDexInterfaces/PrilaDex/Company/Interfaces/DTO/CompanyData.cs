@@ -10,5 +10,7 @@ namespace PrilaDex.Company.Interfaces.DTO
         public string Nip { get; set; }
 
         public string Regon { get; set; }
+
+        public string Pesel { get; set; }
     }
 }

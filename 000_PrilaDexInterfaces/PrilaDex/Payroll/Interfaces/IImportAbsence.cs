@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+
+namespace PrilaDex.Payroll.Interfaces
+{
+    /// <summary>
+    /// The native program's absence import: checks absences against the calendar and adds them.
+    /// </summary>
+    public interface IImportAbsence
+    {
+        /// <summary>
+        /// False when the absence cannot be added; its Status then says why.
+        /// </summary>
+        bool ValidateAbsence(IEventAbsence eventAbsence);
+
+        /// <summary>
+        /// Adds the absences; each added one gets its IdInstancji, the others their Status.
+        /// </summary>
+        void AddNewAbsence(List<IEventAbsence> eventAbsences);
+    }
+}
