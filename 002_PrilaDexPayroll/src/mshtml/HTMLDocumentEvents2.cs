@@ -18,7 +18,6 @@ namespace mshtml
 
 	[ComEventInterface(typeof(HTMLDocumentEvents2), typeof(HTMLDocumentEvents2))]
 	[TypeIdentifier("3050f1c5-98b5-11cf-bb82-00aa00bdce0b", "mshtml.HTMLDocumentEvents2_Event")]
-	[ComImport]
 	public interface HTMLDocumentEvents2_Event
 	{
 		event HTMLDocumentEvents2_oncontextmenuEventHandler oncontextmenu;
