@@ -4,7 +4,9 @@ using Microsoft.Practices.Unity;
 using PrilaDex.Common.Application;
 using PrilaDex.Payroll.Common.Interfaces.PPK;
 using PrilaDex.Payroll.EvlaRix.Interfaces;
+using PrilaDex.Payroll.eZLA.ApplicationLayer;
 using PrilaDex.Payroll.eZLA.Interfaces;
+using PrilaDex.Payroll.eZLA.ViewLayer.Services;
 using PrilaDex.Payroll.Reminders.Interfaces;
 
 namespace PrilaDex.Payroll.Common.ViewLayer
@@ -40,6 +42,13 @@ namespace PrilaDex.Payroll.Common.ViewLayer
         /// </summary>
         private void RegisterTypes()
         {
+            container.RegisterType<IEzlaSettings, EzlaSettings>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IEzlaService, EzlaService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IEzlaSourceReaderFactory, EzlaSourceReaderFactory>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IEzlaDataProcessingService, EzlaDataProcessingService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IImportLockService, ImportLockService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IEzlaUIService, EzlaUIService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IEzlaLoader, EzlaLoader>(new ContainerControlledLifetimeManager());
         }
 
         /// <summary>

@@ -8,11 +8,13 @@ using PrilaDex.Company.Interfaces.Services;
 using PrilaDex.FK.Api.Interfaces;
 using PrilaDex.FK.Api.Interfaces.Repositories;
 using PrilaDex.FK.ManagedExtensions.Interfaces;
+using PrilaDex.LockService.Interfaces;
 using PrilaDex.Navigation.Interfaces;
 using PrilaDex.OnlineLicencing.Interfaces;
 using PrilaDex.Payroll.Interfaces;
 using PrilaDex.Payroll.Interfaces.Business;
 using PrilaDex.Payroll.Interfaces.Cpp;
+using PrilaDex.Payroll.eZLA.Interfaces;
 using PrilaDex.Users.Interfaces.Services;
 
 namespace Stubs.Host
@@ -44,6 +46,10 @@ namespace Stubs.Host
             container.RegisterInstance<ICppEmployeeMgr>(new CppEmployeeMgr());
             container.RegisterInstance<IPeriodMgr>(new PeriodMgr());
             container.RegisterInstance<IReportMgr>(new ReportMgr());
+            container.RegisterInstance<ILockService>(new LockService());
+            container.RegisterInstance<IImportAbsence>(new ImportAbsence());
+            container.RegisterInstance<IEzlaRepository>(new EzlaRepository());
+            container.RegisterInstance<IZusReportsRepository>(new ZusReportsRepository());
         }
 
         /// <summary>

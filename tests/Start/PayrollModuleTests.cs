@@ -2,6 +2,8 @@ using System;
 using System.Linq;
 using System.Reflection;
 using PrilaDex.Payroll.Common.ViewLayer;
+using PrilaDex.Payroll.Interfaces;
+using PrilaDex.PIT.ApplicationLayer;
 using Stubs.Host;
 using Xunit;
 
@@ -48,6 +50,9 @@ namespace PrilaDex.Tests.Start
         {
             IUnityContainer container = new UnityContainer();
             HostServices.Register(container);
+            // The e-ZLA settings read the names of their four absence definitions when created.
+            ((StoredProcedureManager)container.Resolve<IStoredProcedureManager>()).Register("[KD].[kd_EZLA_GetDefEventNameForIDs]",
+                new[] { 2900, 2839, 2902, 2905 }.Select(id => (object)new SqlResultIntString { Id = id, Value = "Zdarzenie " + id }).ToArray());
             new PayrollModule(container).Initialize();
 
             var classes = new[] { typeof(PayrollModule).Assembly, Assembly.Load("004_PrilaDexPayroll") }
