@@ -5,10 +5,17 @@ namespace PrilaDex.Company.Interfaces.DTO
     /// </summary>
     public class CompanyData
     {
+        public string Name { get; set; }
+
         public string ShortName { get; set; }
 
         public string Nip { get; set; }
 
         public string Regon { get; set; }
+
+        /// <summary>
+        /// The owner's PESEL, for a company run by a natural person.
+        /// </summary>
+        public string Pesel { get; set; }
     }
 }
