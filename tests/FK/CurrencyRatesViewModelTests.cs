@@ -1,0 +1,90 @@
+using System;
+using System.Linq;
+using Microsoft.Practices.Prism.Events;
+using PrilaDex.App.Interfaces.Commands;
+using PrilaDex.App.Interfaces.Enums;
+using PrilaDex.FK.Api.BusinessLayer.Entities;
+using PrilaDex.FK.ManagedExtensions;
+using Stubs.Host;
+using Xunit;
+
+namespace PrilaDex.Tests.FK
+{
+    public class CurrencyRatesViewModelTests
+    {
+        private readonly CurrencyRateRepository repository = new CurrencyRateRepository();
+        private readonly ShellNavigator shellNavigator = new ShellNavigator();
+        private readonly MessageService showMessage = new MessageService();
+
+        private CurrencyRatesViewModel CreateViewModel()
+        {
+            return new CurrencyRatesViewModel(new ICommandPlugin<CurrencyRate>[0], new ICommandPlugin<CurrencyRateUse>[0],
+                shellNavigator, repository, new CurrencyRepository(), new EventAggregator(), null, repository, showMessage);
+        }
+
+        private CurrencyRate AddRate(string currency, bool isUsed)
+        {
+            var rate = new CurrencyRate { Currency = currency, Date = new DateTime(2024, 1, 2), BuyingRate = 4.10m, SellingRate = 4.30m, IsUsed = isUsed };
+            repository.Save(new[] { rate });
+            return rate;
+        }
+
+        [Fact]
+        public void UseReturnsSelectedRateOfChosenTypeAndMarksItUsed()
+        {
+            var rate = AddRate("USD", false);
+            var handler = new ReturnHandler { Waluta = "USD", IdKursu = rate.Id };
+            var viewModel = CreateViewModel();
+            viewModel.ReturnAfterUseHandler = handler;
+            viewModel.SelectedCurrencyRateType = CurrencyRateType.Selling;
+
+            var result = viewModel.Use();
+
+            Assert.Null(result.Error);
+            Assert.Equal(4.30m, handler.Rate);
+            Assert.Equal(new DateTime(2024, 1, 2), handler.data);
+            Assert.True(repository.Rates.Single().IsUsed);
+            Assert.False(viewModel.UseMode);
+        }
+
+        [Fact]
+        public void UseKeepsUseModeAndShowsErrorWhenDocumentRefusesRate()
+        {
+            var rate = AddRate("USD", false);
+            var viewModel = CreateViewModel();
+            viewModel.ReturnAfterUseHandler = new ReturnHandler { IdKursu = rate.Id, Error = "Dokument zamknięty." };
+
+            viewModel.Use();
+
+            Assert.Equal(new[] { "Dokument zamknięty." }, shellNavigator.Errors);
+            Assert.True(viewModel.UseMode);
+        }
+
+        [Fact]
+        public void DeleteSkipsUsedRatesOnlyAfterUserAgrees()
+        {
+            var used = AddRate("USD", true);
+            var unused = AddRate("EUR", false);
+            var viewModel = CreateViewModel();
+            viewModel.SelectedCurrencyRateIds = new[] { used.Id, unused.Id };
+
+            showMessage.QuestionAnswer = MessageResult.No;
+            viewModel.DeleteSelectedCurrencyRates();
+            Assert.Equal(2, repository.Rates.Count);
+
+            showMessage.QuestionAnswer = MessageResult.Yes;
+            viewModel.DeleteSelectedCurrencyRates();
+            Assert.Equal(new[] { used.Id }, repository.Rates.Select(r => r.Id));
+        }
+
+        private class ReturnHandler : CurrencyRatesReturnHandler
+        {
+            public string Error { get; set; }
+
+            public override CurrencyRatesReturnHandlerResult ReturnFromLink()
+            {
+                return new CurrencyRatesReturnHandlerResult(Error == null, Error);
+            }
+        }
+    }
+}
