@@ -10,6 +10,7 @@ using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 using DevExpress.Data;
+using DevExpress.Data.Filtering;
 
 namespace DevExpress.Xpf.Grid
 {
@@ -33,9 +34,6 @@ namespace DevExpress.Xpf.Grid
 
         public static readonly DependencyProperty SelectedItemProperty = DependencyProperty.Register(
             nameof(SelectedItem), typeof(object), typeof(DataControlBase));
-
-        public static readonly DependencyProperty CurrentItemProperty = DependencyProperty.Register(
-            nameof(CurrentItem), typeof(object), typeof(DataControlBase));
 
         private readonly List<int> _selected = new List<int>();
         private int _selectionLock;
@@ -63,12 +61,6 @@ namespace DevExpress.Xpf.Grid
         {
             get => GetValue(SelectedItemProperty);
             set => SetValue(SelectedItemProperty, value);
-        }
-
-        public object CurrentItem
-        {
-            get => GetValue(CurrentItemProperty);
-            set => SetValue(CurrentItemProperty, value);
         }
 
         /// <summary>The controller over the items source (server mode when the source is an <see cref="IListServer"/>).</summary>
@@ -116,6 +108,25 @@ namespace DevExpress.Xpf.Grid
 
         public GridSortInfoCollection SortInfo { get; } = new GridSortInfoCollection();
 
+        /// <summary>The column filters joined with And; null when no column filters.</summary>
+        public CriteriaOperator ActiveFilterInfo
+        {
+            get
+            {
+                var filters = GetColumns().Select(c => c.FilterCriteria).Where(f => !ReferenceEquals(f, null)).ToArray();
+                return filters.Length == 0 ? null : new GroupOperator(GroupOperatorType.And, filters);
+            }
+        }
+
+        public void ClearColumnFilter(ColumnBase column) => column.FilterCriteria = null;
+
+        public void ClearSorting()
+        {
+            SortInfo.Clear();
+            foreach (var column in GetColumns())
+                column.SortIndex = -1;
+        }
+
         public int[] GetSelectedRowHandles() => _selected.ToArray();
 
         public IList SelectedItems => _selected.Select(GetRow).ToList();
@@ -139,24 +150,11 @@ namespace DevExpress.Xpf.Grid
             RaiseSelectionChanged();
         }
 
-        public void UnselectItem(int rowHandle)
-        {
-            if (_selected.Remove(rowHandle))
-                RaiseSelectionChanged();
-        }
-
         public void UnselectAll()
         {
             if (_selected.Count == 0)
                 return;
             _selected.Clear();
-            RaiseSelectionChanged();
-        }
-
-        public void SelectAll()
-        {
-            _selected.Clear();
-            _selected.AddRange(Enumerable.Range(0, DataController.ListSourceRowCount));
             RaiseSelectionChanged();
         }
 
