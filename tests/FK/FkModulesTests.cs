@@ -29,7 +29,7 @@ namespace PrilaDex.Tests.FK
             container.RegisterInstance<IStatusItemsRegistry>(registry);
             container.RegisterInstance<IDateProvider>(new DateProvider { PostingDate = new DateTime(2024, 3, 15) });
             container.RegisterInstance<ILoginService>(loginService);
-            container.RegisterInstance<ISageConnectStateProvider>(new SageConnectStateProvider());
+            container.RegisterInstance<ISageConnectStateProvider>(new ConnectStateProvider());
             var initializer = new CustomModuleInitializer(new ContainerLocator(container), new Logger());
 
             initializer.Initialize(new ModuleInfo { ModuleName = "FkCoreUIModule", ModuleType = typeof(FkCoreUIModule).AssemblyQualifiedName });

@@ -9,9 +9,9 @@ namespace PrilaDex.FK.ManagedExtensions.Components
     /// </summary>
     public class SageConnectStateItemComponent : ViewModelBase
     {
-        public SageConnectStateItemComponent(ISageConnectStateProvider sageConnectStateProvider)
+        public SageConnectStateItemComponent(ISageConnectStateProvider stateProvider)
         {
-            sageConnectStateProvider.SageConnectStateChanged += OnStateChanged;
+            stateProvider.SageConnectStateChanged += OnStateChanged;
         }
 
         public ushort ConnectionStatus { get; private set; }

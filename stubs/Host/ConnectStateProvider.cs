@@ -4,7 +4,7 @@ using PrilaDex.FK.ManagedExtensions.Interfaces;
 
 namespace Stubs.Host
 {
-    public class SageConnectStateProvider : ISageConnectStateProvider
+    public class ConnectStateProvider : ISageConnectStateProvider
     {
         public string sdCompany { get; set; }
 
