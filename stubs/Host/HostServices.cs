@@ -2,6 +2,7 @@
 // folder) in the container, one instance each, before the modules are initialized.
 using PrilaDex.Administration.Interfaces;
 using PrilaDex.App.Interfaces;
+using PrilaDex.CMNLibs.Interfaces;
 using PrilaDex.Common.Interfaces;
 using PrilaDex.Common.Styles.Generic.Services;
 using PrilaDex.Company.Interfaces.Services;
@@ -38,7 +39,10 @@ namespace Stubs.Host
             var currencyRates = new CurrencyRateRepository();
             container.RegisterInstance<ICurrencyRateRepository>(currencyRates);
             container.RegisterInstance<IDynamicCurrencyRateRepository>(currencyRates);
-            container.RegisterInstance<ISageConnectStateProvider>(new SageConnectStateProvider());
+            container.RegisterInstance<ISageConnectStateProvider>(new ConnectStateProvider());
+            container.RegisterInstance<ICompanyStateProvider>(new CompanyStateProvider());
+            container.RegisterInstance<IFkNavigator>(new FkNavigator());
+            container.RegisterInstance<ICMNLibsRunParams>(new CMNLibsRunParams());
             container.RegisterInstance<IMainFrame>(new MainFrame());
             container.RegisterInstance<IEmployeeMgr>(new EmployeeMgr());
             container.RegisterInstance<ICppEmployeeMgr>(new CppEmployeeMgr());
