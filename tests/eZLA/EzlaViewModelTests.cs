@@ -1,0 +1,89 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using DevExpress.Mvvm;
+using DevExpress.Mvvm.POCO;
+using PrilaDex.App.Interfaces;
+using PrilaDex.OnlineLicencing.Interfaces;
+using PrilaDex.Payroll.eZLA.ApplicationLayer.ViewModels;
+using PrilaDex.Payroll.eZLA.BusinessLayer;
+using PrilaDex.Payroll.eZLA.BusinessLayer.Entities;
+using PrilaDex.Payroll.eZLA.Interfaces;
+using PrilaDex.Payroll.eZLA.Interfaces.Enums;
+using PrilaDex.Payroll.Interfaces.Cpp;
+using Stubs.Host;
+using Xunit;
+
+namespace PrilaDex.Tests.eZLA
+{
+    public class EzlaViewModelTests
+    {
+        private static EzlaImportViewModel ImportWindow(IUnityContainer container, RecordingMessageBox messages)
+        {
+            var viewModel = ViewModelSource.Create(() => new EzlaImportViewModel(
+                container.Resolve<IEzlaDataProcessingService>(), container.Resolve<ILicencingManager>(), container.Resolve<IEzlaSettings>(),
+                container.Resolve<IEzlaService>(), container.Resolve<IApplicationInfo>(), container.Resolve<ICppEmployeeMgr>()));
+            ((ISupportServices)viewModel).ServiceContainer.RegisterService(messages);
+            return viewModel;
+        }
+
+        [Fact]
+        public void WithoutTheLicenceNothingIsDownloaded()
+        {
+            var messages = new RecordingMessageBox();
+            var viewModel = ImportWindow(EzlaTestStart.Start(), messages);
+
+            viewModel.GetFromPUEButton();
+
+            Assert.False(viewModel.HasLicence);
+            Assert.Contains("licencji", Assert.Single(messages.Messages));
+            Assert.False(viewModel.WaitShow);
+        }
+
+        [Fact]
+        public void ClosingAsksAboutPendingCertificatesAndDropsThemOnNo()
+        {
+            var container = EzlaTestStart.Start();
+            var repository = (EzlaRepository)container.Resolve<IEzlaRepository>();
+            var pending = new EzlaData { StatusZaswiadczenia = "Wystawione" };
+            var cancelled = new EzlaData { StatusZaswiadczenia = "Anulowane" };
+            var imported = new EzlaData { StatusZaswiadczenia = "Wystawione", WasImported = true };
+            foreach (var data in new[] { pending, cancelled, imported })
+            {
+                repository.SaveEzlaData(data, string.Empty, EzlaEntityType.ez_zla_csv);
+            }
+            var item = new EzlaDataToImport { eZLAData = new ObservableCollection<IEzlaData> { pending, cancelled, imported } };
+            var messages = new RecordingMessageBox { Answer = MessageResult.Cancel };
+            var viewModel = ImportWindow(container, messages);
+            viewModel.EZLAItemsToImport = new ObservableCollection<IEzlaDataToImport> { item };
+
+            Assert.False(viewModel.CanCloseWindow());
+            Assert.Equal(3, repository.Certificates.Count);
+
+            messages.Answer = MessageResult.No;
+            Assert.True(viewModel.CanCloseWindow());
+            Assert.Equal(new[] { imported.Id }, repository.Certificates.Select(c => c.Id));
+        }
+
+        [Fact]
+        public void SkipAllFollowsTheRowsAndACommonPasswordGoesToEveryRow()
+        {
+            var rows = new List<IZusReportPassword> { new ZusReportPassword(new ZusReport(), "a", false), new ZusReportPassword(new ZusReport(), "b", false) };
+            var dialog = ViewModelSource.Create(() => new EzlaPasswordDialogViewModel(rows, null));
+
+            dialog.IsSkipAll = true;
+            Assert.All(rows, r => Assert.True(r.SkipProcessing));
+            rows[0].SkipProcessing = false;
+            Assert.False(dialog.IsSkipAll);
+            Assert.True(rows[1].SkipProcessing);
+            rows[0].SkipProcessing = true;
+            Assert.True(dialog.IsSkipAll);
+
+            dialog.IsCommonPassword = true;
+            dialog.CommonPassword = "wspolne";
+            dialog.CloseWindow();
+            Assert.All(rows, r => Assert.Equal("wspolne", r.Password));
+            Assert.True(dialog.DialogResult);
+        }
+    }
+}
