@@ -66,6 +66,25 @@ namespace PrilaDex.Tests.eZLA
         }
 
         [Fact]
+        public void PreviewShowsTheSourceOfTheEventsCertificate()
+        {
+            var container = EzlaTestStart.Start();
+            var repository = container.Resolve<IEzlaRepository>();
+            var data = new EzlaData();
+            repository.SaveEzlaData(data, "ZY,1234567", EzlaEntityType.AccidentReport);
+            repository.SaveEzlaIdEventId(new EzlaIdEventId(data.Id, 42));
+            var service = container.Resolve<IEzlaService>();
+
+            var preview = ViewModelSource.Create(() => new EzlaDataPreviewViewModel(service) { EzlaOriginalData = service.GetEzlaOriginalDataForEvent(42) });
+
+            Assert.Equal("ZY,1234567", preview.EzlaOriginalData.OriginalData);
+            Assert.True(preview.IsTextblockHeaderVisible);
+            preview.IsCsvHeaderVisible = false;
+            Assert.False(preview.IsTextblockHeaderVisible);
+            Assert.Null(service.GetEzlaOriginalDataForEvent(43));
+        }
+
+        [Fact]
         public void SkipAllFollowsTheRowsAndACommonPasswordGoesToEveryRow()
         {
             var rows = new List<IZusReportPassword> { new ZusReportPassword(new ZusReport(), "a", false), new ZusReportPassword(new ZusReport(), "b", false) };
