@@ -1,5 +1,8 @@
 // Stand-in for the client library of the personal-files (e-folder) document server, which is not
 // available here: only the members the modules use.
+using System;
+using System.Collections.Generic;
+
 namespace PersonalFilesApi.BusinessModel
 {
     /// <summary>
@@ -7,6 +10,8 @@ namespace PersonalFilesApi.BusinessModel
     /// </summary>
     public class Group
     {
+        public long Id { get; set; }
+
         public string Name { get; set; }
 
         public int Number { get; set; }
