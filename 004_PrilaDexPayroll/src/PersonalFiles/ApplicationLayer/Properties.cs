@@ -1,0 +1,4 @@
+// Imported by DocumentExtensions, which uses nothing from it.
+namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer.Properties
+{
+}
