@@ -21,6 +21,14 @@ namespace Lorvomex.Common.Defs
 
         public bool Succeeded => errors.Count == 0;
 
+        /// <summary>
+        /// A new (successful) result of the operation on the given data.
+        /// </summary>
+        public static CResult New(string operation, params object[] data)
+        {
+            return new CResult(operation);
+        }
+
         public CResult Add(Exception error)
         {
             errors.Add(error);

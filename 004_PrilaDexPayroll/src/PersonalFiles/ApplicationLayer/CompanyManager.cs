@@ -4,7 +4,7 @@ using Microsoft.Practices.Unity;
 using PersonalFilesApi.BusinessModel;
 using PersonalFilesApi.Client;
 using PrilaDex.Payroll.PersonalFiles.Interfaces;
-using Symfonia.Common.Defs;
+using Lorvomex.Common.Defs;
 
 namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer
 {

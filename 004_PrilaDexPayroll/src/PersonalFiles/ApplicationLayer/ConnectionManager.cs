@@ -15,9 +15,9 @@ using PrilaDex.Payroll.PersonalFiles.Interfaces;
 using PrilaDex.Payroll.PersonalFiles.Interfaces.Events;
 using PrilaDex.Payroll.PersonalFiles.LocalDatabase;
 using PrilaDex.Users.Interfaces.Services;
-using Symfonia.Common.Defs;
-using Symfonia.Common.Defs.Tracing;
-using Symfonia.Common.Users;
+using Lorvomex.Common.Defs;
+using Lorvomex.Common.Defs.Tracing;
+using Lorvomex.Common.Users;
 using System;
 using System.IO;
 using System.ServiceModel;
@@ -63,7 +63,7 @@ namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer
 
         void loginService_UserLoggedOn(object sender, EventArgs e)
         {
-            if (!AllowRunAdministrationMode.IsActive && !Symfonia.Common.DAL.DatabaseCreatingScope.Creating && !Symfonia.Common.DAL.DatabaseUpgradingScope.Upgrading && !Symfonia.Common.DAL.DatabaseMigratingScope.Migrating &&
+            if (!AllowRunAdministrationMode.IsActive && !Lorvomex.Common.DAL.DatabaseCreatingScope.Creating && !Lorvomex.Common.DAL.DatabaseUpgradingScope.Upgrading && !Lorvomex.Common.DAL.DatabaseMigratingScope.Migrating &&
                 FCommonServer.CurrentSessionOpened && cmnLibsRunParams.SessionId == FCommonServer.CurrentSession.SessionId)
             {
                 container.Resolve<IUserManager>();
@@ -78,7 +78,7 @@ namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer
 
         void loginService_UserLoggingOff(object sender, EventArgs e)
         {
-            if (!AllowRunAdministrationMode.IsActive && !Symfonia.Common.DAL.DatabaseCreatingScope.Creating && !Symfonia.Common.DAL.DatabaseUpgradingScope.Upgrading && !Symfonia.Common.DAL.DatabaseMigratingScope.Migrating &&
+            if (!AllowRunAdministrationMode.IsActive && !Lorvomex.Common.DAL.DatabaseCreatingScope.Creating && !Lorvomex.Common.DAL.DatabaseUpgradingScope.Upgrading && !Lorvomex.Common.DAL.DatabaseMigratingScope.Migrating &&
                 cmnLibsRunParams.SessionId == FCommonServer.CurrentSession.SessionId)
             {
                 if (eventAggregator != null && personalFilesSettingsChangedEventToken != null)

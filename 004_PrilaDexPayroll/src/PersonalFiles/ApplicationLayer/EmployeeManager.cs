@@ -12,7 +12,7 @@ using PrilaDex.Payroll.Interfaces.Cpp;
 using PrilaDex.Payroll.Interfaces.Enums;
 using PrilaDex.Payroll.PersonalFiles.Interfaces;
 using PrilaDex.Payroll.ViewLayer.Controls;
-using Symfonia.Common.Defs;
+using Lorvomex.Common.Defs;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;

@@ -9,7 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.Security;
 using PrilaDex.Common.Tools;
-using Symfonia.Common.Users;
+using Lorvomex.Common.Users;
 using PersonalFilesApi.Client;
 
 namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer

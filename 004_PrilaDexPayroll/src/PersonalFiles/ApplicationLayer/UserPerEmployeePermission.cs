@@ -5,7 +5,7 @@ using PrilaDex.App.Interfaces;
 using PrilaDex.Payroll.Common.ApplicationLayer.PersonalFiles;
 using PrilaDex.Payroll.PersonalFiles.Interfaces;
 using System.Collections.Generic;
-using Symfonia.Common.Defs;
+using Lorvomex.Common.Defs;
 using System;
 using PersonalFilesApi.Client;
 

@@ -4,14 +4,14 @@ using System.Linq;
 using System.Security;
 using Microsoft.Practices.Prism.Events;
 using PrilaDex.Common.Tools;
-using Symfonia.Common.DAL;
+using Lorvomex.Common.DAL;
 using PrilaDex.Payroll.Interfaces;
 using PrilaDex.Payroll.Notifications.Interfaces;
 using PrilaDex.Payroll.Notifications.Interfaces.Events;
 using PrilaDex.Payroll.PersonalFiles.BusinessLayer;
 using PrilaDex.Payroll.PersonalFiles.Interfaces;
 using PrilaDex.Users.Interfaces.Services;
-using Symfonia.Common.Defs;
+using Lorvomex.Common.Defs;
 
 namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer
 {

@@ -33,7 +33,7 @@ namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer.ViewModels
         public virtual bool IsEdit { get; set; }
         public virtual string DocumentTypeDescription { get; set; }
 
-        [Common.Styles.Generic.Validations.ValidationByProperty]
+        [PrilaDex.Common.Styles.Generic.Validations.ValidationByProperty]
         public virtual string DocumentTypeShortcut { get; set; }
         public virtual string DocumentTypeShortcutError { get; set; }
 
@@ -61,7 +61,7 @@ namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer.ViewModels
             }
         }
 
-        [Common.Styles.Generic.Validations.ValidationByProperty]
+        [PrilaDex.Common.Styles.Generic.Validations.ValidationByProperty]
         public virtual string DocumentTypeName { get; set; }
         public virtual string DocumentTypeNameError { get; set; }
 
@@ -69,7 +69,7 @@ namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer.ViewModels
         
         public virtual List<Section> SectionsList { get; set; }
 
-        [Common.Styles.Generic.Validations.ValidationByProperty]
+        [PrilaDex.Common.Styles.Generic.Validations.ValidationByProperty]
         public virtual Section SectionsSelected { get; set; }
         public virtual string SectionsSelectedError { get; set; }
 

@@ -24,7 +24,7 @@ namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer.ViewModels
     /// </summary>
     public class DocumentsListFiltersViewModel
     {
-        private Microsoft.Practices.Unity.IUnityContainer container;
+        private Unity.IUnityContainer container;
         private IDocumentFilters filters;
         private bool reportMode;
         private string applicationName;
@@ -37,7 +37,7 @@ namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer.ViewModels
 
         public List<DocumentType> DocumentTypesAll { get; set; }
 
-        public virtual List<PL.Payroll.Interfaces.Business.IEmplData> Employees
+        public virtual List<PrilaDex.Payroll.Interfaces.Business.IEmplData> Employees
         {
             get { return Filters.Employees; }
             set
@@ -139,7 +139,7 @@ namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer.ViewModels
 
         public virtual bool WaitShow { get; set; }
 
-        public DocumentsListFiltersViewModel(Microsoft.Practices.Unity.IUnityContainer container, IDocumentFilters filters)
+        public DocumentsListFiltersViewModel(Unity.IUnityContainer container, IDocumentFilters filters)
         {
             this.container = container;
             this.filters = filters;

@@ -25,6 +25,7 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
+using Localization = PersonalFilesApi.BusinessModel.Localization;
 using System.Windows.Input;
 using System.Windows.Threading;
 

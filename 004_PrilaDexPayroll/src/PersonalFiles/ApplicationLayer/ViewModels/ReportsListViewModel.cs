@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using PrilaDex.Payroll.PersonalFiles.Interfaces.Models;
+using PrilaDex.Payroll.Common.Interfaces.Raporty.MapRap;
 
 namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer.ViewModels;
 

@@ -7,7 +7,7 @@ using PrilaDex.App.Interfaces;
 using PrilaDex.Payroll.PersonalFiles.BusinessLayer;
 using PrilaDex.Payroll.PersonalFiles.Interfaces;
 using PrilaDex.Users.Interfaces.Services;
-using Symfonia.Common.Users;
+using Lorvomex.Common.Users;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;

@@ -1,0 +1,10 @@
+namespace Lorvomex.Common.Defs
+{
+    /// <summary>
+    /// The answers a message offers.
+    /// </summary>
+    public enum PossibleInteractions
+    {
+        OK
+    }
+}

@@ -1,4 +1,0 @@
-// Imported by DocumentExtensions, which uses nothing from it.
-namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer.Properties
-{
-}
