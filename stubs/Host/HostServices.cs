@@ -11,6 +11,8 @@ using PrilaDex.FK.ManagedExtensions.Interfaces;
 using PrilaDex.Navigation.Interfaces;
 using PrilaDex.OnlineLicencing.Interfaces;
 using PrilaDex.Payroll.Interfaces;
+using PrilaDex.Payroll.Interfaces.Business;
+using PrilaDex.Payroll.Interfaces.Cpp;
 using PrilaDex.Users.Interfaces.Services;
 
 namespace Stubs.Host
@@ -30,13 +32,18 @@ namespace Stubs.Host
             container.RegisterInstance<ISettingsService>(new SettingsService());
             container.RegisterInstance<IStoredProcedureManager>(new StoredProcedureManager());
             container.RegisterInstance<IStatusItemsRegistry>(new StatusItemsRegistry());
-            container.RegisterInstance<IShowMessage>(new ShowMessage());
+            container.RegisterInstance<IShowMessage>(new MessageService());
             container.RegisterInstance<IDateProvider>(new DateProvider());
             container.RegisterInstance<ICurrencyRepository>(new CurrencyRepository());
             var currencyRates = new CurrencyRateRepository();
             container.RegisterInstance<ICurrencyRateRepository>(currencyRates);
             container.RegisterInstance<IDynamicCurrencyRateRepository>(currencyRates);
             container.RegisterInstance<ISageConnectStateProvider>(new SageConnectStateProvider());
+            container.RegisterInstance<IMainFrame>(new MainFrame());
+            container.RegisterInstance<IEmployeeMgr>(new EmployeeMgr());
+            container.RegisterInstance<ICppEmployeeMgr>(new CppEmployeeMgr());
+            container.RegisterInstance<IPeriodMgr>(new PeriodMgr());
+            container.RegisterInstance<IReportMgr>(new ReportMgr());
         }
 
         /// <summary>
@@ -44,7 +51,7 @@ namespace Stubs.Host
         /// </summary>
         public static void RegisterMessageBoxes(IUnityContainer container)
         {
-            container.RegisterInstance<ISageMessageBoxService>(new SageMessageBoxService());
+            container.RegisterInstance<ISageMessageBoxService>(new MessageBoxService());
         }
     }
 }

@@ -4,20 +4,35 @@ using PrilaDex.Payroll.Interfaces.Business;
 namespace PrilaDex.Payroll.Interfaces.Cpp
 {
     /// <summary>
-    /// The native program's employee manager: employee flags and the employee choice windows.
+    /// The native program's employee windows and employee lookups.
     /// </summary>
     public interface ICppEmployeeMgr
     {
-        void UpdateFlagsToEmployee(int employeeId, int flags);
+        /// <summary>
+        /// Looks the employee up by the identity data set in emplData and fills the rest in;
+        /// false when none matches.
+        /// </summary>
+        bool FindEmploee(IEmplData emplData);
+
+        List<IEmplData> GetAllEmployess();
 
         /// <summary>
-        /// Lets the user pick one employee; null when he cancels.
+        /// Opens the employee's data window.
+        /// </summary>
+        void ShowEmployeData(int id);
+
+        /// <summary>
+        /// Opens the employee's data window on the given tab.
+        /// </summary>
+        void ShowEmployeData(int id, int tab);
+
+        /// <summary>
+        /// Lets the user pick one employee; null when cancelled.
         /// </summary>
         IEmplData ShowWindowChooseOne();
 
-        /// <summary>
-        /// Lets the user pick employees; null when he cancels.
-        /// </summary>
         List<IEmplData> ShowWindowChooseMulti();
+
+        void UpdateFlagsToEmployee(int id, int flags);
     }
 }
