@@ -37,5 +37,15 @@ namespace Stubs.Host
         {
             Messages.Add(message);
         }
+
+        public void ShowMessage(string message)
+        {
+            Messages.Add(message);
+        }
+
+        public void ShowWarning(string message)
+        {
+            Messages.Add(message);
+        }
     }
 }

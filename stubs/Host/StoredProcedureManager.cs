@@ -46,6 +46,11 @@ namespace Stubs.Host
             return RunProcedure<T>(procedureName, parameters);
         }
 
+        public List<T> RunProcedure<T>(string procedureName, SqlParameter[] parameters, string tempTableName, List<int> ids, TempTableMode mode, bool dropAfter)
+        {
+            return RunProcedure<T>(procedureName, parameters, tempTableName, ids.ToArray(), mode, dropAfter);
+        }
+
         public void RunProcedure(string procedureName, params SqlParameter[] parameters)
         {
             Calls.Add(Tuple.Create(procedureName, parameters));

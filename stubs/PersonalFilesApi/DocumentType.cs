@@ -16,13 +16,21 @@ namespace PersonalFilesApi.BusinessModel
 
         public string ShortName { get; set; }
 
+        public string Description { get; set; }
+
         public Section Section { get; set; }
 
         public long? SectionId { get; set; }
 
         public bool IsActive { get; set; }
 
+        public bool? IsRequired { get; set; }
+
         public bool? Expires { get; set; }
+
+        public int? AfterDaysExpires { get; set; }
+
+        public bool? Sign { get; set; }
 
         public DocumentTypeDefinition DocumentTypeDefinition { get; set; }
     }

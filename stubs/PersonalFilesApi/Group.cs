@@ -15,5 +15,13 @@ namespace PersonalFilesApi.BusinessModel
         public string Name { get; set; }
 
         public int Number { get; set; }
+
+        public Guid? EmployeeId { get; set; }
+
+        public int? ExternalEmployeeId { get; set; }
+
+        public long? SectionId { get; set; }
+
+        public Section Section { get; set; }
     }
 }

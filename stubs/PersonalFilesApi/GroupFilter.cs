@@ -1,5 +1,7 @@
 // Stand-in for the client library of the personal-files (e-folder) document server, which is not
 // available here: only the members the modules use.
+using System.Collections.Generic;
+
 namespace PersonalFilesApi.BusinessModel.Filters
 {
     /// <summary>
@@ -8,5 +10,9 @@ namespace PersonalFilesApi.BusinessModel.Filters
     public class GroupFilter
     {
         public string Name { get; set; }
+
+        public List<int> EmployeeExternalId { get; set; }
+
+        public List<long> SectionIds { get; set; }
     }
 }

@@ -18,6 +18,6 @@ namespace PersonalFilesApi.BusinessModel
 
         public string Password { get; set; }
 
-        public bool IsActive { get; set; }
+        public bool? IsActive { get; set; }
     }
 }

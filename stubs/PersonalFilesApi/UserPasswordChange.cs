@@ -10,10 +10,14 @@ namespace PersonalFilesApi.BusinessModel
     /// </summary>
     public class UserPasswordChange
     {
+        public Guid? UserId { get; set; }
+
         public int? UserExternalId { get; set; }
 
         public string OldPassword { get; set; }
 
         public string NewPassword { get; set; }
+
+        public string NewPassword2 { get; set; }
     }
 }

@@ -119,7 +119,7 @@ namespace PersonalFilesApi.Client
         public User Authenticate(string login, string password)
         {
             var user = Users.Find(u => string.Equals(u.Login, login, StringComparison.OrdinalIgnoreCase));
-            return user != null && user.IsActive && CheckPassword(user.Id, password) ? user : null;
+            return user != null && user.IsActive != false && CheckPassword(user.Id, password) ? user : null;
         }
     }
 }

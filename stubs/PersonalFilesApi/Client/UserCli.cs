@@ -61,7 +61,7 @@ namespace PersonalFilesApi.Client
                     return Error<User>("Hasło jest wymagane");
                 }
                 stored = Server.AddUser(user.Login, user.Password, user.ExternalId);
-                stored.IsActive = user.IsActive;
+                stored.IsActive = user.IsActive ?? true;
             }
             else
             {
@@ -98,22 +98,22 @@ namespace PersonalFilesApi.Client
         }
 
         /// <summary>
-        /// Changes the password of the user with the external id, or of the logged-in user; the
-        /// old password must match.
+        /// Changes the password of the user with the id or external id, or of the logged-in user;
+        /// the old password must match and the new one be given twice.
         /// </summary>
         public ResponseMessageWithData<string> ChangePassword(UserPasswordChange change)
         {
             var login = Client.Token.GetTokenData(Client.Token.GetToken()).sub;
-            var user = change.UserExternalId.HasValue
-                ? Server.Users.FirstOrDefault(u => u.ExternalId == change.UserExternalId.Value)
+            var user = change.UserId.HasValue ? Server.Users.FirstOrDefault(u => u.Id == change.UserId.Value)
+                : change.UserExternalId.HasValue ? Server.Users.FirstOrDefault(u => u.ExternalId == change.UserExternalId.Value)
                 : Server.Users.FirstOrDefault(u => string.Equals(u.Login, login, StringComparison.OrdinalIgnoreCase));
             if (user == null || !Server.CheckPassword(user.Id, change.OldPassword))
             {
                 return Error<string>("Nieprawidłowe hasło");
             }
-            if (string.IsNullOrEmpty(change.NewPassword))
+            if (string.IsNullOrEmpty(change.NewPassword) || change.NewPassword != change.NewPassword2)
             {
-                return Error<string>("Hasło jest wymagane");
+                return Error<string>("Nowe hasła są puste lub różne");
             }
             Server.SetPassword(user.Id, change.NewPassword);
             return Ok(user.Login);

@@ -11,6 +11,14 @@ namespace Lorvomex.Common.Users
         public static Dictionary<int, IUser> Users { get; } = new Dictionary<int, IUser>();
 
         /// <summary>
+        /// A new query over the users.
+        /// </summary>
+        public static FUsersFilter Filter
+        {
+            get { return new FUsersFilter(); }
+        }
+
+        /// <summary>
         /// Gives the user with the id, or null when there is none.
         /// </summary>
         public static IResult GetUser(IIdentifier userId, out IUser user)

@@ -15,5 +15,9 @@ namespace PrilaDex.Common.Interfaces
             MessageType messageType, DevExpress.Mvvm.MessageResult defaultResult);
 
         void AddMessage(string message, MessageType messageType);
+
+        void ShowMessage(string message);
+
+        void ShowWarning(string message);
     }
 }

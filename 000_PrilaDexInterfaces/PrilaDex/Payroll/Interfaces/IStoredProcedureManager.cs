@@ -19,6 +19,8 @@ namespace PrilaDex.Payroll.Interfaces
         /// </summary>
         List<T> RunProcedure<T>(string procedureName, SqlParameter[] parameters, string tempTableName, int[] ids, TempTableMode mode, bool dropAfter);
 
+        List<T> RunProcedure<T>(string procedureName, SqlParameter[] parameters, string tempTableName, List<int> ids, TempTableMode mode, bool dropAfter);
+
         /// <summary>
         /// Runs a procedure that returns no rows.
         /// </summary>

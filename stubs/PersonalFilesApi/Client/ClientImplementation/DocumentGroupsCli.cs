@@ -11,7 +11,8 @@ using PersonalFilesApi.Client;
 namespace PersonalFilesApi.Client.ClientImplementation
 {
     /// <summary>
-    /// Groups of documents; a new group gets the next free number.
+    /// Groups of an employee's documents in a section; a new group gets the next number of its
+    /// employee and section.
     /// </summary>
     public class DocumentGroupsCli : CliBase
     {
@@ -22,7 +23,9 @@ namespace PersonalFilesApi.Client.ClientImplementation
 
         public ResponseMessageWithData<List<Group>> FindGroups(GroupFilter filter)
         {
-            return Ok(Server.Groups.Where(g => string.IsNullOrEmpty(filter?.Name) || (g.Name != null && g.Name.IndexOf(filter.Name, StringComparison.OrdinalIgnoreCase) >= 0)).ToList());
+            return Ok(Server.Groups.Where(g => (string.IsNullOrEmpty(filter?.Name) || (g.Name != null && g.Name.IndexOf(filter.Name, StringComparison.OrdinalIgnoreCase) >= 0))
+                && (filter?.EmployeeExternalId == null || filter.EmployeeExternalId.Count == 0 || (g.ExternalEmployeeId.HasValue && filter.EmployeeExternalId.Contains(g.ExternalEmployeeId.Value)))
+                && (filter?.SectionIds == null || filter.SectionIds.Count == 0 || (g.SectionId.HasValue && filter.SectionIds.Contains(g.SectionId.Value)))).ToList());
         }
 
         public ResponseMessageWithData<Group> AddUpdateDocumentGroup(Group group)
@@ -31,10 +34,14 @@ namespace PersonalFilesApi.Client.ClientImplementation
             {
                 return Error<Group>("Nazwa grupy jest wymagana");
             }
+            var employee = Server.Employees.FirstOrDefault(e => e.ExternalId == group.ExternalEmployeeId || e.Id == group.EmployeeId);
+            group.EmployeeId = employee?.Id ?? group.EmployeeId;
+            group.ExternalEmployeeId = employee?.ExternalId ?? group.ExternalEmployeeId;
             if (group.Id == 0)
             {
+                var same = Server.Groups.Where(g => g.ExternalEmployeeId == group.ExternalEmployeeId && g.SectionId == group.SectionId).ToList();
                 group.Id = Server.NextId();
-                group.Number = Server.Groups.Count == 0 ? 1 : Server.Groups.Max(g => g.Number) + 1;
+                group.Number = same.Count == 0 ? 1 : same.Max(g => g.Number) + 1;
             }
             Server.Groups.RemoveAll(g => g.Id == group.Id);
             Server.Groups.Add(group);

@@ -6,6 +6,7 @@ namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer.Messages
     public enum EntityMessageType
     {
         FilterDocuments,
-        AddDocument        
+        AddDocument,
+        FiltersUpdated
     }
 }

@@ -17,7 +17,7 @@ using PrilaDex.Payroll.PersonalFiles.ApplicationLayer.Services;
 using PrilaDex.Payroll.PersonalFiles.BusinessLayer;
 using PrilaDex.Payroll.PersonalFiles.BusinessLayer.Entities;
 using PrilaDex.Payroll.PersonalFiles.Interfaces;
-using PrilaDex.Payroll.PersonalFiles.Interfaces.Models;
+using PrilaDex.Payroll.Common.Interfaces.Raporty.MapRap;
 using Microsoft.Practices.ServiceLocation;
 using Microsoft.Practices.Unity;
 

@@ -12,6 +12,8 @@ namespace PrilaDex.Common.Styles.Generic.Services
 
         void ExpandAllRows();
 
+        void CollapseAllRows();
+
         void ExpandToNewItem(object item);
     }
 }
