@@ -5,7 +5,7 @@ using Microsoft.Practices.Unity;
 using PrilaDex.Common.Wpf;
 using PrilaDex.Payroll.Common.ApplicationLayer.PPK.Services.PluginManagement;
 using PrilaDex.Payroll.Interfaces;
-using Symfonia.Common.Defs.Tracing;
+using Lorvomex.Common.Defs.Tracing;
 using System.Linq;
 
 namespace PrilaDex.Payroll.Common.ApplicationLayer.PPK.Services

@@ -13,7 +13,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.PPK.Services
     using System.IO;
     using System.Xml;
     using System.Xml.Serialization;
-    using Symfonia.Common.Defs.Tracing;
+    using Lorvomex.Common.Defs.Tracing;
 
     /// <summary>
     /// Metody pomocnicze obliczania składek do wysłania do PPK.

@@ -3,9 +3,9 @@ using PrilaDex.Payroll.Common.BusinessLayer.PPK.Xml;
 using PrilaDex.Payroll.Common.Interfaces.PPK;
 using PrilaDex.Payroll.Common.Interfaces.PPK.Enums;
 using PrilaDex.Payroll.Interfaces.Business;
-using Symfonia.Common.Defs;
-using Symfonia.Common.Defs.Tracing;
-using Symfonia.Common.Users;
+using Lorvomex.Common.Defs;
+using Lorvomex.Common.Defs.Tracing;
+using Lorvomex.Common.Users;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -541,7 +541,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.PPK.Services
                             {
                                 // If the user lookup fails, the sent date is kept without the
                                 // login prefix instead of failing the row.
-                                Symfonia.Common.Users.FUsers.GetUser(new CIdentifier(item.ModifiedBy, Guid.Empty), out user);
+                                Lorvomex.Common.Users.FUsers.GetUser(new CIdentifier(item.ModifiedBy, Guid.Empty), out user);
                                 if (user != null)
                                 {
                                     participantInfo.DateOfSent = user.LoginName + ", " + participantInfo.DateOfSent;

@@ -10,7 +10,7 @@ using PrilaDex.Payroll.Interfaces.Business;
 using PrilaDex.Payroll.Interfaces.Cpp;
 using PrilaDex.Payroll.Interfaces.Enums;
 using PrilaDex.Users.Interfaces.Services;
-using Symfonia.Common.Defs.Tracing;
+using Lorvomex.Common.Defs.Tracing;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -13,7 +13,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
-using Symfonia.Common.Defs.Tracing;
+using Lorvomex.Common.Defs.Tracing;
 using PpkDocument = PrilaDex.Payroll.Common.BusinessLayer.PPK.Xml.PPK;
 
 namespace PrilaDex.Payroll.Common.ApplicationLayer.PPK.Services

@@ -8,7 +8,7 @@ using PrilaDex.Payroll.Common.BusinessLayer.PPK.DisplayObjects;
 using PrilaDex.Payroll.Common.Interfaces.PPK;
 using PrilaDex.Payroll.Common.Interfaces.PPK.Enums;
 using PrilaDex.Payroll.Interfaces.Business;
-using Symfonia.Common.Defs.Tracing;
+using Lorvomex.Common.Defs.Tracing;
 using Xml = PrilaDex.Payroll.Common.BusinessLayer.PPK.Xml;
 
 namespace PrilaDex.Payroll.Common.ApplicationLayer.PPK.Services
@@ -206,9 +206,9 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.PPK.Services
             // is not read on an empty result.
             if (lstData?.Count > 0)
             {
-                Symfonia.Common.Defs.DREnumerable<Symfonia.Common.StructTree.Struct.CElement> itemiStruct;
+                Lorvomex.Common.Defs.DREnumerable<Lorvomex.Common.StructTree.Struct.CElement> itemiStruct;
                 Guid gd = Guid.Parse("6B526DB8-CD63-4B07-83D6-EBFA487AFFCD");
-                Symfonia.Common.StructTree.Struct.FElements.GetElements(new Symfonia.Common.Defs.CIdentifier(gd), out itemiStruct);
+                Lorvomex.Common.StructTree.Struct.FElements.GetElements(new Lorvomex.Common.Defs.CIdentifier(gd), out itemiStruct);
                 var nipNameDict= new Dictionary<string, string>();
                 // Only active elements with an NIP attribute enter the map; the attribute name is
                 // matched ignoring case.

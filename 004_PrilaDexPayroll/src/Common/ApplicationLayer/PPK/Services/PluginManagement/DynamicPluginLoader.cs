@@ -10,7 +10,7 @@ using PrilaDex.Payroll.Managment.Windows.Attributes;
 using PrilaDex.Payroll.Managment.Windows.Plugins;
 using PrilaDex.Payroll.Managment.Windows.Services;
 using PrilaDex.Payroll.Managment.Windows.Services.PluginManagement;
-using Symfonia.Common.Defs.Tracing;
+using Lorvomex.Common.Defs.Tracing;
 
 namespace PrilaDex.Payroll.Common.ApplicationLayer.PPK.Services.PluginManagement
 {

@@ -1,0 +1,15 @@
+using System.Diagnostics;
+
+namespace Lorvomex.Common.Defs.Tracing
+{
+    /// <summary>
+    /// The program's trace log: entries go to the trace listeners as "kind source: message".
+    /// </summary>
+    public static class FTrace
+    {
+        public static void TraceEvent(SCTTraceEventType type, string source, string message)
+        {
+            Trace.WriteLine($"{type} {source}: {message}");
+        }
+    }
+}

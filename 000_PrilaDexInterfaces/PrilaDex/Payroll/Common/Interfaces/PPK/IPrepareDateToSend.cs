@@ -1,0 +1,23 @@
+using System;
+using System.Collections.Generic;
+
+namespace PrilaDex.Payroll.Common.Interfaces.PPK
+{
+    /// <summary>
+    /// Prepares the PPK document to be saved or sent.
+    /// </summary>
+    public interface IPrepareDateToSend
+    {
+        object RemoveEmptyContribution(object document);
+
+        object GetContributionDocument(int idDocument, out List<IContributionsToSendSummaryBase> listToDisplay, out DateTime? date);
+
+        List<int> GetEmployeesWithContribution(DateTime selectedMonth);
+
+        List<int> GetChangedDataPerson(bool apiMode = false);
+
+        List<int> GetEmployeesHiredOneMoreTime(DateTime selectedMonth);
+
+        void GetDenidedEmployeeInMonth(DateTime selectedMonth, out List<int> Denided, out List<int> Registered, List<IParticipantDeclarationPPK> participantDeclarationPPKs = null);
+    }
+}
