@@ -7,5 +7,13 @@ namespace PrilaDex.Payroll.Common.Interfaces.PPK
         DateTime ActiveDate { get; set; }
 
         int EmployeeId { get; set; }
+
+        bool Active { get; set; }
+
+        bool Denided { get; set; }
+
+        bool Fired { get; set; }
+
+        bool Registered { get; set; }
     }
 }

@@ -1,3 +1,5 @@
+using System;
+
 namespace PrilaDex.Payroll.Common.Interfaces.PPK
 {
     public interface IPpkContributionCorrectionAccount
@@ -9,5 +11,15 @@ namespace PrilaDex.Payroll.Common.Interfaces.PPK
         double WPL_Podst_Firma { get; set; }
 
         double WPL_Podst_Prac { get; set; }
+
+        int CorectionSent { get; set; }
+
+        DateTime DateCorrection { get; set; }
+
+        int EmployeeId { get; set; }
+
+        int IdCorrection { get; set; }
+
+        int IdOryginalContribution { get; set; }
     }
 }

@@ -14,7 +14,7 @@ namespace PrilaDex.Payroll.Common.Interfaces.PPK
 
         List<IPpkContributionCorrection> GetCorrectionsNotAccountedWithRestValue(DateTime date);
 
-        List<IPpkContributionCorrection> GetCorrectionsSentOnDate(DateTime date);
+        List<IPpkContributionCorrectionSent> GetCorrectionsSentOnDate(DateTime date);
 
         void UpdateCorrectionAccountState(List<int> ids);
     }

@@ -5,7 +5,7 @@ namespace PrilaDex.Payroll.Common.Interfaces.PPK
     /// </summary>
     public interface IPpkContributionTransferRepository
     {
-        int AddContributionTransfer(int month, int year, string transferId, double amount);
+        int AddContributionTransfer(int month, int year, string transferId, double amount, int documentId = 0);
 
         void UpdateDocumentId(int contributionsTransferId, int documentId);
     }

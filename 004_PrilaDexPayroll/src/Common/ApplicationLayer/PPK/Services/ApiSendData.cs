@@ -972,7 +972,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.PPK.Services
                                 // errorMessage is shared by all transfers through ref, so each
                                 // failing transfer appends whatever text its own Validate left
                                 // there.
-                                if (transferItem.Validate(ref errorMessage))
+                                if (transferItem.Validate(out errorMessage))
                                 {
                                     transferList.Add(transferItem);
                                 }

@@ -10,5 +10,10 @@ namespace PrilaDex.Payroll.Common.Interfaces.PPK.Models
         public string FailingValue { get; set; }
 
         public string Message { get; set; }
+
+        /// <summary>
+        /// The employee (ID_KIP) the error is about, when the institution names one.
+        /// </summary>
+        public int EmployeeNumberKIP { get; set; }
     }
 }

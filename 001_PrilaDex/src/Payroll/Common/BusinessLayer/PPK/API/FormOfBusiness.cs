@@ -8,7 +8,8 @@ namespace PrilaDex.Payroll.Common.BusinessLayer.PPK.API
     {
         NoConfirmation,
         StandardFrequency,
-        IndividualFrequency
+        IndividualFrequency,
+        Mandatory
     };
 
     /// <summary>
