@@ -1,3 +1,4 @@
+using System;
 using PrilaDex.Payroll.Common.Interfaces.PPK.Enums;
 
 namespace PrilaDex.Payroll.Common.Interfaces.PPK
