@@ -58,7 +58,7 @@ namespace PrilaDex.Payroll.Common.ViewLayer.PPK.Controls
             // generated property-change notifications and commands. It is created once per
             // control, so a control instance always shows the single document given by
             // idDokumentu.
-            DataContext = ViewModelSource.Create(() => new GenerateHistoricalPaymentsViewModel(idDokumentu, prepareDataToSend, storedProcedureManager, loginService, employeeMgr, cppEmployeeMgr, hrMgr, eventMgr, ppkParticipantRepository, ppkContributionTransferRepository, ppkRecivedDataRepository, iSettingsSafe, settingsService, apiPluginService, apiMode, commonLayoutSettingsRepository));
+            DataContext = ViewModelSource.Create(() => new GenerateHistoricalPaymentsViewModel(idDokumentu, prepareDataToSend, storedProcedureManager, loginService, employeeMgr, cppEmployeeMgr, hrMgr, eventMgr, ppkParticipantRepository, ppkContributionTransferRepository, ppkRecivedDataRepository, iSettingsSafe, settingsService, apiPluginService, apiMode));
         }
 
         #region IHasControlParams

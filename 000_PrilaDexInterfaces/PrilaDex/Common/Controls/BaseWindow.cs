@@ -1,0 +1,11 @@
+using System.Windows;
+
+namespace PrilaDex.Common.Controls
+{
+    /// <summary>
+    /// The window the program opens its WPF views in.
+    /// </summary>
+    public class BaseWindow : Window
+    {
+    }
+}
