@@ -10,6 +10,7 @@ using PrilaDex.FK.Api.Interfaces.Repositories;
 using PrilaDex.FK.ManagedExtensions.Interfaces;
 using PrilaDex.Navigation.Interfaces;
 using PrilaDex.OnlineLicencing.Interfaces;
+using PrilaDex.Payroll.Common.Interfaces.PPK;
 using PrilaDex.Payroll.Interfaces;
 using PrilaDex.Users.Interfaces.Services;
 
@@ -37,6 +38,12 @@ namespace Stubs.Host
             container.RegisterInstance<ICurrencyRateRepository>(currencyRates);
             container.RegisterInstance<IDynamicCurrencyRateRepository>(currencyRates);
             container.RegisterInstance<ISageConnectStateProvider>(new SageConnectStateProvider());
+            container.RegisterInstance<IFunctionActivator>(new FunctionActivator());
+            container.RegisterInstance<IPpkParticipantRepository>(new PpkParticipantRepository());
+            container.RegisterInstance<IPpkContributionRepository>(new PpkContributionRepository());
+            container.RegisterInstance<IPpkFileRepository>(new PpkFileRepository());
+            container.RegisterInstance<IPpkSettingRepository>(new PpkSettingRepository());
+            container.RegisterInstance<IPpkRecivedDataRepository>(new PpkRecivedDataRepository());
         }
 
         /// <summary>
