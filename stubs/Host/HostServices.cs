@@ -12,6 +12,8 @@ using PrilaDex.Navigation.Interfaces;
 using PrilaDex.OnlineLicencing.Interfaces;
 using PrilaDex.Payroll.Common.Interfaces.PPK;
 using PrilaDex.Payroll.Interfaces;
+using PrilaDex.Payroll.Interfaces.Business;
+using PrilaDex.Payroll.Interfaces.Cpp;
 using PrilaDex.Users.Interfaces.Services;
 
 namespace Stubs.Host
@@ -31,7 +33,7 @@ namespace Stubs.Host
             container.RegisterInstance<ISettingsService>(new SettingsService());
             container.RegisterInstance<IStoredProcedureManager>(new StoredProcedureManager());
             container.RegisterInstance<IStatusItemsRegistry>(new StatusItemsRegistry());
-            container.RegisterInstance<IShowMessage>(new ShowMessage());
+            container.RegisterInstance<IShowMessage>(new MessageService());
             container.RegisterInstance<IDateProvider>(new DateProvider());
             container.RegisterInstance<ICurrencyRepository>(new CurrencyRepository());
             var currencyRates = new CurrencyRateRepository();
@@ -44,6 +46,11 @@ namespace Stubs.Host
             container.RegisterInstance<IPpkFileRepository>(new PpkFileRepository());
             container.RegisterInstance<IPpkSettingRepository>(new PpkSettingRepository());
             container.RegisterInstance<IPpkRecivedDataRepository>(new PpkRecivedDataRepository());
+            container.RegisterInstance<IMainFrame>(new MainFrame());
+            container.RegisterInstance<IEmployeeMgr>(new EmployeeMgr());
+            container.RegisterInstance<ICppEmployeeMgr>(new CppEmployeeMgr());
+            container.RegisterInstance<IPeriodMgr>(new PeriodMgr());
+            container.RegisterInstance<IReportMgr>(new ReportMgr());
         }
 
         /// <summary>
@@ -51,7 +58,7 @@ namespace Stubs.Host
         /// </summary>
         public static void RegisterMessageBoxes(IUnityContainer container)
         {
-            container.RegisterInstance<ISageMessageBoxService>(new SageMessageBoxService());
+            container.RegisterInstance<ISageMessageBoxService>(new MessageBoxService());
         }
     }
 }
