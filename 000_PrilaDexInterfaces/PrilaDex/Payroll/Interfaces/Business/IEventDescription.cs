@@ -1,0 +1,10 @@
+namespace PrilaDex.Payroll.Interfaces.Business
+{
+    /// <summary>
+    /// An event added to an employee's calendar.
+    /// </summary>
+    public interface IEventDescription
+    {
+        int IdInst { get; }
+    }
+}

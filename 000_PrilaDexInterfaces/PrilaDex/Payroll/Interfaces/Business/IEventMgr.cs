@@ -1,0 +1,15 @@
+using System;
+
+namespace PrilaDex.Payroll.Interfaces.Business
+{
+    /// <summary>
+    /// The native program's calendar events of employees.
+    /// </summary>
+    public interface IEventMgr
+    {
+        /// <summary>
+        /// Adds an event of the definition to the employee's calendar; gives its IEventDescription.
+        /// </summary>
+        object AddEvent(int empId, int eventDefinitionId, DateTime dateFrom, DateTime dateTo, object eventData);
+    }
+}
