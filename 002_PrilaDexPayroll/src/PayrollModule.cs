@@ -2,7 +2,10 @@ using System;
 using Microsoft.Practices.Prism.Modularity;
 using Microsoft.Practices.Unity;
 using PrilaDex.Common.Application;
+using PrilaDex.Payroll.Common.ApplicationLayer.PPK;
+using PrilaDex.Payroll.Common.ApplicationLayer.PPK.Services;
 using PrilaDex.Payroll.Common.Interfaces.PPK;
+using PrilaDex.Payroll.Common.ViewLayer.PPK.Services;
 using PrilaDex.Payroll.EvlaRix.Interfaces;
 using PrilaDex.Payroll.eZLA.Interfaces;
 using PrilaDex.Payroll.Reminders.Interfaces;
@@ -40,6 +43,13 @@ namespace PrilaDex.Payroll.Common.ViewLayer
         /// </summary>
         private void RegisterTypes()
         {
+            container.RegisterType<ApiPluginService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IPpkSettingsService, PpkSettingsService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IPrepareDateToSend, PrepareDateToSend>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IRefundToDisplay, RefundToDisplay>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IPPKService, PPKService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IPPKUIService, PPKUIService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IPpkLoader, PpkLoader>(new ContainerControlledLifetimeManager());
         }
 
         /// <summary>

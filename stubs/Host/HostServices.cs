@@ -46,6 +46,9 @@ namespace Stubs.Host
             container.RegisterInstance<IPpkFileRepository>(new PpkFileRepository());
             container.RegisterInstance<IPpkSettingRepository>(new PpkSettingRepository());
             container.RegisterInstance<IPpkRecivedDataRepository>(new PpkRecivedDataRepository());
+            container.RegisterInstance<IConversionDatabase>(new ConversionDatabase());
+            container.RegisterInstance<IHRMgr>(new HRMgr());
+            container.RegisterInstance<IEventMgr>(new EventMgr());
             container.RegisterInstance<IMainFrame>(new MainFrame());
             container.RegisterInstance<IEmployeeMgr>(new EmployeeMgr());
             container.RegisterInstance<ICppEmployeeMgr>(new CppEmployeeMgr());
