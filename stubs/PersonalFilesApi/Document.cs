@@ -38,7 +38,11 @@ namespace PersonalFilesApi.BusinessModel
 
         public DateTime? ExpiryDate { get; set; }
 
+        public DateTime? CreateDate { get; set; }
+
         public DateTime? UpdateDate { get; set; }
+
+        public string Number { get; set; }
 
         public string Description { get; set; }
 

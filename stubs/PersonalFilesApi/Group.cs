@@ -16,6 +16,8 @@ namespace PersonalFilesApi.BusinessModel
 
         public int Number { get; set; }
 
+        public DateTime? CreateDate { get; set; }
+
         public Guid? EmployeeId { get; set; }
 
         public int? ExternalEmployeeId { get; set; }

@@ -55,6 +55,7 @@ namespace PersonalFilesApi.Client
             var stored = Copy(document);
             stored.EmployeeId = employee.Id;
             stored.ExternalEmployeeId = employee.ExternalId;
+            stored.CreateDate = Server.Documents.FirstOrDefault(d => d.Id == stored.Id)?.CreateDate ?? DateTime.Now;
             stored.UpdateDate = DateTime.Now;
             stored.DocumentFiles = null;
             if (document.DocumentFiles != null)
@@ -125,7 +126,9 @@ namespace PersonalFilesApi.Client
                 ExternalEmployeeId = d.ExternalEmployeeId,
                 IssueDate = d.IssueDate,
                 ExpiryDate = d.ExpiryDate,
+                CreateDate = d.CreateDate,
                 UpdateDate = d.UpdateDate,
+                Number = d.Number,
                 Description = d.Description,
                 IsActive = d.IsActive,
             };

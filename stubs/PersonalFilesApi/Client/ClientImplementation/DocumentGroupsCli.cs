@@ -41,6 +41,7 @@ namespace PersonalFilesApi.Client.ClientImplementation
             {
                 var same = Server.Groups.Where(g => g.ExternalEmployeeId == group.ExternalEmployeeId && g.SectionId == group.SectionId).ToList();
                 group.Id = Server.NextId();
+                group.CreateDate = DateTime.Now;
                 group.Number = same.Count == 0 ? 1 : same.Max(g => g.Number) + 1;
             }
             Server.Groups.RemoveAll(g => g.Id == group.Id);

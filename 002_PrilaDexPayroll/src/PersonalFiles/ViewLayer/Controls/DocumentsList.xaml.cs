@@ -159,8 +159,8 @@ namespace PrilaDex.Payroll.PersonalFiles.ViewLayer.Controls
         {
             try
             {
-                PersonalFilesApi.Group group = null;
-                PersonalFilesApi.Employee employee = null;
+                PersonalFilesApi::Group group = null;
+                PersonalFilesApi::Employee employee = null;
                 ContentControl element = sender as ContentControl;
                 DocumentExtended document = null;
                 int selectedLevel = -1;

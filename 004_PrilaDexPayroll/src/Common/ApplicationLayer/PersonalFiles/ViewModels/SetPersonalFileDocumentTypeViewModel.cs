@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using PersonalFilesApi.BusinessModel;
 using PrilaDex.Payroll.PersonalFiles.ApplicationLayer.Cache;
@@ -14,11 +13,8 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.PersonalFiles.ViewModels
     {
         public SetPersonalFileDocumentTypeViewModel(IUnityContainer container, string eteczkaDocumentShortName)
         {
-            Types = DocumentTypesCache.Get(container);
-            SelectedType = Types.FirstOrDefault(t => t.ShortName == eteczkaDocumentShortName);
+            SelectedType = DocumentTypesCache.Get(container).FirstOrDefault(t => t.ShortName == eteczkaDocumentShortName);
         }
-
-        public virtual List<DocumentType> Types { get; set; }
 
         public virtual DocumentType SelectedType { get; set; }
     }
