@@ -8,6 +8,11 @@ using PrilaDex.Payroll.Common.Interfaces.PPK;
 using PrilaDex.Payroll.Common.ViewLayer.PPK.Services;
 using PrilaDex.Payroll.EvlaRix.Interfaces;
 using PrilaDex.Payroll.eZLA.Interfaces;
+using PrilaDex.Payroll.Notifications.Interfaces;
+using PrilaDex.Payroll.PersonalFiles.ApplicationLayer;
+using PrilaDex.Payroll.PersonalFiles.Interfaces;
+using PrilaDex.Payroll.PersonalFiles.LocalDatabase.Repository;
+using PrilaDex.Payroll.PersonalFiles.ViewLayer.Services;
 using PrilaDex.Payroll.Reminders.Interfaces;
 
 namespace PrilaDex.Payroll.Common.ViewLayer
@@ -50,6 +55,26 @@ namespace PrilaDex.Payroll.Common.ViewLayer
             container.RegisterType<IPPKService, PPKService>(new ContainerControlledLifetimeManager());
             container.RegisterType<IPPKUIService, PPKUIService>(new ContainerControlledLifetimeManager());
             container.RegisterType<IPpkLoader, PpkLoader>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IPersonalFilesRepository, PersonalFilesRepository>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IUserSettingSynchronization, UserSettingSynchronization>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IPersonalFilesSettings, PersonalFilesSettings>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IConnectionManager, ConnectionManager>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IDocumentManager, DocumentManager>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IDocumentTypeManager, DocumentTypeManager>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IDocumentStatusManager, DocumentStatusManager>(new ContainerControlledLifetimeManager());
+            container.RegisterType<ILocalizationManager, LocalizationManager>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IDocumentGroups, DocumentGroups>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IUserManager, UserManager>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IUserPermissionPersonalFiles, UserPermissionPersonalFiles>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IUserPerEmployeePermission, UserPerEmployeePermission>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IEmployeeManager, EmployeeManager>(new ContainerControlledLifetimeManager());
+            container.RegisterType<ICompanyManager, CompanyManager>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IReportManager, ReportManager>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IEmployeeMetaData, EmployeeMetaData>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IDocumentsUIService, DocumentsUIService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IDocumentsTypeUIService, DocumentsTypeUIService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IUserPersonalFilesUIService, UserPersonalFilesUIService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<INotificationPlugin, PersonalFilesSettingsNotificationPlugin>("PersonalFilesSettings", new ContainerControlledLifetimeManager());
         }
 
         /// <summary>
@@ -58,7 +83,7 @@ namespace PrilaDex.Payroll.Common.ViewLayer
         /// </summary>
         private void CreateLoaders()
         {
-            foreach (var loaderType in new[] { typeof(IEzlaLoader), typeof(IRemindersLoader), typeof(IHRsysLoader), typeof(IPpkLoader) })
+            foreach (var loaderType in new[] { typeof(IEzlaLoader), typeof(IRemindersLoader), typeof(IHRsysLoader), typeof(IPpkLoader), typeof(IConnectionManager) })
             {
                 if (container.IsRegistered(loaderType))
                 {

@@ -1,6 +1,9 @@
 // Stands in for the shell's start-up: it registers the shell's services (the stand-ins of this
 // folder) in the container, one instance each, before the modules are initialized.
+using Microsoft.Practices.Prism.Events;
 using PrilaDex.Administration.Interfaces;
+using PrilaDex.CMNLibs.Interfaces;
+using PrilaDex.Common.Interfaces.Cryptography;
 using PrilaDex.App.Interfaces;
 using PrilaDex.Common.Interfaces;
 using PrilaDex.Common.Styles.Generic.Services;
@@ -14,6 +17,7 @@ using PrilaDex.Payroll.Common.Interfaces.PPK;
 using PrilaDex.Payroll.Interfaces;
 using PrilaDex.Payroll.Interfaces.Business;
 using PrilaDex.Payroll.Interfaces.Cpp;
+using PrilaDex.Users.Interfaces.Repositories;
 using PrilaDex.Users.Interfaces.Services;
 
 namespace Stubs.Host
@@ -54,6 +58,12 @@ namespace Stubs.Host
             container.RegisterInstance<ICppEmployeeMgr>(new CppEmployeeMgr());
             container.RegisterInstance<IPeriodMgr>(new PeriodMgr());
             container.RegisterInstance<IReportMgr>(new ReportMgr());
+            container.RegisterInstance<IEventAggregator>(new EventAggregator());
+            container.RegisterInstance<ISessionData>(new SessionData());
+            container.RegisterInstance<ICMNLibsRunParams>(new CMNLibsRunParams());
+            container.RegisterInstance<IExceptionHandler>(new ExceptionHandler());
+            container.RegisterInstance<IUsersRepository>(new UsersRepository());
+            container.RegisterInstance<ISymmetricCryptographyService>(new SymmetricCryptographyService());
         }
 
         /// <summary>
