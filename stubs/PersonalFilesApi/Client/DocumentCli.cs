@@ -12,6 +12,7 @@ namespace PersonalFilesApi.Client
     /// <summary>
     /// Documents. The server keeps its own copies and answers with copies that carry ids (and
     /// the group); types, states and places are filled in by the caller from its dictionaries.
+    /// A document with a new group (Id 0) creates it in the document's employee and section.
     /// </summary>
     public class DocumentCli : CliBase
     {
@@ -51,6 +52,17 @@ namespace PersonalFilesApi.Client
             if (document.Id == Guid.Empty)
             {
                 document.Id = Guid.NewGuid();
+            }
+            if (document.Group != null && document.Group.Id == 0)
+            {
+                document.Group.ExternalEmployeeId = employee.ExternalId;
+                document.Group.SectionId = Server.DocumentTypes.First(t => t.Id == document.DocumentTypeId).SectionId;
+                var group = new ClientImplementation.DocumentGroupsCli(Client).AddUpdateDocumentGroup(document.Group);
+                if (!group.Success)
+                {
+                    return Error<Document>(group.ErrorMsg);
+                }
+                document.GroupId = group.Data.Id;
             }
             var stored = Copy(document);
             stored.EmployeeId = employee.Id;
