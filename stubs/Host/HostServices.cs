@@ -2,21 +2,21 @@
 // folder) in the container, one instance each, before the modules are initialized.
 using Microsoft.Practices.Prism.Events;
 using PrilaDex.Administration.Interfaces;
+using PrilaDex.App.Interfaces;
 using PrilaDex.CMNLibs.Interfaces;
 using PrilaDex.Common.Interfaces.Cryptography;
-using PrilaDex.App.Interfaces;
 using PrilaDex.Common.Interfaces;
 using PrilaDex.Common.Styles.Generic.Services;
 using PrilaDex.Company.Interfaces.Services;
-using PrilaDex.FK.Api.Interfaces;
 using PrilaDex.FK.Api.Interfaces.Repositories;
+using PrilaDex.FK.Api.Interfaces;
 using PrilaDex.FK.ManagedExtensions.Interfaces;
 using PrilaDex.Navigation.Interfaces;
 using PrilaDex.OnlineLicencing.Interfaces;
 using PrilaDex.Payroll.Common.Interfaces.PPK;
-using PrilaDex.Payroll.Interfaces;
 using PrilaDex.Payroll.Interfaces.Business;
 using PrilaDex.Payroll.Interfaces.Cpp;
+using PrilaDex.Payroll.Interfaces;
 using PrilaDex.Users.Interfaces.Repositories;
 using PrilaDex.Users.Interfaces.Services;
 
@@ -43,7 +43,15 @@ namespace Stubs.Host
             var currencyRates = new CurrencyRateRepository();
             container.RegisterInstance<ICurrencyRateRepository>(currencyRates);
             container.RegisterInstance<IDynamicCurrencyRateRepository>(currencyRates);
-            container.RegisterInstance<ISageConnectStateProvider>(new SageConnectStateProvider());
+            container.RegisterInstance<ISageConnectStateProvider>(new ConnectStateProvider());
+            container.RegisterInstance<ICompanyStateProvider>(new CompanyStateProvider());
+            container.RegisterInstance<IFkNavigator>(new FkNavigator());
+            container.RegisterInstance<ICMNLibsRunParams>(new CMNLibsRunParams());
+            container.RegisterInstance<IMainFrame>(new MainFrame());
+            container.RegisterInstance<IEmployeeMgr>(new EmployeeMgr());
+            container.RegisterInstance<ICppEmployeeMgr>(new CppEmployeeMgr());
+            container.RegisterInstance<IPeriodMgr>(new PeriodMgr());
+            container.RegisterInstance<IReportMgr>(new ReportMgr());
             container.RegisterInstance<IFunctionActivator>(new FunctionActivator());
             container.RegisterInstance<IPpkParticipantRepository>(new PpkParticipantRepository());
             container.RegisterInstance<IPpkContributionRepository>(new PpkContributionRepository());
@@ -53,14 +61,8 @@ namespace Stubs.Host
             container.RegisterInstance<IConversionDatabase>(new ConversionDatabase());
             container.RegisterInstance<IHRMgr>(new HRMgr());
             container.RegisterInstance<IEventMgr>(new EventMgr());
-            container.RegisterInstance<IMainFrame>(new MainFrame());
-            container.RegisterInstance<IEmployeeMgr>(new EmployeeMgr());
-            container.RegisterInstance<ICppEmployeeMgr>(new CppEmployeeMgr());
-            container.RegisterInstance<IPeriodMgr>(new PeriodMgr());
-            container.RegisterInstance<IReportMgr>(new ReportMgr());
             container.RegisterInstance<IEventAggregator>(new EventAggregator());
             container.RegisterInstance<ISessionData>(new SessionData());
-            container.RegisterInstance<ICMNLibsRunParams>(new CMNLibsRunParams());
             container.RegisterInstance<IExceptionHandler>(new ExceptionHandler());
             container.RegisterInstance<IUsersRepository>(new UsersRepository());
             container.RegisterInstance<ISymmetricCryptographyService>(new SymmetricCryptographyService());
