@@ -71,6 +71,7 @@ namespace PrilaDex.Payroll.Common.ViewLayer
             container.RegisterType<ICompanyManager, CompanyManager>(new ContainerControlledLifetimeManager());
             container.RegisterType<IReportManager, ReportManager>(new ContainerControlledLifetimeManager());
             container.RegisterType<IEmployeeMetaData, EmployeeMetaData>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IPersonalFilesUIService, PersonalFilesUIService>(new ContainerControlledLifetimeManager());
             container.RegisterType<IDocumentsUIService, DocumentsUIService>(new ContainerControlledLifetimeManager());
             container.RegisterType<IDocumentsTypeUIService, DocumentsTypeUIService>(new ContainerControlledLifetimeManager());
             container.RegisterType<IUserPersonalFilesUIService, UserPersonalFilesUIService>(new ContainerControlledLifetimeManager());

@@ -66,6 +66,7 @@ namespace Stubs.Host
             container.RegisterInstance<IExceptionHandler>(new ExceptionHandler());
             container.RegisterInstance<IUsersRepository>(new UsersRepository());
             container.RegisterInstance<ISymmetricCryptographyService>(new SymmetricCryptographyService());
+            container.RegisterInstance<IAddCompanyConfiguration>(new AddCompanyConfiguration());
         }
 
         /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Reflection;
@@ -7,12 +8,18 @@ namespace PrilaDex.Common.Styles.Generic.Validations
 {
     /// <summary>
     /// Marks a property validated by its view model, which puts the error text of property X in
-    /// its property XError (empty when valid).
+    /// its property XError (empty when valid); as a validation attribute it reports that text.
     /// </summary>
     [AttributeUsage(AttributeTargets.Property)]
-    public class ValidationByPropertyAttribute : Attribute
+    public class ValidationByPropertyAttribute : ValidationAttribute
     {
         private const string ErrorSuffix = "Error";
+
+        protected override ValidationResult IsValid(object value, ValidationContext validationContext)
+        {
+            var error = validationContext.ObjectInstance?.GetType().GetProperty(validationContext.MemberName + ErrorSuffix)?.GetValue(validationContext.ObjectInstance) as string;
+            return string.IsNullOrEmpty(error) ? ValidationResult.Success : new ValidationResult(error);
+        }
 
         /// <summary>
         /// Puts the error text of the property in its error property.

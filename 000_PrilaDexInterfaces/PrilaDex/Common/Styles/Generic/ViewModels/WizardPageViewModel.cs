@@ -1,0 +1,111 @@
+using System;
+using DevExpress.Mvvm.POCO;
+using PrilaDex.Common.Styles.Generic.Services;
+
+namespace PrilaDex.Common.Styles.Generic.ViewModels
+{
+    /// <summary>
+    /// A page of a wizard: whether it shows, whether the user may go on, and the work done when
+    /// he does (NextBackgroundOperation).
+    /// </summary>
+    public abstract class WizardPageViewModel
+    {
+        protected WizardPageViewModel(ISageMessageBoxService sageMessageBoxService, bool isVisible = true)
+        {
+            SageMessageBoxService = sageMessageBoxService;
+            IsVisible = isVisible;
+            BackButtonVisibility = true;
+        }
+
+        protected ISageMessageBoxService SageMessageBoxService { get; private set; }
+
+        public WizardViewModel Wizard { get; internal set; }
+
+        public virtual bool IsVisible { get; set; }
+
+        public virtual bool IsFirstVisiblePage { get; set; }
+
+        public virtual string TitleString { get; set; }
+
+        public virtual string Title => TitleString;
+
+        public virtual string NextButtonText { get; set; }
+
+        public virtual bool BackButtonVisibility { get; set; }
+
+        public virtual bool? CanClose => true;
+
+        public virtual bool CanGoBack => true;
+
+        public virtual bool CanGoNext => true;
+
+        public virtual bool CanCancel => true;
+
+        /// <summary>
+        /// Called when the user goes on; false keeps him on the page.
+        /// </summary>
+        public virtual bool DoGoNext()
+        {
+            return true;
+        }
+
+        public void GoToNextPage()
+        {
+            Wizard?.GoToNextPage();
+        }
+
+        /// <summary>
+        /// Runs the page's work before the next page (NextBackgroundOperation); false keeps the
+        /// user on the page.
+        /// </summary>
+        public bool RunNextOperation()
+        {
+            Func<bool> operation = null;
+            string message = null;
+            NextBackgroundOperation(ref operation, ref message);
+            return operation == null || operation();
+        }
+
+        internal void InitializePage()
+        {
+            Initialize();
+        }
+
+        protected virtual void Initialize()
+        {
+        }
+
+        protected virtual void NextBackgroundOperation(ref Func<bool> func, ref string msg)
+        {
+        }
+
+        protected void UpdatePagesVisibility(object data)
+        {
+            Wizard?.UpdatePagesVisibility(data);
+        }
+
+        protected void SetHeaderTitle(string title)
+        {
+            if (Wizard != null)
+            {
+                Wizard.Title = title;
+            }
+        }
+
+        protected void SetConfirmCloseText(string text)
+        {
+            if (Wizard != null)
+            {
+                Wizard.ConfirmCloseText = text;
+            }
+        }
+
+        /// <summary>
+        /// Shows the page's errors again (its views re-read every property).
+        /// </summary>
+        protected void Validate()
+        {
+            this.RaisePropertiesChanged();
+        }
+    }
+}
