@@ -229,6 +229,57 @@ namespace PrilaDex.Tests.PersonalFiles
             Assert.False(groups.RemoveGroup(saved));
         }
 
+        [Fact]
+        public void AdministratorGivesAPayrollUserAnAccount()
+        {
+            var account = container.Resolve<IUserManager>().AddUpdateUser(9, "Anna");
+
+            var mapping = container.Resolve<IUserSettingSynchronization>().GetMapingDataForUser(9);
+            Assert.Equal(account.Id, mapping.IdPersonalFiles);
+            Assert.True(mapping.IsFirst);
+            Assert.True(container.Resolve<IConnectionManager>().TestConnection(out _, url, "anna", mapping.PasswordPersonalFiles.ConvertToUnsecureString(), FirmId));
+        }
+
+        [Fact]
+        public void OnlyAnAdministratorGivesAccounts()
+        {
+            server.Permissions.Single().Permission = "ReadWrite";
+
+            var error = Assert.Throws<Exception>(() => container.Resolve<IUserManager>().AddUpdateUser(9, "Anna"));
+
+            Assert.Equal("Użytkownik nie posiada praw administracyjnych e-Teczki", error.Message);
+            Assert.Single(server.Users);
+        }
+
+        [Fact]
+        public void AnonymizedEmployeeLosesHisDocumentsAndData()
+        {
+            var employee = Employee(24);
+            Assert.True(container.Resolve<IDocumentManager>().SendDocument(employee, null, null, 10, null));
+            Assert.Single(server.Documents);
+
+            Assert.True(container.Resolve<IEmployeeManager>().AnonymizeEmployee(24));
+
+            var stored = server.Employees.Single();
+            Assert.Empty(server.Documents);
+            Assert.Equal("Jxx Nxx", stored.Name + " " + stored.SurName);
+            Assert.Null(stored.PESEL);
+            Assert.False(stored.IsActive);
+        }
+
+        [Fact]
+        public void DocumentMovedToANewGroupCreatesTheGroupFirst()
+        {
+            var documents = container.Resolve<IDocumentManager>();
+            var document = documents.SendAndReturnDocument(Employee(25), null, null, null, 11, null);
+            document.Group = new Group { Name = "Aneksy", ExternalEmployeeId = 25, SectionId = 2 };
+
+            Assert.True(documents.UpdateDocument(document));
+
+            Assert.Equal(server.Groups.Single().Id, server.Documents.Single().GroupId);
+            Assert.Equal(server.Groups.Single().Id, document.GroupId);
+        }
+
         private class Session : ISession
         {
             public int SessionId => 5;
