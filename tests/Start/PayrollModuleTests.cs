@@ -93,7 +93,9 @@ namespace PrilaDex.Tests.Start
         {
             for (var e = ex; e != null; e = e.InnerException)
             {
-                if (e.Message.Contains("PresentationFramework") || e.Message.Contains("PresentationCore") || e.Message.Contains("WindowsBase"))
+                // Mono cannot load a class whose virtual (or interface) methods name WPF types.
+                if (e.Message.Contains("PresentationFramework") || e.Message.Contains("PresentationCore") || e.Message.Contains("WindowsBase")
+                    || (e is TypeLoadException && e.Message.Contains("signature of a virtual method")))
                 {
                     return true;
                 }
