@@ -9,7 +9,7 @@ namespace PrilaDex.Tests.PPK
     /// service, so it is never authorized.
     /// </summary>
     [PPKPlugin(Id, "Instytucja testowa")]
-    public class TestPpkPlugin : PPKApiPlugin
+    internal class TestPpkPlugin : PPKApiPlugin
     {
         public const string Id = "0E4A5C1B-7D3F-4B2A-9C61-2F8D3E5A7B90";
 
