@@ -1,0 +1,147 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Xml.Serialization;
+using DevExpress.Mvvm;
+using DevExpress.Mvvm.POCO;
+using PrilaDex.Common.Styles.Generic.Services;
+using PrilaDex.Payroll.BusinessLayer;
+using PrilaDex.Payroll.Common.ApplicationLayer.PPK.Services;
+using PrilaDex.Payroll.Common.ApplicationLayer.PPK.ViewModels;
+using PrilaDex.Payroll.Common.BusinessLayer.PPK.Entities;
+using PrilaDex.Payroll.Common.BusinessLayer.PPK.Xml;
+using PrilaDex.Payroll.Common.Interfaces.PPK;
+using PrilaDex.Payroll.Common.Interfaces.PPK.Enums;
+using PrilaDex.Payroll.Interfaces.Business;
+using PrilaDex.Payroll.Interfaces.Cpp;
+using PrilaDex.Users.Interfaces.Services;
+using Stubs.Host;
+using Xunit;
+using PpkDocument = PrilaDex.Payroll.Common.BusinessLayer.PPK.Xml.PPK;
+
+namespace PrilaDex.Tests.PPK
+{
+    public class PpkDocumentTests
+    {
+        private readonly PpkHost host = new PpkHost();
+        private readonly List<string> messages = new List<string>();
+
+        private static string Xml(PpkDocument document)
+        {
+            var writer = new StringWriter();
+            new XmlSerializer(typeof(PpkDocument)).Serialize(writer, document);
+            return writer.ToString();
+        }
+
+        private static UCZESTNIK Participant(string id, double employeeBasic)
+        {
+            return new UCZESTNIK { ID_KADRY = id, IMIE = "Anna", NAZWISKO = "Nowak", OBYW = "PL", NR_PESEL = "90010112345", SKLADKA = new SKLADKA { UCZ_WAR_POD = employeeBasic } };
+        }
+
+        private PrepareDateToSend Prepare()
+        {
+            return new PrepareDateToSend(host.Sql, host.Get<IPpkParticipantRepository>(), host.Get<IPpkRecivedDataRepository>(), host.Get<IPpkFileRepository>(),
+                host.Get<IPpkContributionRepository>(), null, null, host.Settings, host.SettingsService, null, null, null,
+                host.Get<ILoginService>(), host.Get<IEmployeeMgr>(), host.Get<ICppEmployeeMgr>(), host.Hr, host.Get<IEventMgr>(), host.ApiPlugins);
+        }
+
+        [Fact]
+        public void HistoricalDocumentIsSavedAgainAsXmlWithoutItsEmptyContributions()
+        {
+            host.Sql.Register("[KD].[kd_PPK_GetCompanyData]", new PRACODAWCA { NIP = "123-456-32-18" });
+            foreach (var id in new[] { 7, 8 })
+            {
+                host.Get<IPpkParticipantRepository>().SavePpkParticipant(new PpkParticipant(), id);
+            }
+
+            var file = new PpkDocument { DANE_UCZESTNIKA = new List<UCZESTNIK> { Participant("7", 12.5), Participant("8", 0) } };
+            int documentId = host.Get<IPpkFileRepository>().SavePpkFile(new PpkFile { DateOfDocument = new DateTime(2024, 3, 10), FileXml = Xml(file) });
+            string path = Path.Combine(Path.GetTempPath(), "ppk-" + Guid.NewGuid().ToString("N") + ".xml");
+
+            var vm = ViewModelSource.Create(() => new GenerateHistoricalPaymentsViewModel(documentId, Prepare(), host.Sql, host.Get<ILoginService>(),
+                host.Get<IEmployeeMgr>(), host.Get<ICppEmployeeMgr>(), host.Hr, host.Get<IEventMgr>(), host.Get<IPpkParticipantRepository>(), null,
+                host.Get<IPpkRecivedDataRepository>(), host.Settings, host.SettingsService, host.ApiPlugins, false));
+            var services = ((ISupportServices)vm).ServiceContainer;
+            services.RegisterService(new ViewServices(path, messages));
+            vm.Loaded();
+            SpinWait.SpinUntil(() => !vm.WaitShow, 10000);
+            vm.SaveFile();
+
+            Assert.Equal(new[] { 7, 8 }, vm.ContributionsToDisplay.Select(x => x.ID_KADRY));
+            Assert.True(vm.DialogResult);
+            var saved = (PpkDocument)new XmlSerializer(typeof(PpkDocument)).Deserialize(new StringReader(File.ReadAllText(path)));
+            Assert.Equal("1234563218", saved.PRACODAWCA.NIP);
+            Assert.Equal("7", saved.DANE_UCZESTNIKA.Single().ID_KADRY);
+            Assert.Empty(messages);
+        }
+
+        [Fact]
+        public void DocumentWithoutAnyPositiveContributionIsNotWritten()
+        {
+            var file = new PpkDocument { DANE_UCZESTNIKA = new List<UCZESTNIK> { Participant("8", 0) } };
+
+            Assert.Null(Prepare().RemoveEmptyContribution(file));
+        }
+    }
+
+    /// <summary>
+    /// The services the historical payments view hands its view model: the dispatcher runs at
+    /// once, the grid is not redrawn, the save dialog answers the test's path.
+    /// </summary>
+    public class ViewServices : IDispatcherService, IGridControlSafeUpdateService, ISaveFileDialogService, IMessageBoxService
+    {
+        private readonly string path;
+        private readonly List<string> messages;
+
+        public ViewServices(string path, List<string> messages)
+        {
+            this.path = path;
+            this.messages = messages;
+        }
+
+        public string DefaultExt { get; set; }
+
+        public string DefaultFileName { get; set; }
+
+        public string Filter { get; set; }
+
+        public int FilterIndex { get; set; }
+
+        public System.Threading.Tasks.Task BeginInvoke(Action action)
+        {
+            action();
+            return System.Threading.Tasks.Task.CompletedTask;
+        }
+
+        public void BeginUpdate()
+        {
+        }
+
+        public void EndUpdate()
+        {
+        }
+
+        public bool ShowDialog()
+        {
+            return true;
+        }
+
+        public string GetFullFileName()
+        {
+            return path;
+        }
+
+        public Stream OpenFile()
+        {
+            return File.Create(path);
+        }
+
+        public MessageResult Show(string messageBoxText, string caption, MessageButton button, MessageIcon icon, MessageResult defaultResult)
+        {
+            messages.Add(messageBoxText);
+            return MessageResult.OK;
+        }
+    }
+}
