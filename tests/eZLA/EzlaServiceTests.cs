@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using PrilaDex.Administration.Interfaces;
 using PrilaDex.Payroll.eZLA.ApplicationLayer;
 using PrilaDex.Payroll.eZLA.Interfaces;
 using PrilaDex.Payroll.Interfaces;
+using Stubs.Host;
 using Xunit;
 
 namespace PrilaDex.Tests.eZLA
@@ -63,6 +65,21 @@ namespace PrilaDex.Tests.eZLA
             Assert.IsType<EzlaApiDataReader>(factory.GetSourceDataReader(new EzlaSourceDataParameters { IsAPIRequest = true, Paths = new List<string> { "a.csv" } }));
             Assert.IsType<EzlaFilesDataReader>(factory.GetSourceDataReader(new EzlaSourceDataParameters { Paths = new List<string> { "a.csv" } }));
             Assert.Empty(container.Resolve<IEzlaDataProcessingService>().ReadSourceData(new EzlaSourceDataParameters()));
+        }
+
+        [Fact]
+        public void LoaderMeetsTheMainFrameUntilItIsTakenOff()
+        {
+            var container = EzlaTestStart.Start();
+            int resolved = 0;
+            container.RegisterFactory<IEzlaRepository>(c => { resolved++; return new EzlaRepository(); });
+            var frame = (AdministrationStateManager)container.Resolve<IAdministrationStateManager>();
+
+            frame.RaiseShowMainFrame();
+            container.Resolve<IEzlaLoader>().AddServiceToInitialize(false);
+            frame.RaiseShowMainFrame();
+
+            Assert.Equal(1, resolved);
         }
 
         [Fact]
