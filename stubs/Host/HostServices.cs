@@ -50,6 +50,7 @@ namespace Stubs.Host
             container.RegisterInstance<IPpkFileRepository>(new PpkFileRepository());
             container.RegisterInstance<IPpkSettingRepository>(new PpkSettingRepository());
             container.RegisterInstance<IPpkRecivedDataRepository>(new PpkRecivedDataRepository());
+            container.RegisterInstance<IPPKParticipantDateRepository>(new PPKParticipantDateRepository());
             container.RegisterInstance<IConversionDatabase>(new ConversionDatabase());
             container.RegisterInstance<IHRMgr>(new HRMgr());
             container.RegisterInstance<IEventMgr>(new EventMgr());

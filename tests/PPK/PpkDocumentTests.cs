@@ -43,7 +43,7 @@ namespace PrilaDex.Tests.PPK
         private PrepareDateToSend Prepare()
         {
             return new PrepareDateToSend(host.Sql, host.Get<IPpkParticipantRepository>(), host.Get<IPpkRecivedDataRepository>(), host.Get<IPpkFileRepository>(),
-                host.Get<IPpkContributionRepository>(), null, null, host.Settings, host.SettingsService, null, null, null,
+                host.Get<IPpkContributionRepository>(), host.Get<IPPKParticipantDateRepository>(), null, host.Settings, host.SettingsService, null, null, null,
                 host.Get<ILoginService>(), host.Get<IEmployeeMgr>(), host.Get<ICppEmployeeMgr>(), host.Hr, host.Get<IEventMgr>(), host.ApiPlugins);
         }
 
@@ -75,6 +75,37 @@ namespace PrilaDex.Tests.PPK
             Assert.Equal("1234563218", saved.PRACODAWCA.NIP);
             Assert.Equal("7", saved.DANE_UCZESTNIKA.Single().ID_KADRY);
             Assert.Empty(messages);
+        }
+
+        [Fact]
+        public void TransferPaymentsAreGeneratedForTheParticipantWithTheInvalidOnesReported()
+        {
+            ((LoginService)host.Get<ILoginService>()).LogOn(new PrilaDex.Users.Interfaces.DTO.User { Login = "kadry" });
+            host.Sql.Register("[KD].[kd_PPK_GetCompanyData]", new PRACODAWCA { NIP = "1234563218" });
+            var writer = new StringWriter();
+            new XmlSerializer(typeof(UCZESTNIK)).Serialize(writer, Participant("7", 0));
+            host.Get<IPpkParticipantRepository>().SavePpkParticipant(new PpkParticipant { Status = ParticipantStatusType.Register, ParticipantXml = writer.ToString() }, 7);
+            host.Sql.Register("[KD].[kd_PPK_GetTransferPayment]",
+                new TRANSFER { ID_KIP = 7, ROW_ID = 1, NUMER_RACHUNKU_PPK_Z = "11112222", PZIF_WYPLACAJACA_NAZWA = "Fundusz", PZIF_WYPLACAJACA_NIP = "5261040828" },
+                new TRANSFER { ID_KIP = 7, ROW_ID = 2, NUMER_RACHUNKU_PPK_Z = "33334444", PZIF_WYPLACAJACA_NAZWA = "Fundusz" });
+
+            var document = (PpkDocument)Prepare().SaveDokumentPPKAsXmlFileOrSendToAPI(new DateTime(2024, 3, 1), out var exportMessages, out var general,
+                TypeOfGeneratedData.TransferPayment, new List<int> { 7 });
+
+            Assert.Equal(1, document.DANE_UCZESTNIKA.Single().LISTA_TRANSFEROW.Single().ROW_ID);
+            Assert.Contains(exportMessages, m => m.Error && m.Details.Contains("NIP instytucji finansowej nie może być pusty!"));
+            Assert.Contains(exportMessages, m => ((PrilaDex.Payroll.Common.ApplicationLayer.PPK.ExportMessage)m).TransferPayment);
+        }
+
+        [Fact]
+        public void NoDocumentIsPreparedWithoutTheEmployersIdentifiers()
+        {
+            host.Sql.Register("[KD].[kd_PPK_GetCompanyData]", new PRACODAWCA());
+
+            var document = Prepare().SaveDokumentPPKAsXmlFileOrSendToAPI(new DateTime(2024, 3, 1), out _, out var general, TypeOfGeneratedData.FullData);
+
+            Assert.Null(document);
+            Assert.Equal("Nie wszystkie wymagane dane firmy są uzupełnione.", general);
         }
 
         [Fact]
