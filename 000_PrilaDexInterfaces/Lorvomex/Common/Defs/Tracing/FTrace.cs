@@ -11,5 +11,13 @@ namespace Lorvomex.Common.Defs.Tracing
         {
             Trace.WriteLine($"{type} {source}: {message}");
         }
+
+        /// <summary>
+        /// Writes the entry followed by the objects it concerns (e.g. the exception).
+        /// </summary>
+        public static void TraceEvent(SCTTraceEventType type, string source, string message, object[] data)
+        {
+            TraceEvent(type, source, data == null || data.Length == 0 ? message : message + " " + string.Join(" ", data));
+        }
     }
 }
