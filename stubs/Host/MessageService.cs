@@ -7,7 +7,7 @@ using PrilaDex.Common.Interfaces;
 
 namespace Stubs.Host
 {
-    public class ShowMessage : IShowMessage
+    public class MessageService : IShowMessage
     {
         public List<string> Messages { get; } = new List<string>();
 
@@ -26,7 +26,7 @@ namespace Stubs.Host
             Messages.Add(message);
         }
 
-        DevExpress.Mvvm.MessageResult IShowMessage.ShowMessage(string message, string caption, PossibleResults possibleResults,
+        public DevExpress.Mvvm.MessageResult ShowMessage(string message, string caption, PossibleResults possibleResults,
             MessageType messageType, DevExpress.Mvvm.MessageResult defaultResult)
         {
             Messages.Add(message);
