@@ -34,6 +34,11 @@ namespace Stubs.Host
             return AccountedHrData.Any(a => a.Item1 == empId && a.Item2 == componentId && a.Item3 <= dateTo && dateFrom <= a.Item4);
         }
 
+        public bool IsAccountedForHrData(long empId, long componentId, DateTime? dateFrom, DateTime? dateTo)
+        {
+            return IsAccountedForHrData(empId, componentId, dateFrom ?? DateTime.MinValue, dateTo ?? DateTime.MaxValue);
+        }
+
         public DateTime FirstDayPossibleOperateOnEmployee(int empId)
         {
             return FirstOpenDays.TryGetValue(empId, out var day) ? day : DateTime.MinValue;

@@ -18,6 +18,11 @@ namespace PrilaDex.Payroll.Interfaces.Business
         bool IsAccountedForHrData(long empId, long componentId, DateTime dateFrom, DateTime dateTo);
 
         /// <summary>
+        /// The same for a range whose missing end is open.
+        /// </summary>
+        bool IsAccountedForHrData(long empId, long componentId, DateTime? dateFrom, DateTime? dateTo);
+
+        /// <summary>
         /// The first day not yet closed for the employee.
         /// </summary>
         DateTime FirstDayPossibleOperateOnEmployee(int empId);

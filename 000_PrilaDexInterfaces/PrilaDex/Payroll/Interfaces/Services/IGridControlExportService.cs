@@ -9,5 +9,12 @@ namespace PrilaDex.Payroll.Interfaces.Services
         /// Writes the grid's current view to an Excel file; false when it could not be written.
         /// </summary>
         bool ExportToExcel(string fileName, string sheetName);
+
+        /// <summary>
+        /// Writes the grid's current view to a PDF file; false when it could not be written.
+        /// </summary>
+        bool ExportToPdf(string fileName);
+
+        void ShowPrintPreviewDialog();
     }
 }

@@ -40,16 +40,16 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence
                     if (Cells.Any(x => element.DataId.Equals(x.GetID)))
                         switch (element.DataId.Type)
                         {
-                            case Interfaces.Business.Enums.HrValueType.Numeric:
+                            case PrilaDex.Payroll.Interfaces.Business.Enums.HrValueType.Numeric:
                                 Cells.First(x => element.DataId.Equals(x.GetID)).DoubleValue = element.Value.DoubleValue;
                                 break;
-                            case Interfaces.Business.Enums.HrValueType.Date:
+                            case PrilaDex.Payroll.Interfaces.Business.Enums.HrValueType.Date:
                                 Cells.First(x => element.DataId.Equals(x.GetID)).DateValue = element.Value.DateValue;
                                 break;
-                            case Interfaces.Business.Enums.HrValueType.String:
+                            case PrilaDex.Payroll.Interfaces.Business.Enums.HrValueType.String:
                                 Cells.First(x => element.DataId.Equals(x.GetID)).StringValue = element.Value.StringValue;
                                 break;
-                            case Interfaces.Business.Enums.HrValueType.Dictionary:
+                            case PrilaDex.Payroll.Interfaces.Business.Enums.HrValueType.Dictionary:
                                 // A new DictionaryElement is built from the stored StringValue,
                                 // DictId and ElementId, so a new reference is assigned even when
                                 // the content is the same.

@@ -7,8 +7,8 @@ using DevExpress.Mvvm.POCO;
 using PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.ViewModels.SummaryTable;
 using PrilaDex.Payroll.Interfaces.Business;
 using PrilaDex.Payroll.Interfaces.Business.Enums;
-using Symfonia.Common.Defs;
-using Symfonia.Common.StructTree.Struct;
+using Lorvomex.Common.Defs;
+using Lorvomex.Common.StructTree.Struct;
 
 namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence
 {
@@ -163,7 +163,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence
                         case HrValueType.DictionaryId:
                             cell.AllDictValues = new ObservableCollection<DictionaryElement>();
                             cell.DictValue = new DictionaryElement(at.Value.StringValue, at.Value.DictId, at.Value.ElementId);
-                            Symfonia.Common.StructTree.Struct.FElements.GetElements(
+                            Lorvomex.Common.StructTree.Struct.FElements.GetElements(
                         new CIdentifier(at.Value.DictId, Guid.Empty), out DREnumerable<CElement> colElementsent);
 
                             foreach (CElement el in colElementsent)

@@ -231,7 +231,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.Models.In
         bool SaveAndExecuteEvent(IEventInstance evnt);
         bool SaveAndExecuteHourlyEvent(int dwEmpId, int dwEventDef, DateTime timeFrom, DateTime timeTo);
         bool ExecuteEvent(IEventInstance evnt);
-        bool ExecuteAction(IEventInstance evnt, long defAction, bool withWindows);
+        bool ExecuteAction(IEventInstance evnt, long defAction, bool withWindows = false);
         IEventInstance LoadEvent(int dwEmpId, int dwEventDef, DateTime dataOd, DateTime dateDo);
         IEventInstance LoadHourlyEvent(int dwEmpId, int dwEventDef, DateTime timeFrom, DateTime timeTo);
         double GetWorkHours(int dwEmpId, DateTime dataOd, DateTime dateDo);
@@ -276,7 +276,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.ViewMode
     /// </summary>
     public interface ISummaryTableValues
     {
-        Enums.HrValueType HRType { get; set; }
+        PrilaDex.Payroll.Interfaces.Business.Enums.HrValueType HRType { get; set; }
         string StringValue { get; set; }
         double DoubleValue { get; set; }
         DateTime? DateValue { get; set; }
@@ -300,6 +300,12 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.ViewModel
         ExtendedSavedEdit,
         ExtendedConfirmedEditNoChanges,
         ExtendedConfirmedAbsenceEdited,
-        ExtendedConfirmedSummaryEdited
+        ExtendedConfirmedSummaryEdited,
+        ExtendedConfirmedEdit,
+        ExtendedRejectedEdit,
+        ExtendedRejectedToConfirm,
+        Confirmed,
+        NotConfirmed,
+        NotSaved
     }
 }

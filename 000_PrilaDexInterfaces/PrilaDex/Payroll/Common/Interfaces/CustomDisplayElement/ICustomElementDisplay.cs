@@ -1,11 +1,14 @@
 using PrilaDex.Payroll.Common.Interfaces.CustomDisplayElement.Enum;
 using System;
+using System.Collections.Generic;
 
 namespace PrilaDex.Payroll.Common.Interfaces.CustomDisplayElement
 {
     public interface ICustomElementDisplay
     {
         bool CanDisplay { get; set; }
+
+        List<IElementDescription> Elements { get; set; }
 
         string ElementName { get; set; }
 

@@ -12,7 +12,7 @@ using PrilaDex.Payroll.Interfaces.Business;
 using PrilaDex.Payroll.Interfaces.Cpp;
 using PrilaDex.Payroll.Interfaces.Enums;
 using PrilaDex.Payroll.ViewLayer.CustomControls.General;
-using IEmployees = PrilaDex.Payroll.Interfaces.Business.IEmployees;
+using IEmployees = PrilaDex.Payroll.Interfaces.Business.IEmployeeMgr;
 
 namespace PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.ViewModels
 {

@@ -10,7 +10,7 @@ using PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.ViewModels;
 using PrilaDex.Payroll.Interfaces.Business;
 using PrilaDex.Payroll.Interfaces.Cpp;
 using PrilaDex.Payroll.Interfaces.Enums;
-using Symfonia.Common.Defs.Extensions;
+using Lorvomex.Common.Defs.Extensions;
 
 namespace PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.ViewModels
 {

@@ -8,7 +8,7 @@ using PrilaDex.Payroll.Interfaces.Business;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
-using static PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.ConfigurationAndConstants;
+using PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.ConfigurationAndConstants;
 
 namespace PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.ViewModels
 {

@@ -24,8 +24,8 @@ using PrilaDex.Payroll.Interfaces;
 using PrilaDex.Payroll.Interfaces.Business;
 using PrilaDex.Payroll.Interfaces.Cpp;
 using PrilaDex.Payroll.Interfaces.Services;
-using Symfonia.Common.Defs;
-using Symfonia.Common.Users;
+using Lorvomex.Common.Defs;
+using Lorvomex.Common.Users;
 
 namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Lists.ViewModels
 {

@@ -63,37 +63,37 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.Models.I
     /// <summary>
     /// Constructor for existing istance
     /// </summary>
-    public UpdateEvent(IEventsModel evModel, int empId, IEventInstance instance, Action<IEventInstance> setInstanceEvent)
+    public UpdateEvent(IEventsModel eventsModel, int empId, IEventInstance instance, Action<IEventInstance> setInstAction)
     {
       currentInstance = instance;
       eventIdToSet = null;
       dateFromToSet = null;
       dateToToSet = null;
-      Initialize(evModel, empId, setInstanceEvent);
+      Initialize(eventsModel, empId, setInstAction);
 
     }
     /// <summary>
     /// Constructor for new instance
     /// </summary>
-    public UpdateEvent(IEventsModel evModel, int empId, int? evIdTo, DateTime? dateFrom, DateTime? dateTo, Action<IEventInstance> setInstanceEvent)
+    public UpdateEvent(IEventsModel eventsModel, int empId, int? evId, DateTime? eventFrom, DateTime? eventTo, Action<IEventInstance> setInstAction)
     {
-      eventIdToSet = evIdTo;
-      dateFromToSet = dateFrom;
-      dateToToSet = dateTo;
+      eventIdToSet = evId;
+      dateFromToSet = eventFrom;
+      dateToToSet = eventTo;
       currentInstance = null;
-      Initialize(evModel, empId, setInstanceEvent);
+      Initialize(eventsModel, empId, setInstAction);
     }
 
     /// <summary>
     /// Constructor for editing instance
     /// </summary>
-    public UpdateEvent(IEventsModel evModel, int empId, int? evIdTo, DateTime? dateFrom, DateTime? dateTo, IEventInstance instance, Action<IEventInstance> setInstanceEvent)
+    public UpdateEvent(IEventsModel eventsModel, int empId, int? evId, DateTime? eventFrom, DateTime? eventTo, IEventInstance currentInstance, Action<IEventInstance> setInstAction)
     {
-      eventIdToSet = evIdTo;
-      dateFromToSet = dateFrom;
-      dateToToSet = dateTo;
-      currentInstance = instance;
-      Initialize(evModel, empId, setInstanceEvent);
+      eventIdToSet = evId;
+      dateFromToSet = eventFrom;
+      dateToToSet = eventTo;
+      this.currentInstance = currentInstance;
+      Initialize(eventsModel, empId, setInstAction);
     }
 
     /// <summary>

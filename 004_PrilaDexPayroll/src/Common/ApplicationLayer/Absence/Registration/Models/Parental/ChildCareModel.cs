@@ -4,7 +4,7 @@ using PrilaDex.Common.Styles.Generic.Services;
 using PrilaDex.Payroll.BusinessLayer;
 using PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.ConfigurationAndConstants;
 using PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.ViewModels;
-using PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.AbsenceRegistrationEnums;
+using static PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.AbsenceRegistrationEnums;
 using PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.Models.Interfaces;
 using PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.ViewModels;
 using PrilaDex.Payroll.Common.ApplicationLayer.Properties;

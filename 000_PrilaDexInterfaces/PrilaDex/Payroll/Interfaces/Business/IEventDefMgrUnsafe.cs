@@ -1,0 +1,7 @@
+namespace PrilaDex.Payroll.Interfaces.Business
+{
+    public interface IEventDefMgrUnsafe
+    {
+        IEventDef GetEventById(long eventDefId);
+    }
+}

@@ -1,0 +1,33 @@
+using System;
+using PrilaDex.Payroll.Interfaces.Business.Enums;
+
+namespace PrilaDex.Payroll.Interfaces.Business
+{
+    /// <summary>
+    /// One attribute value of an HR component row as the native HR manager keeps it.
+    /// </summary>
+    public interface IHRValue
+    {
+        HrValueType ValueType { get; }
+
+        double Value { get; set; }
+
+        string StrValue { get; set; }
+
+        DateTime? date { get; set; }
+
+        /// <summary>
+        /// Dictionary element id of a dictionary value.
+        /// </summary>
+        int Id_elmentu { get; set; }
+
+        /// <summary>
+        /// Years/months/days period of a value, as text.
+        /// </summary>
+        string LMD { get; }
+
+        DateTime? BeginDate { get; }
+
+        DateTime? EndDate { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace PrilaDex.Payroll.Interfaces.Business
+{
+    public interface IInfoDniUnsafe
+    {
+        int Robocze { get; }
+    }
+}
