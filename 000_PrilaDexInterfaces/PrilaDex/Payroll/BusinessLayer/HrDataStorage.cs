@@ -15,11 +15,11 @@ namespace PrilaDex.Payroll.BusinessLayer
         private readonly Func<IHRMgr> hrMgrFactory;
         private readonly Action<string> showError;
 
-        public HrDataStorage(int empId, Func<IHRMgr> hrMgrFactory, Action<string> showError)
+        public HrDataStorage(int idEmployee, Func<IHRMgr> getHrMgrFunc, Action<string> showErrorMessage)
         {
-            this.empId = empId;
-            this.hrMgrFactory = hrMgrFactory;
-            this.showError = showError;
+            this.empId = idEmployee;
+            this.hrMgrFactory = getHrMgrFunc;
+            this.showError = showErrorMessage;
         }
 
         public IEnumerable<HrDataComponentValue> ReadComponent(int compId, DateRange range)
@@ -43,7 +43,7 @@ namespace PrilaDex.Payroll.BusinessLayer
                 return false;
             }
 
-            int index = component.AddValue(value.Range.Begin, value.Range.End);
+            int index = (int)component.AddValue2(component.GetValuesCount(), false, true, value.Range.Begin, value.Range.End);
             return HrComponentStorage.WriteAttributes(component, index, value.Attributes) && Save(hrMgr);
         }
 

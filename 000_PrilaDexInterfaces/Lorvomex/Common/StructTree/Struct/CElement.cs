@@ -1,3 +1,4 @@
+using Lorvomex.Common.Defs;
 using System.Collections.Generic;
 
 namespace Lorvomex.Common.StructTree.Struct
@@ -5,9 +6,14 @@ namespace Lorvomex.Common.StructTree.Struct
     /// <summary>
     /// An element of a structure (dictionary) of the common library.
     /// </summary>
-    public class CElement
+    public class CElement : _CDataTargetFasade
     {
         public string Title { get; set; }
+
+        /// <summary>
+        /// Kind (structure) the element belongs to.
+        /// </summary>
+        public CIdentifier ElementKind { get; set; }
 
         public bool Active { get; set; }
 

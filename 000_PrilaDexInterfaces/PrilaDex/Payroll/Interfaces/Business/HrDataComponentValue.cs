@@ -35,10 +35,10 @@ namespace PrilaDex.Payroll.Interfaces.Business
         /// <summary>
         /// Returns a copy with the attribute set to the value; this value is left unchanged.
         /// </summary>
-        public HrDataComponentValue AddOrUpdateAttribute(int attrId, HrValueType type, HrDataValue value)
+        public HrDataComponentValue AddOrUpdateAttribute(int attrDefId, HrValueType valueType, HrDataValue value)
         {
-            var list = attributes.Where(x => x.DataId.AttrId != attrId).ToList();
-            list.Add(new HrDataAttribute(new HrDataId(attrId, type), value));
+            var list = attributes.Where(x => x.DataId.AttrId != attrDefId).ToList();
+            list.Add(new HrDataAttribute(new HrDataId(attrDefId, valueType), value));
             return new HrDataComponentValue(CompId, Range, Index, list);
         }
 

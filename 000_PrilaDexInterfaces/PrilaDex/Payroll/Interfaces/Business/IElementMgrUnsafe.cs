@@ -8,6 +8,6 @@ namespace PrilaDex.Payroll.Interfaces.Business
         /// <summary>
         /// Whether the user may see the HR element (component set).
         /// </summary>
-        bool hasZestawAccess(int elementId);
+        bool hasZestawAccess(long elementId);
     }
 }

@@ -3,11 +3,11 @@ using System;
 namespace PrilaDex.Payroll.Interfaces.Business
 {
     /// <summary>
-    /// Identity and dates of one event instance (an absence) of the native event manager.
+    /// An event added to an employee's calendar.
     /// </summary>
     public interface IEventDescription
     {
-        long IdInst { get; }
+        int IdInst { get; }
 
         long IdDef { get; }
 

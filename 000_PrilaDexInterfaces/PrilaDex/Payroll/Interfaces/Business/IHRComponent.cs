@@ -3,7 +3,8 @@ using System;
 namespace PrilaDex.Payroll.Interfaces.Business
 {
     /// <summary>
-    /// An HR component loaded by the HR manager: rows (1-based) of attribute values.
+    /// One HR component of an employee: rows (numbered from 1) of attribute values, each row with
+    /// its validity period.
     /// </summary>
     public interface IHRComponent
     {
@@ -13,38 +14,37 @@ namespace PrilaDex.Payroll.Interfaces.Business
 
         int GetAttrCount();
 
-        int GetAttrId(int attrIndex);
+        int GetAttrId(int attribIndex);
 
-        string GetAttrName(int attrIndex);
-
-        int GetAttribIndexById(int attrId);
+        string GetAttrName(int attribIndex);
 
         int GetValuesCount();
+
+        int GetAttribIndexById(int attributeId);
 
         /// <summary>
         /// Id of the event instance the row belongs to.
         /// </summary>
-        long GetEventID(int index);
+        long GetEventID(long row);
 
-        bool GetValue(out IHRValue value, int index, int attrIndex);
+        bool GetValue(out IHRValue value, long row, int attribIndex);
 
-        bool SetValue(IHRValue value, int index, int attrIndex);
+        bool SetValue(object value, long row, int attribIndex);
 
-        /// <summary>
-        /// Adds an empty row over the dates and returns its index.
-        /// </summary>
-        int AddValue(DateTime beginDate, DateTime endDate);
+        void SetPeriod(DateTime dateFrom, DateTime dateTo, long row);
+
+        long AddValue2(long afterRow, bool copyValues, bool setPeriod, DateTime dateFrom, DateTime dateTo);
 
         /// <summary>
         /// Whether the row's values are computed by the component's formula.
         /// </summary>
-        bool IsCalculated(int index);
+        bool IsCalculated(long row);
 
         /// <summary>
         /// Marks the attribute of the row for recomputation by its formula.
         /// </summary>
-        void DoInitValues(int index, int attrId);
+        void DoInitValues(long row, int attributeId);
 
-        void UnFixInitValue(int index, int attrIndex);
+        void UnFixInitValue(long row, int attribIndex);
     }
 }

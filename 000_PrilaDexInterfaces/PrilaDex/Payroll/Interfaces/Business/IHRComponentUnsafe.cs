@@ -6,7 +6,7 @@ namespace PrilaDex.Payroll.Interfaces.Business
 
         int GetValuesCount();
 
-        long GetEventID(int index);
+        long GetEventID(long row);
 
         bool GetValue(out IHRValue value, int index, int attrIndex);
     }

@@ -4,10 +4,16 @@ using PrilaDex.Payroll.Interfaces.Business.Enums;
 namespace PrilaDex.Payroll.Interfaces.Business
 {
     /// <summary>
-    /// One attribute value of an HR component row as the native HR manager keeps it.
+    /// One attribute value of an HR component row.
     /// </summary>
     public interface IHRValue
     {
+        int Id_Row { get; }
+
+        DateTime? BeginDate { get; }
+
+        DateTime? EndDate { get; }
+
         HrValueType ValueType { get; }
 
         double Value { get; set; }
@@ -25,9 +31,5 @@ namespace PrilaDex.Payroll.Interfaces.Business
         /// Years/months/days period of a value, as text.
         /// </summary>
         string LMD { get; }
-
-        DateTime? BeginDate { get; }
-
-        DateTime? EndDate { get; }
     }
 }

@@ -48,6 +48,16 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.ViewModel
 
         public virtual bool IsTimeRangeChecked { get; set; }
 
+        public AddDateRangesOtherViewModel(IAbsenceModel absenceModel, IMainFrame mainFrame)
+        {
+            this.absenceModel = absenceModel;
+            this.mainFrame = mainFrame;
+            DateRangeVMs = new ObservableCollection<DateRangeViewModel>();
+            ConflictedAbsences = new ObservableCollection<ConflictData>();
+            executeUpdateOnChange = true;
+            AddRange();
+        }
+
         public DateTime? GetFirstDate() => AllRanges.FirstOrDefault(date => date.Begin.HasValue && date.End.HasValue)?.Begin?.Date;
 
         public DateTime? GetLastDate() => AllRanges.LastOrDefault(date => date.Begin.HasValue && date.End.HasValue)?.End?.Date;
@@ -109,7 +119,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.ViewModel
             return AllRanges.Where(x => x.CanBeSaved()).All(x => x.Confirm());
         }
 
-        public virtual void Update(bool employeeChanged, int instanceId = 0)
+        public virtual void Update(bool employeeChanged = false, int instanceId = 0)
         {
             // Suspends the per-range change callback so refreshing each range does not rerun the
             // totals once per range; the single recalculation happens after the flag is set back

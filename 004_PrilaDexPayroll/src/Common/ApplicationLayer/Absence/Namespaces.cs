@@ -1,5 +1,5 @@
+// Namespaces that the absence files import but that hold none of the types they use.
 namespace PrilaDex.Payroll.Managment.Windows.ViewModels { }
-namespace PrilaDex.Payroll.Managment.Windows { }
 namespace PrilaDex.Payroll.Common.ApplicationLayer.Absences { }
 namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.AbsenceModels { }
 namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.ReasonsForAbsence { }
@@ -10,23 +10,14 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.ViewMode
 namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Calendar.Models { }
 namespace PrilaDex.Interfaces { }
 namespace PrilaDex.Interfaces.Users { }
-namespace PrilaDex.Common.Tools.Wpf { }
 namespace PrilaDex.Common.Tools.CenTrace { }
+namespace PrilaDex.Common.Tools.Extensions { }
+namespace PrilaDex.Common.Tools.Wpf.Validation { }
 namespace PrilaDex.Common.Interfaces.SqlCommands { }
 namespace PrilaDex.Common.Interfaces.AppInteraction { }
-namespace PrilaDex.Payroll.Interfaces.Services { }
 namespace PrilaDex.Payroll.Interfaces.Business.Parameters.Settings { }
 namespace PrilaDex.Payroll.Infrastructure { }
-namespace PrilaDex.Payroll.DAL { }
 namespace PrilaDex.Payroll.ViewLayer.CustomControls.General { }
-namespace PrilaDex.Payroll.Common.ApplicationLayer.CustomDisplayElement { }
-namespace Lorvomex.Common.Defs { }
-namespace Lorvomex.Common.Users { }
-namespace Lorvomex.Common.StructTree.Struct { }
 namespace Lorvomex.Common.Defs.Extensions { }
 namespace Lorvomex.Accounting.Modules.HRAndPayroll.Base { }
 namespace DictionaryEntriesApi.Client { }
-namespace PrilaDex.Common.Tools.Wpf.Validation { }
-namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.ViewModels.SummaryTable { public static class SummaryTableCell { } }
-namespace PrilaDex.Payroll.Common.BusinessLayer { public static class AbsenceDAL { } }
-namespace PrilaDex.Common.Tools.Extensions { }
