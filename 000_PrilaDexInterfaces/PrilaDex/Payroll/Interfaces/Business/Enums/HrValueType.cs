@@ -11,7 +11,9 @@ namespace PrilaDex.Payroll.Interfaces.Business.Enums
         Date = 2,
         Dictionary = 3,
 
+        Number = Numeric,
         Double = Numeric,
+        DateTime = Date,
         DictionaryId = Dictionary,
         Liczba = Numeric,
         single = Numeric,
