@@ -2,6 +2,13 @@ using System;
 using Microsoft.Practices.Prism.Modularity;
 using Microsoft.Practices.Unity;
 using PrilaDex.Common.Application;
+using PrilaDex.Common.Styles.Generic.Services;
+using PrilaDex.Payroll.BusinessLayer;
+using PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.Models;
+using PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.Models;
+using PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.Models.Interfaces;
+using PrilaDex.Payroll.Common.Interfaces.Absence;
+using PrilaDex.Payroll.Interfaces.Business;
 using PrilaDex.Payroll.Common.Interfaces.PPK;
 using PrilaDex.Payroll.EvlaRix.Interfaces;
 using PrilaDex.Payroll.eZLA.Interfaces;
@@ -40,6 +47,16 @@ namespace PrilaDex.Payroll.Common.ViewLayer
         /// </summary>
         private void RegisterTypes()
         {
+            container.RegisterType<IEventsModel, EventsModel>();
+            Func<int, IHrDataStorage> hrDataStorage = empId => new HrDataStorage(empId, () => container.Resolve<IHRMgr>(), x => container.Resolve<ISageMessageBoxService>().ShowError(x));
+            container.RegisterType<IAbsenceModel, AbsenceModel>(new InjectionConstructor(
+                new ResolvedParameter<IEventsModel>(),
+                new ResolvedParameter<IAbsenceStatesRepo>(),
+                new InjectionParameter<Func<int, IHrDataStorage>>(hrDataStorage),
+                new ResolvedParameter<IEmployeeMgr>(),
+                new ResolvedParameter<IPeriodMgr>(),
+                new ResolvedParameter<IWorkMgr>(),
+                new ResolvedParameter<IInfoPlanPracy>()));
         }
 
         /// <summary>

@@ -10,6 +10,7 @@ using PrilaDex.FK.Api.Interfaces.Repositories;
 using PrilaDex.FK.ManagedExtensions.Interfaces;
 using PrilaDex.Navigation.Interfaces;
 using PrilaDex.OnlineLicencing.Interfaces;
+using PrilaDex.Payroll.Common.Interfaces.Absence;
 using PrilaDex.Payroll.Common.Interfaces.PPK;
 using PrilaDex.Payroll.Interfaces;
 using PrilaDex.Payroll.Interfaces.Business;
@@ -51,6 +52,19 @@ namespace Stubs.Host
             container.RegisterInstance<ICppEmployeeMgr>(new CppEmployeeMgr());
             container.RegisterInstance<IPeriodMgr>(new PeriodMgr());
             container.RegisterInstance<IReportMgr>(new ReportMgr());
+            var eventMgr = new EventMgr();
+            container.RegisterInstance<IEventMgr>(eventMgr);
+            container.RegisterInstance<IEventMgrUnsafe>(eventMgr);
+            var eventDefMgr = new EventDefMgr();
+            container.RegisterInstance<IEventDefMgr>(eventDefMgr);
+            container.RegisterInstance<IEventDefMgrUnsafe>(eventDefMgr);
+            container.RegisterType<ITimePeriod, TimePeriod>();
+            container.RegisterInstance<IWorkMgr>(new WorkMgr());
+            var hrMgr = new HRMgr();
+            container.RegisterInstance<IHRMgr>(hrMgr);
+            container.RegisterInstance<IHRMgrUnsafe>(hrMgr);
+            container.RegisterType<IInfoPlanPracy, InfoPlanPracy>();
+            container.RegisterInstance<IAbsenceStatesRepo>(new AbsenceStatesRepo());
         }
 
         /// <summary>

@@ -7,7 +7,7 @@ using PrilaDex.Payroll.Interfaces.Business;
 
 namespace Stubs.Host
 {
-    public class PeriodMgr : IPeriodMgr
+    public class PeriodMgr : IPeriodMgr, IPeriodMgrUnsafe
     {
         /// <summary>
         /// Open periods: first day, last day, name.
@@ -33,6 +33,18 @@ namespace Stubs.Host
         {
             return AccountedHrData.Any(a => a.Item1 == empId && a.Item2 == componentId && a.Item3 <= dateTo && dateFrom <= a.Item4);
         }
+
+        /// <summary>
+        /// First day of the active period; none when not set.
+        /// </summary>
+        public DateTime? ActivePeriod { get; set; }
+
+        public DateTime? GetActivePeriod() => ActivePeriod;
+
+        /// <summary>
+        /// A day before the employee's first open day is closed.
+        /// </summary>
+        public bool IsDayClosedOrLocked(int empId, DateTime date) => date.Date < FirstDayPossibleOperateOnEmployee(empId).Date;
 
         public bool IsAccountedForHrData(long empId, long componentId, DateTime? dateFrom, DateTime? dateTo)
         {

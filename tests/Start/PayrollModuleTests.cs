@@ -37,6 +37,8 @@ namespace PrilaDex.Tests.Start
             { "IImportExcelService", "ImportExcelService" },
             { "ICustomDisplayElementService", "CustomDisplayElementService" },
             { "IReportsUIService", "ReportsUIService" },
+            { "IEventsModel", "EventsModel" },
+            { "IAbsenceModel", "AbsenceModel" },
         };
 
         /// <summary>

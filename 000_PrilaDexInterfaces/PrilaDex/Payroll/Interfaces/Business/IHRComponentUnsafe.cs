@@ -8,6 +8,6 @@ namespace PrilaDex.Payroll.Interfaces.Business
 
         long GetEventID(long row);
 
-        bool GetValue(out IHRValue value, int index, int attrIndex);
+        bool GetValue(out IHRValue value, long row, int attrIndex);
     }
 }
