@@ -2,6 +2,8 @@ using System;
 using Microsoft.Practices.Prism.Modularity;
 using Microsoft.Practices.Unity;
 using PrilaDex.Common.Application;
+using PrilaDex.Payroll.Common.ApplicationLayer.PPK;
+using PrilaDex.Payroll.Common.ApplicationLayer.PPK.Services;
 using PrilaDex.Common.Styles.Generic.Services;
 using PrilaDex.Payroll.BusinessLayer;
 using PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.Models;
@@ -10,6 +12,7 @@ using PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.Models.Interf
 using PrilaDex.Payroll.Common.Interfaces.Absence;
 using PrilaDex.Payroll.Interfaces.Business;
 using PrilaDex.Payroll.Common.Interfaces.PPK;
+using PrilaDex.Payroll.Common.ViewLayer.PPK.Services;
 using PrilaDex.Payroll.EvlaRix.Interfaces;
 using PrilaDex.Payroll.eZLA.Interfaces;
 using PrilaDex.Payroll.Reminders.Interfaces;
@@ -47,6 +50,13 @@ namespace PrilaDex.Payroll.Common.ViewLayer
         /// </summary>
         private void RegisterTypes()
         {
+            container.RegisterType<ApiPluginService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IPpkSettingsService, PpkSettingsService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IPrepareDateToSend, PrepareDateToSend>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IRefundToDisplay, RefundToDisplay>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IPPKService, PPKService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IPPKUIService, PPKUIService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IPpkLoader, PpkLoader>(new ContainerControlledLifetimeManager());
             container.RegisterType<IEventsModel, EventsModel>();
             Func<int, IHrDataStorage> hrDataStorage = empId => new HrDataStorage(empId, () => container.Resolve<IHRMgr>(), x => container.Resolve<ISageMessageBoxService>().ShowError(x));
             container.RegisterType<IAbsenceModel, AbsenceModel>(new InjectionConstructor(

@@ -21,7 +21,7 @@ namespace Stubs.Host
         /// </summary>
         public Dictionary<Tuple<int, long>, HRComponent> Components { get; } = new Dictionary<Tuple<int, long>, HRComponent>();
 
-        public int SaveCount { get; private set; }
+        public int Saves { get; private set; }
 
         public void FreeValues()
         {
@@ -47,7 +47,7 @@ namespace Stubs.Host
 
         public bool SaveValues()
         {
-            SaveCount++;
+            Saves++;
             return true;
         }
 
@@ -112,14 +112,17 @@ namespace Stubs.Host
             return true;
         }
 
+        /// <summary>
+        /// Takes an IHRValue, or any other value as the text of the attribute.
+        /// </summary>
         public bool SetValue(object value, long row, int attribIndex)
         {
-            if (row < 1 || row > Visible.Count || !(value is HRValue hrValue))
+            if (row < 1 || row > Visible.Count || attribIndex < 1 || attribIndex > AttributeIds.Count)
             {
                 return false;
             }
 
-            Visible[(int)row - 1].Values[GetAttrId(attribIndex)] = hrValue;
+            Visible[(int)row - 1].Values[GetAttrId(attribIndex)] = value as IHRValue ?? new HRValue { ValueType = HrValueType.String, StrValue = value?.ToString() };
             return true;
         }
 

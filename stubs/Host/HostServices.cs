@@ -40,13 +40,14 @@ namespace Stubs.Host
             var currencyRates = new CurrencyRateRepository();
             container.RegisterInstance<ICurrencyRateRepository>(currencyRates);
             container.RegisterInstance<IDynamicCurrencyRateRepository>(currencyRates);
-            container.RegisterInstance<ISageConnectStateProvider>(new SageConnectStateProvider());
+            container.RegisterInstance<ISageConnectStateProvider>(new ConnectStateProvider());
             container.RegisterInstance<IFunctionActivator>(new FunctionActivator());
             container.RegisterInstance<IPpkParticipantRepository>(new PpkParticipantRepository());
             container.RegisterInstance<IPpkContributionRepository>(new PpkContributionRepository());
             container.RegisterInstance<IPpkFileRepository>(new PpkFileRepository());
             container.RegisterInstance<IPpkSettingRepository>(new PpkSettingRepository());
             container.RegisterInstance<IPpkRecivedDataRepository>(new PpkRecivedDataRepository());
+            container.RegisterInstance<IConversionDatabase>(new ConversionDatabase());
             container.RegisterInstance<IMainFrame>(new MainFrame());
             container.RegisterInstance<IEmployeeMgr>(new EmployeeMgr());
             container.RegisterInstance<ICppEmployeeMgr>(new CppEmployeeMgr());
