@@ -1,0 +1,73 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using DevExpress.Mvvm.POCO;
+using PrilaDex.Payroll.BusinessLayer;
+using PrilaDex.Payroll.Common.ApplicationLayer.Absence;
+using PrilaDex.Payroll.Common.ApplicationLayer.Absence.Lists.ViewModels;
+using PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.ViewModels.SummaryTable;
+using PrilaDex.Payroll.Interfaces.Business;
+using PrilaDex.Payroll.Interfaces.Business.Enums;
+using Stubs.Host;
+using Xunit;
+
+namespace PrilaDex.Tests.Absence
+{
+    public class AbsenceListAndSummaryTests
+    {
+        [Fact]
+        public void ListDateRangeSnapsToWholeMonthsAndFlagsABeginAfterTheEnd()
+        {
+            var range = ViewModelSource.Create(() => new DataRangeListViewModel());
+            bool changed = false;
+            range.AbsenceDateSelectionChanged += (s, e) => changed = true;
+
+            range.AbsenceBeginDate = new DateTime(2024, 3, 17);
+            range.AbsenceEndDate = new DateTime(2024, 2, 10);
+
+            Assert.Equal(new DateTime(2024, 3, 1), range.AbsenceBeginDate);
+            Assert.Equal(new DateTime(2024, 2, 29), range.AbsenceEndDate);
+            Assert.True(range.IsDateErrorVisible);
+            Assert.True(changed);
+        }
+
+        [Fact]
+        public void SummaryTableShowsTheBenefitRowsAndWritesAnEditedCellBack()
+        {
+            var hrMgr = new HRMgr();
+            var component = new HRComponent { Id = 15571 };
+            component.AttributeIds.AddRange(new[] { 14304, 8427 });
+            foreach (var month in new[] { 3, 4 })
+            {
+                var row = new HRRow { Begin = new DateTime(2024, month, 1), End = new DateTime(2024, month, 10) };
+                row.Values[14304] = new HRValue { ValueType = HrValueType.Numeric, Value = 80 };
+                row.Values[8427] = new HRValue { ValueType = HrValueType.String, StrValue = "Ola" };
+                component.Rows.Add(row);
+            }
+
+            hrMgr.Components[Tuple.Create(7, 15571L)] = component;
+            var range = new DateRange(new DateTime(2024, 3, 1), new DateTime(2024, 4, 30));
+            var columns = new Dictionary<int, SummaryColDisplayConfig>
+            {
+                { 14304, new SummaryColDisplayConfig { StrColName = "Procent zasiłku", IsColEnabled = true, IsVisibleInShortVersion = true } },
+                { 8427, new SummaryColDisplayConfig { StrColName = "Imię dziecka", IsColEnabled = true, IsVisibleInShortVersion = true } }
+            };
+            var errors = new List<string>();
+            var storage = new HrComponentStorage(hrMgr, 7, 15571, range, errors.Add);
+            var table = ViewModelSource.Create(() => new SummaryTableViewModel(columns, range, storage, new ReportMgr(), 7));
+
+            Assert.Equal(2, table.Rows.Count);
+            var nameCell = table.Rows[1].Cells.Single(c => c.Title == "Imię dziecka");
+            Assert.Equal("Ola", nameCell.StringValue);
+            Assert.Equal(80, table.Rows[0].Cells.Single(c => c.Title == "Procent zasiłku").DoubleValue);
+
+            nameCell.StringValue = "Ala";
+
+            Assert.Equal("Ala", component.Rows[1].Values[8427].StrValue);
+            Assert.Equal("Ola", component.Rows[0].Values[8427].StrValue);
+            Assert.True(table.CommitAllChanges());
+            Assert.Equal(1, hrMgr.Saves);
+            Assert.Empty(errors);
+        }
+    }
+}
