@@ -1,0 +1,39 @@
+using System;
+using System.Collections.Generic;
+using PrilaDex.Payroll.BusinessLayer;
+using PrilaDex.Payroll.Common.ApplicationLayer;
+using PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.Models.Parental;
+using PrilaDex.Payroll.Interfaces.Business;
+using Stubs.Host;
+using Xunit;
+
+namespace PrilaDex.Tests.Absence
+{
+    public class ParentalApplicationTests
+    {
+        [Fact]
+        public void SavedParentalApplicationIsReadBackForItsPeriod()
+        {
+            var hrMgr = new HRMgr();
+            var application = new HRComponent { Id = 15551 };
+            application.AttributeIds.AddRange(new[] { 15552, 8325, 8326, 8427, 8431, 16126 });
+            hrMgr.Components[Tuple.Create(7, 15551L)] = application;
+            hrMgr.Components[Tuple.Create(7, 14302L)] = new HRComponent { Id = 14302 };
+            var errors = new List<string>();
+            var model = new ApplicationModel(empId => new HrDataStorage(empId, () => hrMgr, errors.Add), hrMgr, 7);
+            var from = new DateTime(2024, 3, 1);
+            var to = new DateTime(2024, 8, 31);
+
+            Assert.True(model.Save(new DictionaryElement("Urlop rodzicielski", 12, 3), from, to, new DateTime(2024, 2, 10), "Ola", "Nowak"));
+            var data = model.ReadApplicationData(new DateTime(2024, 5, 1), new DateTime(2024, 5, 31));
+
+            Assert.Empty(errors);
+            Assert.Equal(3, data.Value);
+            Assert.Equal(from, data.Begin);
+            Assert.Equal(to, data.End);
+            Assert.Equal("Ola", data.Imie);
+            Assert.Equal(new DateTime(2024, 2, 10), data.DataUrodzenia);
+            Assert.Null(model.ReadApplicationData(new DateTime(2024, 9, 1), new DateTime(2024, 9, 30)));
+        }
+    }
+}
