@@ -1,8 +1,9 @@
-// Stands in for the native program's HR data (IHRMgr): it keeps the components the test or run
-// sets by employee and component id, hands out the rows of a component that meet the loaded
-// range, and writes changes to them in place.
+// Stands in for the native program's HR data (IHRMgr): components of each employee kept in
+// memory as rows of attribute values held as text (numbers and dates in invariant form, a
+// dictionary value as its element id); the test or run puts them in with Component(...).
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using PrilaDex.Payroll.Interfaces.Business;
 using PrilaDex.Payroll.Interfaces.Business.Enums;
@@ -11,39 +12,60 @@ namespace Stubs.Host
 {
     public class HRMgr : IHRMgr, IHRMgrUnsafe
     {
-        private readonly HashSet<long> added = new HashSet<long>();
+        private readonly Dictionary<Tuple<int, long>, HRComponent> data = new Dictionary<Tuple<int, long>, HRComponent>();
+        private readonly List<long> added = new List<long>();
         private int empId;
-        private DateTime dateFrom = DateTime.MinValue;
-        private DateTime dateTo = DateTime.MaxValue;
-
-        /// <summary>
-        /// Components by (employee id, component id).
-        /// </summary>
-        public Dictionary<Tuple<int, long>, HRComponent> Components { get; } = new Dictionary<Tuple<int, long>, HRComponent>();
 
         public int Saves { get; private set; }
 
-        public void FreeValues()
+        /// <summary>
+        /// The component of the employee with the attribute ids; made empty on first use.
+        /// </summary>
+        public HRComponent Component(int employeeId, long componentId, params int[] attributeIds)
         {
-            dateFrom = DateTime.MinValue;
-            dateTo = DateTime.MaxValue;
+            var key = Tuple.Create(employeeId, componentId);
+            if (!data.TryGetValue(key, out var component))
+            {
+                component = new HRComponent(componentId, attributeIds);
+                data[key] = component;
+            }
+
+            return component;
         }
 
-        public void FreeHRComponentsSet() => added.Clear();
+        public void FreeValues()
+        {
+            added.Clear();
+        }
 
-        public void SetEmpId(int empId) => this.empId = empId;
+        public void FreeHRComponentsSet()
+        {
+            added.Clear();
+        }
 
-        public void AddHRComponent(long componentId) => added.Add(componentId);
+        public void SetEmpId(int empId)
+        {
+            this.empId = empId;
+        }
+
+        public void AddHRComponent(long componentId)
+        {
+            added.Add(componentId);
+        }
 
         public void LoadValues(DateTime dateFrom, DateTime dateTo)
         {
-            this.dateFrom = dateFrom;
-            this.dateTo = dateTo;
         }
 
-        public void GetComponent(out IHRComponent component, long componentId) => component = Find(componentId);
+        public void GetComponent(out IHRComponent component, long componentId)
+        {
+            component = added.Contains(componentId) ? Component(empId, componentId) : null;
+        }
 
-        public void GetComponent(out IHRComponentUnsafe component, long componentId) => component = Find(componentId);
+        public void GetComponent(out IHRComponentUnsafe component, long componentId)
+        {
+            component = added.Contains(componentId) ? Component(empId, componentId) : null;
+        }
 
         public bool SaveValues()
         {
@@ -51,149 +73,179 @@ namespace Stubs.Host
             return true;
         }
 
-        private HRComponent Find(long componentId)
+        public class HRComponent : IHRComponent, IHRComponentUnsafe
         {
-            if (!added.Contains(componentId) || !Components.TryGetValue(Tuple.Create(empId, componentId), out var component))
+            private readonly long id;
+            private readonly List<int> attributeIds;
+
+            public HRComponent(long id, IEnumerable<int> attributeIds)
             {
-                return null;
+                this.id = id;
+                this.attributeIds = attributeIds.ToList();
             }
 
-            component.Visible = component.Rows.Where(r => r.Begin <= dateTo && dateFrom <= r.End).ToList();
-            return component;
+            /// <summary>
+            /// Kind of value of an attribute, by attribute id; text when not set.
+            /// </summary>
+            public Dictionary<int, HrValueType> Types { get; } = new Dictionary<int, HrValueType>();
+
+            /// <summary>
+            /// Rows in order; row n of the callers is Rows[n - 1].
+            /// </summary>
+            public List<Row> Rows { get; } = new List<Row>();
+
+            public int GetId() => (int)id;
+
+            public string GetName() => id.ToString(CultureInfo.InvariantCulture);
+
+            public int GetAttrCount() => attributeIds.Count;
+
+            public int GetAttrId(int ordinal) => attributeIds[ordinal - 1];
+
+            public string GetAttrName(int attribIndex) => attributeIds[attribIndex].ToString(CultureInfo.InvariantCulture);
+
+            public int GetValuesCount()
+            {
+                return Rows.Count;
+            }
+
+            public int GetAttribIndexById(int attributeId)
+            {
+                return attributeIds.IndexOf(attributeId);
+            }
+
+            public long GetEventID(long row) => Rows[(int)row - 1].EventId;
+
+            public bool IsCalculated(long row) => Rows[(int)row - 1].Calculated;
+
+            public bool GetValue(out IHRValue value, long row, int attribIndex)
+            {
+                value = row >= 1 && row <= Rows.Count && attribIndex >= 0
+                    ? new HRValue(Rows[(int)row - 1], attribIndex, Types.TryGetValue(attributeIds[attribIndex], out var type) ? type : HrValueType.String)
+                    : null;
+                return value != null;
+            }
+
+            public bool SetValue(object value, long row, int attribIndex)
+            {
+                if (row < 1 || row > Rows.Count || attribIndex < 0)
+                {
+                    return false;
+                }
+
+                Rows[(int)row - 1].Values[attribIndex] = value is IHRValue hrValue ? hrValue.StrValue : value?.ToString();
+                return true;
+            }
+
+            public void SetPeriod(DateTime dateFrom, DateTime dateTo, long row)
+            {
+                Rows[(int)row - 1].BeginDate = dateFrom;
+                Rows[(int)row - 1].EndDate = dateTo;
+            }
+
+            /// <summary>
+            /// Adds a row after afterRow (0: first), copying that row's values when asked; gives
+            /// the new row's number.
+            /// </summary>
+            public long AddValue2(long afterRow, bool copyValues, bool setPeriod, DateTime dateFrom, DateTime dateTo)
+            {
+                var row = AddRow(setPeriod ? dateFrom : (DateTime?)null, setPeriod ? dateTo : (DateTime?)null);
+                if (copyValues && afterRow >= 1)
+                {
+                    Rows[(int)afterRow - 1].Values.CopyTo(row.Values, 0);
+                }
+
+                Rows.Remove(row);
+                Rows.Insert((int)afterRow, row);
+                return afterRow + 1;
+            }
+
+            public Row AddRow(DateTime? beginDate, DateTime? endDate, params string[] values)
+            {
+                var row = new Row { Id = Rows.Count + 1, BeginDate = beginDate, EndDate = endDate, Values = new string[attributeIds.Count] };
+                values.CopyTo(row.Values, 0);
+                Rows.Add(row);
+                return row;
+            }
+
+            public void DoInitValues(long row, int attributeId)
+            {
+            }
+
+            public void UnFixInitValue(long row, int attribIndex)
+            {
+            }
         }
-    }
 
-    public class HRComponent : IHRComponent, IHRComponentUnsafe
-    {
-        public int Id { get; set; }
+        public class Row
+        {
+            public int Id { get; set; }
 
-        public string Name { get; set; }
+            public DateTime? BeginDate { get; set; }
+
+            public DateTime? EndDate { get; set; }
+
+            /// <summary>
+            /// Event instance the row belongs to.
+            /// </summary>
+            public long EventId { get; set; }
+
+            /// <summary>
+            /// Values computed by the component's formula.
+            /// </summary>
+            public bool Calculated { get; set; }
+
+            public string[] Values { get; set; }
+        }
 
         /// <summary>
-        /// Attribute ids in attribute-index order (index 1 is the first).
+        /// One value of a row; reading and writing go to the row's text.
         /// </summary>
-        public List<int> AttributeIds { get; } = new List<int>();
-
-        public List<HRRow> Rows { get; } = new List<HRRow>();
-
-        internal List<HRRow> Visible { get; set; } = new List<HRRow>();
-
-        public int GetId() => Id;
-
-        public string GetName() => Name;
-
-        public int GetAttrCount() => AttributeIds.Count;
-
-        public int GetAttrId(int attribIndex) => AttributeIds[attribIndex - 1];
-
-        public string GetAttrName(int attribIndex) => AttributeIds[attribIndex - 1].ToString();
-
-        public int GetAttribIndexById(int attributeId) => AttributeIds.IndexOf(attributeId) + 1;
-
-        public int GetValuesCount() => Visible.Count;
-
-        public long GetEventID(long row) => Visible[(int)row - 1].EventId;
-
-        public bool GetValue(out IHRValue value, long row, int attribIndex)
+        private class HRValue : IHRValue
         {
-            value = null;
-            if (row < 1 || row > Visible.Count || !Visible[(int)row - 1].Values.TryGetValue(GetAttrId(attribIndex), out var stored))
+            private readonly Row row;
+            private readonly int attribIndex;
+
+            public HRValue(Row row, int attribIndex, HrValueType valueType)
             {
-                return false;
+                this.row = row;
+                this.attribIndex = attribIndex;
+                ValueType = valueType;
             }
 
-            if (stored is HRValue hrValue)
+            public int Id_Row => row.Id;
+
+            public DateTime? BeginDate => row.BeginDate;
+
+            public DateTime? EndDate => row.EndDate;
+
+            public HrValueType ValueType { get; }
+
+            public string StrValue
             {
-                hrValue.BeginDate = Visible[(int)row - 1].Begin;
-                hrValue.EndDate = Visible[(int)row - 1].End;
+                get => row.Values[attribIndex];
+                set => row.Values[attribIndex] = value;
             }
 
-            value = stored;
-            return true;
-        }
-
-        /// <summary>
-        /// Takes an IHRValue, or any other value as the text of the attribute.
-        /// </summary>
-        public bool SetValue(object value, long row, int attribIndex)
-        {
-            if (row < 1 || row > Visible.Count || attribIndex < 1 || attribIndex > AttributeIds.Count)
+            public double Value
             {
-                return false;
+                get => double.TryParse(StrValue, NumberStyles.Float, CultureInfo.InvariantCulture, out var number) ? number : 0;
+                set => StrValue = value.ToString(CultureInfo.InvariantCulture);
             }
 
-            Visible[(int)row - 1].Values[GetAttrId(attribIndex)] = value as IHRValue ?? new HRValue { ValueType = HrValueType.String, StrValue = value?.ToString() };
-            return true;
-        }
-
-        public void SetPeriod(DateTime dateFrom, DateTime dateTo, long row)
-        {
-            Visible[(int)row - 1].Begin = dateFrom;
-            Visible[(int)row - 1].End = dateTo;
-        }
-
-        /// <summary>
-        /// Adds a row after the given one with an empty value of each attribute.
-        /// </summary>
-        public long AddValue2(long afterRow, bool copyValues, bool setPeriod, DateTime dateFrom, DateTime dateTo)
-        {
-            var row = new HRRow { Begin = dateFrom, End = dateTo };
-            foreach (var attrId in AttributeIds)
+            public DateTime? date
             {
-                var source = copyValues && afterRow > 0 ? (HRValue)Visible[(int)afterRow - 1].Values[attrId] : null;
-                row.Values[attrId] = new HRValue { ValueType = source?.ValueType ?? HrValueType.Numeric, Value = source?.Value ?? 0, StrValue = source?.StrValue, date = source?.date, Id_elmentu = source?.Id_elmentu ?? 0 };
+                get => DateTime.TryParse(StrValue, CultureInfo.InvariantCulture, DateTimeStyles.None, out var day) ? day : (DateTime?)null;
+                set => StrValue = value?.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
             }
 
-            Rows.Add(row);
-            Visible.Insert((int)afterRow, row);
-            return afterRow + 1;
+            public int Id_elmentu
+            {
+                get => int.TryParse(StrValue, NumberStyles.Integer, CultureInfo.InvariantCulture, out var element) ? element : 0;
+                set => StrValue = value.ToString(CultureInfo.InvariantCulture);
+            }
+
+            public string LMD => StrValue;
         }
-
-        public bool IsCalculated(long row) => Visible[(int)row - 1].Calculated;
-
-        public void DoInitValues(long row, int attributeId)
-        {
-        }
-
-        public void UnFixInitValue(long row, int attribIndex)
-        {
-        }
-    }
-
-    public class HRRow
-    {
-        public DateTime Begin { get; set; }
-
-        public DateTime End { get; set; }
-
-        public long EventId { get; set; }
-
-        public bool Calculated { get; set; }
-
-        /// <summary>
-        /// Values by attribute id.
-        /// </summary>
-        public Dictionary<int, IHRValue> Values { get; } = new Dictionary<int, IHRValue>();
-    }
-
-    public class HRValue : IHRValue
-    {
-        public int Id_Row { get; set; }
-
-        public DateTime? BeginDate { get; set; }
-
-        public DateTime? EndDate { get; set; }
-
-        public HrValueType ValueType { get; set; }
-
-        public double Value { get; set; }
-
-        public string StrValue { get; set; }
-
-        public DateTime? date { get; set; }
-
-        public int Id_elmentu { get; set; }
-
-        public string LMD { get; set; }
     }
 }

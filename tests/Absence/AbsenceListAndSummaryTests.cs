@@ -35,17 +35,10 @@ namespace PrilaDex.Tests.Absence
         public void SummaryTableShowsTheBenefitRowsAndWritesAnEditedCellBack()
         {
             var hrMgr = new HRMgr();
-            var component = new HRComponent { Id = 15571 };
-            component.AttributeIds.AddRange(new[] { 14304, 8427 });
-            foreach (var month in new[] { 3, 4 })
-            {
-                var row = new HRRow { Begin = new DateTime(2024, month, 1), End = new DateTime(2024, month, 10) };
-                row.Values[14304] = new HRValue { ValueType = HrValueType.Numeric, Value = 80 };
-                row.Values[8427] = new HRValue { ValueType = HrValueType.String, StrValue = "Ola" };
-                component.Rows.Add(row);
-            }
-
-            hrMgr.Components[Tuple.Create(7, 15571L)] = component;
+            var component = hrMgr.Component(7, 15571, 14304, 8427);
+            component.Types[14304] = HrValueType.Numeric;
+            component.AddRow(new DateTime(2024, 3, 1), new DateTime(2024, 3, 10), "80", "Ola");
+            component.AddRow(new DateTime(2024, 4, 1), new DateTime(2024, 4, 10), "80", "Ola");
             var range = new DateRange(new DateTime(2024, 3, 1), new DateTime(2024, 4, 30));
             var columns = new Dictionary<int, SummaryColDisplayConfig>
             {
@@ -63,8 +56,8 @@ namespace PrilaDex.Tests.Absence
 
             nameCell.StringValue = "Ala";
 
-            Assert.Equal("Ala", component.Rows[1].Values[8427].StrValue);
-            Assert.Equal("Ola", component.Rows[0].Values[8427].StrValue);
+            Assert.Equal(new[] { "80", "Ala" }, component.Rows[1].Values);
+            Assert.Equal("Ola", component.Rows[0].Values[1]);
             Assert.True(table.CommitAllChanges());
             Assert.Equal(1, hrMgr.Saves);
             Assert.Empty(errors);

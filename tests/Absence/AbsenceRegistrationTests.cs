@@ -40,21 +40,12 @@ namespace PrilaDex.Tests.Absence
 
             eventMgr.WorkDays[EmpId] = workDays;
             eventMgr.DailyHours[EmpId] = 8;
-            SetHrValue(14516, 14516, 8);
+            SetHrRow(14516, new[] { 14516 }, "8");
         }
 
-        private void SetHrValue(int compId, int attrId, double value)
+        private void SetHrRow(int compId, int[] attrIds, params string[] values)
         {
-            var key = Tuple.Create(EmpId, (long)compId);
-            if (!hrMgr.Components.TryGetValue(key, out var component))
-            {
-                component = new HRComponent { Id = compId };
-                component.Rows.Add(new HRRow { Begin = new DateTime(DateTime.Now.Year, 1, 1), End = new DateTime(DateTime.Now.Year, 12, 31) });
-                hrMgr.Components[key] = component;
-            }
-
-            component.AttributeIds.Add(attrId);
-            component.Rows[0].Values[attrId] = new HRValue { Value = value };
+            hrMgr.Component(EmpId, compId, attrIds).AddRow(new DateTime(DateTime.Now.Year, 1, 1), new DateTime(DateTime.Now.Year, 12, 31), values);
         }
 
         private IAbsenceModel Model(string absenceName)
@@ -123,11 +114,7 @@ namespace PrilaDex.Tests.Absence
         [Fact]
         public void VacationBalanceIsReadFromHrDataAndANegativeOverdueLimitBecomesZero()
         {
-            SetHrValue(14211, 14206, 12);
-            SetHrValue(14211, 14290, 96);
-            SetHrValue(14211, 14205, 4);
-            SetHrValue(14211, 15429, 3);
-            SetHrValue(14211, 14214, 5);
+            SetHrRow(14211, new[] { 14206, 14290, 14205, 15429, 14214 }, "12", "96", "4", "3", "5");
 
             var balance = Model("Urlop wypoczynkowy").ReadVacationBalance();
 

@@ -15,10 +15,8 @@ namespace PrilaDex.Tests.Absence
         public void SavedParentalApplicationIsReadBackForItsPeriod()
         {
             var hrMgr = new HRMgr();
-            var application = new HRComponent { Id = 15551 };
-            application.AttributeIds.AddRange(new[] { 15552, 8325, 8326, 8427, 8431, 16126 });
-            hrMgr.Components[Tuple.Create(7, 15551L)] = application;
-            hrMgr.Components[Tuple.Create(7, 14302L)] = new HRComponent { Id = 14302 };
+            hrMgr.Component(7, 15551, 15552, 8325, 8326, 8427, 8431, 16126);
+            hrMgr.Component(7, 14302);
             var errors = new List<string>();
             var model = new ApplicationModel(empId => new HrDataStorage(empId, () => hrMgr, errors.Add), hrMgr, 7);
             var from = new DateTime(2024, 3, 1);

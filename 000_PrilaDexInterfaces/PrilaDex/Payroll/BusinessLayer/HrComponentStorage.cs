@@ -71,11 +71,12 @@ namespace PrilaDex.Payroll.BusinessLayer
                 DateTime? begin = null, end = null;
                 for (int a = 1; a <= component.GetAttrCount(); a++)
                 {
-                    if (component.GetValue(out IHRValue value, i, a) && value != null)
+                    int attrId = component.GetAttrId(a);
+                    if (component.GetValue(out IHRValue value, i, component.GetAttribIndexById(attrId)) && value != null)
                     {
                         begin = begin ?? value.BeginDate;
                         end = end ?? value.EndDate;
-                        attributes.Add(new HrDataAttribute(new HrDataId(component.GetAttrId(a), value.ValueType),
+                        attributes.Add(new HrDataAttribute(new HrDataId(attrId, value.ValueType),
                             HrDataValue.FromAll(value.Value, value.StrValue, value.date, 0, value.Id_elmentu)));
                     }
                 }

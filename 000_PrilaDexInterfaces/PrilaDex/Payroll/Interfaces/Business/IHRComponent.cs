@@ -14,7 +14,10 @@ namespace PrilaDex.Payroll.Interfaces.Business
 
         int GetAttrCount();
 
-        int GetAttrId(int attribIndex);
+        /// <summary>
+        /// Id of the component's n-th attribute (n from 1 to GetAttrCount).
+        /// </summary>
+        int GetAttrId(int ordinal);
 
         string GetAttrName(int attribIndex);
 
