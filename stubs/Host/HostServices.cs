@@ -1,21 +1,24 @@
 // Stands in for the shell's start-up: it registers the shell's services (the stand-ins of this
 // folder) in the container, one instance each, before the modules are initialized.
+using Microsoft.Practices.Prism.Events;
 using PrilaDex.Administration.Interfaces;
 using PrilaDex.App.Interfaces;
 using PrilaDex.CMNLibs.Interfaces;
+using PrilaDex.Common.Interfaces.Cryptography;
 using PrilaDex.Common.Interfaces;
 using PrilaDex.Common.Styles.Generic.Services;
 using PrilaDex.Company.Interfaces.Services;
-using PrilaDex.FK.Api.Interfaces;
 using PrilaDex.FK.Api.Interfaces.Repositories;
+using PrilaDex.FK.Api.Interfaces;
 using PrilaDex.FK.ManagedExtensions.Interfaces;
 using PrilaDex.Navigation.Interfaces;
 using PrilaDex.OnlineLicencing.Interfaces;
 using PrilaDex.Payroll.Common.Interfaces.Absence;
 using PrilaDex.Payroll.Common.Interfaces.PPK;
-using PrilaDex.Payroll.Interfaces;
 using PrilaDex.Payroll.Interfaces.Business;
 using PrilaDex.Payroll.Interfaces.Cpp;
+using PrilaDex.Payroll.Interfaces;
+using PrilaDex.Users.Interfaces.Repositories;
 using PrilaDex.Users.Interfaces.Services;
 
 namespace Stubs.Host
@@ -45,6 +48,11 @@ namespace Stubs.Host
             container.RegisterInstance<ICompanyStateProvider>(new CompanyStateProvider());
             container.RegisterInstance<IFkNavigator>(new FkNavigator());
             container.RegisterInstance<ICMNLibsRunParams>(new CMNLibsRunParams());
+            container.RegisterInstance<IMainFrame>(new MainFrame());
+            container.RegisterInstance<IEmployeeMgr>(new EmployeeMgr());
+            container.RegisterInstance<ICppEmployeeMgr>(new CppEmployeeMgr());
+            container.RegisterInstance<IPeriodMgr>(new PeriodMgr());
+            container.RegisterInstance<IReportMgr>(new ReportMgr());
             container.RegisterInstance<IFunctionActivator>(new FunctionActivator());
             container.RegisterInstance<IPpkParticipantRepository>(new PpkParticipantRepository());
             container.RegisterInstance<IPpkContributionRepository>(new PpkContributionRepository());
@@ -52,6 +60,12 @@ namespace Stubs.Host
             container.RegisterInstance<IPpkSettingRepository>(new PpkSettingRepository());
             container.RegisterInstance<IPpkRecivedDataRepository>(new PpkRecivedDataRepository());
             container.RegisterInstance<IConversionDatabase>(new ConversionDatabase());
+            container.RegisterInstance<IEventAggregator>(new EventAggregator());
+            container.RegisterInstance<ISessionData>(new SessionData());
+            container.RegisterInstance<IExceptionHandler>(new ExceptionHandler());
+            container.RegisterInstance<IUsersRepository>(new UsersRepository());
+            container.RegisterInstance<ISymmetricCryptographyService>(new SymmetricCryptographyService());
+            container.RegisterInstance<IAddCompanyConfiguration>(new AddCompanyConfiguration());
             container.RegisterInstance<IMainFrame>(new MainFrame());
             container.RegisterInstance<IEmployeeMgr>(new EmployeeMgr());
             container.RegisterInstance<ICppEmployeeMgr>(new CppEmployeeMgr());

@@ -7,9 +7,15 @@ namespace PrilaDex.App.Interfaces
     /// </summary>
     public class ControlParams
     {
-        public ControlParams(string title)
+        public ControlParams(string ControlTitle)
         {
-            Title = title;
+            Title = ControlTitle;
+        }
+
+        public ControlParams(string ControlTitle, Size size)
+            : this(ControlTitle)
+        {
+            DesiredSize = size;
         }
 
         public string Title { get; set; }
