@@ -66,11 +66,6 @@ namespace Stubs.Host
             container.RegisterInstance<IUsersRepository>(new UsersRepository());
             container.RegisterInstance<ISymmetricCryptographyService>(new SymmetricCryptographyService());
             container.RegisterInstance<IAddCompanyConfiguration>(new AddCompanyConfiguration());
-            container.RegisterInstance<IMainFrame>(new MainFrame());
-            container.RegisterInstance<IEmployeeMgr>(new EmployeeMgr());
-            container.RegisterInstance<ICppEmployeeMgr>(new CppEmployeeMgr());
-            container.RegisterInstance<IPeriodMgr>(new PeriodMgr());
-            container.RegisterInstance<IReportMgr>(new ReportMgr());
             var eventMgr = new EventMgr();
             container.RegisterInstance<IEventMgr>(eventMgr);
             container.RegisterInstance<IEventMgrUnsafe>(eventMgr);
