@@ -59,6 +59,7 @@ namespace Stubs.Host
             container.RegisterInstance<IPpkFileRepository>(new PpkFileRepository());
             container.RegisterInstance<IPpkSettingRepository>(new PpkSettingRepository());
             container.RegisterInstance<IPpkRecivedDataRepository>(new PpkRecivedDataRepository());
+            container.RegisterInstance<IPPKParticipantDateRepository>(new PPKParticipantDateRepository());
             container.RegisterInstance<IConversionDatabase>(new ConversionDatabase());
             container.RegisterInstance<IEventAggregator>(new EventAggregator());
             container.RegisterInstance<ISessionData>(new SessionData());
