@@ -139,6 +139,19 @@ namespace PrilaDex.Tests.Absence
         }
 
         [Fact]
+        public void AbsenceNameComesFromTheMappingBeforeTheDefinitionManager()
+        {
+            var definitions = (EventDefMgr)container.Resolve<IEventDefMgr>();
+            definitions.Names[2997] = "UW";
+            definitions.Names[90001] = "Szkolenie";
+            var eventsModel = container.Resolve<IEventsModel>();
+
+            Assert.Equal("Urlop wypoczynkowy", eventsModel.GetAbsenceName(2997));
+            Assert.Equal("Szkolenie", eventsModel.GetAbsenceName(90001));
+            Assert.Null(eventsModel.GetAbsenceName(90002));
+        }
+
+        [Fact]
         public void SeveralEmployeesPickedForTheListAreCountedInTheSelectionText()
         {
             var cppEmployeeMgr = (CppEmployeeMgr)container.Resolve<ICppEmployeeMgr>();
