@@ -14,6 +14,7 @@ using PrilaDex.FK.ManagedExtensions.Interfaces;
 using PrilaDex.LockService.Interfaces;
 using PrilaDex.Navigation.Interfaces;
 using PrilaDex.OnlineLicencing.Interfaces;
+using PrilaDex.Payroll.Common.Interfaces.Absence;
 using PrilaDex.Payroll.Common.Interfaces.PPK;
 using PrilaDex.Payroll.Interfaces.Business;
 using PrilaDex.Payroll.Interfaces.Cpp;
@@ -66,14 +67,25 @@ namespace Stubs.Host
             container.RegisterInstance<IPpkRecivedDataRepository>(new PpkRecivedDataRepository());
             container.RegisterInstance<IPPKParticipantDateRepository>(new PPKParticipantDateRepository());
             container.RegisterInstance<IConversionDatabase>(new ConversionDatabase());
-            container.RegisterInstance<IHRMgr>(new HRMgr());
-            container.RegisterInstance<IEventMgr>(new EventMgr());
             container.RegisterInstance<IEventAggregator>(new EventAggregator());
             container.RegisterInstance<ISessionData>(new SessionData());
             container.RegisterInstance<IExceptionHandler>(new ExceptionHandler());
             container.RegisterInstance<IUsersRepository>(new UsersRepository());
             container.RegisterInstance<ISymmetricCryptographyService>(new SymmetricCryptographyService());
             container.RegisterInstance<IAddCompanyConfiguration>(new AddCompanyConfiguration());
+            var eventMgr = new EventMgr();
+            container.RegisterInstance<IEventMgr>(eventMgr);
+            container.RegisterInstance<IEventMgrUnsafe>(eventMgr);
+            var eventDefMgr = new EventDefMgr();
+            container.RegisterInstance<IEventDefMgr>(eventDefMgr);
+            container.RegisterInstance<IEventDefMgrUnsafe>(eventDefMgr);
+            container.RegisterType<ITimePeriod, TimePeriod>();
+            container.RegisterInstance<IWorkMgr>(new WorkMgr());
+            var hrMgr = new HRMgr();
+            container.RegisterInstance<IHRMgr>(hrMgr);
+            container.RegisterInstance<IHRMgrUnsafe>(hrMgr);
+            container.RegisterType<IInfoPlanPracy, InfoPlanPracy>();
+            container.RegisterInstance<IAbsenceStatesRepo>(new AbsenceStatesRepo());
         }
 
         /// <summary>

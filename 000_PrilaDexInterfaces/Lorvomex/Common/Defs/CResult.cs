@@ -21,6 +21,8 @@ namespace Lorvomex.Common.Defs
 
         public bool Succeeded => errors.Count == 0;
 
+        public bool Error => !Succeeded;
+
         /// <summary>
         /// A new (successful) result of the operation on the given data.
         /// </summary>
@@ -32,6 +34,23 @@ namespace Lorvomex.Common.Defs
         public CResult Add(Exception error)
         {
             errors.Add(error);
+            return this;
+        }
+
+        /// <summary>
+        /// Takes over the errors of another operation's result.
+        /// </summary>
+        public CResult Add(IResult result)
+        {
+            if (result is CResult other)
+            {
+                errors.AddRange(other.errors);
+            }
+            else if (result != null && !result.Succeeded)
+            {
+                errors.Add(new Exception(Operation));
+            }
+
             return this;
         }
     }
