@@ -118,6 +118,8 @@ namespace Stubs.Host
 
             public bool IsCalculated(long row) => Rows[(int)row - 1].Calculated;
 
+            public bool IsValue(long row) => row >= 1 && row <= Rows.Count && Rows[(int)row - 1].Values.Any(v => v != null);
+
             public bool GetValue(out IHRValue value, long row, int attribIndex)
             {
                 value = row >= 1 && row <= Rows.Count && attribIndex >= 0
@@ -147,7 +149,7 @@ namespace Stubs.Host
             /// Adds a row after afterRow (0: first), copying that row's values when asked; gives
             /// the new row's number.
             /// </summary>
-            public long AddValue2(long afterRow, bool copyValues, bool setPeriod, DateTime dateFrom, DateTime dateTo)
+            public int AddValue2(long afterRow, bool copyValues, bool setPeriod, DateTime dateFrom, DateTime dateTo)
             {
                 var row = AddRow(setPeriod ? dateFrom : (DateTime?)null, setPeriod ? dateTo : (DateTime?)null);
                 if (copyValues && afterRow >= 1)
@@ -157,7 +159,7 @@ namespace Stubs.Host
 
                 Rows.Remove(row);
                 Rows.Insert((int)afterRow, row);
-                return afterRow + 1;
+                return (int)afterRow + 1;
             }
 
             public Row AddRow(DateTime? beginDate, DateTime? endDate, params string[] values)
@@ -195,6 +197,11 @@ namespace Stubs.Host
             /// </summary>
             public bool Calculated { get; set; }
 
+            /// <summary>
+            /// Where the row's values come from; typed in unless set.
+            /// </summary>
+            public HrValueFromType ValueFromType { get; set; }
+
             public string[] Values { get; set; }
         }
 
@@ -220,6 +227,8 @@ namespace Stubs.Host
             public DateTime? EndDate => row.EndDate;
 
             public HrValueType ValueType { get; }
+
+            public HrValueFromType ValueFromType => row.ValueFromType;
 
             public string StrValue
             {

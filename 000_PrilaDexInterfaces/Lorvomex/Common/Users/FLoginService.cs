@@ -19,6 +19,21 @@ namespace Lorvomex.Common.Users
         /// </summary>
         public static IIdentifier CurrentUserId { get; set; }
 
+        /// <summary>
+        /// Id of the signed-in user; an error when nobody is.
+        /// </summary>
+        public static IResult GetCurrentUserId(out IIdentifier userId)
+        {
+            userId = CurrentUserId;
+            var result = new CResult("FLoginService.GetCurrentUserId");
+            if (userId == null)
+            {
+                result.Add(new InvalidOperationException("Nikt nie jest zalogowany."));
+            }
+
+            return result;
+        }
+
         public static IResult GetCurrentUserIdWithoutLogon(out IIdentifier userId)
         {
             userId = CurrentUserId;

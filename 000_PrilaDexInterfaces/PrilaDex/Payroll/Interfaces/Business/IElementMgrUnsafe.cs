@@ -9,5 +9,7 @@ namespace PrilaDex.Payroll.Interfaces.Business
         /// Whether the user may see the HR element (component set).
         /// </summary>
         bool hasZestawAccess(long elementId);
+
+        IElementProperty GetElementPropertyById(int elementId);
     }
 }

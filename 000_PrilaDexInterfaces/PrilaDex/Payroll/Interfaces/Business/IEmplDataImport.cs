@@ -5,5 +5,8 @@ namespace PrilaDex.Payroll.Interfaces.Business
     /// </summary>
     public interface IEmplDataImport : IEmplData
     {
+        System.DateTime DateofBirth { get; set; }
+
+        System.Collections.Generic.List<ICustomId> CustomId { get; set; }
     }
 }

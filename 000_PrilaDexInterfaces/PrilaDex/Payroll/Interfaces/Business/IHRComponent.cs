@@ -36,12 +36,17 @@ namespace PrilaDex.Payroll.Interfaces.Business
 
         void SetPeriod(DateTime dateFrom, DateTime dateTo, long row);
 
-        long AddValue2(long afterRow, bool copyValues, bool setPeriod, DateTime dateFrom, DateTime dateTo);
+        int AddValue2(long afterRow, bool copyValues, bool setPeriod, DateTime dateFrom, DateTime dateTo);
 
         /// <summary>
         /// Whether the row's values are computed by the component's formula.
         /// </summary>
         bool IsCalculated(long row);
+
+        /// <summary>
+        /// Whether the row holds a value of the component.
+        /// </summary>
+        bool IsValue(long row);
 
         /// <summary>
         /// Marks the attribute of the row for recomputation by its formula.

@@ -16,6 +16,8 @@ namespace PrilaDex.Payroll.Interfaces.Business
 
         HrValueType ValueType { get; }
 
+        HrValueFromType ValueFromType { get; }
+
         double Value { get; set; }
 
         string StrValue { get; set; }

@@ -9,5 +9,17 @@ namespace PrilaDex.Payroll.Common.Interfaces.CustomDisplayElement
     public interface ICustomDisplayElementRepository
     {
         List<ICustomElementDisplay> ReadElements(CustomElementTypeEnum elementType);
+
+        List<ICustomElementDisplay> ReadElements(CustomElementTypeEnum elementType, bool all);
+
+        /// <summary>
+        /// Stores the elements of the type for the current user.
+        /// </summary>
+        void SaveElements(List<ICustomElementDisplay> elements, CustomElementTypeEnum elementType);
+
+        /// <summary>
+        /// Stores the elements of the type for the given user.
+        /// </summary>
+        void SaveElements(List<ICustomElementDisplay> elements, CustomElementTypeEnum elementType, int userId);
     }
 }

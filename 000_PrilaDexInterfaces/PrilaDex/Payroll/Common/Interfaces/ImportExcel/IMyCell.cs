@@ -1,5 +1,8 @@
 namespace PrilaDex.Payroll.Common.Interfaces.ImportExcel
 {
+    /// <summary>
+    /// One spreadsheet cell as read and written by the import.
+    /// </summary>
     public interface IMyCell
     {
         string Value { get; set; }
@@ -7,5 +10,7 @@ namespace PrilaDex.Payroll.Common.Interfaces.ImportExcel
         uint StyleIndex { get; set; }
 
         int DataType { get; set; }
+
+        int Status { get; set; }
     }
 }

@@ -1,7 +1,7 @@
 using Microsoft.Practices.Unity;
 using PrilaDex.Payroll.Common.Interfaces.CustomDisplayElement;
 using PrilaDex.Payroll.Common.Interfaces.CustomDisplayElement.Enum;
-using Symfonia.Common.Defs.Tracing;
+using Lorvomex.Common.Defs.Tracing;
 using System;
 using System.Collections.Generic;
 using System.Linq;

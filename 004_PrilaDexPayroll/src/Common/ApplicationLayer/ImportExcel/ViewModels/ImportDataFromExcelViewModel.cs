@@ -705,7 +705,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.ImportExcel.ViewModels
                                 // without showing the dialog.
                                 if (!UseForAllDirect)
                                 {
-                                    Show = ImportExcelService.ShowResolveConflict(msg, ref Resolve, ref ForAll);
+                                    Show = (Resolve = ImportExcelService.ShowResolveConflict(msg, out ForAll)) != ResolveConflictEnum.Cancel;
                                 }
 
                                 // A false result means the dialog was dismissed; Abort is set and
@@ -786,7 +786,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.ImportExcel.ViewModels
 
                     if (!UseForAll)
                     {
-                        Show = ImportExcelService.ShowResolveConflict(msg, ref Resolve, ref ForAll);
+                        Show = (Resolve = ImportExcelService.ShowResolveConflict(msg, out ForAll)) != ResolveConflictEnum.Cancel;
                     }
 
                     if (Show)

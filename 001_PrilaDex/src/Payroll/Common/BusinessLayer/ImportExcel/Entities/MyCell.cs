@@ -14,6 +14,10 @@ namespace PrilaDex.Payroll.Common.BusinessLayer.ImportExcel.Entities
         public uint StyleIndex { get; set; }
         public int Status { get; set; }
 
+        public MyCell(string Value) : this(Value, 3, 0)
+        {
+        }
+
         public MyCell(string Value, int DataType, uint StyleIndex)
         {
             this.Value = Value;
