@@ -15,6 +15,8 @@ namespace Lorvomex.Common.Users
         DateTime? ActiveFrom { get; }
         DateTime? ActiveTo { get; }
         bool Hidden { get; }
+
+        bool Disabled { get; }
         int UserType { get; }
         UserAuthenticationMode Authentication { get; }
     }

@@ -17,6 +17,17 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.CustomDisplayElement.Services
             this.container = container;
         }
 
+        /// <summary>
+        /// Only the employee panel (type 0) has default elements; other types save nothing.
+        /// </summary>
+        public void AddDefaultDataForUser(int userId, int type)
+        {
+            if ((CustomElementTypeEnum)type == CustomElementTypeEnum.PanelPracownika)
+            {
+                AddDefaultDataForUser(userId);
+            }
+        }
+
         public void AddDefaultDataForUser(int userId)
         {
             // Ids of zero or below are ignored and nothing is saved.
