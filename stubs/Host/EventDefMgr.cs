@@ -9,6 +9,16 @@ namespace Stubs.Host
     {
         public Dictionary<long, string> Names { get; } = new Dictionary<long, string>();
 
+        /// <summary>
+        /// Ids of the definitions that start a transaction, as the test or run sets them.
+        /// </summary>
+        public List<int> StartTransactionIds { get; } = new List<int>();
+
+        public List<int> GetEventDefStartTransaction()
+        {
+            return StartTransactionIds;
+        }
+
         public IEventDef GetEventById(long eventDefId)
         {
             return Names.TryGetValue(eventDefId, out var name) ? new EventDef(name) : null;

@@ -10,5 +10,7 @@ namespace PrilaDex.Payroll.Interfaces.Business
         string name { get; }
 
         ElementValueTypeEnum ElementValueType { get; }
+
+        ElementTypeEnum ElementType { get; }
     }
 }

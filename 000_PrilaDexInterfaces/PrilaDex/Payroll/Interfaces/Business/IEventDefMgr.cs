@@ -6,5 +6,10 @@ namespace PrilaDex.Payroll.Interfaces.Business
     public interface IEventDefMgr
     {
         IEventDef GetEventById(long eventDefId);
+
+        /// <summary>
+        /// Ids of the event definitions that start a transaction (contract).
+        /// </summary>
+        System.Collections.Generic.List<int> GetEventDefStartTransaction();
     }
 }

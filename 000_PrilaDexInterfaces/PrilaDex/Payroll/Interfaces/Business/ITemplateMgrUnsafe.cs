@@ -5,5 +5,7 @@ namespace PrilaDex.Payroll.Interfaces.Business
     public interface ITemplateMgrUnsafe
     {
         List<ITemplate> GetTemplateByClass(int classId);
+
+        ITemplate GetTemplate(long templateId);
     }
 }

@@ -1,6 +1,6 @@
 namespace PrilaDex.Payroll.Common.Interfaces.ImportExcel
 {
-    public interface IArrangement
+    public interface IArrangement : IHrElementProfile
     {
     }
 }
