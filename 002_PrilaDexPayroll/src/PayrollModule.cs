@@ -12,6 +12,10 @@ using PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.Models.Interf
 using PrilaDex.Payroll.Common.Interfaces.Absence;
 using PrilaDex.Payroll.Interfaces.Business;
 using PrilaDex.Payroll.Common.Interfaces.PPK;
+using PrilaDex.Payroll.Common.Interfaces.ImportExcel;
+using PrilaDex.Payroll.Common.Interfaces.CustomDisplayElement;
+using PrilaDex.Payroll.Common.ViewLayer.ImportExcel.Services;
+using PrilaDex.Payroll.Common.ViewLayer.CustomDisplayElement.Services;
 using PrilaDex.Payroll.Common.ViewLayer.PPK.Services;
 using PrilaDex.Payroll.EvlaRix.Interfaces;
 using PrilaDex.Payroll.eZLA.ApplicationLayer;
@@ -93,6 +97,8 @@ namespace PrilaDex.Payroll.Common.ViewLayer
             container.RegisterType<IUserPersonalFilesUIService, UserPersonalFilesUIService>(new ContainerControlledLifetimeManager());
             container.RegisterType<INotificationPlugin, PersonalFilesSettingsNotificationPlugin>("PersonalFilesSettings", new ContainerControlledLifetimeManager());
             container.RegisterType<IEventsModel, EventsModel>();
+            container.RegisterType<IImportExcelService, ImportExcelService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<ICustomDisplayElementService, CustomDisplayElementService>(new ContainerControlledLifetimeManager());
             Func<int, IHrDataStorage> hrDataStorage = empId => new HrDataStorage(empId, () => container.Resolve<IHRMgr>(), x => container.Resolve<ISageMessageBoxService>().ShowError(x));
             container.RegisterType<IAbsenceModel, AbsenceModel>(new InjectionConstructor(
                 new ResolvedParameter<IEventsModel>(),

@@ -16,6 +16,7 @@ using PrilaDex.Navigation.Interfaces;
 using PrilaDex.OnlineLicencing.Interfaces;
 using PrilaDex.Payroll.Common.Interfaces.Absence;
 using PrilaDex.Payroll.Common.Interfaces.PPK;
+using PrilaDex.Payroll.Common.Interfaces.ImportExcel;
 using PrilaDex.Payroll.Interfaces.Business;
 using PrilaDex.Payroll.Interfaces.Cpp;
 using PrilaDex.Payroll.eZLA.Interfaces;
@@ -86,6 +87,15 @@ namespace Stubs.Host
             container.RegisterInstance<IHRMgrUnsafe>(hrMgr);
             container.RegisterType<IInfoPlanPracy, InfoPlanPracy>();
             container.RegisterInstance<IAbsenceStatesRepo>(new AbsenceStatesRepo());
+            var templateMgr = new TemplateMgr();
+            container.RegisterInstance<ITemplateMgr>(templateMgr);
+            container.RegisterInstance<ITemplateMgrUnsafe>(templateMgr);
+            var elementMgr = new ElementMgr();
+            container.RegisterInstance<IElementMgr>(elementMgr);
+            container.RegisterInstance<IElementMgrUnsafe>(elementMgr);
+            container.RegisterInstance<IPermissionMgr>(new PermissionMgr());
+            container.RegisterInstance<ILogOperacjiMgr>(new LogOperacjiMgr());
+            container.RegisterInstance<IImportExcelRepository>(new ImportExcelRepository());
         }
 
         /// <summary>
