@@ -29,9 +29,28 @@ namespace Lorvomex.Common.Defs
             return new CResult(operation);
         }
 
+        public bool Error => !Succeeded;
+
         public CResult Add(Exception error)
         {
             errors.Add(error);
+            return this;
+        }
+
+        /// <summary>
+        /// Takes over the errors of another operation's result.
+        /// </summary>
+        public CResult Add(IResult result)
+        {
+            if (result is CResult other)
+            {
+                errors.AddRange(other.errors);
+            }
+            else if (result != null && !result.Succeeded)
+            {
+                errors.Add(new Exception(Operation));
+            }
+
             return this;
         }
     }

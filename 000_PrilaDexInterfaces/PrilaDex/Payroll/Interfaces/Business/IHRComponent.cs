@@ -8,16 +8,46 @@ namespace PrilaDex.Payroll.Interfaces.Business
     /// </summary>
     public interface IHRComponent
     {
+        int GetId();
+
+        string GetName();
+
+        int GetAttrCount();
+
+        /// <summary>
+        /// Id of the component's n-th attribute (n from 1 to GetAttrCount).
+        /// </summary>
+        int GetAttrId(int ordinal);
+
+        string GetAttrName(int attribIndex);
+
         int GetValuesCount();
 
         int GetAttribIndexById(int attributeId);
 
-        void GetValue(out IHRValue value, long row, int attribIndex);
+        /// <summary>
+        /// Id of the event instance the row belongs to.
+        /// </summary>
+        long GetEventID(long row);
+
+        bool GetValue(out IHRValue value, long row, int attribIndex);
 
         bool SetValue(object value, long row, int attribIndex);
 
         void SetPeriod(DateTime dateFrom, DateTime dateTo, long row);
 
         long AddValue2(long afterRow, bool copyValues, bool setPeriod, DateTime dateFrom, DateTime dateTo);
+
+        /// <summary>
+        /// Whether the row's values are computed by the component's formula.
+        /// </summary>
+        bool IsCalculated(long row);
+
+        /// <summary>
+        /// Marks the attribute of the row for recomputation by its formula.
+        /// </summary>
+        void DoInitValues(long row, int attributeId);
+
+        void UnFixInitValue(long row, int attribIndex);
     }
 }
