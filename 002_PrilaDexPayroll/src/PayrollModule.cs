@@ -11,7 +11,9 @@ using PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.Models;
 using PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.Models.Interfaces;
 using PrilaDex.Payroll.Common.Interfaces.Absence;
 using PrilaDex.Payroll.Interfaces.Business;
+using PrilaDex.Payroll.Common.Interfaces.NewEmployeeWizard;
 using PrilaDex.Payroll.Common.Interfaces.PPK;
+using PrilaDex.Payroll.Common.ViewLayer.NewEmployeeWizard;
 using PrilaDex.Payroll.Common.ViewLayer.PPK.Services;
 using PrilaDex.Payroll.EvlaRix.Interfaces;
 using PrilaDex.Payroll.eZLA.Interfaces;
@@ -93,6 +95,7 @@ namespace PrilaDex.Payroll.Common.ViewLayer
                 new ResolvedParameter<IPeriodMgr>(),
                 new ResolvedParameter<IWorkMgr>(),
                 new ResolvedParameter<IInfoPlanPracy>()));
+            container.RegisterType<INewEmployeeWizardUIService, NewEmployeeWizardUIService>(new ContainerControlledLifetimeManager());
         }
 
         /// <summary>

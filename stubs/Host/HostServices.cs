@@ -14,12 +14,14 @@ using PrilaDex.FK.ManagedExtensions.Interfaces;
 using PrilaDex.Navigation.Interfaces;
 using PrilaDex.OnlineLicencing.Interfaces;
 using PrilaDex.Payroll.Common.Interfaces.Absence;
+using PrilaDex.Payroll.Common.Interfaces.NewEmployeeWizard;
 using PrilaDex.Payroll.Common.Interfaces.PPK;
 using PrilaDex.Payroll.Interfaces.Business;
 using PrilaDex.Payroll.Interfaces.Cpp;
 using PrilaDex.Payroll.Interfaces;
 using PrilaDex.Users.Interfaces.Repositories;
 using PrilaDex.Users.Interfaces.Services;
+using System.Windows.Interop;
 
 namespace Stubs.Host
 {
@@ -79,14 +81,18 @@ namespace Stubs.Host
             container.RegisterInstance<IUsersRepository>(new UsersRepository());
             container.RegisterInstance<ISymmetricCryptographyService>(new SymmetricCryptographyService());
             container.RegisterInstance<IAddCompanyConfiguration>(new AddCompanyConfiguration());
+            container.RegisterInstance<ICppHrValue>(new CppHrValue());
+            container.RegisterInstance<IEmployeeWizardStateRepository>(new EmployeeWizardStateRepository());
         }
 
         /// <summary>
-        /// Kept apart: its answers are WPF message-box results, so it needs the WPF assemblies.
+        /// Kept apart: its answers are WPF message-box results, so it needs the WPF assemblies (as
+        /// does the owner window).
         /// </summary>
         public static void RegisterMessageBoxes(IUnityContainer container)
         {
             container.RegisterInstance<ISageMessageBoxService>(new MessageBoxService());
+            container.RegisterInstance<IWin32Window>(new OwnerWindow());
         }
     }
 }

@@ -8,5 +8,9 @@ namespace Lorvomex.Common.Subjects.Company
         public string NIP { get; set; }
 
         public string REGON { get; set; }
+
+        public string Name { get; set; }
+
+        public string Shortcut { get; set; }
     }
 }

@@ -17,5 +17,15 @@ namespace Lorvomex.Common.Subjects.Company
             company = Source?.Invoke();
             return new CompanyResult(company != null);
         }
+
+        /// <summary>
+        /// The current company's name and shortcut; both empty when no company is open.
+        /// </summary>
+        public static void GetCompanyNameAndShortcut(out string name, out string shortcut)
+        {
+            var company = Source?.Invoke();
+            name = company?.Name ?? string.Empty;
+            shortcut = company?.Shortcut ?? string.Empty;
+        }
     }
 }

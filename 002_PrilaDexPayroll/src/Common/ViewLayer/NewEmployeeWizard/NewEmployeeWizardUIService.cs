@@ -49,7 +49,7 @@ namespace PrilaDex.Payroll.Common.ViewLayer.NewEmployeeWizard {
         public bool? ShowPrintDocumentsForEmployeeWindow() {
             // The print variant takes no address and none of the settings or login services that
             // sending needs.
-            var userControl = new FilesToSendSelectionControl(isPrint: true, appInfo, ownerWindow);
+            var userControl = new FilesToSendSelectionControl(printDocument: true, appInfo, ownerWindow);
 
             var result = shellNavigator?.ShowDialog(userControl, appInfo?.ProductName, WindowLayoutType.Default);
             return result;

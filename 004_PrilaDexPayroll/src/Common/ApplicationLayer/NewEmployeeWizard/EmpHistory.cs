@@ -6,7 +6,7 @@ using DevExpress.Mvvm.POCO;
 using PrilaDex.Common.Styles.Generic.Validations;
 using PrilaDex.Payroll.Interfaces;
 using PrilaDex.Payroll.Interfaces.Business;
-using Symfonia.Common.Dictionaries;
+using Lorvomex.Common.Dictionaries;
 
 namespace PrilaDex.Payroll.Common.ApplicationLayer.NewEmployeeWizard
 {

@@ -12,7 +12,7 @@ using PrilaDex.Payroll.Interfaces.Business;
 using PrilaDex.Payroll.Interfaces.Data;
 using PrilaDex.Payroll.Interfaces.Services;
 using PrilaDex.Users.Interfaces;
-using Symfonia.Common.Subjects.BankingInfos;
+using Lorvomex.Common.Subjects.BankingInfos;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

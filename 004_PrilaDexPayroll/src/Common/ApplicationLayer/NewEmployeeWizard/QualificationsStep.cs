@@ -8,7 +8,7 @@ using PrilaDex.Common.Styles.Generic.Validations;
 using PrilaDex.Payroll.Common.ApplicationLayer.Properties;
 using PrilaDex.Payroll.Interfaces;
 using PrilaDex.Payroll.Interfaces.Business;
-using Symfonia.Common.Dictionaries;
+using Lorvomex.Common.Dictionaries;
 
 namespace PrilaDex.Payroll.Common.ApplicationLayer.NewEmployeeWizard
 {

@@ -15,8 +15,8 @@ using PrilaDex.Payroll.Interfaces;
 using PrilaDex.Payroll.Interfaces.Business;
 using PrilaDex.Payroll.Interfaces.Business.Enums;
 using PrilaDex.Payroll.Interfaces.Cpp;
-using Symfonia.Common.Dictionaries;
-using Symfonia.Common.Licencing;
+using Lorvomex.Common.Dictionaries;
+using Lorvomex.Common.Licencing;
 
 namespace PrilaDex.Payroll.Common.ApplicationLayer.EmployeeView.ViewModels {
     /// <summary>
@@ -528,8 +528,8 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.EmployeeView.ViewModels {
                         }
                     }
                     catch (Exception e) {
-                        Symfonia.Common.Defs.Tracing.FTrace.TraceEvent(Symfonia.Common.Defs.Tracing.SCTTraceEventType.Error, "SetDefaultIcon", e.StackTrace);
-                        Symfonia.Common.Defs.Tracing.FTrace.TraceEvent(Symfonia.Common.Defs.Tracing.SCTTraceEventType.Error, "SetDefaultIcon", e.Message);
+                        Lorvomex.Common.Defs.Tracing.FTrace.TraceEvent(Lorvomex.Common.Defs.Tracing.SCTTraceEventType.Error, "SetDefaultIcon", e.StackTrace);
+                        Lorvomex.Common.Defs.Tracing.FTrace.TraceEvent(Lorvomex.Common.Defs.Tracing.SCTTraceEventType.Error, "SetDefaultIcon", e.Message);
                     }
                 }
             }

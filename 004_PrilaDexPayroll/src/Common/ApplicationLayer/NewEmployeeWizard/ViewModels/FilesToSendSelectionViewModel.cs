@@ -1,4 +1,5 @@
 using DevExpress.Mvvm;
+using DevExpress.Mvvm.POCO;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraPrinting.Native;
 using PrilaDex.App.Interfaces;
@@ -6,7 +7,7 @@ using PrilaDex.Payroll.Common.ApplicationLayer.Properties;
 using PrilaDex.Payroll.Interfaces;
 using PrilaDex.Payroll.Interfaces.Services;
 using PrilaDex.Users.Interfaces.Services;
-using Symfonia.Common.Subjects.Company;
+using Lorvomex.Common.Subjects.Company;
 using System;
 using System.Collections.Generic;
 using System.IO;
