@@ -82,6 +82,7 @@ namespace Stubs.Host
             container.RegisterInstance<ISymmetricCryptographyService>(new SymmetricCryptographyService());
             container.RegisterInstance<IAddCompanyConfiguration>(new AddCompanyConfiguration());
             container.RegisterInstance<ICppHrValue>(new CppHrValue());
+            container.RegisterInstance<ITemplateMgr>(new TemplateMgr());
             container.RegisterInstance<IEmployeeWizardStateRepository>(new EmployeeWizardStateRepository());
         }
 

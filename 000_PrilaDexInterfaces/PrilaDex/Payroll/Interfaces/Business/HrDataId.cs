@@ -3,10 +3,13 @@ using PrilaDex.Payroll.Interfaces.Business.Enums;
 namespace PrilaDex.Payroll.Interfaces.Business
 {
     /// <summary>
-    /// Identifies an attribute of an HR component and the kind of its value.
+    /// Identifies an attribute of an HR component and the kind of its value; the empty id (no
+    /// component, no attribute) stands for none.
     /// </summary>
     public class HrDataId
     {
+        public int CompId { get; }
+
         public int AttrId { get; }
 
         public HrValueType Type { get; }
@@ -17,8 +20,18 @@ namespace PrilaDex.Payroll.Interfaces.Business
             Type = type;
         }
 
-        public override bool Equals(object obj) => obj is HrDataId other && other.AttrId == AttrId && other.Type == Type;
+        public HrDataId(int compId, int attrId, HrValueType type)
+            : this(attrId, type)
+        {
+            CompId = compId;
+        }
 
-        public override int GetHashCode() => AttrId * 31 + (int)Type;
+        public HrDataId()
+        {
+        }
+
+        public override bool Equals(object obj) => obj is HrDataId other && other.CompId == CompId && other.AttrId == AttrId && other.Type == Type;
+
+        public override int GetHashCode() => (CompId * 31 + AttrId) * 31 + (int)Type;
     }
 }

@@ -10,5 +10,19 @@ namespace PrilaDex.Payroll.Interfaces.Business
         ITemplate GetTemplate(long templateId);
 
         List<ITemplate> GetTemplateByClass(int classId);
+
+        /// <summary>
+        /// The templates assigned to the employee (null when none).
+        /// </summary>
+        List<ITemplEmpl> GetTemplateForEmployees(int empId);
+
+        bool AssignedTemplateToEmployess(ITemplEmpl templEmpl);
+
+        bool RemoveAssignedTemlateToEmployess(ITemplEmpl templEmpl);
+
+        /// <summary>
+        /// The HR data the template sets, in the order it sets them.
+        /// </summary>
+        List<ITemplateHrData> GetDefConstHrDataForTemplate(int templateId);
     }
 }

@@ -7,7 +7,7 @@ using PrilaDex.Common.Styles.Generic.ViewModels;
 using PrilaDex.Payroll.Common.ApplicationLayer.Properties;
 using PrilaDex.Payroll.Common.BusinessLayer;
 using PrilaDex.Payroll.Interfaces.Business;
-using static PrilaDex.Payroll.Interfaces.Business.Enums;
+using PrilaDex.Payroll.Interfaces.Business.Enums;
 
 namespace PrilaDex.Payroll.Common.ApplicationLayer.NewEmployeeWizard {
 	/// <summary>

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using PrilaDex.Payroll.ApplicationLayer;
 using PrilaDex.Payroll.Interfaces.Business;
+using Enums = PrilaDex.Payroll.Interfaces.Business.Enums;
 
 namespace PrilaDex.Payroll.Common.ApplicationLayer.NewEmployeeWizard {
     public class EmployeeTemplates : IEmployeeTemplates {

@@ -11,6 +11,11 @@ namespace PrilaDex.Payroll.Interfaces.Business.Enums
         Date = 2,
         Dictionary = 3,
 
+        /// <summary>
+        /// A length of service in months and days.
+        /// </summary>
+        MonthsWithDays = 4,
+
         Number = Numeric,
         Double = Numeric,
         DateTime = Date,
@@ -18,6 +23,20 @@ namespace PrilaDex.Payroll.Interfaces.Business.Enums
         Liczba = Numeric,
         single = Numeric,
         date = Date,
-        single_element_from_dictionary = Dictionary
+        single_element_from_dictionary = Dictionary,
+        Text = String,
+        DateYmd = Date,
+        Int = Numeric,
+        Int32 = Numeric,
+        List = Dictionary,
+        Dict = Dictionary,
+        DictId = Dictionary,
+        NumericDictionaryId = Dictionary,
+
+        /// <summary>
+        /// The new-employee wizard's dictionary values whose defaults are looked up in a
+        /// dictionary (by element or attribute value): dictionary values themselves.
+        /// </summary>
+        Extended = Dictionary
     }
 }
