@@ -9,7 +9,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.NewEmployeeWizard
     /// Checks and undoes a hire by reading the employee's loaded HR events from the employment date
     /// onward.
     /// </summary>
-    public class HireEvents : IHireEvents
+    public partial class HireEvents : IHireEvents
     {
         private readonly Lazy<IEmployeeEvents> empEvents;
         private readonly Lazy<IWizardHrDataStorage> wizardStorage;
