@@ -90,6 +90,10 @@ namespace Stubs.Host
             container.RegisterInstance<IAddCompanyConfiguration>(new AddCompanyConfiguration());
             container.RegisterInstance<ICppHrValue>(new CppHrValue());
             container.RegisterInstance<ITemplateMgr>(new TemplateMgr());
+            var elementMgr = new ElementMgr();
+            container.RegisterInstance<IElementMgr>(elementMgr);
+            container.RegisterInstance<IElementMgrUnsafe>(elementMgr);
+            container.RegisterInstance<IZipCodeMgr>(new ZipCodeMgr());
             container.RegisterInstance<IEmployeeWizardStateRepository>(new EmployeeWizardStateRepository());
         }
 

@@ -58,5 +58,11 @@ namespace Stubs.Host
         {
             return HrData.TryGetValue(templateId, out var data) ? data.ToList() : new List<ITemplateHrData>();
         }
+
+        public bool CheckTemplateForEmployees(int empId, int templateId, DateTime dateFrom, DateTime dateTo)
+        {
+            return Assigned.Any(x => x.IdEmpl == empId && x.IdTempl == templateId
+                && (x.BeginDate ?? DateTime.MinValue) <= dateTo && (x.EndDate ?? DateTime.MaxValue) >= dateFrom);
+        }
     }
 }

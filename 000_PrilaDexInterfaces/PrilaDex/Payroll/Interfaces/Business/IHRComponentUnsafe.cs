@@ -9,5 +9,9 @@ namespace PrilaDex.Payroll.Interfaces.Business
         long GetEventID(long row);
 
         bool GetValue(out IHRValue value, long row, int attrIndex);
+
+        string GetName();
+
+        string GetAttrName(int attribIndex);
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace PrilaDex.Payroll.Interfaces.Business
@@ -24,5 +25,10 @@ namespace PrilaDex.Payroll.Interfaces.Business
         /// The HR data the template sets, in the order it sets them.
         /// </summary>
         List<ITemplateHrData> GetDefConstHrDataForTemplate(int templateId);
+
+        /// <summary>
+        /// Whether the template is assigned to the employee within the period.
+        /// </summary>
+        bool CheckTemplateForEmployees(int empId, int templateId, DateTime dateFrom, DateTime dateTo);
     }
 }

@@ -60,7 +60,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.NewEmployeeWizard
         {
         }
 
-        [Validation.ValidationByProperty]
+        [ValidationByProperty]
         [BindableProperty(OnPropertyChangedMethodName = "OnZipCodeChanged")]
         public virtual string ZipCode
         {

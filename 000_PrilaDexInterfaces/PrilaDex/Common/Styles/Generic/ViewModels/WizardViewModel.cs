@@ -87,6 +87,30 @@ namespace PrilaDex.Common.Styles.Generic.ViewModels
             }
         }
 
+        /// <summary>
+        /// The user's Next: goes on (Next).
+        /// </summary>
+        public virtual void GoNext()
+        {
+            Next();
+        }
+
+        /// <summary>
+        /// Next given by the keyboard (Enter): as GoNext.
+        /// </summary>
+        public virtual void GoNextFromKey()
+        {
+            GoNext();
+        }
+
+        /// <summary>
+        /// The user's Back (Back).
+        /// </summary>
+        public virtual void GoBack()
+        {
+            Back();
+        }
+
         public void Back()
         {
             if (CurrentPage != null && CurrentPage.CanGoBack)
