@@ -15,6 +15,7 @@ using PrilaDex.LockService.Interfaces;
 using PrilaDex.Navigation.Interfaces;
 using PrilaDex.OnlineLicencing.Interfaces;
 using PrilaDex.Payroll.Common.Interfaces.Absence;
+using PrilaDex.Payroll.Common.Interfaces.CustomDisplayElement;
 using PrilaDex.Payroll.Common.Interfaces.NewEmployeeWizard;
 using PrilaDex.Payroll.Common.Interfaces.PPK;
 using PrilaDex.Payroll.Interfaces.Business;
@@ -94,6 +95,7 @@ namespace Stubs.Host
             container.RegisterInstance<IElementMgr>(elementMgr);
             container.RegisterInstance<IElementMgrUnsafe>(elementMgr);
             container.RegisterInstance<IZipCodeMgr>(new ZipCodeMgr());
+            container.RegisterInstance<ICustomDisplayElementRepository>(new CustomDisplayElementRepository());
             container.RegisterInstance<IEmployeeWizardStateRepository>(new EmployeeWizardStateRepository());
         }
 
