@@ -15,7 +15,7 @@ namespace PrilaDex.Tests.Absence
         public void SavedParentalApplicationIsReadBackForItsPeriod()
         {
             var hrMgr = new HRMgr();
-            hrMgr.Component(7, 15551, 15552, 8325, 8326, 8427, 8431, 16126);
+            var applications = hrMgr.Component(7, 15551, 15552, 8325, 8326, 8427, 8431, 16126);
             hrMgr.Component(7, 14302);
             var errors = new List<string>();
             var model = new ApplicationModel(empId => new HrDataStorage(empId, () => hrMgr, errors.Add), hrMgr, 7);
@@ -32,6 +32,11 @@ namespace PrilaDex.Tests.Absence
             Assert.Equal("Ola", data.Imie);
             Assert.Equal(new DateTime(2024, 2, 10), data.DataUrodzenia);
             Assert.Null(model.ReadApplicationData(new DateTime(2024, 9, 1), new DateTime(2024, 9, 30)));
+
+            // A second save for the same period updates the application instead of adding one.
+            Assert.True(model.Save(new DictionaryElement("Urlop rodzicielski", 12, 3), from, to, new DateTime(2024, 2, 10), "Ala", "Nowak"));
+            Assert.Single(applications.Rows);
+            Assert.Equal("Ala", model.ReadApplicationData(from, to).Imie);
         }
     }
 }

@@ -141,7 +141,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.Models.P
 			var dateRange = new DateRange(applicationPeriodFrom.Value, applicationPeriodTo.Value);
 			var componentValue = HrDataComponentValue.CreateForUpdate(15551, dateRange);
 
-			var existingComponentValue = this.storageFactory(this.idEmployee)?.ReadComponent(14302, dateRange)?.FirstOrDefault();
+			var existingComponentValue = this.storageFactory(this.idEmployee)?.ReadComponent(15551, dateRange)?.FirstOrDefault();
 
 			// Each AddOrUpdateAttribute call returns the value that must be carried forward, so
 			// every result is reassigned.
