@@ -18,3 +18,10 @@ namespace Prism.Ioc { }
 namespace Prism.Mvvm { }
 namespace Prism.Properties { }
 namespace Prism.Regions { }
+
+// Namespaces that files import without using any of their types.
+namespace PrilaDex.Payroll.Cpp.Models { }
+namespace PrilaDex.Administration.ApplicationLayer { }
+namespace PrilaDex.Payroll.GUS.ApplicationLayer.Items { }
+namespace PrilaDex.Reports.Interfaces.ApplicationLayer { }
+namespace PrilaDex.Reports.Interfaces.EventArgs { }

@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using Enums = PrilaDex.Payroll.GUS.Interfaces.Enums;
 
 namespace PrilaDex.Payroll.GUS.ApplicationLayer
 {

@@ -14,7 +14,7 @@ using PrilaDex.Payroll.GUS.Interfaces.Enums;
 using PrilaDex.Reports.Interfaces.ApplicationLayer;
 using PrilaDex.Reports.Interfaces.EventArgs;
 using PrilaDex.Users.Interfaces;
-using Symfonia.Local;
+using Lorvomex;
 
 namespace PrilaDex.Payroll.GUS.ApplicationLayer {
     public partial class Z06Report : IZ06Report {

@@ -5,7 +5,7 @@ namespace PrilaDex.Payroll.Interfaces.Attributes
     /// <summary>
     /// Names the result column of a stored procedure that fills the marked property.
     /// </summary>
-    [AttributeUsage(AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
+    [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field, AllowMultiple = false, Inherited = true)]
     public class StoredProcedureNameAttribute : Attribute
     {
         public StoredProcedureNameAttribute(string name)

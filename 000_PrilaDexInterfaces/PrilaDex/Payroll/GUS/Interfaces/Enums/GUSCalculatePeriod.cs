@@ -1,0 +1,45 @@
+namespace PrilaDex.Payroll.GUS.Interfaces.Enums
+{
+    /// <summary>
+    /// The stretch of the year a report figure covers (IReportCommon.ExecuteCompanyProcedure).
+    /// The reports name some periods twice; the second names are the same values.
+    /// </summary>
+    public enum GUSCalculatePeriod
+    {
+        /// <summary>
+        /// Average of the month of the date.
+        /// </summary>
+        Monthly = 0,
+        Month = Monthly,
+        typeMonth = Monthly,
+
+        /// <summary>
+        /// Average of the months of the date's quarter up to the date.
+        /// </summary>
+        Quarterly = 1,
+
+        /// <summary>
+        /// Average of the months from January up to the date's month.
+        /// </summary>
+        SemiAnnual = 2,
+        HalfYear = SemiAnnual,
+        PovereachEmployeeForYear = SemiAnnual,
+
+        /// <summary>
+        /// Sum of the month-end values from January up to the date's month.
+        /// </summary>
+        Annual = 3,
+        Year = Annual,
+
+        /// <summary>
+        /// Sum of the daily values from 1 January up to the date's month.
+        /// </summary>
+        YearBeginning = 4,
+        FromYearBeginning = YearBeginning,
+
+        /// <summary>
+        /// The year before the date; the reports read it on the year's last day.
+        /// </summary>
+        OneYearBefore = 5,
+    }
+}
