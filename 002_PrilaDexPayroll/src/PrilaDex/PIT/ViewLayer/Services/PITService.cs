@@ -55,7 +55,7 @@ namespace PrilaDex.PIT.ViewLayer.Services
                 listDeclaration = model.listDeclaration;
                 tabbedPreview = model.TabbedPreview;
                 // The selected print type is passed out as its underlying integer value.
-                typeOfShowing = (int)model.PrintTypesSelected;
+                typeOfShowing = model.PrintTypesSelected.Value;
 
                 return true;
             }

@@ -6,7 +6,8 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Threading;
 using PrilaDex.PIT.Interfaces;
-using Symfonia.Common.Defs;
+using Lorvomex.Common.Defs;
+using DevExpress.Mvvm.POCO;
 
 namespace PrilaDex.PIT.ApplicationLayer.ViewModels
 {
@@ -48,6 +49,20 @@ namespace PrilaDex.PIT.ApplicationLayer.ViewModels
             // The preview entry is the default, because it is the first one added.
             PrintTypesSelected = PrintTypes.First();
 
+        }
+
+        /// <summary>
+        /// Creates the view model with change notification. Secure e-mail sending (code 6) goes
+        /// through the HR system, so it is offered only when that system is enabled.
+        /// </summary>
+        public static ShowDeclarationPrintSettingsRDFViewModel Create(PIT.Interfaces.IReportPIT iReportPIT, bool HSYSenable)
+        {
+            var model = ViewModelSource.Create(() => new ShowDeclarationPrintSettingsRDFViewModel(iReportPIT));
+            if (!HSYSenable)
+            {
+                model.PrintTypes.Remove("Wysyłka zabezpieczonego e-mail");
+            }
+            return model;
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 using System;
 using PrilaDex.PIT.Interfaces.Enums;
 using Microsoft.Practices.Unity;
+using DevExpress.Mvvm.POCO;
 
 
 namespace PrilaDex.PIT.ApplicationLayer.ViewModels
@@ -100,6 +101,14 @@ namespace PrilaDex.PIT.ApplicationLayer.ViewModels
                 DeclarationEventRadioButton = Interfaces.Enums.DeclarationEventEnum.DeclarationExported;
                 footer = "Zastosuj dla wszystkich ze statusem wyeksportowana";
             }
+        }
+
+        /// <summary>
+        /// Creates the view model with change notification.
+        /// </summary>
+        public static ShowDeclarationStatusViewModel Create(IUnityContainer container, string title, bool isKorekta, bool isSent)
+        {
+            return ViewModelSource.Create(() => new ShowDeclarationStatusViewModel(container, title, isKorekta, isSent));
         }
 
         public void OkButton()
