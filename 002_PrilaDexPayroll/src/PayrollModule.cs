@@ -5,6 +5,9 @@ using PrilaDex.Common.Application;
 using PrilaDex.Payroll.Common.Interfaces.PPK;
 using PrilaDex.Payroll.EvlaRix.Interfaces;
 using PrilaDex.Payroll.eZLA.Interfaces;
+using PrilaDex.Payroll.GUS.ApplicationLayer;
+using PrilaDex.Payroll.GUS.Interfaces;
+using PrilaDex.Payroll.GUS.ViewLayer.Services;
 using PrilaDex.Payroll.Reminders.Interfaces;
 
 namespace PrilaDex.Payroll.Common.ViewLayer
@@ -40,6 +43,12 @@ namespace PrilaDex.Payroll.Common.ViewLayer
         /// </summary>
         private void RegisterTypes()
         {
+            container.RegisterType<IReportsGUSUIService, ReportsGUSUIService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IReportCommon, ReportCommon>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IDG1Report, DG1Report>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IZ03Report, Z03Report>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IZ06Report, Z06Report>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IReportParametersService, ReportParametersService>(new ContainerControlledLifetimeManager());
         }
 
         /// <summary>

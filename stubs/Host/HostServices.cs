@@ -13,6 +13,7 @@ using PrilaDex.OnlineLicencing.Interfaces;
 using PrilaDex.Payroll.Interfaces;
 using PrilaDex.Payroll.Interfaces.Business;
 using PrilaDex.Payroll.Interfaces.Cpp;
+using PrilaDex.Reports.Interfaces;
 using PrilaDex.Users.Interfaces.Services;
 
 namespace Stubs.Host
@@ -30,7 +31,9 @@ namespace Stubs.Host
             container.RegisterInstance<ICompanyDataService>(new CompanyDataService());
             container.RegisterInstance<ISettingsSafe>(new SettingsSafe());
             container.RegisterInstance<ISettingsService>(new SettingsService());
-            container.RegisterInstance<IStoredProcedureManager>(new StoredProcedureManager());
+            var procedures = new StoredProcedureManager();
+            container.RegisterInstance<IStoredProcedureManager>(procedures);
+            container.RegisterInstance<IStoredProcedureParallelManager>(new StoredProcedureParallelManager(procedures));
             container.RegisterInstance<IStatusItemsRegistry>(new StatusItemsRegistry());
             container.RegisterInstance<IShowMessage>(new MessageService());
             container.RegisterInstance<IDateProvider>(new DateProvider());
@@ -44,6 +47,8 @@ namespace Stubs.Host
             container.RegisterInstance<ICppEmployeeMgr>(new CppEmployeeMgr());
             container.RegisterInstance<IPeriodMgr>(new PeriodMgr());
             container.RegisterInstance<IReportMgr>(new ReportMgr());
+            container.RegisterInstance<ICppHrMgr>(new CppHrMgr());
+            container.RegisterInstance<IReportViewer>(new ReportViewer());
         }
 
         /// <summary>
