@@ -25,3 +25,5 @@ namespace PrilaDex.Administration.ApplicationLayer { }
 namespace PrilaDex.Payroll.GUS.ApplicationLayer.Items { }
 namespace PrilaDex.Reports.Interfaces.ApplicationLayer { }
 namespace PrilaDex.Reports.Interfaces.EventArgs { }
+namespace PrilaDex.Common.Tools.Various { }
+namespace PrilaDex.Internal.Tools.Extensions { }

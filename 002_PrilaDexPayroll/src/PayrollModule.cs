@@ -9,6 +9,9 @@ using PrilaDex.Payroll.GUS.ApplicationLayer;
 using PrilaDex.Payroll.GUS.Interfaces;
 using PrilaDex.Payroll.GUS.ViewLayer.Services;
 using PrilaDex.Payroll.Reminders.Interfaces;
+using PrilaDex.PIT.ApplicationLayer;
+using PrilaDex.PIT.Interfaces;
+using PrilaDex.PIT.ViewLayer.Services;
 
 namespace PrilaDex.Payroll.Common.ViewLayer
 {
@@ -49,6 +52,8 @@ namespace PrilaDex.Payroll.Common.ViewLayer
             container.RegisterType<IZ03Report, Z03Report>(new ContainerControlledLifetimeManager());
             container.RegisterType<IZ06Report, Z06Report>(new ContainerControlledLifetimeManager());
             container.RegisterType<IReportParametersService, ReportParametersService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IReportPIT, ReportPIT>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IPITService, PITService>(new ContainerControlledLifetimeManager());
         }
 
         /// <summary>

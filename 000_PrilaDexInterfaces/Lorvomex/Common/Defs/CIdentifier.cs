@@ -1,3 +1,5 @@
+using System;
+
 namespace Lorvomex.Common.Defs
 {
     public class CIdentifier : IIdentifier
@@ -7,7 +9,20 @@ namespace Lorvomex.Common.Defs
             IntId = intId;
         }
 
+        public CIdentifier(int intId, Guid guidId)
+        {
+            IntId = intId;
+            GuidId = guidId;
+        }
+
+        public CIdentifier(Guid guidId)
+        {
+            GuidId = guidId;
+        }
+
         public int IntId { get; }
+
+        public Guid GuidId { get; }
 
         /// <summary>
         /// An identifier is empty when it is missing or zero.

@@ -21,10 +21,42 @@ namespace Lorvomex.Common.Defs
 
         public bool Succeeded => errors.Count == 0;
 
+        public bool Error => !Succeeded;
+
+        /// <summary>
+        /// Same as Succeeded.
+        /// </summary>
+        public bool Success => Succeeded;
+
         public CResult Add(Exception error)
         {
             errors.Add(error);
             return this;
+        }
+
+        /// <summary>
+        /// Takes over the errors of another operation's result.
+        /// </summary>
+        public CResult Add(IResult result)
+        {
+            if (result is CResult other)
+            {
+                errors.AddRange(other.errors);
+            }
+            else if (result != null && !result.Succeeded)
+            {
+                errors.Add(new Exception(Operation));
+            }
+
+            return this;
+        }
+
+        /// <summary>
+        /// Takes the result in, as Add does, for a check of Success right after the call.
+        /// </summary>
+        public CResult Check(IResult result)
+        {
+            return Add(result);
         }
     }
 }

@@ -24,5 +24,14 @@ namespace Lorvomex.Common.Users
             userId = CurrentUserId;
             return new CResult("FLoginService.GetCurrentUserIdWithoutLogon");
         }
+
+        /// <summary>
+        /// Id of the signed-in user.
+        /// </summary>
+        public static IResult GetCurrentUserId(out IIdentifier userId)
+        {
+            userId = CurrentUserId;
+            return new CResult("FLoginService.GetCurrentUserId");
+        }
     }
 }

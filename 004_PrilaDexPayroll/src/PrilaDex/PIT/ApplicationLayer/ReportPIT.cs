@@ -20,9 +20,9 @@ using PrilaDex.PIT.Interfaces;
 using PrilaDex.PIT.Interfaces.CPP;
 using PrilaDex.PIT.Interfaces.Enums;
 using PrilaDex.Reports.Interfaces;
-using Symfonia.Common.Defs;
-using Symfonia.Common.StructTree.Struct;
-using Symfonia.Common.Users;
+using Lorvomex.Common.Defs;
+using Lorvomex.Common.StructTree.Struct;
+using Lorvomex.Common.Users;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
@@ -447,7 +447,7 @@ namespace PrilaDex.PIT.ApplicationLayer
                     String messageToDesplay = GetTitleNameToDialogOfDeclarationStatus(idEmployee, pitObject, declarationStatus);
                     bool isSetVariant = false;
 
-                    bool result = iReportPITParameters.ShowDeclarationStatus(messageToDesplay, isCorrection, declarationSent, ref declarationEventEnum, ref isSetVariant);
+                    bool result = iReportPITParameters.ShowDeclarationStatus(messageToDesplay, isCorrection, declarationSent, out declarationEventEnum, out isSetVariant);
                     if (declarationSent)
                     {
                         setForAllDeclarationSent = isSetVariant;
@@ -904,8 +904,8 @@ namespace PrilaDex.PIT.ApplicationLayer
                                     try
                                     {
                                         PrilaDex.Documents.Document declaration = taxDeclaration;
-                                        Symfonia.Common.Subjects.Persons.IPerson person;
-                                        result.Add(Symfonia.Common.Subjects.Persons.FPersons.GetPersonByUserId(declaration.IssuedById, out person));
+                                        Lorvomex.Common.Subjects.Persons.IPerson person;
+                                        result.Add(Lorvomex.Common.Subjects.Persons.FPersons.GetPersonByUserId(declaration.IssuedById, out person));
                                         if (result.Success && person != null)
                                         {
                                             statementOfPayerFirstName = person.Firstname;
@@ -1132,12 +1132,12 @@ namespace PrilaDex.PIT.ApplicationLayer
         /// </summary>
         private string GetElementName(Guid dictGuid, string codeValue)
         {
-            Symfonia.Common.StructTree.Struct.IDict dict = null;
+            Lorvomex.Common.StructTree.Struct.IDict dict = null;
             CResult result = new CResult("Slowniki");
 
-            Symfonia.Common.StructTree.Struct.FDicts.GetDictByGuid(dictGuid, out dict);
+            Lorvomex.Common.StructTree.Struct.FDicts.GetDictByGuid(dictGuid, out dict);
 
-            DREnumerable<Symfonia.Common.StructTree.Struct.CElement> elements;
+            DREnumerable<Lorvomex.Common.StructTree.Struct.CElement> elements;
             String nameAttributeCode = "KOD";
             // The code attribute name differs between dictionaries. "KOD" or "KOD KRAJU" are
             // accepted in any letter case, and the real spelling is kept for the exact comparison
@@ -1154,15 +1154,15 @@ namespace PrilaDex.PIT.ApplicationLayer
                     break;
                 }
             }
-            result.Add(Symfonia.Common.StructTree.Struct.FElements.GetElements(new CIdentifier(dictGuid), out elements));
+            result.Add(Lorvomex.Common.StructTree.Struct.FElements.GetElements(new CIdentifier(dictGuid), out elements));
             if (result.Success)
             {
                 // The element enumerable is disposed even when a match returns early.
                 using (elements)
                 {
-                    foreach (Symfonia.Common.StructTree.Struct.CElement element in elements)
+                    foreach (Lorvomex.Common.StructTree.Struct.CElement element in elements)
                     {
-                        foreach (Symfonia.Common.StructTree.Struct.IExAttribute attribute in element.ExtendedAttributes)
+                        foreach (Lorvomex.Common.StructTree.Struct.IExAttribute attribute in element.ExtendedAttributes)
                         {
                             if (attribute.Name == nameAttributeCode)
                             {

@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+
+namespace Lorvomex.Common.StructTree.Struct
+{
+    /// <summary>
+    /// A dictionary with the attributes its elements carry.
+    /// </summary>
+    public class CDict : IDict
+    {
+        public List<IExAttribute> ExtendedAttributes { get; } = new List<IExAttribute>();
+    }
+}

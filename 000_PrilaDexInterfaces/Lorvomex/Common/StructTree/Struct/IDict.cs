@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+
+namespace Lorvomex.Common.StructTree.Struct
+{
+    /// <summary>
+    /// A dictionary of the common library; its extended attributes name the attributes its elements carry.
+    /// </summary>
+    public interface IDict
+    {
+        List<IExAttribute> ExtendedAttributes { get; }
+    }
+}

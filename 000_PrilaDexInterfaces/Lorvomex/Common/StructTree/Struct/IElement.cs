@@ -1,0 +1,12 @@
+using Lorvomex.Common.Defs;
+
+namespace Lorvomex.Common.StructTree.Struct
+{
+    /// <summary>
+    /// An element of a structure of the common library.
+    /// </summary>
+    public interface IElement
+    {
+        CIdentifier Id { get; set; }
+    }
+}
