@@ -138,5 +138,34 @@ namespace PrilaDex.Tests.GUS
             var rows = JObject.Parse(File.ReadAllText(files[0]))["Data"][0]["EmployeesData"];
             Assert.Equal(new[] { "Kowal Jan", "Nowak Anna" }, rows.Select(r => (string)r["EmployeeName"]));
         }
+    
+
+        [Fact]
+        public void Z06StatementWritesTheYearsWagesAndHiresForTheCompanyAndEachEmployee()
+        {
+            var container = Start();
+            ((EmployeeMgr)container.Resolve<IEmployeeMgr>()).Employees.Add(new EmplData { id = 1, Surname = "Nowak", Name1 = "Anna" });
+            var procedures = (StoredProcedureParallelManager)container.Resolve<IStoredProcedureParallelManager>();
+            procedures.Answers["[KD].[kd_GUS_POS_Z06_D2_CompanySalary]"] = p => new object[] { 5000.0 };
+            procedures.Answers["[KD].[kd_GUS_POS_Z06_D2_EmployeeSalary]"] = p => new object[] { new TabResult { Id = 1, Value = 5000 } };
+            procedures.Answers["[KD].[kd_GUS_POS_Z06_D5_CompanyReturnsFromParentalLeave]"] = p => new object[] { 1.0 };
+            procedures.Answers["[KD].[kd_GUS_POS_Z06_D5_EmployeesReturnsFromParentalLeave]"] = p => new object[] { new TabResult { Id = 1, Value = 1 } };
+            var content = new Z06ReportContent("1.0", container.Resolve<ICompanyDataService>()) { Year = 2023, ClosedTerm = true };
+
+            var reports = container.Resolve<IReportParametersService>().GetZ06ReportParameters(container.Resolve<IZ06Report>(), AverageCalcMethod.Arithmetic,
+                new DateTime(2023, 12, 31), true, new List<int> { 1 }, content, "layouts", CancellationToken.None);
+            var files = Show(container, reports);
+
+            Assert.Equal(new[] { "Z06Details.json", "Z06.json" }, files.Select(Path.GetFileName));
+            var employee = JObject.Parse(File.ReadAllText(files[0]))["Data"][0]["EmployeesData"].Single();
+            var total = JObject.Parse(File.ReadAllText(files[1]))["Data"][0]["Data"];
+            foreach (var figures in new[] { employee, total })
+            {
+                // twelve month-end salaries of 5000, in thousands
+                Assert.Equal(60.0, (double)figures["WynagrodzenieOsobowe"]);
+                // the hires of the year add up the returns from parental leave
+                Assert.Equal(1.0, (double)figures["PelnozatrudnieniPrzyjeciWCiaguRoku"]);
+            }
+        }
     }
 }

@@ -7,10 +7,9 @@ namespace PrilaDex.Payroll.GUS.Interfaces.Enums
     public enum GUSCalculatePeriod
     {
         /// <summary>
-        /// Average of the month of the date.
+        /// Average of the month of the date (DG-1's monthly employment).
         /// </summary>
         Monthly = 0,
-        Month = Monthly,
         typeMonth = Monthly,
 
         /// <summary>
@@ -19,17 +18,17 @@ namespace PrilaDex.Payroll.GUS.Interfaces.Enums
         Quarterly = 1,
 
         /// <summary>
-        /// Average of the months from January up to the date's month.
+        /// Average of the months from January up to the date's month: the year's average.
         /// </summary>
         SemiAnnual = 2,
-        HalfYear = SemiAnnual,
+        Year = SemiAnnual,
         PovereachEmployeeForYear = SemiAnnual,
 
         /// <summary>
-        /// Sum of the month-end values from January up to the date's month.
+        /// Sum of the month-end values from January up to the date's month: the months' wages.
         /// </summary>
         Annual = 3,
-        Year = Annual,
+        Month = Annual,
 
         /// <summary>
         /// Sum of the daily values from 1 January up to the date's month.
@@ -38,8 +37,13 @@ namespace PrilaDex.Payroll.GUS.Interfaces.Enums
         FromYearBeginning = YearBeginning,
 
         /// <summary>
-        /// The year before the date; the reports read it on the year's last day.
+        /// The figures of the year's last day; the reports read them on 31 December only.
         /// </summary>
-        OneYearBefore = 5,
+        HalfYear = 5,
+
+        /// <summary>
+        /// The year before the date; the reports read it on 31 December only.
+        /// </summary>
+        OneYearBefore = 6,
     }
 }
