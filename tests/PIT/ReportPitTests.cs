@@ -8,6 +8,8 @@ using System.Text;
 using System.Xml.Serialization;
 using Lorvomex.Common.Defs;
 using Lorvomex.Common.StructTree.Struct;
+using Lorvomex.Common.Users;
+using PrilaDex.Documents.Services;
 using PrilaDex.CommonDocuments.Client;
 using PrilaDex.Company.Interfaces.DTO;
 using PrilaDex.Company.Interfaces.Services;
@@ -93,12 +95,12 @@ namespace PrilaDex.Tests.PIT
             return writer.ToString();
         }
 
-        [Fact]
-        public void PayrollDataIsExportedAsDeclarationFiles()
+        /// <summary>
+        /// Exports the payroll data of employee 7 (surname Kowalski) through a stylesheet that writes
+        /// the declaration with the payroll's surname, asking for the register.
+        /// </summary>
+        private static object Export(IUnityContainer container, string folder)
         {
-            var container = Start();
-            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
-            // The stylesheet writes the declaration with the employee's name from the payroll data.
             var body = DeclarationXml().Substring(DeclarationXml().IndexOf("?>") + 2).Replace(">Nowak<", "><xsl:value-of select=\"//Nazwisko\"/><");
             var stylesheet = Path.Combine(folder, "PIT11_27.xsl");
             File.WriteAllText(stylesheet, "<xsl:stylesheet version=\"1.0\" xmlns:xsl=\"http://www.w3.org/1999/XSL/Transform\"><xsl:template match=\"/\">" + body + "</xsl:template></xsl:stylesheet>");
@@ -112,6 +114,20 @@ namespace PrilaDex.Tests.PIT
             };
 
             container.Resolve<IPITService>().GetREPXReport(parameters, out object list);
+            return list;
+        }
+
+        private static string NewFolder()
+        {
+            return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+        }
+
+        [Fact]
+        public void PayrollDataIsExportedAsDeclarationFiles()
+        {
+            var folder = NewFolder();
+
+            var list = Export(Start(), folder);
 
             var declaration = Assert.Single((List<PIT11_27Declaration>)list);
             Assert.Equal("Kowalski", declaration.GetSurName());
@@ -123,6 +139,35 @@ namespace PrilaDex.Tests.PIT
             var written = PIT11_27Declaration.CreateDeclaration(File.ReadAllText(file));
             Assert.Equal("Kowalski", written.GetSurName());
             Assert.Equal(1234.56m, written.PozycjeSzczegolowe.P_29);
+        }
+
+        [Fact]
+        public void WithTheEDeclarationRightTheDeclarationGoesToTheRegisterForTheUser()
+        {
+            var container = Start();
+            var folder = NewFolder();
+            var users = new CIdentifier(40);
+            FLoginService.CurrentUserId = new CIdentifier(5);
+            FOPermissions.Granted[5] = new HashSet<string> { PermissionData.ModuleRight_EDX };
+            FElementKind.ElementKinds[KDFConstant.ElementKindUzytkownicyGuid] = new CElementKind(users);
+            var elements = Guid.NewGuid();
+            FElements.Elements[elements] = new List<CElement> { new CElement { Id = new CIdentifier(500), Title = KDFConstant.ElementsUzytkkownicyPrzedrostekEDEGuid + "5", ElementKind = users } };
+            try
+            {
+                Assert.NotNull(Export(container, folder));
+            }
+            finally
+            {
+                FLoginService.CurrentUserId = null;
+                FOPermissions.Granted.Remove(5);
+                FElements.Elements.Remove(elements);
+            }
+
+            var registered = Assert.Single(ClientFacade.Declarations);
+            Assert.Equal("PIT-11_03 Kowalski Jan 7 2021", registered.Name);
+            Assert.Equal("Kowalski", PIT11_27Declaration.CreateDeclaration(registered.Xml).GetSurName());
+            Assert.Equal(new[] { 500 }, FDocuments.Accessors[registered.Id]);
+            Assert.Empty(Directory.GetFiles(folder, "*.xml"));
         }
 
         [Fact]
