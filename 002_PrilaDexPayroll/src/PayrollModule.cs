@@ -2,9 +2,17 @@ using System;
 using Microsoft.Practices.Prism.Modularity;
 using Microsoft.Practices.Unity;
 using PrilaDex.Common.Application;
+using PrilaDex.Payroll.Common.ApplicationLayer.PPK;
+using PrilaDex.Payroll.Common.ApplicationLayer.PPK.Services;
 using PrilaDex.Payroll.Common.Interfaces.PPK;
+using PrilaDex.Payroll.Common.ViewLayer.PPK.Services;
 using PrilaDex.Payroll.EvlaRix.Interfaces;
 using PrilaDex.Payroll.eZLA.Interfaces;
+using PrilaDex.Payroll.Notifications.Interfaces;
+using PrilaDex.Payroll.PersonalFiles.ApplicationLayer;
+using PrilaDex.Payroll.PersonalFiles.Interfaces;
+using PrilaDex.Payroll.PersonalFiles.LocalDatabase.Repository;
+using PrilaDex.Payroll.PersonalFiles.ViewLayer.Services;
 using PrilaDex.Payroll.GUS.ApplicationLayer;
 using PrilaDex.Payroll.GUS.Interfaces;
 using PrilaDex.Payroll.GUS.ViewLayer.Services;
@@ -46,6 +54,34 @@ namespace PrilaDex.Payroll.Common.ViewLayer
         /// </summary>
         private void RegisterTypes()
         {
+            container.RegisterType<ApiPluginService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IPpkSettingsService, PpkSettingsService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IPrepareDateToSend, PrepareDateToSend>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IRefundToDisplay, RefundToDisplay>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IPPKService, PPKService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IPPKUIService, PPKUIService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IPpkLoader, PpkLoader>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IPersonalFilesRepository, PersonalFilesRepository>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IUserSettingSynchronization, UserSettingSynchronization>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IPersonalFilesSettings, PersonalFilesSettings>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IConnectionManager, ConnectionManager>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IDocumentManager, DocumentManager>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IDocumentTypeManager, DocumentTypeManager>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IDocumentStatusManager, DocumentStatusManager>(new ContainerControlledLifetimeManager());
+            container.RegisterType<ILocalizationManager, LocalizationManager>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IDocumentGroups, DocumentGroups>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IUserManager, UserManager>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IUserPermissionPersonalFiles, UserPermissionPersonalFiles>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IUserPerEmployeePermission, UserPerEmployeePermission>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IEmployeeManager, EmployeeManager>(new ContainerControlledLifetimeManager());
+            container.RegisterType<ICompanyManager, CompanyManager>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IReportManager, ReportManager>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IEmployeeMetaData, EmployeeMetaData>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IPersonalFilesUIService, PersonalFilesUIService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IDocumentsUIService, DocumentsUIService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IDocumentsTypeUIService, DocumentsTypeUIService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IUserPersonalFilesUIService, UserPersonalFilesUIService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<INotificationPlugin, PersonalFilesSettingsNotificationPlugin>("PersonalFilesSettings", new ContainerControlledLifetimeManager());
             container.RegisterType<IReportsGUSUIService, ReportsGUSUIService>(new ContainerControlledLifetimeManager());
             container.RegisterType<IReportCommon, ReportCommon>(new ContainerControlledLifetimeManager());
             container.RegisterType<IDG1Report, DG1Report>(new ContainerControlledLifetimeManager());
@@ -62,7 +98,7 @@ namespace PrilaDex.Payroll.Common.ViewLayer
         /// </summary>
         private void CreateLoaders()
         {
-            foreach (var loaderType in new[] { typeof(IEzlaLoader), typeof(IRemindersLoader), typeof(IHRsysLoader), typeof(IPpkLoader) })
+            foreach (var loaderType in new[] { typeof(IEzlaLoader), typeof(IRemindersLoader), typeof(IHRsysLoader), typeof(IPpkLoader), typeof(IConnectionManager) })
             {
                 if (container.IsRegistered(loaderType))
                 {

@@ -28,6 +28,14 @@ namespace Lorvomex.Common.Defs
         /// </summary>
         public bool Success => Succeeded;
 
+        /// <summary>
+        /// A new (successful) result of the operation on the given data.
+        /// </summary>
+        public static CResult New(string operation, params object[] data)
+        {
+            return new CResult(operation);
+        }
+
         public CResult Add(Exception error)
         {
             errors.Add(error);
