@@ -219,5 +219,18 @@ namespace PrilaDex.Tests.PIT
             Assert.True(model.DialogResult);
             Assert.Contains("DialogResult", changed);
         }
+    
+
+        [Fact]
+        public void TabbedPreviewIsOfferedOnlyForThePrintPreview()
+        {
+            var container = Start();
+            var model = ShowDeclarationPrintSettingsRDFViewModel.Create(container.Resolve<IReportPIT>(), true);
+
+            Assert.Equal(0, model.PrintTypesSelected.Value);
+            Assert.True(model.TabbedPreviewVisibility);
+            model.PrintTypesSelected = model.PrintTypes.First(t => t.Value == 3);
+            Assert.False(model.TabbedPreviewVisibility);
+        }
     }
 }
