@@ -7,7 +7,9 @@ using PrilaDex.Payroll.Common.ApplicationLayer.PPK.Services;
 using PrilaDex.Payroll.Common.Interfaces.PPK;
 using PrilaDex.Payroll.Common.ViewLayer.PPK.Services;
 using PrilaDex.Payroll.EvlaRix.Interfaces;
+using PrilaDex.Payroll.eZLA.ApplicationLayer;
 using PrilaDex.Payroll.eZLA.Interfaces;
+using PrilaDex.Payroll.eZLA.ViewLayer.Services;
 using PrilaDex.Payroll.Notifications.Interfaces;
 using PrilaDex.Payroll.PersonalFiles.ApplicationLayer;
 using PrilaDex.Payroll.PersonalFiles.Interfaces;
@@ -54,6 +56,13 @@ namespace PrilaDex.Payroll.Common.ViewLayer
         /// </summary>
         private void RegisterTypes()
         {
+            container.RegisterType<IEzlaSettings, EzlaSettings>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IEzlaService, EzlaService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IEzlaSourceReaderFactory, EzlaSourceReaderFactory>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IEzlaDataProcessingService, EzlaDataProcessingService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IImportLockService, ImportLockService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IEzlaUIService, EzlaUIService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IEzlaLoader, EzlaLoader>(new ContainerControlledLifetimeManager());
             container.RegisterType<ApiPluginService>(new ContainerControlledLifetimeManager());
             container.RegisterType<IPpkSettingsService, PpkSettingsService>(new ContainerControlledLifetimeManager());
             container.RegisterType<IPrepareDateToSend, PrepareDateToSend>(new ContainerControlledLifetimeManager());
