@@ -4,6 +4,13 @@ using Microsoft.Practices.Unity;
 using PrilaDex.Common.Application;
 using PrilaDex.Payroll.Common.ApplicationLayer.PPK;
 using PrilaDex.Payroll.Common.ApplicationLayer.PPK.Services;
+using PrilaDex.Common.Styles.Generic.Services;
+using PrilaDex.Payroll.BusinessLayer;
+using PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.Models;
+using PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.Models;
+using PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.Models.Interfaces;
+using PrilaDex.Payroll.Common.Interfaces.Absence;
+using PrilaDex.Payroll.Interfaces.Business;
 using PrilaDex.Payroll.Common.Interfaces.PPK;
 using PrilaDex.Payroll.Common.ViewLayer.PPK.Services;
 using PrilaDex.Payroll.EvlaRix.Interfaces;
@@ -91,6 +98,16 @@ namespace PrilaDex.Payroll.Common.ViewLayer
             container.RegisterType<IDocumentsTypeUIService, DocumentsTypeUIService>(new ContainerControlledLifetimeManager());
             container.RegisterType<IUserPersonalFilesUIService, UserPersonalFilesUIService>(new ContainerControlledLifetimeManager());
             container.RegisterType<INotificationPlugin, PersonalFilesSettingsNotificationPlugin>("PersonalFilesSettings", new ContainerControlledLifetimeManager());
+            container.RegisterType<IEventsModel, EventsModel>();
+            Func<int, IHrDataStorage> hrDataStorage = empId => new HrDataStorage(empId, () => container.Resolve<IHRMgr>(), x => container.Resolve<ISageMessageBoxService>().ShowError(x));
+            container.RegisterType<IAbsenceModel, AbsenceModel>(new InjectionConstructor(
+                new ResolvedParameter<IEventsModel>(),
+                new ResolvedParameter<IAbsenceStatesRepo>(),
+                new InjectionParameter<Func<int, IHrDataStorage>>(hrDataStorage),
+                new ResolvedParameter<IEmployeeMgr>(),
+                new ResolvedParameter<IPeriodMgr>(),
+                new ResolvedParameter<IWorkMgr>(),
+                new ResolvedParameter<IInfoPlanPracy>()));
             container.RegisterType<IReportsGUSUIService, ReportsGUSUIService>(new ContainerControlledLifetimeManager());
             container.RegisterType<IReportCommon, ReportCommon>(new ContainerControlledLifetimeManager());
             container.RegisterType<IDG1Report, DG1Report>(new ContainerControlledLifetimeManager());

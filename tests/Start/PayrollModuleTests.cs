@@ -39,6 +39,8 @@ namespace PrilaDex.Tests.Start
             { "IImportExcelService", "ImportExcelService" },
             { "ICustomDisplayElementService", "CustomDisplayElementService" },
             { "IReportsUIService", "ReportsUIService" },
+            { "IEventsModel", "EventsModel" },
+            { "IAbsenceModel", "AbsenceModel" },
         };
 
         /// <summary>

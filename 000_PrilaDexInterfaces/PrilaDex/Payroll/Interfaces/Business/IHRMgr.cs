@@ -10,6 +10,11 @@ namespace PrilaDex.Payroll.Interfaces.Business
     {
         void FreeValues();
 
+        /// <summary>
+        /// Drops the components added so far.
+        /// </summary>
+        void FreeHRComponentsSet();
+
         void SetEmpId(int empId);
 
         void AddHRComponent(long componentId);

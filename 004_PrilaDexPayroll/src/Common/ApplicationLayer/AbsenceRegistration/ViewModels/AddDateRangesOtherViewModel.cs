@@ -10,7 +10,7 @@ using PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.ViewModels;
 using PrilaDex.Payroll.Interfaces.Business;
 using PrilaDex.Payroll.Interfaces.Cpp;
 using PrilaDex.Payroll.Interfaces.Enums;
-using Symfonia.Common.Defs.Extensions;
+using Lorvomex.Common.Defs.Extensions;
 
 namespace PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.ViewModels
 {
@@ -47,6 +47,16 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.ViewModel
         public virtual bool IsHourlyOnly { get; set; }
 
         public virtual bool IsTimeRangeChecked { get; set; }
+
+        public AddDateRangesOtherViewModel(IAbsenceModel absenceModel, IMainFrame mainFrame)
+        {
+            this.absenceModel = absenceModel;
+            this.mainFrame = mainFrame;
+            DateRangeVMs = new ObservableCollection<DateRangeViewModel>();
+            ConflictedAbsences = new ObservableCollection<ConflictData>();
+            executeUpdateOnChange = true;
+            AddRange();
+        }
 
         public DateTime? GetFirstDate() => AllRanges.FirstOrDefault(date => date.Begin.HasValue && date.End.HasValue)?.Begin?.Date;
 
@@ -109,7 +119,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.ViewModel
             return AllRanges.Where(x => x.CanBeSaved()).All(x => x.Confirm());
         }
 
-        public virtual void Update(bool employeeChanged, int instanceId = 0)
+        public virtual void Update(bool employeeChanged = false, int instanceId = 0)
         {
             // Suspends the per-range change callback so refreshing each range does not rerun the
             // totals once per range; the single recalculation happens after the flag is set back
