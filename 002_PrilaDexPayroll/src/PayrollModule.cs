@@ -22,7 +22,13 @@ using PrilaDex.Payroll.PersonalFiles.ApplicationLayer;
 using PrilaDex.Payroll.PersonalFiles.Interfaces;
 using PrilaDex.Payroll.PersonalFiles.LocalDatabase.Repository;
 using PrilaDex.Payroll.PersonalFiles.ViewLayer.Services;
+using PrilaDex.Payroll.GUS.ApplicationLayer;
+using PrilaDex.Payroll.GUS.Interfaces;
+using PrilaDex.Payroll.GUS.ViewLayer.Services;
 using PrilaDex.Payroll.Reminders.Interfaces;
+using PrilaDex.PIT.ApplicationLayer;
+using PrilaDex.PIT.Interfaces;
+using PrilaDex.PIT.ViewLayer.Services;
 
 namespace PrilaDex.Payroll.Common.ViewLayer
 {
@@ -102,6 +108,14 @@ namespace PrilaDex.Payroll.Common.ViewLayer
                 new ResolvedParameter<IPeriodMgr>(),
                 new ResolvedParameter<IWorkMgr>(),
                 new ResolvedParameter<IInfoPlanPracy>()));
+            container.RegisterType<IReportsGUSUIService, ReportsGUSUIService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IReportCommon, ReportCommon>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IDG1Report, DG1Report>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IZ03Report, Z03Report>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IZ06Report, Z06Report>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IReportParametersService, ReportParametersService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IReportPIT, ReportPIT>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IPITService, PITService>(new ContainerControlledLifetimeManager());
         }
 
         /// <summary>

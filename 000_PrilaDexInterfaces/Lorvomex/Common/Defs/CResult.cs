@@ -24,6 +24,11 @@ namespace Lorvomex.Common.Defs
         public bool Error => !Succeeded;
 
         /// <summary>
+        /// Same as Succeeded.
+        /// </summary>
+        public bool Success => Succeeded;
+
+        /// <summary>
         /// A new (successful) result of the operation on the given data.
         /// </summary>
         public static CResult New(string operation, params object[] data)
@@ -52,6 +57,14 @@ namespace Lorvomex.Common.Defs
             }
 
             return this;
+        }
+
+        /// <summary>
+        /// Takes the result in, as Add does, for a check of Success right after the call.
+        /// </summary>
+        public CResult Check(IResult result)
+        {
+            return Add(result);
         }
     }
 }
