@@ -44,6 +44,31 @@ namespace PrilaDex.Tests.FK
         }
 
         [Fact]
+        public void PeriodLongerThanServiceLimitIsImportedInParts()
+        {
+            using (var nbp = new NbpApiServer())
+            {
+                foreach (var day in new[] { new DateTime(2024, 1, 2), new DateTime(2024, 6, 28), new DateTime(2024, 6, 30) })
+                    nbp.AddRate("A", "USD", "dolar amerykański", day.ToString("MMdd"), day, 4m);
+                var rates = new CurrencyRateRepository();
+                var currencies = new CurrencyRepository();
+                currencies.Currencies.Add(new Currency { Shortcut = "USD" });
+                var errors = new List<string>();
+                var viewModel = new ImportCurrencyRateViewModel(rates, new NbpCurrencyRateService { ServiceURL = nbp.BaseUrl },
+                    currencies, new MessageService())
+                {
+                    DateFrom = new DateTime(2024, 1, 1),
+                    DateTo = new DateTime(2024, 6, 30)
+                };
+
+                viewModel.ImportAsync(errors.Add).Wait();
+
+                Assert.Empty(errors);
+                Assert.Equal(new[] { "0102", "0628", "0630" }, rates.Rates.Select(r => r.Remarks));
+            }
+        }
+
+        [Fact]
         public void MissingTableIsReportedAsNotYetPublished()
         {
             using (var nbp = new NbpApiServer())
