@@ -1,3 +1,5 @@
+using PrilaDex.LockService.Interfaces.DTO;
+
 namespace PrilaDex.LockService.Interfaces
 {
     /// <summary>
@@ -5,5 +7,11 @@ namespace PrilaDex.LockService.Interfaces
     /// </summary>
     public interface ILockService
     {
+        /// <summary>
+        /// Takes the lock; false when its limit of holders is reached.
+        /// </summary>
+        bool Lock(LockWithLimit lockWithLimit);
+
+        bool Release(LockWithLimit lockWithLimit);
     }
 }
