@@ -23,6 +23,7 @@ using PrilaDex.Payroll.Interfaces.Cpp;
 using PrilaDex.Payroll.eZLA.Interfaces;
 using PrilaDex.Payroll.Interfaces;
 using PrilaDex.Users.Interfaces.Repositories;
+using PrilaDex.Reports.Interfaces;
 using PrilaDex.Users.Interfaces.Services;
 using System.Windows.Interop;
 
@@ -41,7 +42,9 @@ namespace Stubs.Host
             container.RegisterInstance<ICompanyDataService>(new CompanyDataService());
             container.RegisterInstance<ISettingsSafe>(new SettingsSafe());
             container.RegisterInstance<ISettingsService>(new SettingsService());
-            container.RegisterInstance<IStoredProcedureManager>(new StoredProcedureManager());
+            var procedures = new StoredProcedureManager();
+            container.RegisterInstance<IStoredProcedureManager>(procedures);
+            container.RegisterInstance<IStoredProcedureParallelManager>(new StoredProcedureParallelManager(procedures));
             container.RegisterInstance<IStatusItemsRegistry>(new StatusItemsRegistry());
             container.RegisterInstance<IShowMessage>(new MessageService());
             container.RegisterInstance<IDateProvider>(new DateProvider());
@@ -70,6 +73,12 @@ namespace Stubs.Host
             container.RegisterInstance<IPpkRecivedDataRepository>(new PpkRecivedDataRepository());
             container.RegisterInstance<IPPKParticipantDateRepository>(new PPKParticipantDateRepository());
             container.RegisterInstance<IConversionDatabase>(new ConversionDatabase());
+            container.RegisterInstance<IEventAggregator>(new EventAggregator());
+            container.RegisterInstance<ISessionData>(new SessionData());
+            container.RegisterInstance<IExceptionHandler>(new ExceptionHandler());
+            container.RegisterInstance<IUsersRepository>(new UsersRepository());
+            container.RegisterInstance<ISymmetricCryptographyService>(new SymmetricCryptographyService());
+            container.RegisterInstance<IAddCompanyConfiguration>(new AddCompanyConfiguration());
             var eventMgr = new EventMgr();
             container.RegisterInstance<IEventMgr>(eventMgr);
             container.RegisterInstance<IEventMgrUnsafe>(eventMgr);
@@ -83,12 +92,6 @@ namespace Stubs.Host
             container.RegisterInstance<IHRMgrUnsafe>(hrMgr);
             container.RegisterType<IInfoPlanPracy, InfoPlanPracy>();
             container.RegisterInstance<IAbsenceStatesRepo>(new AbsenceStatesRepo());
-            container.RegisterInstance<IEventAggregator>(new EventAggregator());
-            container.RegisterInstance<ISessionData>(new SessionData());
-            container.RegisterInstance<IExceptionHandler>(new ExceptionHandler());
-            container.RegisterInstance<IUsersRepository>(new UsersRepository());
-            container.RegisterInstance<ISymmetricCryptographyService>(new SymmetricCryptographyService());
-            container.RegisterInstance<IAddCompanyConfiguration>(new AddCompanyConfiguration());
             container.RegisterInstance<ICppHrValue>(new CppHrValue());
             container.RegisterInstance<ITemplateMgr>(new TemplateMgr());
             var elementMgr = new ElementMgr();
@@ -97,6 +100,8 @@ namespace Stubs.Host
             container.RegisterInstance<IZipCodeMgr>(new ZipCodeMgr());
             container.RegisterInstance<ICustomDisplayElementRepository>(new CustomDisplayElementRepository());
             container.RegisterInstance<IEmployeeWizardStateRepository>(new EmployeeWizardStateRepository());
+            container.RegisterInstance<ICppHrMgr>(new CppHrMgr());
+            container.RegisterInstance<IReportViewer>(new ReportViewer());
         }
 
         /// <summary>

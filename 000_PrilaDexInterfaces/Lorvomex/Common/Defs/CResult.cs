@@ -21,6 +21,13 @@ namespace Lorvomex.Common.Defs
 
         public bool Succeeded => errors.Count == 0;
 
+        public bool Error => !Succeeded;
+
+        /// <summary>
+        /// Same as Succeeded.
+        /// </summary>
+        public bool Success => Succeeded;
+
         /// <summary>
         /// A new (successful) result of the operation on the given data.
         /// </summary>
@@ -28,8 +35,6 @@ namespace Lorvomex.Common.Defs
         {
             return new CResult(operation);
         }
-
-        public bool Error => !Succeeded;
 
         public CResult Add(Exception error)
         {
@@ -52,6 +57,14 @@ namespace Lorvomex.Common.Defs
             }
 
             return this;
+        }
+
+        /// <summary>
+        /// Takes the result in, as Add does, for a check of Success right after the call.
+        /// </summary>
+        public CResult Check(IResult result)
+        {
+            return Add(result);
         }
     }
 }

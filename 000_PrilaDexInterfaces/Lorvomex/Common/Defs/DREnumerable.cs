@@ -6,7 +6,7 @@ namespace Lorvomex.Common.Defs
     /// <summary>
     /// A read-only sequence of common-library objects handed out by its readers.
     /// </summary>
-    public class DREnumerable<T> : IEnumerable<T>
+    public class DREnumerable<T> : IEnumerable<T>, System.IDisposable
     {
         private readonly List<T> items;
 
@@ -23,6 +23,13 @@ namespace Lorvomex.Common.Defs
         IEnumerator IEnumerable.GetEnumerator()
         {
             return GetEnumerator();
+        }
+
+        /// <summary>
+        /// Lets the reader go; the items stay readable.
+        /// </summary>
+        public void Dispose()
+        {
         }
     }
 }

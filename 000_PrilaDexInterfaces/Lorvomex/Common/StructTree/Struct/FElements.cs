@@ -20,5 +20,26 @@ namespace Lorvomex.Common.StructTree.Struct
             elements = new DREnumerable<CElement>(list);
             return new CResult("FElements.GetElements");
         }
+
+        /// <summary>
+        /// Gives the element of the element kind kindId whose shortcut (title) is shortcut; null
+        /// when there is none.
+        /// </summary>
+        public static IResult GetElementByShortcut(string shortcut, IIdentifier kindId, bool onlyActive, out IElement element)
+        {
+            element = null;
+            foreach (var list in Elements.Values)
+            {
+                foreach (var item in list)
+                {
+                    if (item.Title == shortcut && item.ElementKind?.IntId == kindId?.IntId && (!onlyActive || item.Active))
+                    {
+                        element = item;
+                    }
+                }
+            }
+
+            return new CResult("FElements.GetElementByShortcut");
+        }
     }
 }
