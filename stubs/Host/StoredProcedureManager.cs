@@ -46,6 +46,18 @@ namespace Stubs.Host
             return RunProcedure<T>(procedureName, parameters);
         }
 
+        /// <summary>
+        /// The GUIDs are kept as a parameter named tableName after the others.
+        /// </summary>
+        public List<T> RunProcedure<T>(string procedureName, SqlParameter[] parameters, string tableName, List<Guid> guids)
+        {
+            var table = new DataTable();
+            table.Columns.Add("Guid", typeof(Guid));
+            guids?.ForEach(guid => table.Rows.Add(guid));
+            var all = (parameters ?? new SqlParameter[0]).Concat(new[] { new SqlParameter(tableName, SqlDbType.Structured) { Value = table } }).ToArray();
+            return RunProcedure<T>(procedureName, all);
+        }
+
         public void RunProcedure(string procedureName, params SqlParameter[] parameters)
         {
             Calls.Add(Tuple.Create(procedureName, parameters));

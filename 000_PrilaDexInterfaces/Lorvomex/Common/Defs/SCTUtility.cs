@@ -16,5 +16,13 @@ namespace Lorvomex.Common.Defs
                 throw new InvalidOperationException(cResult?.Operation, cResult?.Errors.FirstOrDefault());
             }
         }
+
+        /// <summary>
+        /// string.Format with the invariant culture.
+        /// </summary>
+        public static string FormatString(string format, params object[] args)
+        {
+            return string.Format(System.Globalization.CultureInfo.InvariantCulture, format, args);
+        }
     }
 }

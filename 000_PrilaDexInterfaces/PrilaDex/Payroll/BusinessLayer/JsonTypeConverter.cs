@@ -21,7 +21,8 @@ namespace PrilaDex.Payroll.BusinessLayer
             }
             if (objectType.IsArray)
             {
-                var items = serializer.Deserialize<T[]>(reader);
+                // T may itself be the array type (JsonTypeConverter<Holiday[]>).
+                Array items = typeof(T).IsArray ? (Array)(object)serializer.Deserialize<T>(reader) : serializer.Deserialize<T[]>(reader);
                 var result = Array.CreateInstance(objectType.GetElementType(), items.Length);
                 Array.Copy(items, result, items.Length);
                 return result;

@@ -22,6 +22,11 @@ namespace PrilaDex.Payroll.Interfaces
         /// <summary>
         /// Runs a procedure that returns no rows.
         /// </summary>
+        /// <summary>
+        /// Runs the procedure with the GUIDs passed as the table parameter tableName.
+        /// </summary>
+        List<T> RunProcedure<T>(string procedureName, SqlParameter[] parameters, string tableName, List<System.Guid> guids);
+
         void RunProcedure(string procedureName, params SqlParameter[] parameters);
 
         T RunProcedureWithSingleResult<T>(string procedureName, params SqlParameter[] parameters);

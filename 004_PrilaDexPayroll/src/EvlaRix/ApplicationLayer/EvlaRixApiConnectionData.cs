@@ -1,7 +1,7 @@
 using PrilaDex.Common.Styles.Generic.Validations;
 using PrilaDex.Payroll.Common.ApplicationLayer.Properties;
 using PrilaDex.Payroll.EvlaRix.Interfaces;
-using Symfonia.Common.DAL;
+using Lorvomex.Common.DAL;
 using System;
 using System.Security;
 using System.Security.Cryptography;

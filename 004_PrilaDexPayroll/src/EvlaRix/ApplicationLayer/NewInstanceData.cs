@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 using PrilaDex.Payroll.BusinessLayer.Attributes;
-using Symfonia.Common.DAL;
+using Lorvomex.Common.DAL;
 
 namespace PrilaDex.Payroll.EvlaRix.ApplicationLayer
 {

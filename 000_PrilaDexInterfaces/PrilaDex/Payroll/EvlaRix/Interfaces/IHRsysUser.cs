@@ -1,6 +1,7 @@
 namespace PrilaDex.Payroll.EvlaRix.Interfaces
 {
-    public interface IHRsysUser
+    public interface IHRsysUser : IHRsysUserIdentifier
     {
+        string Timestamp { get; set; }
     }
 }

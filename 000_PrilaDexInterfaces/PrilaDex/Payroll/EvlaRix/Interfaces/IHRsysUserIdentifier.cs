@@ -2,5 +2,6 @@ namespace PrilaDex.Payroll.EvlaRix.Interfaces
 {
     public interface IHRsysUserIdentifier
     {
+        string Identifier { get; }
     }
 }

@@ -2,5 +2,8 @@ namespace PrilaDex.Payroll.EvlaRix.Interfaces
 {
     public interface IHoliday
     {
+        string holidayIdentifier { get; }
+
+        string status { get; }
     }
 }

@@ -1,4 +1,4 @@
-using PrilaDex.Payroll.BusinessLayer.SqlResultTypes;
+using PrilaDex.PIT.ApplicationLayer;
 using PrilaDex.Payroll.DAL;
 using PrilaDex.Payroll.EvlaRix.Interfaces;
 using PrilaDex.Payroll.Interfaces;

@@ -1,6 +1,6 @@
 using Microsoft.Practices.Prism.Events;
 using PrilaDex.Payroll.Interfaces;
-using Symfonia.Common.Defs;
+using Lorvomex.Common.Defs;
 using PrilaDex.Common.Interfaces;
 using PrilaDex.App.Interfaces;
 using PrilaDex.CMNLibs.Interfaces;

@@ -12,7 +12,7 @@ using PrilaDex.Payroll.Absences.Definitions;
 using PrilaDex.Payroll.ApplicationLayer;
 using PrilaDex.Payroll.ApplicationLayer.BusinessLogicMethods;
 using PrilaDex.Payroll.BusinessLayer;
-using PrilaDex.Payroll.BusinessLayer.SqlResultTypes;
+using PrilaDex.PIT.ApplicationLayer;
 using PrilaDex.Payroll.EvlaRix.ApplicationLayer.Interfaces;
 using PrilaDex.Payroll.EvlaRix.ApplicationLayer.SQLSynchronizationSP;
 using PrilaDex.Payroll.EvlaRix.BusinessLayer;

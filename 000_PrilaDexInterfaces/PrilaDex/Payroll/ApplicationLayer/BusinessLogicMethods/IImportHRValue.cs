@@ -1,0 +1,9 @@
+namespace PrilaDex.Payroll.ApplicationLayer.BusinessLogicMethods
+{
+    /// <summary>
+    /// The native program's import of HR values.
+    /// </summary>
+    public interface IImportHRValue
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace PrilaDex.Payroll.EvlaRix.Interfaces
+{
+    public interface IRequestInfo
+    {
+        IData[] Data { get; }
+
+        IMeta Meta { get; }
+    }
+}

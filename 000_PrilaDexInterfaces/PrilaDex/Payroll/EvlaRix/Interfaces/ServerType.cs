@@ -1,0 +1,12 @@
+namespace PrilaDex.Payroll.EvlaRix.Interfaces
+{
+    /// <summary>
+    /// The HR service servers a configuration may choose.
+    /// </summary>
+    public enum ServerType
+    {
+        Paid,
+        Test,
+        Staging,
+    }
+}
