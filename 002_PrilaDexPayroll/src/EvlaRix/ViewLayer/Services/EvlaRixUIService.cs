@@ -71,7 +71,7 @@ namespace PrilaDex.Payroll.EvlaRix.ViewLayer.Services
                 // model or control is built.
                 SetSynchronizationLock();
 
-                var ctrl = new EvlaRixImportWindowControl(ViewModelSource.Create(() => new EvlaRixImportWindowViewModel(iEvlaRixService, iHelpOnline, iApplicationInfo, iSettingsSafe, iRequestDataRepository, synchronizationItemSummary)));
+                var ctrl = new EvlaRixImportWindowControl(ViewModelSource.Create(() => new EvlaRixImportWindowViewModel(iEvlaRixService, iHelpOnline, iApplicationInfo, iSettingsSafe, iRequestDataRepository)));
                 shellNavigator.ShowDialog(ctrl);
             }
             catch (SynchronizationException)
