@@ -3,7 +3,9 @@ using Microsoft.Practices.Prism.Modularity;
 using Microsoft.Practices.Unity;
 using PrilaDex.Common.Application;
 using PrilaDex.Payroll.Common.Interfaces.PPK;
+using PrilaDex.Payroll.EvlaRix.ApplicationLayer.Services;
 using PrilaDex.Payroll.EvlaRix.Interfaces;
+using PrilaDex.Payroll.EvlaRix.ViewLayer.Services;
 using PrilaDex.Payroll.eZLA.Interfaces;
 using PrilaDex.Payroll.Reminders.Interfaces;
 
@@ -40,6 +42,13 @@ namespace PrilaDex.Payroll.Common.ViewLayer
         /// </summary>
         private void RegisterTypes()
         {
+            container.RegisterType<IHRsysSettings, EvlaRixSettings>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IHRSysConnectionServiceToSql, EvlaRixConnectionServiceToSql>(new ContainerControlledLifetimeManager());
+            container.RegisterType<ISynchronizeData, SynchronizeData>(new ContainerControlledLifetimeManager());
+            container.RegisterType<ISynchronizationLockService, SynchronizationLockService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IHRsysService, EvlaRixService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IHRsysUIService, EvlaRixUIService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IHRsysLoader, EvlaRixLoader>(new ContainerControlledLifetimeManager());
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 // Stands in for the shell's start-up: it registers the shell's services (the stand-ins of this
 // folder) in the container, one instance each, before the modules are initialized.
+using Microsoft.Practices.Prism.Events;
 using PrilaDex.Administration.Interfaces;
 using PrilaDex.App.Interfaces;
 using PrilaDex.Common.Interfaces;
@@ -9,9 +10,14 @@ using PrilaDex.FK.Api.Interfaces;
 using PrilaDex.FK.Api.Interfaces.Repositories;
 using PrilaDex.FK.ManagedExtensions.Interfaces;
 using PrilaDex.Navigation.Interfaces;
+using PrilaDex.LockService.Interfaces;
 using PrilaDex.OnlineLicencing.Interfaces;
+using PrilaDex.Payroll.ApplicationLayer.BusinessLogicMethods;
+using PrilaDex.Payroll.EvlaRix.ApplicationLayer.Interfaces;
+using PrilaDex.Payroll.EvlaRix.Interfaces;
 using PrilaDex.Payroll.Interfaces;
 using PrilaDex.Payroll.Interfaces.Business;
+using PrilaDex.Payroll.Interfaces.Common;
 using PrilaDex.Payroll.Interfaces.Cpp;
 using PrilaDex.Users.Interfaces.Services;
 
@@ -44,6 +50,16 @@ namespace Stubs.Host
             container.RegisterInstance<ICppEmployeeMgr>(new CppEmployeeMgr());
             container.RegisterInstance<IPeriodMgr>(new PeriodMgr());
             container.RegisterInstance<IReportMgr>(new ReportMgr());
+            container.RegisterInstance<IEventAggregator>(new EventAggregator());
+            container.RegisterInstance<ILockService>(new LockService());
+            container.RegisterInstance<IImportAbsence>(new ImportAbsence());
+            container.RegisterInstance<IImportHRValue>(new ImportHRValue());
+            container.RegisterInstance<IKDApplicationInfo>(new KDApplicationInfo());
+            container.RegisterInstance<IRequestDataRepository>(new RequestDataRepository());
+            container.RegisterInstance<IEventDefinitionRepository>(new EventDefinitionRepository());
+            container.RegisterInstance<IEmployeesInfoRepository>(new EmployeesInfoRepository());
+            container.RegisterInstance<ISynchronizationItemsRepository>(new SynchronizationItemsRepository());
+            container.RegisterInstance<ISynchronizationItemSummaryRepository>(new SynchronizationItemSummaryRepository());
         }
 
         /// <summary>
