@@ -11,9 +11,9 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Properties
         public static string CompanyActive => "Aktywny";
 
         /// <summary>
-        /// Time zone of the service's server.
+        /// Time zone of the service's server, under the system's naming of zones.
         /// </summary>
-        public static string EvlaRixServerTimeZone => "Central European Standard Time";
+        public static string EvlaRixServerTimeZone => System.Environment.OSVersion.Platform == System.PlatformID.Win32NT ? "Central European Standard Time" : "Europe/Warsaw";
 
         /// <summary>
         /// Source of the holidays entered on the service.
