@@ -1,0 +1,43 @@
+using DevExpress.Mvvm.POCO;
+using PrilaDex.App.Interfaces;
+using PrilaDex.Company.Interfaces.DTO;
+using PrilaDex.Payroll.EvlaRix.ApplicationLayer.ViewModels;
+using PrilaDex.Payroll.EvlaRix.Interfaces;
+using PrilaDex.Payroll.Interfaces;
+using Xunit;
+
+namespace PrilaDex.Tests.EvlaRix
+{
+    public class EvlaRixConfigurationViewModelTests
+    {
+        private static EvlaRixConfigurationViewModel Create(EvlaRixLink link, string companyName)
+        {
+            var company = new CompanyData { Name = companyName, Nip = "526-100-00-00" };
+            return ViewModelSource.Create(() => new EvlaRixConfigurationViewModel(link.Get<IKDApplicationInfo>(), link.Get<IApplicationInfo>(),
+                link.Get<ISettingsSafe>(), link.Get<IHRsysService>(), company, link.Get<IHelpOnline>()));
+        }
+
+        [Fact]
+        public void ConfigurationProposesAnAliasOfPlainLettersFromTheCompanyName()
+        {
+            using (var link = new EvlaRixLink())
+            {
+                var viewModel = Create(link, "2 Biuro Kadr Łódź Sp. z o.o.");
+
+                Assert.Equal("biuro-kadr-lodz-sp--z-o-o-", viewModel.Alias);
+                Assert.Single(viewModel.Servers);
+            }
+        }
+
+        [Fact]
+        public void ProposedAliasIsCutToItsMaximumLength()
+        {
+            using (var link = new EvlaRixLink())
+            {
+                var viewModel = Create(link, "Przedsiebiorstwo Uslug Kadrowych i Placowych");
+
+                Assert.Equal("przedsiebiorstwo-uslug-kadrowych", viewModel.Alias);
+            }
+        }
+    }
+}
