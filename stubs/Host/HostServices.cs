@@ -4,11 +4,12 @@ using Microsoft.Practices.Prism.Events;
 using PrilaDex.Administration.Interfaces;
 using PrilaDex.App.Interfaces;
 using PrilaDex.CMNLibs.Interfaces;
+using PrilaDex.Common.Interfaces.Cryptography;
 using PrilaDex.Common.Interfaces;
 using PrilaDex.Common.Styles.Generic.Services;
 using PrilaDex.Company.Interfaces.Services;
-using PrilaDex.FK.Api.Interfaces;
 using PrilaDex.FK.Api.Interfaces.Repositories;
+using PrilaDex.FK.Api.Interfaces;
 using PrilaDex.FK.ManagedExtensions.Interfaces;
 using PrilaDex.Navigation.Interfaces;
 using PrilaDex.LockService.Interfaces;
@@ -17,9 +18,11 @@ using PrilaDex.Payroll.ApplicationLayer.BusinessLogicMethods;
 using PrilaDex.Payroll.EvlaRix.ApplicationLayer.Interfaces;
 using PrilaDex.Payroll.EvlaRix.Interfaces;
 using PrilaDex.Payroll.Interfaces;
+using PrilaDex.Payroll.Common.Interfaces.PPK;
 using PrilaDex.Payroll.Interfaces.Business;
 using PrilaDex.Payroll.Interfaces.Common;
 using PrilaDex.Payroll.Interfaces.Cpp;
+using PrilaDex.Users.Interfaces.Repositories;
 using PrilaDex.Users.Interfaces.Services;
 
 namespace Stubs.Host
@@ -64,6 +67,21 @@ namespace Stubs.Host
             container.RegisterInstance<IEmployeesInfoRepository>(new EmployeesInfoRepository());
             container.RegisterInstance<ISynchronizationItemsRepository>(new SynchronizationItemsRepository());
             container.RegisterInstance<ISynchronizationItemSummaryRepository>(new SynchronizationItemSummaryRepository());
+            container.RegisterInstance<IFunctionActivator>(new FunctionActivator());
+            container.RegisterInstance<IPpkParticipantRepository>(new PpkParticipantRepository());
+            container.RegisterInstance<IPpkContributionRepository>(new PpkContributionRepository());
+            container.RegisterInstance<IPpkFileRepository>(new PpkFileRepository());
+            container.RegisterInstance<IPpkSettingRepository>(new PpkSettingRepository());
+            container.RegisterInstance<IPpkRecivedDataRepository>(new PpkRecivedDataRepository());
+            container.RegisterInstance<IPPKParticipantDateRepository>(new PPKParticipantDateRepository());
+            container.RegisterInstance<IConversionDatabase>(new ConversionDatabase());
+            container.RegisterInstance<IHRMgr>(new HRMgr());
+            container.RegisterInstance<IEventMgr>(new EventMgr());
+            container.RegisterInstance<ISessionData>(new SessionData());
+            container.RegisterInstance<IExceptionHandler>(new ExceptionHandler());
+            container.RegisterInstance<IUsersRepository>(new UsersRepository());
+            container.RegisterInstance<ISymmetricCryptographyService>(new SymmetricCryptographyService());
+            container.RegisterInstance<IAddCompanyConfiguration>(new AddCompanyConfiguration());
         }
 
         /// <summary>

@@ -37,7 +37,7 @@ namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer.ViewModels
 
         public List<DocumentType> DocumentTypesAll { get; set; }
 
-        public virtual List<PL.Payroll.Interfaces.Business.IEmplData> Employees
+        public virtual List<PrilaDex.Payroll.Interfaces.Business.IEmplData> Employees
         {
             get { return Filters.Employees; }
             set
