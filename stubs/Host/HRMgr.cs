@@ -1,13 +1,16 @@
 // Stands in for the native program's HR data (IHRMgr): components of each employee kept in
-// memory as rows of attribute values; the test or run puts them in with Component(...).
+// memory as rows of attribute values held as text (numbers and dates in invariant form, a
+// dictionary value as its element id); the test or run puts them in with Component(...).
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using PrilaDex.Payroll.Interfaces.Business;
+using PrilaDex.Payroll.Interfaces.Business.Enums;
 
 namespace Stubs.Host
 {
-    public class HRMgr : IHRMgr
+    public class HRMgr : IHRMgr, IHRMgrUnsafe
     {
         private readonly Dictionary<Tuple<int, long>, HRComponent> data = new Dictionary<Tuple<int, long>, HRComponent>();
         private readonly List<long> added = new List<long>();
@@ -23,7 +26,7 @@ namespace Stubs.Host
             var key = Tuple.Create(employeeId, componentId);
             if (!data.TryGetValue(key, out var component))
             {
-                component = new HRComponent(attributeIds);
+                component = new HRComponent(componentId, attributeIds);
                 data[key] = component;
             }
 
@@ -31,6 +34,11 @@ namespace Stubs.Host
         }
 
         public void FreeValues()
+        {
+            added.Clear();
+        }
+
+        public void FreeHRComponentsSet()
         {
             added.Clear();
         }
@@ -54,25 +62,47 @@ namespace Stubs.Host
             component = added.Contains(componentId) ? Component(empId, componentId) : null;
         }
 
+        public void GetComponent(out IHRComponentUnsafe component, long componentId)
+        {
+            component = added.Contains(componentId) ? Component(empId, componentId) : null;
+        }
+
         public bool SaveValues()
         {
             Saves++;
             return true;
         }
 
-        public class HRComponent : IHRComponent
+        public class HRComponent : IHRComponent, IHRComponentUnsafe
         {
+            private readonly long id;
             private readonly List<int> attributeIds;
 
-            public HRComponent(IEnumerable<int> attributeIds)
+            public HRComponent(long id, IEnumerable<int> attributeIds)
             {
+                this.id = id;
                 this.attributeIds = attributeIds.ToList();
             }
+
+            /// <summary>
+            /// Kind of value of an attribute, by attribute id; text when not set.
+            /// </summary>
+            public Dictionary<int, HrValueType> Types { get; } = new Dictionary<int, HrValueType>();
 
             /// <summary>
             /// Rows in order; row n of the callers is Rows[n - 1].
             /// </summary>
             public List<Row> Rows { get; } = new List<Row>();
+
+            public int GetId() => (int)id;
+
+            public string GetName() => id.ToString(CultureInfo.InvariantCulture);
+
+            public int GetAttrCount() => attributeIds.Count;
+
+            public int GetAttrId(int ordinal) => attributeIds[ordinal - 1];
+
+            public string GetAttrName(int attribIndex) => attributeIds[attribIndex].ToString(CultureInfo.InvariantCulture);
 
             public int GetValuesCount()
             {
@@ -84,9 +114,16 @@ namespace Stubs.Host
                 return attributeIds.IndexOf(attributeId);
             }
 
-            public void GetValue(out IHRValue value, long row, int attribIndex)
+            public long GetEventID(long row) => Rows[(int)row - 1].EventId;
+
+            public bool IsCalculated(long row) => Rows[(int)row - 1].Calculated;
+
+            public bool GetValue(out IHRValue value, long row, int attribIndex)
             {
-                value = row >= 1 && row <= Rows.Count && attribIndex >= 0 ? new HRValue(Rows[(int)row - 1], attribIndex) : null;
+                value = row >= 1 && row <= Rows.Count && attribIndex >= 0
+                    ? new HRValue(Rows[(int)row - 1], attribIndex, Types.TryGetValue(attributeIds[attribIndex], out var type) ? type : HrValueType.String)
+                    : null;
+                return value != null;
             }
 
             public bool SetValue(object value, long row, int attribIndex)
@@ -96,7 +133,7 @@ namespace Stubs.Host
                     return false;
                 }
 
-                Rows[(int)row - 1].Values[attribIndex] = value?.ToString();
+                Rows[(int)row - 1].Values[attribIndex] = value is IHRValue hrValue ? hrValue.StrValue : value?.ToString();
                 return true;
             }
 
@@ -130,6 +167,14 @@ namespace Stubs.Host
                 Rows.Add(row);
                 return row;
             }
+
+            public void DoInitValues(long row, int attributeId)
+            {
+            }
+
+            public void UnFixInitValue(long row, int attribIndex)
+            {
+            }
         }
 
         public class Row
@@ -140,26 +185,67 @@ namespace Stubs.Host
 
             public DateTime? EndDate { get; set; }
 
+            /// <summary>
+            /// Event instance the row belongs to.
+            /// </summary>
+            public long EventId { get; set; }
+
+            /// <summary>
+            /// Values computed by the component's formula.
+            /// </summary>
+            public bool Calculated { get; set; }
+
             public string[] Values { get; set; }
         }
 
+        /// <summary>
+        /// One value of a row; reading and writing go to the row's text.
+        /// </summary>
         private class HRValue : IHRValue
         {
-            public HRValue(Row row, int attribIndex)
+            private readonly Row row;
+            private readonly int attribIndex;
+
+            public HRValue(Row row, int attribIndex, HrValueType valueType)
             {
-                Id_Row = row.Id;
-                BeginDate = row.BeginDate;
-                EndDate = row.EndDate;
-                StrValue = row.Values[attribIndex];
+                this.row = row;
+                this.attribIndex = attribIndex;
+                ValueType = valueType;
             }
 
-            public int Id_Row { get; }
+            public int Id_Row => row.Id;
 
-            public DateTime? BeginDate { get; }
+            public DateTime? BeginDate => row.BeginDate;
 
-            public DateTime? EndDate { get; }
+            public DateTime? EndDate => row.EndDate;
 
-            public string StrValue { get; }
+            public HrValueType ValueType { get; }
+
+            public string StrValue
+            {
+                get => row.Values[attribIndex];
+                set => row.Values[attribIndex] = value;
+            }
+
+            public double Value
+            {
+                get => double.TryParse(StrValue, NumberStyles.Float, CultureInfo.InvariantCulture, out var number) ? number : 0;
+                set => StrValue = value.ToString(CultureInfo.InvariantCulture);
+            }
+
+            public DateTime? date
+            {
+                get => DateTime.TryParse(StrValue, CultureInfo.InvariantCulture, DateTimeStyles.None, out var day) ? day : (DateTime?)null;
+                set => StrValue = value?.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
+            }
+
+            public int Id_elmentu
+            {
+                get => int.TryParse(StrValue, NumberStyles.Integer, CultureInfo.InvariantCulture, out var element) ? element : 0;
+                set => StrValue = value.ToString(CultureInfo.InvariantCulture);
+            }
+
+            public string LMD => StrValue;
         }
     }
 }

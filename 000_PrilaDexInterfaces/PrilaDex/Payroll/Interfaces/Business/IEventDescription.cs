@@ -1,3 +1,5 @@
+using System;
+
 namespace PrilaDex.Payroll.Interfaces.Business
 {
     /// <summary>
@@ -6,5 +8,11 @@ namespace PrilaDex.Payroll.Interfaces.Business
     public interface IEventDescription
     {
         int IdInst { get; }
+
+        long IdDef { get; }
+
+        DateTime? DataOd { get; set; }
+
+        DateTime? DataDo { get; set; }
     }
 }

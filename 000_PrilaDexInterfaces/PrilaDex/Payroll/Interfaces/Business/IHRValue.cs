@@ -1,4 +1,5 @@
 using System;
+using PrilaDex.Payroll.Interfaces.Business.Enums;
 
 namespace PrilaDex.Payroll.Interfaces.Business
 {
@@ -13,6 +14,22 @@ namespace PrilaDex.Payroll.Interfaces.Business
 
         DateTime? EndDate { get; }
 
-        string StrValue { get; }
+        HrValueType ValueType { get; }
+
+        double Value { get; set; }
+
+        string StrValue { get; set; }
+
+        DateTime? date { get; set; }
+
+        /// <summary>
+        /// Dictionary element id of a dictionary value.
+        /// </summary>
+        int Id_elmentu { get; set; }
+
+        /// <summary>
+        /// Years/months/days period of a value, as text.
+        /// </summary>
+        string LMD { get; }
     }
 }
