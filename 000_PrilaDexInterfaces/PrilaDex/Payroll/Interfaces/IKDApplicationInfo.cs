@@ -5,5 +5,10 @@ namespace PrilaDex.Payroll.Interfaces
     /// </summary>
     public interface IKDApplicationInfo
     {
+        /// <summary>
+        /// Whether the program runs inside the maker's own domain (its staff may pick the test
+        /// servers).
+        /// </summary>
+        bool IsDomainSage { get; }
     }
 }
