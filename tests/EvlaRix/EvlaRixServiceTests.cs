@@ -47,6 +47,10 @@ namespace PrilaDex.Tests.EvlaRix
                 Assert.Equal("kadry@firma.pl", (string)link.Api.Requests[0].Item2["parameters"]["Email"]);
                 Assert.Equal("firma-" + guid, (string)link.Api.Requests[1].Item2["parameters"]["RequestId"]);
                 Assert.Equal(ResponseCodeEnum.OK, status);
+
+                // The active status is stored where the loader and the import window look for it.
+                service.SaveInstanceActiveStatus();
+                Assert.Equal("Aktywny", link.Get<PrilaDex.Payroll.Interfaces.ISettingsSafe>().GetStringData(0, PrilaDex.Payroll.Interfaces.SettingsType.EvlaRixInstanceStatus));
             }
         }
 

@@ -14,11 +14,13 @@ namespace PrilaDex.Payroll.Interfaces
         COUNT_REFUND_DATE,
         Debug_Mode,
         DocumentTypesVersion,
-        EvlaRixActive,
         EvlaRixApiProjectCode,
         EvlaRixApiRequestKey,
         EvlaRixApiResponseKey,
         EvlaRixInstanceStatus,
+
+        /// <summary>The instance status written once the instance is active; the loader reads it as EvlaRixInstanceStatus.</summary>
+        EvlaRixActive = EvlaRixInstanceStatus,
         EvlaRixPullFlag,
         EvlaRixServer,
         EvlaRixUseMaintanceMode,
