@@ -17,6 +17,7 @@ using PrilaDex.Payroll.Common.Interfaces.PPK;
 using PrilaDex.Payroll.Interfaces.Business;
 using PrilaDex.Payroll.Interfaces.Cpp;
 using PrilaDex.Payroll.Interfaces;
+using PrilaDex.Payroll.Reminders.Interfaces;
 using PrilaDex.Users.Interfaces.Repositories;
 using PrilaDex.Users.Interfaces.Services;
 
@@ -33,7 +34,9 @@ namespace Stubs.Host
             container.RegisterInstance<ILoginService>(new LoginService());
             container.RegisterInstance<ILicencingManager>(new LicencingManager());
             container.RegisterInstance<ICompanyDataService>(new CompanyDataService());
-            container.RegisterInstance<ISettingsSafe>(new SettingsSafe());
+            var settings = new SettingsSafe();
+            container.RegisterInstance<ISettingsSafe>(settings);
+            container.RegisterInstance<ISettings>(settings);
             container.RegisterInstance<ISettingsService>(new SettingsService());
             container.RegisterInstance<IStoredProcedureManager>(new StoredProcedureManager());
             container.RegisterInstance<IStatusItemsRegistry>(new StatusItemsRegistry());
@@ -67,6 +70,7 @@ namespace Stubs.Host
             container.RegisterInstance<IUsersRepository>(new UsersRepository());
             container.RegisterInstance<ISymmetricCryptographyService>(new SymmetricCryptographyService());
             container.RegisterInstance<IAddCompanyConfiguration>(new AddCompanyConfiguration());
+            container.RegisterInstance<IReminderRepository>(new ReminderRepository());
         }
 
         /// <summary>

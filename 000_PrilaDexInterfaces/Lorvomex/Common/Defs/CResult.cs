@@ -29,6 +29,14 @@ namespace Lorvomex.Common.Defs
             return new CResult(operation);
         }
 
+        /// <summary>
+        /// Throws when the result failed (as SCTUtility.Verify).
+        /// </summary>
+        public static void Verify(IResult result)
+        {
+            SCTUtility.Verify(result);
+        }
+
         public CResult Add(Exception error)
         {
             errors.Add(error);

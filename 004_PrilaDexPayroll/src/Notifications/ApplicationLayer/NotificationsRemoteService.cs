@@ -10,8 +10,8 @@ using PrilaDex.Payroll.Interfaces;
 using PrilaDex.Payroll.Notifications.Interfaces;
 using PrilaDex.Payroll.Notifications.Interfaces.Events;
 using PrilaDex.Users.Interfaces.Services;
-using Symfonia.Common.Defs;
-using Symfonia.Common.DAL;
+using Lorvomex.Common.Defs;
+using Lorvomex.Common.DAL;
 
 
 namespace PrilaDex.Payroll.Notifications.ApplicationLayer

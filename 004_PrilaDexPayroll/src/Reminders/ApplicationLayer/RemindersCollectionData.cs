@@ -4,7 +4,6 @@ using System.Linq;
 using Microsoft.Practices.Unity;
 using PrilaDex.Payroll.Reminders.BusinessLayer;
 using PrilaDex.Payroll.Reminders.Interfaces;
-using PrilaDex.Payroll.Resources;
 using PrilaDex.Users.Interfaces;
 
 namespace PrilaDex.Payroll.Reminders.ApplicationLayer

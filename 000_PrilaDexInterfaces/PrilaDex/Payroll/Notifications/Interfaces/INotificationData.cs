@@ -8,7 +8,7 @@ namespace PrilaDex.Payroll.Notifications.Interfaces
     /// </summary>
     public interface INotificationData
     {
-        long Id { get; set; }
+        int Id { get; set; }
 
         OperationType Operation { get; set; }
 

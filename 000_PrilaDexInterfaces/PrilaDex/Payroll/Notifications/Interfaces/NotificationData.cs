@@ -8,7 +8,7 @@ namespace PrilaDex.Payroll.Notifications.Interfaces
     [Serializable]
     public class NotificationData : INotificationData
     {
-        public long Id { get; set; }
+        public int Id { get; set; }
 
         public OperationType Operation { get; set; }
 

@@ -1,7 +1,7 @@
 using Microsoft.Practices.Unity;
 using PrilaDex.Administration.Interfaces;
 using PrilaDex.Payroll.Reminders.Interfaces;
-using Symfonia.Common.Users;
+using Lorvomex.Common.Users;
 using System;
 
 namespace PrilaDex.Payroll.Reminders.ApplicationLayer.Services

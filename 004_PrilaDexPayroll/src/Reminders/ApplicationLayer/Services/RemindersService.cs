@@ -5,8 +5,8 @@ using Microsoft.Practices.Unity;
 using PrilaDex.Payroll.Reminders.BusinessLayer;
 using PrilaDex.Payroll.Reminders.BusinessLayer.Entities;
 using PrilaDex.Payroll.Reminders.Interfaces;
-using Symfonia.Common.DAL;
-using Symfonia.Common.Defs;
+using Lorvomex.Common.DAL;
+using Lorvomex.Common.Defs;
 
 namespace PrilaDex.Payroll.Reminders.ApplicationLayer.Services
 {

@@ -14,6 +14,7 @@ using PrilaDex.Payroll.Reminders.ApplicationLayer.ViewModels.Fields;
 using PrilaDex.Payroll.Reminders.BusinessLayer;
 using PrilaDex.Payroll.Reminders.BusinessLayer.Entities;
 using PrilaDex.Payroll.Reminders.Interfaces;
+using Reminder = PrilaDex.Payroll.Reminders.BusinessLayer.Entities.Reminder;
 
 namespace PrilaDex.Payroll.Reminders.ApplicationLayer.ViewModels
 {

@@ -1,10 +1,11 @@
 // Stands in for DevExpress (DevExpress.Xpf.Scheduler.UI.AppointmentFormViewModel): the view model of the
 // appointment edit form, over an AppointmentFormController.
+using DevExpress.Mvvm;
 using DevExpress.XtraScheduler;
 
 namespace DevExpress.Xpf.Scheduler.UI
 {
-    public class AppointmentFormViewModel
+    public class AppointmentFormViewModel : ISupportServices
     {
         private readonly AppointmentFormController _controller;
 
@@ -27,6 +28,9 @@ namespace DevExpress.Xpf.Scheduler.UI
         }
 
         public SchedulerControl Scheduler { get; }
+
+        /// <summary>The services the form's view supplies.</summary>
+        public IServiceContainer ServiceContainer { get; } = new ServiceContainer();
 
         public bool ReadOnly { get; }
 
@@ -64,6 +68,11 @@ namespace DevExpress.Xpf.Scheduler.UI
         public void CancelEditing()
         {
         }
+
+        /// <summary>Takes the custom fields set on the source appointment into the edited copy, so saving keeps them.</summary>
+        protected void FillCustomFields() => SourceAppointment.CustomFields.CopyTo(EditedAppointmentCopy.CustomFields);
+
+        protected T GetService<T>() where T : class => ServiceContainer.GetService<T>();
 
         protected virtual string GetTimeEditMask() => "HH:mm";
     }
