@@ -8,11 +8,14 @@ using PrilaDex.Payroll.Common.Interfaces.PPK;
 using PrilaDex.Payroll.Common.ViewLayer.PPK.Services;
 using PrilaDex.Payroll.EvlaRix.Interfaces;
 using PrilaDex.Payroll.eZLA.Interfaces;
+using PrilaDex.Payroll.Notifications.ApplicationLayer;
 using PrilaDex.Payroll.Notifications.Interfaces;
 using PrilaDex.Payroll.PersonalFiles.ApplicationLayer;
 using PrilaDex.Payroll.PersonalFiles.Interfaces;
 using PrilaDex.Payroll.PersonalFiles.LocalDatabase.Repository;
 using PrilaDex.Payroll.PersonalFiles.ViewLayer.Services;
+using PrilaDex.Payroll.Reminders.ApplicationLayer;
+using PrilaDex.Payroll.Reminders.ApplicationLayer.Services;
 using PrilaDex.Payroll.Reminders.Interfaces;
 
 namespace PrilaDex.Payroll.Common.ViewLayer
@@ -76,6 +79,12 @@ namespace PrilaDex.Payroll.Common.ViewLayer
             container.RegisterType<IDocumentsTypeUIService, DocumentsTypeUIService>(new ContainerControlledLifetimeManager());
             container.RegisterType<IUserPersonalFilesUIService, UserPersonalFilesUIService>(new ContainerControlledLifetimeManager());
             container.RegisterType<INotificationPlugin, PersonalFilesSettingsNotificationPlugin>("PersonalFilesSettings", new ContainerControlledLifetimeManager());
+            container.RegisterType<IRemindersSettings, RemindersSettings>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IReminderInitializeChecker, ReminderInitializeChecker>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IRemindersService, RemindersService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IRemindersLoader, RemindersLoader>(new ContainerControlledLifetimeManager());
+            container.RegisterType<INotificationPlugin, RemindersNotificationPlugin>("Reminders", new ContainerControlledLifetimeManager());
+            container.RegisterType<INotificationsService, NotificationsRemoteService>(new ContainerControlledLifetimeManager());
         }
 
         /// <summary>
@@ -84,7 +93,7 @@ namespace PrilaDex.Payroll.Common.ViewLayer
         /// </summary>
         private void CreateLoaders()
         {
-            foreach (var loaderType in new[] { typeof(IEzlaLoader), typeof(IRemindersLoader), typeof(IHRsysLoader), typeof(IPpkLoader), typeof(IConnectionManager) })
+            foreach (var loaderType in new[] { typeof(IEzlaLoader), typeof(IRemindersLoader), typeof(IHRsysLoader), typeof(IPpkLoader), typeof(IConnectionManager), typeof(INotificationsService) })
             {
                 if (container.IsRegistered(loaderType))
                 {

@@ -5,5 +5,7 @@ namespace DevExpress.Xpf.Core
 {
     public class DXWindow : Window
     {
+        /// <summary>Whether the title bar shows the window's icon.</summary>
+        public bool ShowIcon { get; set; } = true;
     }
 }
