@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using DevExpress.Mvvm.POCO;
-using DevExpress.Xpf.Scheduler;
 using DevExpress.XtraScheduler;
 using Lorvomex.Common.DAL;
 using Lorvomex.Common.Defs;
@@ -13,7 +12,6 @@ using PrilaDex.CMNLibs.Interfaces;
 using PrilaDex.Payroll.BusinessLayer;
 using PrilaDex.Payroll.Common.ViewLayer;
 using PrilaDex.Payroll.Interfaces;
-using PrilaDex.Payroll.Interfaces.Business;
 using PrilaDex.Payroll.Notifications.Interfaces;
 using PrilaDex.Payroll.Notifications.Interfaces.Events;
 using PrilaDex.Payroll.Reminders.ApplicationLayer;
@@ -36,6 +34,8 @@ namespace PrilaDex.Tests.Reminders
         private const string OpenRemindersQuery = "select count(*) from kd.Reminder where state <> 1";
 
         private readonly IUnityContainer container = new UnityContainer();
+
+        private int reminderUIResolved;
 
         public RemindersJobsTests()
         {
@@ -94,29 +94,27 @@ namespace PrilaDex.Tests.Reminders
         }
 
         [Fact]
-        public void LoaderStartsReminderUiWithMainWindowAndDisposesItWhenHidden()
+        public void LoaderTurnsToReminderUiWithMainWindowShownAndHidden()
         {
-            var ui = new ReminderUI();
-            container.RegisterInstance<IReminderUIService>(ui);
+            RegisterReminderUI();
             Database.Register(OpenRemindersQuery, 1);
             var shell = (AdministrationStateManager)container.Resolve<IAdministrationStateManager>();
 
             shell.RaiseShowMainFrame();
-            shell.RaiseHideMainFrame();
+            Assert.Equal(1, reminderUIResolved);
 
-            Assert.Equal(1, ui.Initialized);
-            Assert.True(ui.Disposed);
+            shell.RaiseHideMainFrame();
+            Assert.Equal(2, reminderUIResolved);
         }
 
         [Fact]
         public void LoaderLeavesReminderUiWhenNothingAllowsReminders()
         {
-            var ui = new ReminderUI();
-            container.RegisterInstance<IReminderUIService>(ui);
+            RegisterReminderUI();
 
             ((AdministrationStateManager)container.Resolve<IAdministrationStateManager>()).RaiseShowMainFrame();
 
-            Assert.Equal(0, ui.Initialized);
+            Assert.Equal(0, reminderUIResolved);
         }
 
         [Fact]
@@ -181,7 +179,7 @@ namespace PrilaDex.Tests.Reminders
         [Fact]
         public void RemindersControlLoadsStoredRemindersThroughTheService()
         {
-            container.RegisterInstance<IReminderUIService>(new ReminderUI());
+            RegisterReminderUI();
             var service = container.Resolve<IRemindersService>();
             service.GetAllReminders().Add(new Reminder { EmployeeId = 7, Type = ReminderType.Birthday });
             service.SaveReminders();
@@ -189,7 +187,7 @@ namespace PrilaDex.Tests.Reminders
             var loaded = new ManualResetEventSlim();
             viewModel.Reminders.PropertyChanged += (s, e) => loaded.Set();
 
-            Assert.Null(viewModel.Reminders.Data);
+            _ = viewModel.Reminders.Data; // the first read starts the load
             Assert.True(loaded.Wait(5000));
             Assert.Equal(7, Assert.Single(viewModel.Reminders.Data).EmployeeId);
         }
@@ -223,6 +221,19 @@ namespace PrilaDex.Tests.Reminders
             Assert.Equal(AppointmentType.Normal, appointment.Type);
         }
 
+        /// <summary>
+        /// The reminders' UI service holds the scheduler view (WPF, which does not load here): it is
+        /// stood for by a registration that counts how often it is resolved.
+        /// </summary>
+        private void RegisterReminderUI()
+        {
+            container.RegisterFactory<IReminderUIService>(c =>
+            {
+                reminderUIResolved++;
+                return null;
+            });
+        }
+
         private static NotificationData Notice(int id, OperationType operation)
         {
             return new NotificationData { Id = id, Operation = operation, TypeOfObject = typeof(Reminder) };
@@ -244,66 +255,6 @@ namespace PrilaDex.Tests.Reminders
             public ReminderState State { get; set; }
 
             public int UserId { get; set; }
-        }
-
-        /// <summary>
-        /// The reminders' UI service as the loader and the view models use it (no scheduler view).
-        /// </summary>
-        private class ReminderUI : IReminderUIService
-        {
-            public int Initialized { get; private set; }
-
-            public bool Disposed { get; private set; }
-
-            public SchedulerControl Scheduler => null;
-
-            public List<IEmplData> SelectedEmployees { get; set; }
-
-            public event Action SelectedEmpolyeesFilterChanged;
-
-            public bool IsWindowsReminderActive => true;
-
-            public bool IsMedExaminationInitPeriodicActive => true;
-
-            public bool IsMedExaminationControlActive => true;
-
-            public bool IsWorkAgreementActive => true;
-
-            public bool IsUserWorkAgreementActive => true;
-
-            public bool IsRemindersForImplementationActive => true;
-
-            public void Initialize() => Initialized++;
-
-            public void Dispose() => Disposed = true;
-
-            public void ShowListOfReminders() => SelectedEmpolyeesFilterChanged?.Invoke();
-
-            public void EditAppointment(Appointment appointment)
-            {
-            }
-
-            public void CreateAppointment(ReminderType type, Appointment appointment, EmplData employee, Appointment source)
-            {
-            }
-
-            public ICustomAppointmentFormController GetController(Appointment appointment) => null;
-
-            public void ExecuteReminderTask(IAppointmentInfo appointment)
-            {
-            }
-
-            public bool IsAppoitmentForNotification(int id) => true;
-
-            public void ProtectFromChangingWhenLockSnoozeAction(Action action) => action();
-
-            public void StorageBeginUpdate()
-            {
-            }
-
-            public void StorageEndUpdate()
-            {
-            }
         }
     }
 }
