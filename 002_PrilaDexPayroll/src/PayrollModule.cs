@@ -12,8 +12,10 @@ using PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.Models.Interf
 using PrilaDex.Payroll.Common.Interfaces.Absence;
 using PrilaDex.Payroll.Interfaces.Business;
 using PrilaDex.Payroll.Common.Interfaces.PPK;
+using PrilaDex.Payroll.EvlaRix.ApplicationLayer.Services;
 using PrilaDex.Payroll.Common.ViewLayer.PPK.Services;
 using PrilaDex.Payroll.EvlaRix.Interfaces;
+using PrilaDex.Payroll.EvlaRix.ViewLayer.Services;
 using PrilaDex.Payroll.eZLA.ApplicationLayer;
 using PrilaDex.Payroll.eZLA.Interfaces;
 using PrilaDex.Payroll.Notifications.ApplicationLayer;
@@ -66,6 +68,13 @@ namespace PrilaDex.Payroll.Common.ViewLayer
         /// </summary>
         private void RegisterTypes()
         {
+            container.RegisterType<IHRsysSettings, EvlaRixSettings>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IHRSysConnectionServiceToSql, EvlaRixConnectionServiceToSql>(new ContainerControlledLifetimeManager());
+            container.RegisterType<ISynchronizeData, SynchronizeData>(new ContainerControlledLifetimeManager());
+            container.RegisterType<ISynchronizationLockService, SynchronizationLockService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IHRsysService, EvlaRixService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IHRsysUIService, EvlaRixUIService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IHRsysLoader, EvlaRixLoader>(new ContainerControlledLifetimeManager());
             container.RegisterType<IEzlaSettings, EzlaSettings>(new ContainerControlledLifetimeManager());
             container.RegisterType<IEzlaService, EzlaService>(new ContainerControlledLifetimeManager());
             container.RegisterType<IEzlaSourceReaderFactory, EzlaSourceReaderFactory>(new ContainerControlledLifetimeManager());

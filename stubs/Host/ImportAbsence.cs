@@ -1,6 +1,7 @@
 // Stands in for the native program's absence import (IImportAbsence): absences are kept in memory;
 // one that overlaps an absence the employee already has is refused with a status, the others get
-// the next event instance id.
+// the next event instance id. Absences of the HR service link are kept by their GUID.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using PrilaDex.Payroll.Interfaces;
@@ -10,6 +11,11 @@ namespace Stubs.Host
     public class ImportAbsence : IImportAbsence
     {
         public List<IEventAbsence> Added { get; } = new List<IEventAbsence>();
+
+        /// <summary>
+        /// Absences added by GUID: employee, subtype, from, to.
+        /// </summary>
+        public Dictionary<Guid, Tuple<int, int, DateTime?, DateTime?>> ByGuid { get; } = new Dictionary<Guid, Tuple<int, int, DateTime?, DateTime?>>();
 
         public bool ValidateAbsence(IEventAbsence eventAbsence)
         {
@@ -29,6 +35,29 @@ namespace Stubs.Host
                     Added.Add(eventAbsence);
                 }
             }
+        }
+
+        /// <summary>
+        /// Missing or reversed dates give BadDate; otherwise the absence is kept (replacing one of
+        /// the same GUID).
+        /// </summary>
+        public EAbsenceImportResultStatus AddNewAbsence(Guid guid, int employeeId, int absenceType, DateTime? dateFrom, DateTime? dateTo, bool closedPeriod, bool definedHour)
+        {
+            if (dateFrom == null || dateTo == null || dateFrom > dateTo)
+            {
+                return EAbsenceImportResultStatus.BadDate;
+            }
+
+            ByGuid[guid] = Tuple.Create(employeeId, absenceType, dateFrom, dateTo);
+            return EAbsenceImportResultStatus.Good;
+        }
+
+        /// <summary>
+        /// 0 when the absence was removed, 1 when there is none of the GUID.
+        /// </summary>
+        public int RemoveAbsence(Guid guid)
+        {
+            return ByGuid.Remove(guid) ? 0 : 1;
         }
     }
 }
