@@ -24,6 +24,7 @@ using PrilaDex.Payroll.Interfaces.Business;
 using PrilaDex.Payroll.Interfaces.Common;
 using PrilaDex.Payroll.Interfaces.Cpp;
 using PrilaDex.Payroll.eZLA.Interfaces;
+using PrilaDex.Payroll.Reminders.Interfaces;
 using PrilaDex.Users.Interfaces.Repositories;
 using PrilaDex.Reports.Interfaces;
 using PrilaDex.Users.Interfaces.Services;
@@ -41,7 +42,9 @@ namespace Stubs.Host
             container.RegisterInstance<ILoginService>(new LoginService());
             container.RegisterInstance<ILicencingManager>(new LicencingManager());
             container.RegisterInstance<ICompanyDataService>(new CompanyDataService());
-            container.RegisterInstance<ISettingsSafe>(new SettingsSafe());
+            var settings = new SettingsSafe();
+            container.RegisterInstance<ISettingsSafe>(settings);
+            container.RegisterInstance<ISettings>(settings);
             container.RegisterInstance<ISettingsService>(new SettingsService());
             var procedures = new StoredProcedureManager();
             container.RegisterInstance<IStoredProcedureManager>(procedures);
@@ -102,6 +105,7 @@ namespace Stubs.Host
             container.RegisterInstance<IAbsenceStatesRepo>(new AbsenceStatesRepo());
             container.RegisterInstance<ICppHrMgr>(new CppHrMgr());
             container.RegisterInstance<IReportViewer>(new ReportViewer());
+            container.RegisterInstance<IReminderRepository>(new ReminderRepository());
         }
 
         /// <summary>
