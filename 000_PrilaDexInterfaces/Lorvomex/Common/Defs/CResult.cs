@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Lorvomex.Common.Defs
 {
@@ -21,6 +22,8 @@ namespace Lorvomex.Common.Defs
 
         public bool Succeeded => errors.Count == 0;
 
+        public bool Error => !Succeeded;
+
         /// <summary>
         /// A new (successful) result of the operation on the given data.
         /// </summary>
@@ -33,6 +36,41 @@ namespace Lorvomex.Common.Defs
         {
             errors.Add(error);
             return this;
+        }
+
+        /// <summary>
+        /// Takes over the errors of another operation's result.
+        /// </summary>
+        public CResult Add(IResult result)
+        {
+            if (result is CResult other)
+            {
+                errors.AddRange(other.errors);
+            }
+            else if (result != null && !result.Succeeded)
+            {
+                errors.Add(new Exception(Operation));
+            }
+
+            return this;
+        }
+
+        public static implicit operator bool(CResult result)
+        {
+            return result != null && result.Succeeded;
+        }
+
+        /// <summary>
+        /// The errors of the given types (or of types derived from them, when inherited is set).
+        /// </summary>
+        public Exception[] GetErrors(bool inherited, Type[] types)
+        {
+            return errors.Where(e => types.Any(t => inherited ? t.IsInstanceOfType(e) : e.GetType() == t)).ToArray();
+        }
+
+        public T[] GetErrors<T>(bool inherited) where T : Exception
+        {
+            return GetErrors(inherited, new[] { typeof(T) }).Cast<T>().ToArray();
         }
     }
 }

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
+using PrilaDex.Administration.BusinessLayer.Models;
+using PrilaDex.Administration.Interfaces;
+using PrilaDex.Administration.Interfaces.Models;
 
 namespace PrilaDex.Administration.ApplicationLayer
 {
@@ -111,6 +114,108 @@ namespace PrilaDex.Administration.ApplicationLayer
                 login = found;
                 return true;
             }
+        }
+
+        /// <summary>
+        /// Whether the server's instance is the program's own (the SageServer setting).
+        /// </summary>
+        public static bool IsSageSqlInstance(string server)
+        {
+            var instance = Properties.Settings.Default.SageServer;
+            var parts = (server ?? string.Empty).Split('\\');
+            return !string.IsNullOrEmpty(instance) && parts.Length == 2 && string.Equals(parts[1].Trim(), instance, StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>
+        /// The database administrator's login kept by the shell.
+        /// </summary>
+        public static ILoginParams GetDBAdminCredential(IDBAdmin dbadmin)
+        {
+            return new LoginParams { Login = dbadmin.Login, Password = dbadmin.Password };
+        }
+
+        /// <summary>
+        /// Whether the login is in the server's sysadmin role; false when it can't log in.
+        /// </summary>
+        public static bool UserIsSysAdmin(string server, ILoginParams loginParams)
+        {
+            try
+            {
+                using (var connection = Open(server, loginParams.Login, loginParams.Password, false))
+                {
+                    return Convert.ToInt32(Scalar(connection, "SELECT IS_SRVROLEMEMBER('sysadmin')")) == 1;
+                }
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// The login the server gives the Windows user; empty when it can't be asked.
+        /// </summary>
+        public static string GetUserName(string server)
+        {
+            try
+            {
+                using (var connection = Open(server, null, null, true))
+                {
+                    return Convert.ToString(Scalar(connection, "SELECT SUSER_SNAME()"));
+                }
+            }
+            catch (Exception)
+            {
+                return string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// Whether the server answers the Windows login.
+        /// </summary>
+        public static bool CheckServerAvailability(string server)
+        {
+            return TestConnection(server, null, null, true);
+        }
+
+        /// <summary>
+        /// Names (server or server\instance) of the SQL Servers seen on the network, or of this
+        /// machine's only.
+        /// </summary>
+        public static List<string> GetSqlServerInstancesColl(bool localOnly)
+        {
+            var names = new List<string>();
+            foreach (System.Data.DataRow row in System.Data.Sql.SqlDataSourceEnumerator.Instance.GetDataSources().Rows)
+            {
+                var serverName = Convert.ToString(row["ServerName"]);
+                var instanceName = row["InstanceName"] as string;
+                if (!localOnly || string.Equals(serverName, Environment.MachineName, StringComparison.OrdinalIgnoreCase))
+                {
+                    names.Add(string.IsNullOrEmpty(instanceName) ? serverName : serverName + "\\" + instanceName);
+                }
+            }
+            return names;
+        }
+
+        /// <summary>
+        /// The named parameters of the main DAL plugin for a SQL Server database: the server, the
+        /// database, whether it is created, the user's login and the administrator's (SA) login.
+        /// </summary>
+        public static Dictionary<string, object> SetMSSQLServerDALPluginParameters(string server, string database, bool createDatabase,
+            bool windowsLogin, string userName, string password, bool saWindowsLogin, string saUser, string saPassword)
+        {
+            return new Dictionary<string, object>
+            {
+                { "SQLServer", server },
+                { "Database", database },
+                { "CreateDatabase", createDatabase },
+                { "WindowsLogin", windowsLogin },
+                { "UserName", userName },
+                { "Password", password },
+                { "SAWindowsLogin", saWindowsLogin },
+                { "SAUser", saUser },
+                { "SAPassword", saPassword },
+            };
         }
     }
 }

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Resources;
 using PrilaDex.Payroll.DAL;
 using PrilaDex.Payroll.Interfaces.Enums;
+using PrilaDex.Payroll.PayerZus.BusinessLayer;
 using PrilaDex.Payroll.PayerZus.BusinessLayer.InsuredPerson;
 using PrilaDex.Payroll.PayerZus.Interfaces;
 using PrilaDex.Payroll.PayerZus.Interfaces.InsuredPerson;

@@ -1,5 +1,5 @@
 using System;
-using PrilaDex.Administration.ApplicationLayer.Properties;
+using Resources = PrilaDex.Administration.ApplicationLayer.Properties.Resources;
 using PrilaDex.Common.Styles.Generic.ViewModels;
 using PrilaDex.Payroll.Common.ApplicationLayer.PayerZus.ViewModels;
 using System.Data.Odbc;

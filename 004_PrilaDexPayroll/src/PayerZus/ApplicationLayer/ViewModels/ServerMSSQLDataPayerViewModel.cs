@@ -395,24 +395,24 @@ namespace PrilaDex.Payroll.PayerZus.ApplicationLayer.ViewModels
     /// </summary>
     protected virtual bool ConnectionError()
     {
-      var result = new Symfonia.Common.Defs.CResult("Sprawdzanie poprawności danych");
+      var result = new Lorvomex.Common.Defs.CResult("Sprawdzanie poprawności danych");
       if (result)
-        result.Add(Symfonia.Common.DAL.DALFInitialization.InitializeMainDALPlugins(
+        result.Add(Lorvomex.Common.DAL.DALFInitialization.InitializeMainDALPlugins(
 				  DBAdministrator.SetMSSQLServerDALPluginParameters(this.ServerName, null, false, IntegratedLogging, UserName, UserPassword, IntegratedLogging, UserName, UserPassword)));
       if (result)
-        result.Add(Symfonia.Common.DAL.FDatabase.ValidateServerProperties());
+        result.Add(Lorvomex.Common.DAL.FDatabase.ValidateServerProperties());
       if (!result)
       {
         Exception[] errors;
-        errors = result.GetErrors(true, new Type[] { typeof(Symfonia.Common.DAL.DALNotSupportedServerVersionException) });
+        errors = result.GetErrors(true, new Type[] { typeof(Lorvomex.Common.DAL.DALNotSupportedServerVersionException) });
         if (errors != null && errors.Length > 0)
         {
           this.ServerNameError = errors[0].Message;
           return true;
         }
 
-        Symfonia.Common.DAL.DALPluginParameterIncorrectException[] parameterProblems;
-        parameterProblems = result.GetErrors<Symfonia.Common.DAL.DALPluginParameterIncorrectException>(true);
+        Lorvomex.Common.DAL.DALPluginParameterIncorrectException[] parameterProblems;
+        parameterProblems = result.GetErrors<Lorvomex.Common.DAL.DALPluginParameterIncorrectException>(true);
         if (parameterProblems != null && parameterProblems.Length > 0)
         {
           foreach (var parameterProblem in parameterProblems)
@@ -433,7 +433,7 @@ namespace PrilaDex.Payroll.PayerZus.ApplicationLayer.ViewModels
           }
         }
 
-        errors = result.GetErrors(true, new Type[] { typeof(Symfonia.Common.DAL.DALException) });
+        errors = result.GetErrors(true, new Type[] { typeof(Lorvomex.Common.DAL.DALException) });
         if (errors != null && errors.Length > 0)
         {
           this.SageMessageBoxService.ShowError(errors[0].Message);

@@ -1,6 +1,9 @@
 using System;
+using System.Linq;
+using System.Reflection;
 using DevExpress.Mvvm.POCO;
 using PrilaDex.Common.Styles.Generic.Services;
+using PrilaDex.Common.Styles.Generic.Validations;
 
 namespace PrilaDex.Common.Styles.Generic.ViewModels
 {
@@ -15,6 +18,7 @@ namespace PrilaDex.Common.Styles.Generic.ViewModels
             SageMessageBoxService = sageMessageBoxService;
             IsVisible = isVisible;
             BackButtonVisibility = true;
+            CancelButtonVisibility = true;
         }
 
         protected ISageMessageBoxService SageMessageBoxService { get; private set; }
@@ -32,6 +36,8 @@ namespace PrilaDex.Common.Styles.Generic.ViewModels
         public virtual string NextButtonText { get; set; }
 
         public virtual bool BackButtonVisibility { get; set; }
+
+        public virtual bool CancelButtonVisibility { get; set; }
 
         public virtual bool? CanClose => true;
 
@@ -69,6 +75,44 @@ namespace PrilaDex.Common.Styles.Generic.ViewModels
         internal void InitializePage()
         {
             Initialize();
+        }
+
+        internal void SavePage()
+        {
+            Save();
+        }
+
+        /// <summary>
+        /// Validates the page's values; false when a validated property holds an error text.
+        /// </summary>
+        internal bool IsValid()
+        {
+            ValidateProperties();
+            return !GetType().GetProperties()
+                .Where(p => p.GetCustomAttribute<ValidationByPropertyAttribute>(true) != null)
+                .Any(p => !string.IsNullOrEmpty(GetType().GetProperty(p.Name + "Error")?.GetValue(this) as string));
+        }
+
+        /// <summary>
+        /// Puts the page's values into the wizard's data, before the page's work runs.
+        /// </summary>
+        protected virtual void Save()
+        {
+        }
+
+        /// <summary>
+        /// Sets the error texts of the page's validated properties.
+        /// </summary>
+        public virtual void ValidateProperties()
+        {
+        }
+
+        /// <summary>
+        /// Runs a long piece of the page's work; the message tells what it does.
+        /// </summary>
+        protected void StartLongOperation(string message, Action action)
+        {
+            action();
         }
 
         protected virtual void Initialize()

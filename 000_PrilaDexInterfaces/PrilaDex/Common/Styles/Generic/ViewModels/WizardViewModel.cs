@@ -16,6 +16,11 @@ namespace PrilaDex.Common.Styles.Generic.ViewModels
             SageMessageBoxService = sageMessageBoxService;
         }
 
+        protected WizardViewModel(ISageMessageBoxService sageMessageBoxService)
+            : this(sageMessageBoxService, null)
+        {
+        }
+
         protected ISageMessageBoxService SageMessageBoxService { get; private set; }
 
         public abstract string ProductName { get; }
@@ -35,16 +40,27 @@ namespace PrilaDex.Common.Styles.Generic.ViewModels
         public virtual WizardPageViewModel CurrentPage { get; set; }
 
         /// <summary>
-        /// Joins the pages to the wizard, initializes them and shows the first visible one.
+        /// Joins the pages to the wizard and shows the first visible one.
         /// </summary>
         protected virtual void Init()
         {
             foreach (var page in Pages)
             {
                 page.Wizard = this;
+            }
+            Show(Pages.FirstOrDefault(p => p.IsVisible));
+        }
+
+        /// <summary>
+        /// Makes the page the current one; a page is initialized each time it is shown.
+        /// </summary>
+        private void Show(WizardPageViewModel page)
+        {
+            if (page != null)
+            {
+                CurrentPage = page;
                 page.InitializePage();
             }
-            CurrentPage = Pages.FirstOrDefault(p => p.IsVisible);
         }
 
         /// <summary>
@@ -66,11 +82,17 @@ namespace PrilaDex.Common.Styles.Generic.ViewModels
         }
 
         /// <summary>
-        /// Goes on when the page allows it and its work succeeds; false when the user stays.
+        /// Goes on when the page allows it, its values are valid and its work succeeds (the page
+        /// saves its values before the work); false when the user stays.
         /// </summary>
         public bool Next()
         {
-            if (CurrentPage == null || !CurrentPage.CanGoNext || !CurrentPage.DoGoNext() || !CurrentPage.RunNextOperation())
+            if (CurrentPage == null || !CurrentPage.CanGoNext || !CurrentPage.IsValid() || !CurrentPage.DoGoNext())
+            {
+                return false;
+            }
+            CurrentPage.SavePage();
+            if (!CurrentPage.RunNextOperation())
             {
                 return false;
             }
@@ -81,17 +103,14 @@ namespace PrilaDex.Common.Styles.Generic.ViewModels
         public void GoToNextPage()
         {
             var next = Pages.Skip(Pages.IndexOf(CurrentPage) + 1).FirstOrDefault(p => p.IsVisible);
-            if (next != null)
-            {
-                CurrentPage = next;
-            }
+            Show(next);
         }
 
         public void Back()
         {
             if (CurrentPage != null && CurrentPage.CanGoBack)
             {
-                CurrentPage = Pages.Take(Pages.IndexOf(CurrentPage)).LastOrDefault(p => p.IsVisible) ?? CurrentPage;
+                Show(Pages.Take(Pages.IndexOf(CurrentPage)).LastOrDefault(p => p.IsVisible));
             }
         }
     }
