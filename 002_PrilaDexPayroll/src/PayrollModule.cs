@@ -9,6 +9,8 @@ using PrilaDex.Payroll.Common.ViewLayer.PPK.Services;
 using PrilaDex.Payroll.EvlaRix.Interfaces;
 using PrilaDex.Payroll.eZLA.Interfaces;
 using PrilaDex.Payroll.Notifications.Interfaces;
+using PrilaDex.Payroll.PayerZus.Interfaces;
+using PrilaDex.Payroll.PayerZus.ViewLayer.Services;
 using PrilaDex.Payroll.PersonalFiles.ApplicationLayer;
 using PrilaDex.Payroll.PersonalFiles.Interfaces;
 using PrilaDex.Payroll.PersonalFiles.LocalDatabase.Repository;
@@ -76,6 +78,7 @@ namespace PrilaDex.Payroll.Common.ViewLayer
             container.RegisterType<IDocumentsTypeUIService, DocumentsTypeUIService>(new ContainerControlledLifetimeManager());
             container.RegisterType<IUserPersonalFilesUIService, UserPersonalFilesUIService>(new ContainerControlledLifetimeManager());
             container.RegisterType<INotificationPlugin, PersonalFilesSettingsNotificationPlugin>("PersonalFilesSettings", new ContainerControlledLifetimeManager());
+            container.RegisterType<IPayerUIService, PayerUIService>(new ContainerControlledLifetimeManager());
         }
 
         /// <summary>

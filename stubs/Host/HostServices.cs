@@ -17,6 +17,7 @@ using PrilaDex.Payroll.Common.Interfaces.PPK;
 using PrilaDex.Payroll.Interfaces.Business;
 using PrilaDex.Payroll.Interfaces.Cpp;
 using PrilaDex.Payroll.Interfaces;
+using PrilaDex.Payroll.PayerZus.Interfaces;
 using PrilaDex.Users.Interfaces.Repositories;
 using PrilaDex.Users.Interfaces.Services;
 
@@ -66,6 +67,8 @@ namespace Stubs.Host
             container.RegisterInstance<ISessionData>(new SessionData());
             container.RegisterInstance<IExceptionHandler>(new ExceptionHandler());
             container.RegisterInstance<IUsersRepository>(new UsersRepository());
+            container.RegisterInstance<IDBAdmin>(new DBAdmin());
+            container.RegisterInstance<IImportFromPayerZusManager>(new ImportFromPayerZusManager());
             container.RegisterInstance<ISymmetricCryptographyService>(new SymmetricCryptographyService());
             container.RegisterInstance<IAddCompanyConfiguration>(new AddCompanyConfiguration());
         }

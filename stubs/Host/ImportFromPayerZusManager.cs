@@ -1,0 +1,53 @@
+// Stands in for the shell's saving of insured persons from the payer program as employees
+// (IImportFromPayerZusManager): the employees are kept in memory; a person whose identity
+// (PESEL, else document) an employee already has is refused as a duplicate (status 1).
+using System.Collections.Generic;
+using System.Linq;
+using PrilaDex.Payroll.PayerZus.Interfaces;
+using PrilaDex.Payroll.PayerZus.Interfaces.InsuredPerson;
+
+namespace Stubs.Host
+{
+    public class ImportFromPayerZusManager : IImportFromPayerZusManager
+    {
+        /// <summary>
+        /// The employees saved, or put in by the test or run.
+        /// </summary>
+        public List<IInsuredPerson> Employees { get; } = new List<IInsuredPerson>();
+
+        public bool Disposed { get; private set; }
+
+        public List<IImportFromPayerStatus> SaveInsuredPersonsToEmployees(List<IInsuredPerson> insuredPersons)
+        {
+            var statuses = new List<IImportFromPayerStatus>();
+            foreach (var person in insuredPersons)
+            {
+                var identity = person.InsuredPersonIdentData?.GetIdentityStringValue;
+                bool duplicated = Employees.Any(e => e.InsuredPersonIdentData?.GetIdentityStringValue == identity);
+                if (!duplicated)
+                {
+                    Employees.Add(person);
+                }
+                statuses.Add(new Status { ID_InsuredPerson = person.InsuredPersonBaseData.ID, StatusCode = (short)(duplicated ? 1 : 0) });
+            }
+            return statuses;
+        }
+
+        public void Dispose()
+        {
+            Disposed = true;
+        }
+
+        private class Status : IImportFromPayerStatus
+        {
+            public int ID_InsuredPerson { get; set; }
+
+            public short StatusCode { get; set; }
+
+            public string GetStatusDescription()
+            {
+                return StatusCode.ToString();
+            }
+        }
+    }
+}
