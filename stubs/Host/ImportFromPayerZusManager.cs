@@ -46,7 +46,7 @@ namespace Stubs.Host
 
             public string GetStatusDescription()
             {
-                return StatusCode.ToString();
+                return StatusCode == 0 ? "Zapisano" : "Pracownik o tym identyfikatorze już istnieje";
             }
         }
     }
