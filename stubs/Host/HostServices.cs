@@ -11,14 +11,18 @@ using PrilaDex.Company.Interfaces.Services;
 using PrilaDex.FK.Api.Interfaces.Repositories;
 using PrilaDex.FK.Api.Interfaces;
 using PrilaDex.FK.ManagedExtensions.Interfaces;
+using PrilaDex.LockService.Interfaces;
 using PrilaDex.Navigation.Interfaces;
 using PrilaDex.OnlineLicencing.Interfaces;
+using PrilaDex.Payroll.Common.Interfaces.Absence;
 using PrilaDex.Payroll.Common.Interfaces.PPK;
 using PrilaDex.Payroll.Interfaces.Business;
 using PrilaDex.Payroll.Interfaces.Cpp;
+using PrilaDex.Payroll.eZLA.Interfaces;
 using PrilaDex.Payroll.Interfaces;
 using PrilaDex.Payroll.PayerZus.Interfaces;
 using PrilaDex.Users.Interfaces.Repositories;
+using PrilaDex.Reports.Interfaces;
 using PrilaDex.Users.Interfaces.Services;
 
 namespace Stubs.Host
@@ -36,7 +40,9 @@ namespace Stubs.Host
             container.RegisterInstance<ICompanyDataService>(new CompanyDataService());
             container.RegisterInstance<ISettingsSafe>(new SettingsSafe());
             container.RegisterInstance<ISettingsService>(new SettingsService());
-            container.RegisterInstance<IStoredProcedureManager>(new StoredProcedureManager());
+            var procedures = new StoredProcedureManager();
+            container.RegisterInstance<IStoredProcedureManager>(procedures);
+            container.RegisterInstance<IStoredProcedureParallelManager>(new StoredProcedureParallelManager(procedures));
             container.RegisterInstance<IStatusItemsRegistry>(new StatusItemsRegistry());
             container.RegisterInstance<IShowMessage>(new MessageService());
             container.RegisterInstance<IDateProvider>(new DateProvider());
@@ -53,6 +59,10 @@ namespace Stubs.Host
             container.RegisterInstance<ICppEmployeeMgr>(new CppEmployeeMgr());
             container.RegisterInstance<IPeriodMgr>(new PeriodMgr());
             container.RegisterInstance<IReportMgr>(new ReportMgr());
+            container.RegisterInstance<ILockService>(new LockService());
+            container.RegisterInstance<IImportAbsence>(new ImportAbsence());
+            container.RegisterInstance<IEzlaRepository>(new EzlaRepository());
+            container.RegisterInstance<IZusReportsRepository>(new ZusReportsRepository());
             container.RegisterInstance<IFunctionActivator>(new FunctionActivator());
             container.RegisterInstance<IPpkParticipantRepository>(new PpkParticipantRepository());
             container.RegisterInstance<IPpkContributionRepository>(new PpkContributionRepository());
@@ -61,8 +71,6 @@ namespace Stubs.Host
             container.RegisterInstance<IPpkRecivedDataRepository>(new PpkRecivedDataRepository());
             container.RegisterInstance<IPPKParticipantDateRepository>(new PPKParticipantDateRepository());
             container.RegisterInstance<IConversionDatabase>(new ConversionDatabase());
-            container.RegisterInstance<IHRMgr>(new HRMgr());
-            container.RegisterInstance<IEventMgr>(new EventMgr());
             container.RegisterInstance<IEventAggregator>(new EventAggregator());
             container.RegisterInstance<ISessionData>(new SessionData());
             container.RegisterInstance<IExceptionHandler>(new ExceptionHandler());
@@ -71,6 +79,21 @@ namespace Stubs.Host
             container.RegisterInstance<IImportFromPayerZusManager>(new ImportFromPayerZusManager());
             container.RegisterInstance<ISymmetricCryptographyService>(new SymmetricCryptographyService());
             container.RegisterInstance<IAddCompanyConfiguration>(new AddCompanyConfiguration());
+            var eventMgr = new EventMgr();
+            container.RegisterInstance<IEventMgr>(eventMgr);
+            container.RegisterInstance<IEventMgrUnsafe>(eventMgr);
+            var eventDefMgr = new EventDefMgr();
+            container.RegisterInstance<IEventDefMgr>(eventDefMgr);
+            container.RegisterInstance<IEventDefMgrUnsafe>(eventDefMgr);
+            container.RegisterType<ITimePeriod, TimePeriod>();
+            container.RegisterInstance<IWorkMgr>(new WorkMgr());
+            var hrMgr = new HRMgr();
+            container.RegisterInstance<IHRMgr>(hrMgr);
+            container.RegisterInstance<IHRMgrUnsafe>(hrMgr);
+            container.RegisterType<IInfoPlanPracy, InfoPlanPracy>();
+            container.RegisterInstance<IAbsenceStatesRepo>(new AbsenceStatesRepo());
+            container.RegisterInstance<ICppHrMgr>(new CppHrMgr());
+            container.RegisterInstance<IReportViewer>(new ReportViewer());
         }
 
         /// <summary>
