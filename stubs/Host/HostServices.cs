@@ -14,13 +14,18 @@ using PrilaDex.FK.ManagedExtensions.Interfaces;
 using PrilaDex.LockService.Interfaces;
 using PrilaDex.Navigation.Interfaces;
 using PrilaDex.OnlineLicencing.Interfaces;
+using PrilaDex.Payroll.ApplicationLayer.BusinessLogicMethods;
+using PrilaDex.Payroll.EvlaRix.ApplicationLayer.Interfaces;
+using PrilaDex.Payroll.EvlaRix.Interfaces;
+using PrilaDex.Payroll.Interfaces;
 using PrilaDex.Payroll.Common.Interfaces.Absence;
 using PrilaDex.Payroll.Common.Interfaces.PPK;
 using PrilaDex.Payroll.Interfaces.Business;
+using PrilaDex.Payroll.Interfaces.Common;
 using PrilaDex.Payroll.Interfaces.Cpp;
 using PrilaDex.Payroll.eZLA.Interfaces;
-using PrilaDex.Payroll.Interfaces;
 using PrilaDex.Payroll.PayerZus.Interfaces;
+using PrilaDex.Payroll.Reminders.Interfaces;
 using PrilaDex.Users.Interfaces.Repositories;
 using PrilaDex.Reports.Interfaces;
 using PrilaDex.Users.Interfaces.Services;
@@ -38,7 +43,9 @@ namespace Stubs.Host
             container.RegisterInstance<ILoginService>(new LoginService());
             container.RegisterInstance<ILicencingManager>(new LicencingManager());
             container.RegisterInstance<ICompanyDataService>(new CompanyDataService());
-            container.RegisterInstance<ISettingsSafe>(new SettingsSafe());
+            var settings = new SettingsSafe();
+            container.RegisterInstance<ISettingsSafe>(settings);
+            container.RegisterInstance<ISettings>(settings);
             container.RegisterInstance<ISettingsService>(new SettingsService());
             var procedures = new StoredProcedureManager();
             container.RegisterInstance<IStoredProcedureManager>(procedures);
@@ -59,8 +66,16 @@ namespace Stubs.Host
             container.RegisterInstance<ICppEmployeeMgr>(new CppEmployeeMgr());
             container.RegisterInstance<IPeriodMgr>(new PeriodMgr());
             container.RegisterInstance<IReportMgr>(new ReportMgr());
+            container.RegisterInstance<IEventAggregator>(new EventAggregator());
             container.RegisterInstance<ILockService>(new LockService());
             container.RegisterInstance<IImportAbsence>(new ImportAbsence());
+            container.RegisterInstance<IImportHRValue>(new ImportHRValue());
+            container.RegisterInstance<IKDApplicationInfo>(new KDApplicationInfo());
+            container.RegisterInstance<IRequestDataRepository>(new RequestDataRepository());
+            container.RegisterInstance<IEventDefinitionRepository>(new EventDefinitionRepository());
+            container.RegisterInstance<IEmployeesInfoRepository>(new EmployeesInfoRepository());
+            container.RegisterInstance<ISynchronizationItemsRepository>(new SynchronizationItemsRepository());
+            container.RegisterInstance<ISynchronizationItemSummaryRepository>(new SynchronizationItemSummaryRepository());
             container.RegisterInstance<IEzlaRepository>(new EzlaRepository());
             container.RegisterInstance<IZusReportsRepository>(new ZusReportsRepository());
             container.RegisterInstance<IFunctionActivator>(new FunctionActivator());
@@ -71,7 +86,6 @@ namespace Stubs.Host
             container.RegisterInstance<IPpkRecivedDataRepository>(new PpkRecivedDataRepository());
             container.RegisterInstance<IPPKParticipantDateRepository>(new PPKParticipantDateRepository());
             container.RegisterInstance<IConversionDatabase>(new ConversionDatabase());
-            container.RegisterInstance<IEventAggregator>(new EventAggregator());
             container.RegisterInstance<ISessionData>(new SessionData());
             container.RegisterInstance<IExceptionHandler>(new ExceptionHandler());
             container.RegisterInstance<IUsersRepository>(new UsersRepository());
@@ -94,6 +108,7 @@ namespace Stubs.Host
             container.RegisterInstance<IAbsenceStatesRepo>(new AbsenceStatesRepo());
             container.RegisterInstance<ICppHrMgr>(new CppHrMgr());
             container.RegisterInstance<IReportViewer>(new ReportViewer());
+            container.RegisterInstance<IReminderRepository>(new ReminderRepository());
         }
 
         /// <summary>
