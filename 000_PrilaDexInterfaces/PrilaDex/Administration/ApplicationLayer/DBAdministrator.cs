@@ -117,7 +117,7 @@ namespace PrilaDex.Administration.ApplicationLayer
         }
 
         /// <summary>
-        /// Whether the server's instance is the program's own (the SageServer setting).
+        /// Whether the server's instance is the program's own (named in the settings).
         /// </summary>
         public static bool IsSageSqlInstance(string server)
         {

@@ -38,7 +38,7 @@ namespace PrilaDex.Administration.ApplicationLayer.Properties
         public static string ServerListLoading => "Wyszukiwanie serwerów bazy danych";
 
         /// <summary>
-        /// The program's own instance name (the SageServer setting).
+        /// The program's own instance name, from the settings.
         /// </summary>
         public static string DbInstanceName => Settings.Default.SageServer;
     }
