@@ -23,6 +23,8 @@ using PrilaDex.Payroll.eZLA.Interfaces;
 using PrilaDex.Payroll.Notifications.ApplicationLayer;
 using PrilaDex.Payroll.eZLA.ViewLayer.Services;
 using PrilaDex.Payroll.Notifications.Interfaces;
+using PrilaDex.Payroll.PayerZus.Interfaces;
+using PrilaDex.Payroll.PayerZus.ViewLayer.Services;
 using PrilaDex.Payroll.PersonalFiles.ApplicationLayer;
 using PrilaDex.Payroll.PersonalFiles.Interfaces;
 using PrilaDex.Payroll.PersonalFiles.LocalDatabase.Repository;
@@ -137,6 +139,7 @@ namespace PrilaDex.Payroll.Common.ViewLayer
             container.RegisterType<IReportParametersService, ReportParametersService>(new ContainerControlledLifetimeManager());
             container.RegisterType<IReportPIT, ReportPIT>(new ContainerControlledLifetimeManager());
             container.RegisterType<IPITService, PITService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IPayerUIService, PayerUIService>(new ContainerControlledLifetimeManager());
         }
 
         /// <summary>

@@ -26,6 +26,7 @@ using PrilaDex.Payroll.Interfaces.Business;
 using PrilaDex.Payroll.Interfaces.Common;
 using PrilaDex.Payroll.Interfaces.Cpp;
 using PrilaDex.Payroll.eZLA.Interfaces;
+using PrilaDex.Payroll.PayerZus.Interfaces;
 using PrilaDex.Payroll.Reminders.Interfaces;
 using PrilaDex.Users.Interfaces.Repositories;
 using PrilaDex.Reports.Interfaces;
@@ -91,6 +92,8 @@ namespace Stubs.Host
             container.RegisterInstance<ISessionData>(new SessionData());
             container.RegisterInstance<IExceptionHandler>(new ExceptionHandler());
             container.RegisterInstance<IUsersRepository>(new UsersRepository());
+            container.RegisterInstance<IDBAdmin>(new DBAdmin());
+            container.RegisterInstance<IImportFromPayerZusManager>(new ImportFromPayerZusManager());
             container.RegisterInstance<ISymmetricCryptographyService>(new SymmetricCryptographyService());
             container.RegisterInstance<IAddCompanyConfiguration>(new AddCompanyConfiguration());
             var eventMgr = new EventMgr();

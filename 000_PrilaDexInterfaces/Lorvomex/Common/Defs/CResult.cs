@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Lorvomex.Common.Defs
 {
@@ -65,6 +66,24 @@ namespace Lorvomex.Common.Defs
             }
 
             return this;
+        }
+
+        public static implicit operator bool(CResult result)
+        {
+            return result != null && result.Succeeded;
+        }
+
+        /// <summary>
+        /// The errors of the given types (or of types derived from them, when inherited is set).
+        /// </summary>
+        public Exception[] GetErrors(bool inherited, Type[] types)
+        {
+            return errors.Where(e => types.Any(t => inherited ? t.IsInstanceOfType(e) : e.GetType() == t)).ToArray();
+        }
+
+        public T[] GetErrors<T>(bool inherited) where T : Exception
+        {
+            return GetErrors(inherited, new[] { typeof(T) }).Cast<T>().ToArray();
         }
 
         /// <summary>
