@@ -11,22 +11,37 @@ using PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.Models;
 using PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.Models.Interfaces;
 using PrilaDex.Payroll.Common.Interfaces.Absence;
 using PrilaDex.Payroll.Interfaces.Business;
+using PrilaDex.Payroll.Common.Interfaces.NewEmployeeWizard;
 using PrilaDex.Payroll.Common.Interfaces.PPK;
 using PrilaDex.Payroll.Common.Interfaces.ImportExcel;
 using PrilaDex.Payroll.Common.Interfaces.CustomDisplayElement;
 using PrilaDex.Payroll.Common.ViewLayer.ImportExcel.Services;
 using PrilaDex.Payroll.Common.ViewLayer.CustomDisplayElement.Services;
+using PrilaDex.Payroll.Common.ViewLayer.NewEmployeeWizard;
+using PrilaDex.Payroll.EvlaRix.ApplicationLayer.Services;
 using PrilaDex.Payroll.Common.ViewLayer.PPK.Services;
 using PrilaDex.Payroll.EvlaRix.Interfaces;
+using PrilaDex.Payroll.EvlaRix.ViewLayer.Services;
 using PrilaDex.Payroll.eZLA.ApplicationLayer;
 using PrilaDex.Payroll.eZLA.Interfaces;
+using PrilaDex.Payroll.Notifications.ApplicationLayer;
 using PrilaDex.Payroll.eZLA.ViewLayer.Services;
 using PrilaDex.Payroll.Notifications.Interfaces;
+using PrilaDex.Payroll.PayerZus.Interfaces;
+using PrilaDex.Payroll.PayerZus.ViewLayer.Services;
 using PrilaDex.Payroll.PersonalFiles.ApplicationLayer;
 using PrilaDex.Payroll.PersonalFiles.Interfaces;
 using PrilaDex.Payroll.PersonalFiles.LocalDatabase.Repository;
 using PrilaDex.Payroll.PersonalFiles.ViewLayer.Services;
+using PrilaDex.Payroll.Reminders.ApplicationLayer;
+using PrilaDex.Payroll.Reminders.ApplicationLayer.Services;
+using PrilaDex.Payroll.GUS.ApplicationLayer;
+using PrilaDex.Payroll.GUS.Interfaces;
+using PrilaDex.Payroll.GUS.ViewLayer.Services;
 using PrilaDex.Payroll.Reminders.Interfaces;
+using PrilaDex.PIT.ApplicationLayer;
+using PrilaDex.PIT.Interfaces;
+using PrilaDex.PIT.ViewLayer.Services;
 
 namespace PrilaDex.Payroll.Common.ViewLayer
 {
@@ -61,6 +76,13 @@ namespace PrilaDex.Payroll.Common.ViewLayer
         /// </summary>
         private void RegisterTypes()
         {
+            container.RegisterType<IHRsysSettings, EvlaRixSettings>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IHRSysConnectionServiceToSql, EvlaRixConnectionServiceToSql>(new ContainerControlledLifetimeManager());
+            container.RegisterType<ISynchronizeData, SynchronizeData>(new ContainerControlledLifetimeManager());
+            container.RegisterType<ISynchronizationLockService, SynchronizationLockService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IHRsysService, EvlaRixService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IHRsysUIService, EvlaRixUIService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IHRsysLoader, EvlaRixLoader>(new ContainerControlledLifetimeManager());
             container.RegisterType<IEzlaSettings, EzlaSettings>(new ContainerControlledLifetimeManager());
             container.RegisterType<IEzlaService, EzlaService>(new ContainerControlledLifetimeManager());
             container.RegisterType<IEzlaSourceReaderFactory, EzlaSourceReaderFactory>(new ContainerControlledLifetimeManager());
@@ -96,6 +118,12 @@ namespace PrilaDex.Payroll.Common.ViewLayer
             container.RegisterType<IDocumentsTypeUIService, DocumentsTypeUIService>(new ContainerControlledLifetimeManager());
             container.RegisterType<IUserPersonalFilesUIService, UserPersonalFilesUIService>(new ContainerControlledLifetimeManager());
             container.RegisterType<INotificationPlugin, PersonalFilesSettingsNotificationPlugin>("PersonalFilesSettings", new ContainerControlledLifetimeManager());
+            container.RegisterType<IRemindersSettings, RemindersSettings>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IReminderInitializeChecker, ReminderInitializeChecker>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IRemindersService, RemindersService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IRemindersLoader, RemindersLoader>(new ContainerControlledLifetimeManager());
+            container.RegisterType<INotificationPlugin, RemindersNotificationPlugin>("Reminders", new ContainerControlledLifetimeManager());
+            container.RegisterType<INotificationsService, NotificationsRemoteService>(new ContainerControlledLifetimeManager());
             container.RegisterType<IEventsModel, EventsModel>();
             container.RegisterType<IImportExcelService, ImportExcelService>(new ContainerControlledLifetimeManager());
             container.RegisterType<ICustomDisplayElementService, CustomDisplayElementService>(new ContainerControlledLifetimeManager());
@@ -108,6 +136,16 @@ namespace PrilaDex.Payroll.Common.ViewLayer
                 new ResolvedParameter<IPeriodMgr>(),
                 new ResolvedParameter<IWorkMgr>(),
                 new ResolvedParameter<IInfoPlanPracy>()));
+            container.RegisterType<INewEmployeeWizardUIService, NewEmployeeWizardUIService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IReportsGUSUIService, ReportsGUSUIService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IReportCommon, ReportCommon>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IDG1Report, DG1Report>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IZ03Report, Z03Report>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IZ06Report, Z06Report>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IReportParametersService, ReportParametersService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IReportPIT, ReportPIT>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IPITService, PITService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IPayerUIService, PayerUIService>(new ContainerControlledLifetimeManager());
         }
 
         /// <summary>
@@ -116,7 +154,7 @@ namespace PrilaDex.Payroll.Common.ViewLayer
         /// </summary>
         private void CreateLoaders()
         {
-            foreach (var loaderType in new[] { typeof(IEzlaLoader), typeof(IRemindersLoader), typeof(IHRsysLoader), typeof(IPpkLoader), typeof(IConnectionManager) })
+            foreach (var loaderType in new[] { typeof(IEzlaLoader), typeof(IRemindersLoader), typeof(IHRsysLoader), typeof(IPpkLoader), typeof(IConnectionManager), typeof(INotificationsService) })
             {
                 if (container.IsRegistered(loaderType))
                 {

@@ -1,5 +1,5 @@
-// Stands in for the native program's HR element manager (IElementMgr): it answers from the
-// element descriptions the test or run sets.
+// Stands in for the native program's HR element manager (IElementMgr): the user may see the
+// element sets the test or run lists.
 using System.Collections.Generic;
 using PrilaDex.Payroll.Interfaces.Business;
 using PrilaDex.Payroll.Interfaces.Business.Enums;
@@ -8,12 +8,12 @@ namespace Stubs.Host
 {
     public class ElementMgr : IElementMgr, IElementMgrUnsafe
     {
-        public Dictionary<int, ElementProperty> Elements { get; } = new Dictionary<int, ElementProperty>();
+        public HashSet<long> Accessible { get; } = new HashSet<long>();
 
         /// <summary>
-        /// Ids of the elements whose component set the user may see.
+        /// Element descriptions by id.
         /// </summary>
-        public HashSet<long> Accessible { get; } = new HashSet<long>();
+        public Dictionary<int, ElementProperty> Elements { get; } = new Dictionary<int, ElementProperty>();
 
         public HashSet<int> Special { get; } = new HashSet<int>();
 
@@ -22,14 +22,14 @@ namespace Stubs.Host
             return Elements.TryGetValue(elementId, out var element) ? element : null;
         }
 
-        public bool hasZestawAccess(long elementId)
-        {
-            return Accessible.Contains(elementId);
-        }
-
         public bool IsSpecialElement(int elementId)
         {
             return Special.Contains(elementId);
+        }
+
+        public bool hasZestawAccess(long elementId)
+        {
+            return Accessible.Contains(elementId);
         }
 
         public class ElementProperty : IElementProperty

@@ -1,5 +1,5 @@
-// Stands in for the native program's template manager (ITemplateMgr): it answers from the
-// templates and assignments the test or run sets.
+// Stands in for the native program's template manager (ITemplateMgr): templates, their HR data
+// and the employees' assignments kept in memory as the test or run puts them in.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,47 +14,70 @@ namespace Stubs.Host
         /// </summary>
         public Dictionary<int, List<ITemplate>> Classes { get; } = new Dictionary<int, List<ITemplate>>();
 
+        public Dictionary<int, List<ITemplateHrData>> HrData { get; } = new Dictionary<int, List<ITemplateHrData>>();
+
+        public List<ITemplEmpl> Assigned { get; } = new List<ITemplEmpl>();
+
         /// <summary>
         /// Ids of the templates the user may use.
         /// </summary>
         public HashSet<int> Accessible { get; } = new HashSet<int>();
 
-        public List<TemplEmpl> Assignments { get; } = new List<TemplEmpl>();
+        /// <summary>
+        /// Whether the program accepts an assignment (as its rules on dates would); all by default.
+        /// </summary>
+        public Func<ITemplEmpl, bool> Accepts { get; set; } = t => true;
 
         public ITemplate GetTemplate(long templateId)
         {
-            return Classes.Values.SelectMany(t => t).FirstOrDefault(t => t.Id == templateId);
+            return Classes.Values.SelectMany(x => x).FirstOrDefault(x => x.Id == templateId);
         }
 
         public List<ITemplate> GetTemplateByClass(int classId)
         {
-            return Classes.TryGetValue(classId, out var templates) ? templates : new List<ITemplate>();
+            return Classes.TryGetValue(classId, out var templates) ? templates.ToList() : new List<ITemplate>();
         }
 
-        public bool CheckTemplateForEmployees(int employeeId, int templateId, DateTime dateFrom, DateTime dateTo)
+        public List<ITemplEmpl> GetTemplateForEmployees(int empId)
         {
-            return Assignments.Any(a => a.IdEmpl == employeeId && a.IdTempl == templateId && a.BeginDate <= dateFrom && a.EndDate >= dateTo);
+            var assigned = Assigned.Where(x => x.IdEmpl == empId).ToList();
+            return assigned.Count > 0 ? assigned : null;
         }
 
-        public bool CanAssignedTemplateToEmployess(TemplEmpl template)
+        public bool AssignedTemplateToEmployess(ITemplEmpl templEmpl)
         {
-            return GetTemplate(template.IdTempl) != null && template.BeginDate <= template.EndDate;
-        }
-
-        public bool AssignedTemplateToEmployess(TemplEmpl template)
-        {
-            if (!CanAssignedTemplateToEmployess(template))
+            if (!Accepts(templEmpl))
             {
                 return false;
             }
-
-            Assignments.Add(template);
+            Assigned.Add(templEmpl);
             return true;
+        }
+
+        public bool CanAssignedTemplateToEmployess(ITemplEmpl templEmpl)
+        {
+            return Accepts(templEmpl);
         }
 
         public bool HasAccess(int templateId)
         {
             return Accessible.Contains(templateId);
+        }
+
+        public bool RemoveAssignedTemlateToEmployess(ITemplEmpl templEmpl)
+        {
+            return Assigned.Remove(templEmpl);
+        }
+
+        public List<ITemplateHrData> GetDefConstHrDataForTemplate(int templateId)
+        {
+            return HrData.TryGetValue(templateId, out var data) ? data.ToList() : new List<ITemplateHrData>();
+        }
+
+        public bool CheckTemplateForEmployees(int empId, int templateId, DateTime dateFrom, DateTime dateTo)
+        {
+            return Assigned.Any(x => x.IdEmpl == empId && x.IdTempl == templateId
+                && (x.BeginDate ?? DateTime.MinValue) <= dateTo && (x.EndDate ?? DateTime.MaxValue) >= dateFrom);
         }
     }
 }

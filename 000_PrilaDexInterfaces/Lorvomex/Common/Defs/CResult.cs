@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Lorvomex.Common.Defs
 {
@@ -24,11 +25,24 @@ namespace Lorvomex.Common.Defs
         public bool Error => !Succeeded;
 
         /// <summary>
+        /// Same as Succeeded.
+        /// </summary>
+        public bool Success => Succeeded;
+
+        /// <summary>
         /// A new (successful) result of the operation on the given data.
         /// </summary>
         public static CResult New(string operation, params object[] data)
         {
             return new CResult(operation);
+        }
+
+        /// <summary>
+        /// Throws when the result failed (as SCTUtility.Verify).
+        /// </summary>
+        public static void Verify(IResult result)
+        {
+            SCTUtility.Verify(result);
         }
 
         public CResult Add(Exception error)
@@ -52,6 +66,32 @@ namespace Lorvomex.Common.Defs
             }
 
             return this;
+        }
+
+        public static implicit operator bool(CResult result)
+        {
+            return result != null && result.Succeeded;
+        }
+
+        /// <summary>
+        /// The errors of the given types (or of types derived from them, when inherited is set).
+        /// </summary>
+        public Exception[] GetErrors(bool inherited, Type[] types)
+        {
+            return errors.Where(e => types.Any(t => inherited ? t.IsInstanceOfType(e) : e.GetType() == t)).ToArray();
+        }
+
+        public T[] GetErrors<T>(bool inherited) where T : Exception
+        {
+            return GetErrors(inherited, new[] { typeof(T) }).Cast<T>().ToArray();
+        }
+
+        /// <summary>
+        /// Takes the result in, as Add does, for a check of Success right after the call.
+        /// </summary>
+        public CResult Check(IResult result)
+        {
+            return Add(result);
         }
     }
 }

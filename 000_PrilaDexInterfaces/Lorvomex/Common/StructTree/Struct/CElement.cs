@@ -6,7 +6,7 @@ namespace Lorvomex.Common.StructTree.Struct
     /// <summary>
     /// An element of a structure (dictionary) of the common library.
     /// </summary>
-    public class CElement : _CDataTargetFasade
+    public class CElement : _CDataTargetFasade, IElement
     {
         public string Title { get; set; }
 

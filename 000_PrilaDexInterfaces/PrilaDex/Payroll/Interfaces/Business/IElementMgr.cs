@@ -5,9 +5,12 @@ namespace PrilaDex.Payroll.Interfaces.Business
     /// </summary>
     public interface IElementMgr
     {
-        IElementProperty GetElementPropertyById(int elementId);
-
+        /// <summary>
+        /// Whether the user may see the HR element (component set).
+        /// </summary>
         bool hasZestawAccess(long elementId);
+
+        IElementProperty GetElementPropertyById(int elementId);
 
         bool IsSpecialElement(int elementId);
     }

@@ -13,13 +13,25 @@ namespace PrilaDex.Payroll.Interfaces.Business
         List<ITemplate> GetTemplateByClass(int classId);
 
         /// <summary>
-        /// Whether the employee already has the template over the whole period.
+        /// The templates assigned to the employee (null when none).
         /// </summary>
-        bool CheckTemplateForEmployees(int employeeId, int templateId, DateTime dateFrom, DateTime dateTo);
+        List<ITemplEmpl> GetTemplateForEmployees(int empId);
 
-        bool CanAssignedTemplateToEmployess(TemplEmpl template);
+        bool AssignedTemplateToEmployess(ITemplEmpl templEmpl);
 
-        bool AssignedTemplateToEmployess(TemplEmpl template);
+        bool RemoveAssignedTemlateToEmployess(ITemplEmpl templEmpl);
+
+        /// <summary>
+        /// The HR data the template sets, in the order it sets them.
+        /// </summary>
+        List<ITemplateHrData> GetDefConstHrDataForTemplate(int templateId);
+
+        /// <summary>
+        /// Whether the template is assigned to the employee within the period.
+        /// </summary>
+        bool CheckTemplateForEmployees(int empId, int templateId, DateTime dateFrom, DateTime dateTo);
+
+        bool CanAssignedTemplateToEmployess(ITemplEmpl templEmpl);
 
         /// <summary>
         /// Whether the user may use the template.

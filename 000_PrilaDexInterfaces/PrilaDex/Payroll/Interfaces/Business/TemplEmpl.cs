@@ -3,16 +3,16 @@ using System;
 namespace PrilaDex.Payroll.Interfaces.Business
 {
     /// <summary>
-    /// A template assigned to an employee over a period.
+    /// A template assignment made by the managed code and handed to the template manager.
     /// </summary>
-    public class TemplEmpl
+    public class TemplEmpl : ITemplEmpl
     {
         public int IdEmpl { get; set; }
 
         public int IdTempl { get; set; }
 
-        public DateTime BeginDate { get; set; }
+        public DateTime? BeginDate { get; set; }
 
-        public DateTime EndDate { get; set; }
+        public DateTime? EndDate { get; set; }
     }
 }

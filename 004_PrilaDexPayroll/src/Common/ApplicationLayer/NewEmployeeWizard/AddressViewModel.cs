@@ -7,8 +7,8 @@ using PrilaDex.Common.Styles.Generic.Validations;
 using PrilaDex.Payroll.Common.ApplicationLayer.Properties;
 using PrilaDex.Payroll.Interfaces;
 using PrilaDex.Payroll.Interfaces.Business;
-using Symfonia.Common.Defs;
-using Symfonia.Common.StructTree.Struct;
+using Lorvomex.Common.Defs;
+using Lorvomex.Common.StructTree.Struct;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -60,7 +60,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.NewEmployeeWizard
         {
         }
 
-        [Validation.ValidationByProperty]
+        [ValidationByProperty]
         [BindableProperty(OnPropertyChangedMethodName = "OnZipCodeChanged")]
         public virtual string ZipCode
         {

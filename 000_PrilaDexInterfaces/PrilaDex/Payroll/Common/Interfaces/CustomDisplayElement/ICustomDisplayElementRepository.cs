@@ -10,7 +10,15 @@ namespace PrilaDex.Payroll.Common.Interfaces.CustomDisplayElement
     {
         List<ICustomElementDisplay> ReadElements(CustomElementTypeEnum elementType);
 
-        List<ICustomElementDisplay> ReadElements(CustomElementTypeEnum elementType, bool all);
+        /// <summary>
+        /// The elements of the kind, read for their editor (forEdit) or for display.
+        /// </summary>
+        List<ICustomElementDisplay> ReadElements(CustomElementTypeEnum elementType, bool forEdit);
+
+        /// <summary>
+        /// Changes the text of the text element with the id.
+        /// </summary>
+        void UpdateStringElement(int id, string value);
 
         /// <summary>
         /// Stores the elements of the type for the current user.

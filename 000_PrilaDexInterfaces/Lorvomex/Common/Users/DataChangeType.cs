@@ -1,7 +1,7 @@
-namespace Lorvomex.Common.Defs
+namespace Lorvomex.Common.Users
 {
     /// <summary>
-    /// How a stored record changed.
+    /// How a user record changed.
     /// </summary>
     public enum DataChangeType
     {
