@@ -22,6 +22,33 @@ namespace Stubs.Host
         }
 
         /// <summary>
+        /// Replaces the stored elements of the type with the given ones.
+        /// </summary>
+        public void SaveElements(List<ICustomElementDisplay> elements, CustomElementTypeEnum elementType)
+        {
+            Elements.RemoveAll(x => x.ElementType == elementType);
+            foreach (var element in elements)
+            {
+                element.ElementType = elementType;
+                Elements.Add(element);
+            }
+        }
+
+        /// <summary>
+        /// Replaces the user's stored elements of the type with the given ones.
+        /// </summary>
+        public void SaveElements(List<ICustomElementDisplay> elements, CustomElementTypeEnum elementType, int userId)
+        {
+            Elements.RemoveAll(x => x.ElementType == elementType && x.UserId == userId);
+            foreach (var element in elements)
+            {
+                element.ElementType = elementType;
+                element.UserId = userId;
+                Elements.Add(element);
+            }
+        }
+
+        /// <summary>
         /// Sets the custom text of the text item with the id.
         /// </summary>
         public void UpdateStringElement(int id, string value)
