@@ -3,7 +3,6 @@
 namespace PrilaDex.Common.Controls.CustomControls { }
 namespace PrilaDex.Common.Interfaces.Controls.Events { }
 namespace PrilaDex.Common.Interfaces.Controls.Grid { }
-namespace PrilaDex.Common.Styles.Generic.Commons { }
 namespace PrilaDex.Forte.Dictionaries.ViewLayer.Controls.Dictionaries { }
 namespace PrilaDex.Payroll.Common.ApplicationLayer.ViewModels.HRM { }
 namespace PrilaDex.Payroll.Common.BusinessLayer.DisplayElements { }
