@@ -1,0 +1,69 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Lorvomex.Common.Defs;
+using Lorvomex.Common.StructTree.Struct;
+using Lorvomex.Common.Users;
+using PrilaDex.Payroll.Common.ApplicationLayer.CustomDisplayElement.Resource;
+using PrilaDex.Payroll.Common.Interfaces.CustomDisplayElement;
+using PrilaDex.Payroll.Common.ViewLayer.CustomDisplayElement.Services;
+using Stubs.Host;
+using Xunit;
+
+namespace PrilaDex.Tests.CustomDisplayElement
+{
+    public class CustomDisplayElementServiceTests
+    {
+        private static readonly Guid PanelGroups = new Guid("DEFAD9F7-E825-4DD1-A21B-6D0A753F2818");
+
+        [Fact]
+        public void VisibleUsersGetTheDefaultPanelColumnsOfTheGroupsTheDictionaryHolds()
+        {
+            IUnityContainer container = new UnityContainer();
+            HostServices.Register(container);
+            FServiceLocator.Provider = t => container.Resolve(t);
+            FUsers.Users[9105] = new User(9105, false);
+            FUsers.Users[9106] = new User(9106, true);
+            FElements.Elements[PanelGroups] = new List<CElement>
+            {
+                new CElement { Id = new CIdentifier(31, DefaultElementsFoCustomView.DanePodstawoweGuid), Title = "Dane podstawowe", ElementKind = new CIdentifier(1), Active = true },
+            };
+            try
+            {
+                Assert.True(new CustomDisplayElementService(container).AddDefaultViewForAllUseres(0));
+
+                var all = ((CustomDisplayElementRepository)container.Resolve<ICustomDisplayElementRepository>()).Elements;
+                var saved = all.Where(x => x.UserId == 9105).ToList();
+                Assert.DoesNotContain(all, x => x.UserId == 9106);
+                Assert.All(saved, x => Assert.Equal(31, x.IdElementDictionary));
+                Assert.Equal(DefaultElementsFoCustomView.DefaultElementsForPERSONAL_DATA.Count(x => x.GuidId == DefaultElementsFoCustomView.DanePodstawoweGuid), saved.Count);
+            }
+            finally
+            {
+                FUsers.Users.Remove(9105);
+                FUsers.Users.Remove(9106);
+                FElements.Elements.Remove(PanelGroups);
+            }
+        }
+
+        private class User : IUser
+        {
+            public User(int id, bool hidden)
+            {
+                Id = new CIdentifier(id);
+                Hidden = hidden;
+            }
+
+            public IIdentifier Id { get; }
+            public string LoginName => "u" + Id.IntId;
+            public string Password => null;
+            public string Description => null;
+            public DateTime? ActiveFrom => null;
+            public DateTime? ActiveTo => null;
+            public bool Hidden { get; }
+            public bool Disabled => false;
+            public int UserType => 0;
+            public UserAuthenticationMode Authentication => default(UserAuthenticationMode);
+        }
+    }
+}
