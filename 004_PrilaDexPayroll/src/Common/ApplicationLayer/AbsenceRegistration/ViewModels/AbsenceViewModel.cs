@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using DevExpress.Mvvm;
@@ -6,6 +7,7 @@ using DevExpress.Mvvm.POCO;
 using PrilaDex.Common.Styles.Generic.Services;
 using PrilaDex.Common.Tools;
 using PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.Events;
+using PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.ConfigurationAndConstants;
 using PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.Models;
 using PrilaDex.Payroll.Interfaces;
 using PrilaDex.Payroll.Interfaces.Business;
@@ -55,6 +57,69 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.ViewModel
         public virtual string DaySuffix => SelectedAbsenceType?.Value == "Urlop bezpłatny" ? "kalendarzowe" : "robocze";
 
         public override bool IsSaved => isEditMode;
+
+        /// <summary>
+        /// A new vacation: the given type (or the first one) is chosen and the dates picked in
+        /// the calendar, one range each, are preset.
+        /// </summary>
+        public AbsenceViewModel(SelectEmployeeViewmodel selectEmpVM, WindowAbsenceListEvent openAbsenceListWindow, IAbsenceModel absenceModel,
+            IKipDictionaryStorage dictStorage, IMainFrame mainFrame, List<DateRange> selectedDates, EventHandler close,
+            Tuple<string, int, bool>[] absenceNamesAndIds, string absenceType = null)
+            : this(selectEmpVM, openAbsenceListWindow, absenceModel, dictStorage, mainFrame, close, false)
+        {
+            absenceModel.ChangeEmp(SelectEmpVM.EmployeeId);
+            DateRangesVM = ViewModelSource.Create(() => new AddDateRangesVacationViewModel(absenceModel, mainFrame));
+            SelectedAbsenceType = AbsenceTypes.FirstOrDefault(x => x.Value == absenceType) ?? AbsenceTypes.First();
+
+            foreach (var range in selectedDates ?? new List<DateRange>())
+            {
+                if (DateRangesVM.DateRangeVMs.Last().Begin.HasValue)
+                    DateRangesVM.AddRange();
+                DateRangesVM.DateRangeVMs.Last().Begin = range.Begin;
+                DateRangesVM.DateRangeVMs.Last().End = range.End;
+            }
+
+            ButtonsPanel.SetInitialState(ButtonsPanelState.PlainAdd);
+        }
+
+        /// <summary>
+        /// A saved vacation: the model loads the event, which gives the type and reason shown.
+        /// </summary>
+        public AbsenceViewModel(SelectEmployeeViewmodel selectEmpVM, WindowAbsenceListEvent openAbsenceListWindow, IAbsenceModel absenceModel,
+            IKipDictionaryStorage dictStorage, int instanceId, IMainFrame mainFrame, EventHandler close,
+            Tuple<string, int, bool>[] absenceNamesAndIds)
+            : this(selectEmpVM, openAbsenceListWindow, absenceModel, dictStorage, mainFrame, close, true)
+        {
+            absenceModel.AddSavedAbsece(instanceId, AbsenceReasons);
+            DateRangesVM = ViewModelSource.Create(() => new EditDateRangesVacationViewModel(absenceModel, mainFrame));
+            SelectedAbsenceType = AbsenceTypes.FirstOrDefault(x => x.Value == absenceModel.AbsenceName);
+            SelectedAbsenceReason = AbsenceReasons.FirstOrDefault(x => x.Value == absenceModel.AbsenceReason);
+            AbsenceRasonWarning = absenceModel.AbsenceReasonWarning;
+            ButtonsPanel.SetInitialStateForPlainEdit(DateRangesVM.IsConfirmed);
+        }
+
+        private AbsenceViewModel(SelectEmployeeViewmodel selectEmpVM, WindowAbsenceListEvent openAbsenceListWindow, IAbsenceModel absenceModel,
+            IKipDictionaryStorage dictStorage, IMainFrame mainFrame, EventHandler close, bool isEditMode)
+            : base(absenceModel.HasPermissionToExecuteEvent(), close)
+        {
+            this.absenceModel = absenceModel;
+            this.mainFrame = mainFrame;
+            this.isEditMode = isEditMode;
+            this.openAbsenceListWindow = openAbsenceListWindow;
+            msgService = new SageMessageBoxServiceBase();
+            EventIds = AbsenceMappings.HolidayToEventId.Values.ToArray();
+            SelectEmpVM = selectEmpVM;
+            SelectEmpVM.EmployeeSelectionChanged += SelectEmpVM_EmployeeSelected;
+            AbsenceTypes = CreateAbsenceTypes();
+            AbsenceReasons = dictStorage.Read(DictionaryName.PrzyczynyNieobecnosci).Elements.ToObservableCollection();
+
+            ButtonsPanel.SaveAbsence += Save;
+            ButtonsPanel.CanSaveAbsence += CanSave;
+            ButtonsPanel.ConfirmAbsence += Confirm;
+            ButtonsPanel.CanConfrimAbsence += CanConfirm;
+            ButtonsPanel.RemoveAbsence += RemoveAbsence;
+            ButtonsPanel.ClearForNewAbsence += ClearData;
+        }
 
         /// <summary>
         /// The reason is cleared before the model switches type, so a special-leave reason never

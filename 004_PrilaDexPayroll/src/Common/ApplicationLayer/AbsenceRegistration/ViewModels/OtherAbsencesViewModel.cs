@@ -1,6 +1,7 @@
 using DevExpress.Mvvm.POCO;
 using PrilaDex.Common.Styles.Generic.Services;
 using PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.Events;
+using PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.ConfigurationAndConstants;
 using PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.Models;
 using PrilaDex.Payroll.Interfaces.Business;
 using PrilaDex.Payroll.Interfaces.Cpp;
@@ -10,6 +11,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using Unity;
 
 namespace PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.ViewModels
 {
@@ -39,6 +41,100 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.ViewModel
         private readonly ISageMessageBoxService msgService;
         private IWorkMgr workMgr;
         private IInfoPlanPracy infoPlan;
+
+        /// <summary>
+        /// A new absence of the first type; each date range picked in the calendar is preset.
+        /// </summary>
+        public OtherAbsencesViewModel(SelectEmployeeViewmodel selectEmpVM, WindowAbsenceListEvent openAbsenceListWindow, IAbsenceModel absenceModel,
+            IMainFrame mainFrame, List<DateRange> selectedDates, IWorkMgr workMgr, EventHandler close,
+            Tuple<string, int, bool>[] absenceNamesAndIds, Unity.IUnityContainer container)
+            : this(selectEmpVM, openAbsenceListWindow, absenceModel, mainFrame, workMgr, close, container, false)
+        {
+            absenceModel.ChangeEmp(SelectEmpVM.EmployeeId);
+            DateRangesVM = ViewModelSource.Create(() => new AddDateRangesOtherViewModel(absenceModel, mainFrame));
+            SelectedAbsenceType = AbsenceTypes.First();
+
+            foreach (var range in selectedDates ?? new List<DateRange>())
+            {
+                if (DateRangesVM.DateRangeVMs.Last().Begin.HasValue)
+                    DateRangesVM.AddRange();
+                DateRangesVM.DateRangeVMs.Last().Begin = range.Begin;
+                DateRangesVM.DateRangeVMs.Last().End = range.End;
+            }
+
+            ButtonsPanel.SetInitialState(ButtonsPanelState.PlainAdd);
+        }
+
+        /// <summary>
+        /// A saved absence: type and subtype come from the loaded event's name.
+        /// </summary>
+        public OtherAbsencesViewModel(SelectEmployeeViewmodel selectEmpVM, WindowAbsenceListEvent openAbsenceListWindow, IAbsenceModel absenceModel,
+            int instanceId, IMainFrame mainFrame, EventHandler close, Tuple<string, int, bool>[] absenceNamesAndIds, Unity.IUnityContainer container)
+            : this(selectEmpVM, openAbsenceListWindow, absenceModel, mainFrame, container.Resolve<IWorkMgr>(), close, container, true)
+        {
+            absenceModel.AddSavedAbsece(instanceId);
+            var payment = absenceModel.PaymentForDowntime;
+            DateRangesVM = ViewModelSource.Create(() => new EditDateRangesOtherViewModel(absenceModel, mainFrame));
+            ConvertFromAbsenceName(absenceModel.AbsenceName);
+            PaymentForDowntime = payment;
+            ButtonsPanel.SetInitialStateForPlainEdit(DateRangesVM.IsConfirmed);
+        }
+
+        private OtherAbsencesViewModel(SelectEmployeeViewmodel selectEmpVM, WindowAbsenceListEvent openAbsenceListWindow, IAbsenceModel absenceModel,
+            IMainFrame mainFrame, IWorkMgr workMgr, EventHandler close, Unity.IUnityContainer container, bool isEditMode)
+            : base(absenceModel.HasPermissionToExecuteEvent(), close)
+        {
+            this.absenceModel = absenceModel;
+            this.mainFrame = mainFrame;
+            this.workMgr = workMgr;
+            this.isEditMode = isEditMode;
+            this.openAbsenceListWindow = openAbsenceListWindow;
+            infoPlan = container.Resolve<IInfoPlanPracy>();
+            msgService = new SageMessageBoxServiceBase();
+            EventIds = AbsenceMappings.OtherLeaveToEventId.Values.ToArray();
+
+            dayOrHourSubTypes = new ObservableCollection<DictionaryElement>
+            {
+                new DictionaryElement(DictionaryName.BrakSłownika, Calodzienna, 0, 1),
+                new DictionaryElement(DictionaryName.BrakSłownika, Godzinowa, 0, 2)
+            };
+            workDownTimeSubTypes = new ObservableCollection<DictionaryElement>
+            {
+                new DictionaryElement(DictionaryName.BrakSłownika, DlaWynagrodzenStalych, 0, 3),
+                new DictionaryElement(DictionaryName.BrakSłownika, DlaAkordowychIProwizyjnych, 0, 4)
+            };
+            absenceNameMapping = new Dictionary<Tuple<string, string>, string>
+            {
+                [Tuple.Create(NieobecnoscUsprawiedliwionaPlatna, Calodzienna)] = AbsenceNames.NieobecnoscCalodziennaUsprawiedliwionaPlatna,
+                [Tuple.Create(NieobecnoscUsprawiedliwionaPlatna, Godzinowa)] = AbsenceNames.NieobecnoscUsprawiedliwionaGodzinowaPlatna,
+                [Tuple.Create(NieobecnoscUsprawiedliwionaNiePlatna, Calodzienna)] = AbsenceNames.NieobecnoscCalodziennaUsprawiedliwionaNieplatna,
+                [Tuple.Create(NieobecnoscUsprawiedliwionaNiePlatna, Godzinowa)] = AbsenceNames.NieobecnoscUsprawiedliwionaGodzinowaNieplatna,
+                [Tuple.Create(NieobecnoscNieusprawiedliwiona, Calodzienna)] = AbsenceNames.NieobecnoscCalodziennaNieusprawiedliwiona,
+                [Tuple.Create(NieobecnoscNieusprawiedliwiona, Godzinowa)] = AbsenceNames.NieobecnoscNieusprawiedliwionaGodzinowa,
+                [Tuple.Create(AbsenceNames.Spoznienie, Godzinowa)] = AbsenceNames.Spoznienie,
+                [Tuple.Create(AbsenceNames.PrzestujWPrac, DlaWynagrodzenStalych)] = AbsenceNames.PrzestujWPrac,
+                [Tuple.Create(AbsenceNames.PrzestujWPrac, DlaAkordowychIProwizyjnych)] = AbsenceNames.PrzestujWPracDlaAkordowychIprowizji
+            };
+            summaryMapping = new Dictionary<string, Tuple<string, string>>
+            {
+                [NieobecnoscUsprawiedliwionaPlatna] = Tuple.Create(NieobecnosciDni, NieobecnosciGodziny),
+                [NieobecnoscUsprawiedliwionaNiePlatna] = Tuple.Create(NieobecnosciDni, NieobecnosciGodziny),
+                [NieobecnoscNieusprawiedliwiona] = Tuple.Create(NieobecnosciDni, NieobecnosciGodziny),
+                [AbsenceNames.Spoznienie] = Tuple.Create(SpoznieniaDni, SpoznieniaGodziny),
+                [AbsenceNames.PrzestujWPrac] = Tuple.Create(PrzestojDni, string.Empty)
+            };
+
+            SelectEmpVM = selectEmpVM;
+            SelectEmpVM.EmployeeSelectionChanged += SelectEmpVM_EmployeeSelected;
+            AbsenceTypes = CreateAbsenceTypes();
+
+            ButtonsPanel.SaveAbsence += Save;
+            ButtonsPanel.CanSaveAbsence += CanSave;
+            ButtonsPanel.ConfirmAbsence += Confirm;
+            ButtonsPanel.CanConfrimAbsence += CanConfirm;
+            ButtonsPanel.RemoveAbsence += RemoveAbsence;
+            ButtonsPanel.ClearForNewAbsence += ClearData;
+        }
 
         #region properties
 

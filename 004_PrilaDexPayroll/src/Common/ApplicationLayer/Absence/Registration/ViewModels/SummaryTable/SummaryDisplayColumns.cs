@@ -19,6 +19,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.ViewMode
         ATdochodPrzec = 14324,
         ATimieDzieciecia = 8427,
         ATkodTypuNieobec = 8431,
-        ATwynTerminNast = 16126
+        ATwynTerminNast = 16126,
+        ATdefinicjaEtyt = 15412
     }
 }
