@@ -92,6 +92,8 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.ViewModel
         {
             absenceModel.AddSavedAbsece(instanceId, AbsenceReasons);
             DateRangesVM = ViewModelSource.Create(() => new EditDateRangesVacationViewModel(absenceModel, mainFrame));
+            // Only the edited ranges report an absence removed elsewhere.
+            msgService = new SageMessageBoxServiceBase();
             SelectedAbsenceType = AbsenceTypes.FirstOrDefault(x => x.Value == absenceModel.AbsenceName);
             SelectedAbsenceReason = AbsenceReasons.FirstOrDefault(x => x.Value == absenceModel.AbsenceReason);
             AbsenceRasonWarning = absenceModel.AbsenceReasonWarning;
@@ -106,7 +108,6 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.ViewModel
             this.mainFrame = mainFrame;
             this.isEditMode = isEditMode;
             this.openAbsenceListWindow = openAbsenceListWindow;
-            msgService = new SageMessageBoxServiceBase();
             EventIds = AbsenceMappings.HolidayToEventId.Values.ToArray();
             SelectEmpVM = selectEmpVM;
             SelectEmpVM.EmployeeSelectionChanged += SelectEmpVM_EmployeeSelected;

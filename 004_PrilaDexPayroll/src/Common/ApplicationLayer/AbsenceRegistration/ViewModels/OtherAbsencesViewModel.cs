@@ -75,6 +75,8 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.ViewModel
             absenceModel.AddSavedAbsece(instanceId);
             var payment = absenceModel.PaymentForDowntime;
             DateRangesVM = ViewModelSource.Create(() => new EditDateRangesOtherViewModel(absenceModel, mainFrame));
+            // Only the edited ranges report an absence removed elsewhere.
+            msgService = new SageMessageBoxServiceBase();
             ConvertFromAbsenceName(absenceModel.AbsenceName);
             PaymentForDowntime = payment;
             ButtonsPanel.SetInitialStateForPlainEdit(DateRangesVM.IsConfirmed);
@@ -90,7 +92,6 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.ViewModel
             this.isEditMode = isEditMode;
             this.openAbsenceListWindow = openAbsenceListWindow;
             infoPlan = container.Resolve<IInfoPlanPracy>();
-            msgService = new SageMessageBoxServiceBase();
             EventIds = AbsenceMappings.OtherLeaveToEventId.Values.ToArray();
 
             dayOrHourSubTypes = new ObservableCollection<DictionaryElement>

@@ -1,0 +1,105 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using DevExpress.Mvvm.POCO;
+using PrilaDex.Payroll.BusinessLayer;
+using PrilaDex.Payroll.Common.ApplicationLayer;
+using PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.ConfigurationAndConstants;
+using PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.Models;
+using PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.ViewModels;
+using PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.Models.Interfaces;
+using PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.ViewModels;
+using PrilaDex.Payroll.Common.ViewLayer;
+using PrilaDex.Payroll.Interfaces.Business;
+using PrilaDex.Payroll.Interfaces.Cpp;
+using Stubs.Host;
+using Xunit;
+
+namespace PrilaDex.Tests.Absence
+{
+    /// <summary>
+    /// The vacation, other-absence and all-absences forms, built as the registration control
+    /// builds them, over the absence model the start registers.
+    /// </summary>
+    public class AbsenceFormTests
+    {
+        private const int EmpId = 7;
+        private static readonly DateTime Monday = new DateTime(2024, 3, 4);
+
+        private readonly IUnityContainer container = new UnityContainer();
+        private readonly EventMgr eventMgr;
+
+        public AbsenceFormTests()
+        {
+            HostServices.Register(container);
+            new PayrollModule(container).Initialize();
+            eventMgr = (EventMgr)container.Resolve<IEventMgr>();
+            ((EmployeeMgr)container.Resolve<IEmployeeMgr>()).Employees.Add(new EmplData { id = EmpId, Surname = "Nowak", Name1 = "Anna" });
+            eventMgr.WorkDays[EmpId] = new HashSet<DateTime>(Enumerable.Range(0, 5).Select(i => Monday.AddDays(i)));
+            eventMgr.DailyHours[EmpId] = 8;
+            ((HRMgr)container.Resolve<IHRMgr>()).Component(EmpId, 14516, 14516).AddRow(new DateTime(DateTime.Now.Year, 1, 1), new DateTime(DateTime.Now.Year, 12, 31), "8");
+        }
+
+        private static readonly EventHandler Closed = (s, e) => { };
+
+        private SelectEmployeeViewmodel Employee()
+        {
+            var selectEmpVM = ViewModelSource.Create(() => new SelectEmployeeViewmodel(container.Resolve<ICppEmployeeMgr>()));
+            selectEmpVM.SetEmployee(container.Resolve<IEmployeeMgr>().GetEmployeeById(EmpId));
+            return selectEmpVM;
+        }
+
+        private AbsenceViewModel Vacation(List<DateRange> dates, string type) =>
+            ViewModelSource.Create(() => new AbsenceViewModel(Employee(), null, container.Resolve<IAbsenceModel>(),
+                new KipDictionaryDbStorage(null, null), container.Resolve<IMainFrame>(), dates, Closed, new Tuple<string, int, bool>[0], type));
+
+        private OtherAbsencesViewModel Other() =>
+            ViewModelSource.Create(() => new OtherAbsencesViewModel(Employee(), null, container.Resolve<IAbsenceModel>(), container.Resolve<IMainFrame>(),
+                null, container.Resolve<IWorkMgr>(), Closed, new Tuple<string, int, bool>[0], container));
+
+        [Fact]
+        public void VacationPickedInTheCalendarIsSavedFromTheButtonsPanel()
+        {
+            var form = Vacation(new List<DateRange> { new DateRange(Monday, Monday.AddDays(2)) }, "Urlop wypoczynkowy na żądanie");
+
+            Assert.True(form.ButtonsPanel.CanSaveAbsence());
+            Assert.True(form.ButtonsPanel.SaveAbsence());
+
+            var saved = eventMgr.Events.Single();
+            Assert.Equal(AbsenceMappings.EventsIds["Urlop wypoczynkowy na żądanie"], saved.IdDef);
+            Assert.Equal(Monday, saved.DataOd);
+            Assert.Equal(Monday.AddDays(2), saved.DataDo);
+        }
+
+        [Fact]
+        public void OtherAbsenceTypeAndSubtypeGiveTheEventNameAndTheRangeMode()
+        {
+            var form = Other();
+            form.SelectedAbsenceType = form.AbsenceTypes.Single(x => x.Value == "Przestój w pracy");
+            Assert.Equal(OtherAbsencesViewModel.DlaWynagrodzenStalych, form.SelectedSubType.Value);
+            Assert.False(form.DateRangesVM.IsHourlyOnly);
+
+            form.SelectedSubType = form.SubTypes.Single(x => x.Value == OtherAbsencesViewModel.DlaAkordowychIProwizyjnych);
+            Assert.Equal("Przestój w pracy dla wynagrodzeń akordowych i prowizji", form.ConvertToAbsenceName(form.SelectedAbsenceType, form.SelectedSubType));
+            Assert.True(form.IsPaymentForDowntimeVisible);
+
+            form.SelectedAbsenceType = form.AbsenceTypes.Single(x => x.Value == OtherAbsencesViewModel.NieobecnoscUsprawiedliwionaPlatna);
+            form.SelectedSubType = form.SubTypes.Single(x => x.Value == OtherAbsencesViewModel.Godzinowa);
+            Assert.True(form.DateRangesVM.IsHourlyOnly);
+            Assert.Equal("Nieobecność usprawiedliwiona godzinowa płatna", form.ConvertToAbsenceName(form.SelectedAbsenceType, form.SelectedSubType));
+        }
+
+        [Fact]
+        public void EveryTypeOfTheAllAbsencesListHasItsOwnIdAndPickingOneNamesIt()
+        {
+            var all = ViewModelSource.Create(() => new AllAbsencesViewModel(Employee(), null, Closed));
+            string picked = null;
+            all.AbsenceChanged += (s, name) => picked = name;
+
+            all.SelectedAbsenceType = all.AbsenceTypes.Single(x => x.Value == "Spóźnienie");
+
+            Assert.Equal("Spóźnienie", picked);
+            Assert.Equal(all.AbsenceTypes.Count, all.AbsenceTypes.Select(x => x.ValueId).Distinct().Count());
+        }
+    }
+}
