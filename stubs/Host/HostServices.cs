@@ -21,6 +21,7 @@ using PrilaDex.Payroll.Interfaces.Cpp;
 using PrilaDex.Payroll.eZLA.Interfaces;
 using PrilaDex.Payroll.Interfaces;
 using PrilaDex.Users.Interfaces.Repositories;
+using PrilaDex.Reports.Interfaces;
 using PrilaDex.Users.Interfaces.Services;
 
 namespace Stubs.Host
@@ -38,7 +39,9 @@ namespace Stubs.Host
             container.RegisterInstance<ICompanyDataService>(new CompanyDataService());
             container.RegisterInstance<ISettingsSafe>(new SettingsSafe());
             container.RegisterInstance<ISettingsService>(new SettingsService());
-            container.RegisterInstance<IStoredProcedureManager>(new StoredProcedureManager());
+            var procedures = new StoredProcedureManager();
+            container.RegisterInstance<IStoredProcedureManager>(procedures);
+            container.RegisterInstance<IStoredProcedureParallelManager>(new StoredProcedureParallelManager(procedures));
             container.RegisterInstance<IStatusItemsRegistry>(new StatusItemsRegistry());
             container.RegisterInstance<IShowMessage>(new MessageService());
             container.RegisterInstance<IDateProvider>(new DateProvider());
@@ -86,6 +89,8 @@ namespace Stubs.Host
             container.RegisterInstance<IHRMgrUnsafe>(hrMgr);
             container.RegisterType<IInfoPlanPracy, InfoPlanPracy>();
             container.RegisterInstance<IAbsenceStatesRepo>(new AbsenceStatesRepo());
+            container.RegisterInstance<ICppHrMgr>(new CppHrMgr());
+            container.RegisterInstance<IReportViewer>(new ReportViewer());
         }
 
         /// <summary>
