@@ -3,7 +3,7 @@ using System.Configuration;
 namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Lists
 {
     /// <summary>
-    /// User settings of the absence list: the saved layout of its grid.
+    /// User settings of the absence list: the saved layouts of its grids.
     /// </summary>
     public sealed class Absence : ApplicationSettingsBase
     {
@@ -15,6 +15,14 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Lists
         {
             get { return (string)this[nameof(AbsenceDataGridLayout)]; }
             set { this[nameof(AbsenceDataGridLayout)] = value; }
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("")]
+        public string BalanceSheetGridLayout
+        {
+            get { return (string)this[nameof(BalanceSheetGridLayout)]; }
+            set { this[nameof(BalanceSheetGridLayout)] = value; }
         }
     }
 }

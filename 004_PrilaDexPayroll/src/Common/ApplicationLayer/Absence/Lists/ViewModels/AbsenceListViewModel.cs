@@ -9,7 +9,13 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Lists.ViewModels
     using System.Windows.Threading;
     using DevExpress.Mvvm;
     using DevExpress.Mvvm.POCO;
+    using Microsoft.Practices.Unity;
+    using PrilaDex.Administration.Interfaces;
     using PrilaDex.App.Interfaces;
+    using PrilaDex.Payroll.Common.ApplicationLayer.Absence.Lists.Events;
+    using PrilaDex.Payroll.Common.Interfaces.CustomDisplayElement;
+    using PrilaDex.Payroll.Interfaces;
+    using PrilaDex.Payroll.Interfaces.Cpp;
     using PrilaDex.Payroll.ApplicationLayer;
     using PrilaDex.Payroll.Interfaces.Business;
 
@@ -53,6 +59,95 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Lists.ViewModels
             this.AbsenceDataVM = absenceData;
             this.employeeMgr = employeeMgr;
             this.empIds = empIds;
+        }
+
+        private readonly SetIDHelp setIDHelp;
+
+        public virtual BalanceSheetViewModel BalanceSheetTab2 { get; set; }
+
+        /// <summary>
+        /// The list as the absence list control opens it: the employees, the range and the
+        /// sub view models are made here from the container. The tabs are chosen by the view.
+        /// </summary>
+        public AbsenceListViewModel(
+            IUnityContainer container,
+            List<int> empIds,
+            DateTime dateFrom,
+            DateTime dateTo,
+            int tabIndex,
+            SetIDHelp setIDHelp,
+            WindowRegistrationAbsenceEvent openRegistrationAbsenceWindow,
+            WindowEditAbsenceEvent openEditAbsenceWindow,
+            WindowRegistrationAbsenceDateRangeEvent openRegistrationAbsenceDateRangeWindow,
+            WindowRegistrationCollectiveAbsencesEvent openCollectiveAbsencesRegistrationWindow)
+            : this(container,
+                  ViewModelSource.Create(() => new SelectEmployeeMultiSelectionViewmodel(container.Resolve<ICppEmployeeMgr>())),
+                  ViewModelSource.Create(() => new DataRangeListViewModel()),
+                  empIds, openRegistrationAbsenceWindow, openEditAbsenceWindow)
+        {
+            this.setIDHelp = setIDHelp;
+            this.AbsencesDateRangeVM.AbsenceDateSelectionChanged -= this.AbsencesDateRangeVM_DateSelectionChanged;
+            this.AbsencesDateRangeVM.AbsenceBeginDate = dateFrom;
+            this.AbsencesDateRangeVM.AbsenceEndDate = dateTo;
+            this.AbsencesDateRangeVM.AbsenceDateSelectionChanged += this.AbsencesDateRangeVM_DateSelectionChanged;
+            this.BalanceSheetTab2 = new BalanceSheetViewModel();
+        }
+
+        private AbsenceListViewModel(IUnityContainer container, SelectEmployeeMultiSelectionViewmodel empsVM, DataRangeListViewModel absencesDateRange,
+            List<int> empIds, WindowRegistrationAbsenceEvent openRegistrationAbsenceWindow, WindowEditAbsenceEvent openEditAbsenceWindow)
+            : this(empsVM, absencesDateRange,
+                  ViewModelSource.Create(() => new AbsenceDataViewModel(container.Resolve<IAdministrationStateManager>(), openRegistrationAbsenceWindow,
+                      openEditAbsenceWindow, container.Resolve<IHRMgrUnsafe>(), container.Resolve<IEventDefMgr>(), container.Resolve<ICppEmployeeMgr>(),
+                      container.Resolve<IStoredProcedureManager>(), container, empsVM, absencesDateRange, container.Resolve<IMainFrame>(),
+                      container.Resolve<ICustomDisplayElementRepository>(), container.Resolve<IElementMgrUnsafe>())),
+                  container.Resolve<IEmployeeMgr>(), empIds)
+        {
+        }
+
+        /// <summary>
+        /// The host sets its help on the view, then the employees are read.
+        /// </summary>
+        public void UserControlLoaded(object sender)
+        {
+            this.setIDHelp?.Invoke(sender);
+            this.Loaded();
+        }
+
+        public bool HasEmployee(int empId) => this.AbsenceDataVM.HasEmployee(empId);
+
+        /// <summary>
+        /// The tab is left as the user has it.
+        /// </summary>
+        public void RefreshData(DateTime? begin, DateTime? end, List<int> eIds, int tab) => this.RefreshData(begin, end, eIds);
+
+        public void RefreshVisible() => this.RefreshData();
+
+        public void RefreshDataInInstance(IEventInstance eventInstance) => this.AbsenceDataVM.RefreshData(eventInstance);
+
+        public void RemoveData(long idInsta, long idEmp) => this.AbsenceDataVM.RemoveData(idInsta);
+
+        public void OnCloseWindow() => this.AbsenceDataVM.OnCloseWindow();
+
+        /// <summary>
+        /// Shortcuts of the toolbar, checked by the same conditions as its buttons.
+        /// </summary>
+        public void ManageKeyDown(Keys key, bool isCtrlDown, bool isAltDown)
+        {
+            switch (key)
+            {
+                case Keys.F5:
+                    if (!isCtrlDown && !isAltDown && this.CanRefreshData())
+                        this.RefreshData();
+                    break;
+                case Keys.O:
+                    if (isCtrlDown && !isAltDown && this.CanEditAbsence())
+                        this.EditAbsence();
+                    break;
+                case Keys.E:
+                    if (isCtrlDown && !isAltDown && this.CanExportToExcel())
+                        this.ExportToExcel();
+                    break;
+            }
         }
 
         /// <summary>
