@@ -14,15 +14,22 @@ using PrilaDex.FK.ManagedExtensions.Interfaces;
 using PrilaDex.LockService.Interfaces;
 using PrilaDex.Navigation.Interfaces;
 using PrilaDex.OnlineLicencing.Interfaces;
+using PrilaDex.Payroll.ApplicationLayer.BusinessLogicMethods;
+using PrilaDex.Payroll.EvlaRix.ApplicationLayer.Interfaces;
+using PrilaDex.Payroll.EvlaRix.Interfaces;
+using PrilaDex.Payroll.Interfaces;
 using PrilaDex.Payroll.Common.Interfaces.Absence;
+using PrilaDex.Payroll.Common.Interfaces.CustomDisplayElement;
+using PrilaDex.Payroll.Common.Interfaces.NewEmployeeWizard;
 using PrilaDex.Payroll.Common.Interfaces.PPK;
 using PrilaDex.Payroll.Interfaces.Business;
+using PrilaDex.Payroll.Interfaces.Common;
 using PrilaDex.Payroll.Interfaces.Cpp;
 using PrilaDex.Payroll.eZLA.Interfaces;
-using PrilaDex.Payroll.Interfaces;
 using PrilaDex.Users.Interfaces.Repositories;
 using PrilaDex.Reports.Interfaces;
 using PrilaDex.Users.Interfaces.Services;
+using System.Windows.Interop;
 
 namespace Stubs.Host
 {
@@ -58,8 +65,16 @@ namespace Stubs.Host
             container.RegisterInstance<ICppEmployeeMgr>(new CppEmployeeMgr());
             container.RegisterInstance<IPeriodMgr>(new PeriodMgr());
             container.RegisterInstance<IReportMgr>(new ReportMgr());
+            container.RegisterInstance<IEventAggregator>(new EventAggregator());
             container.RegisterInstance<ILockService>(new LockService());
             container.RegisterInstance<IImportAbsence>(new ImportAbsence());
+            container.RegisterInstance<IImportHRValue>(new ImportHRValue());
+            container.RegisterInstance<IKDApplicationInfo>(new KDApplicationInfo());
+            container.RegisterInstance<IRequestDataRepository>(new RequestDataRepository());
+            container.RegisterInstance<IEventDefinitionRepository>(new EventDefinitionRepository());
+            container.RegisterInstance<IEmployeesInfoRepository>(new EmployeesInfoRepository());
+            container.RegisterInstance<ISynchronizationItemsRepository>(new SynchronizationItemsRepository());
+            container.RegisterInstance<ISynchronizationItemSummaryRepository>(new SynchronizationItemSummaryRepository());
             container.RegisterInstance<IEzlaRepository>(new EzlaRepository());
             container.RegisterInstance<IZusReportsRepository>(new ZusReportsRepository());
             container.RegisterInstance<IFunctionActivator>(new FunctionActivator());
@@ -70,7 +85,6 @@ namespace Stubs.Host
             container.RegisterInstance<IPpkRecivedDataRepository>(new PpkRecivedDataRepository());
             container.RegisterInstance<IPPKParticipantDateRepository>(new PPKParticipantDateRepository());
             container.RegisterInstance<IConversionDatabase>(new ConversionDatabase());
-            container.RegisterInstance<IEventAggregator>(new EventAggregator());
             container.RegisterInstance<ISessionData>(new SessionData());
             container.RegisterInstance<IExceptionHandler>(new ExceptionHandler());
             container.RegisterInstance<IUsersRepository>(new UsersRepository());
@@ -89,16 +103,26 @@ namespace Stubs.Host
             container.RegisterInstance<IHRMgrUnsafe>(hrMgr);
             container.RegisterType<IInfoPlanPracy, InfoPlanPracy>();
             container.RegisterInstance<IAbsenceStatesRepo>(new AbsenceStatesRepo());
+            container.RegisterInstance<ICppHrValue>(new CppHrValue());
+            container.RegisterInstance<ITemplateMgr>(new TemplateMgr());
+            var elementMgr = new ElementMgr();
+            container.RegisterInstance<IElementMgr>(elementMgr);
+            container.RegisterInstance<IElementMgrUnsafe>(elementMgr);
+            container.RegisterInstance<IZipCodeMgr>(new ZipCodeMgr());
+            container.RegisterInstance<ICustomDisplayElementRepository>(new CustomDisplayElementRepository());
+            container.RegisterInstance<IEmployeeWizardStateRepository>(new EmployeeWizardStateRepository());
             container.RegisterInstance<ICppHrMgr>(new CppHrMgr());
             container.RegisterInstance<IReportViewer>(new ReportViewer());
         }
 
         /// <summary>
-        /// Kept apart: its answers are WPF message-box results, so it needs the WPF assemblies.
+        /// Kept apart: its answers are WPF message-box results, so it needs the WPF assemblies (as
+        /// does the owner window).
         /// </summary>
         public static void RegisterMessageBoxes(IUnityContainer container)
         {
             container.RegisterInstance<ISageMessageBoxService>(new MessageBoxService());
+            container.RegisterInstance<IWin32Window>(new OwnerWindow());
         }
     }
 }

@@ -1,4 +1,5 @@
 using PrilaDex.Payroll.Common.ApplicationLayer.PPK;
+using PrilaDex.Payroll.EvlaRix.Interfaces;
 using PrilaDex.Payroll.Interfaces;
 using PrilaDex.Payroll.Managment.Windows.Attributes;
 
@@ -13,7 +14,7 @@ namespace PrilaDex.Tests.PPK
     {
         public const string Id = "0E4A5C1B-7D3F-4B2A-9C61-2F8D3E5A7B90";
 
-        public TestPpkPlugin(IUnityContainer container, ISettingsSafe settingsSafe, IKDApplicationInfo notRegistered)
+        public TestPpkPlugin(IUnityContainer container, ISettingsSafe settingsSafe, IHRsysSettings notRegistered)
         {
             this.container = container;
             SettingsSafe = settingsSafe;
@@ -24,6 +25,6 @@ namespace PrilaDex.Tests.PPK
 
         public ISettingsSafe SettingsSafe { get; }
 
-        public IKDApplicationInfo NotRegistered { get; }
+        public IHRsysSettings NotRegistered { get; }
     }
 }

@@ -13,7 +13,7 @@ namespace PrilaDex.Payroll.DAL
         /// The ids as a [KD].[IntTable] table-valued parameter (one id column); null ids give an
         /// empty table, a null name the name "ids".
         /// </summary>
-        public static SqlParameter GetTableParameter(List<int> ids, string name)
+        public static SqlParameter GetTableParameter(List<int> ids, string name = null)
         {
             var idsTable = new DataTable();
             idsTable.Columns.Add("id", typeof(int));

@@ -15,7 +15,7 @@ namespace Lorvomex.Common.Defs.Tracing
         /// <summary>
         /// Writes the entry followed by the objects it concerns (e.g. the exception).
         /// </summary>
-        public static void TraceEvent(SCTTraceEventType type, string source, string message, object[] data)
+        public static void TraceEvent(SCTTraceEventType type, string source, string message, params object[] data)
         {
             TraceEvent(type, source, data == null || data.Length == 0 ? message : message + " " + string.Join(" ", data));
         }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace PrilaDex.Payroll.Interfaces.Business
@@ -10,5 +11,24 @@ namespace PrilaDex.Payroll.Interfaces.Business
         ITemplate GetTemplate(long templateId);
 
         List<ITemplate> GetTemplateByClass(int classId);
+
+        /// <summary>
+        /// The templates assigned to the employee (null when none).
+        /// </summary>
+        List<ITemplEmpl> GetTemplateForEmployees(int empId);
+
+        bool AssignedTemplateToEmployess(ITemplEmpl templEmpl);
+
+        bool RemoveAssignedTemlateToEmployess(ITemplEmpl templEmpl);
+
+        /// <summary>
+        /// The HR data the template sets, in the order it sets them.
+        /// </summary>
+        List<ITemplateHrData> GetDefConstHrDataForTemplate(int templateId);
+
+        /// <summary>
+        /// Whether the template is assigned to the employee within the period.
+        /// </summary>
+        bool CheckTemplateForEmployees(int empId, int templateId, DateTime dateFrom, DateTime dateTo);
     }
 }
