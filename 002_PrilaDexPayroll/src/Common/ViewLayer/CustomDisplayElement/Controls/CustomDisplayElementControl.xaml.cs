@@ -75,15 +75,14 @@ namespace PrilaDex.Payroll.Common.ViewLayer.CustomDisplayElement.Controls
 
         /// <summary>
         /// The type must be set before reading the current user's settings, because the read
-        /// depends on the selected type. loginService is never assigned in this class, so this call
-        /// needs it set from elsewhere.
+        /// depends on the selected type.
         /// </summary>
         public void LoadData(Int32 iType)
         {
             if (DataContext != null && DataContext is CustomDisplayElementViewModel)
             {
                 (DataContext as CustomDisplayElementViewModel).SetType(iType);
-                (DataContext as CustomDisplayElementViewModel).ReadSettingsForUser(loginService.CurrentUser.Id, false);
+                (DataContext as CustomDisplayElementViewModel).ReadSettings();
             }
         }
 
