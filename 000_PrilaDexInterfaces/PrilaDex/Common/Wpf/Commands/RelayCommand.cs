@@ -17,6 +17,11 @@ namespace PrilaDex.Common.Wpf.Commands
             this.canExecute = canExecute;
         }
 
+        public RelayCommand(Action execute, Func<bool> canExecute)
+            : this(p => execute(), p => canExecute())
+        {
+        }
+
         public event EventHandler CanExecuteChanged
         {
             add { CommandManager.RequerySuggested += value; }

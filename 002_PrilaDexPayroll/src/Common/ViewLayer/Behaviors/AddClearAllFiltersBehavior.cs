@@ -1,7 +1,7 @@
 using DevExpress.Mvvm.UI.Interactivity;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Grid;
-using PrilaDex.Payroll.Style;
+using PrilaDex.Common.Wpf.Commands;
 using System.Linq;
 using System.Windows;
 
