@@ -7,7 +7,7 @@ using PrilaDex.Payroll.Interfaces.Business;
 
 namespace Stubs.Host
 {
-    public class EmployeeMgr : IEmployeeMgr
+    public class EmployeeMgr : IEmployeeMgr, IEmployeeMgrUnsafe
     {
         public List<IEmplData> Employees { get; } = new List<IEmplData>();
 
@@ -19,6 +19,16 @@ namespace Stubs.Host
         public HashSet<Tuple<int, int>> Rights { get; } = new HashSet<Tuple<int, int>>();
 
         public Dictionary<Guid, int> SubjectGuids { get; } = new Dictionary<Guid, int>();
+
+        /// <summary>
+        /// Adds the employee with the next free id.
+        /// </summary>
+        public IEmplData AddEmployee(IEmplData empData)
+        {
+            empData.id = Employees.Select(e => e.id).DefaultIfEmpty(0).Max() + 1;
+            Employees.Add(empData);
+            return empData;
+        }
 
         public IEmplData GetEmployeeById(int id)
         {

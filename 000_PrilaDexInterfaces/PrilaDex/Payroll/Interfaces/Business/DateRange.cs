@@ -36,6 +36,16 @@ namespace PrilaDex.Payroll.Interfaces.Business
 
         public override int GetHashCode() => Begin.GetHashCode() ^ End.GetHashCode();
 
+        /// <summary>
+        /// True for the empty range (both ends at the default date).
+        /// </summary>
+        public bool IsDefault => Begin == default(DateTime) && End == default(DateTime);
+
+        /// <summary>
+        /// Both ends as yyyy-MM-dd joined by the separator.
+        /// </summary>
+        public string ToString(string separator) => $"{Begin:yyyy-MM-dd}{separator}{End:yyyy-MM-dd}";
+
         public override string ToString() => $"{Begin:yyyy-MM-dd} - {End:yyyy-MM-dd}";
     }
 }

@@ -14,5 +14,9 @@ namespace PrilaDex.Payroll.Interfaces.Business
             DataId = dataId;
             Value = value;
         }
+
+        public override bool Equals(object obj) => obj is HrDataAttribute other && Equals(other.DataId, DataId) && Equals(other.Value, Value);
+
+        public override int GetHashCode() => (DataId?.GetHashCode() ?? 0) ^ (Value?.GetHashCode() ?? 0);
     }
 }

@@ -131,6 +131,39 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.NewEmployeeWizard
             }
         }
 
+        /// <summary>
+        /// A page holds only what the wizard model writes into it; components are read by the
+        /// shared storage, so a page takes no part in initialization.
+        /// </summary>
+        public void InitializeForEmployee(int[] allUsedCompIds, DateRange range)
+        {
+            throw new NotSupportedException();
+        }
+
+        public bool UpdateEmploymentRelatedDates(int[] compIdsToUpdate, DateTime date)
+        {
+            throw new NotSupportedException();
+        }
+
+        public string GetDataName(int compId)
+        {
+            throw new NotSupportedException();
+        }
+
+        /// <summary>
+        /// Drops the cached values of the components from the page.
+        /// </summary>
+        public bool RemoveAllValues(int[] compIds)
+        {
+            foreach (var compId in compIds)
+            {
+                singleDataChanged |= singleComponent.Remove(compId);
+                multipleDataChanged |= multipleComponent.Remove(compId);
+            }
+
+            return true;
+        }
+
         public virtual bool SaveWizardHrData(WizardHrData wizardHrData)
         {
             // Order matters: data is written first, then notifications use the change flags, and

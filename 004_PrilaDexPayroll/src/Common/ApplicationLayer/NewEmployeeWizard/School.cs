@@ -2,6 +2,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.Windows.Controls;
 using DevExpress.Mvvm.DataAnnotations;
+using DevExpress.Mvvm.POCO;
 using PrilaDex.Payroll.Interfaces.Business;
 
 namespace PrilaDex.Payroll.Common.ApplicationLayer.NewEmployeeWizard

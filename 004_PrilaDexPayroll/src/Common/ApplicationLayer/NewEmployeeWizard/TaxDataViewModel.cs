@@ -1,5 +1,6 @@
 using DevExpress.Mvvm;
 using DevExpress.Mvvm.DataAnnotations;
+using DevExpress.Mvvm.POCO;
 using PrilaDex.Common.Styles.Generic.Services;
 using PrilaDex.Common.Styles.Generic.Validations;
 using PrilaDex.Payroll.Common.ApplicationLayer.Properties;

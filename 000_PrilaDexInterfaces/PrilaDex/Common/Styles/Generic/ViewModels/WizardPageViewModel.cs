@@ -10,16 +10,36 @@ namespace PrilaDex.Common.Styles.Generic.ViewModels
     /// </summary>
     public abstract class WizardPageViewModel
     {
-        protected WizardPageViewModel(ISageMessageBoxService sageMessageBoxService, bool isVisible = true)
+        protected WizardPageViewModel(ISageMessageBoxService sageMessageBoxService, bool isVisible = true, bool saveEnable = false)
         {
             SageMessageBoxService = sageMessageBoxService;
             IsVisible = isVisible;
+            SaveEnable = saveEnable;
             BackButtonVisibility = true;
         }
 
         protected ISageMessageBoxService SageMessageBoxService { get; private set; }
 
         public WizardViewModel Wizard { get; internal set; }
+
+        protected WizardViewModel wizardViewModel => Wizard;
+
+        /// <summary>
+        /// Whether the page offers saving its data before the wizard ends.
+        /// </summary>
+        public virtual bool SaveEnable { get; set; }
+
+        /// <summary>
+        /// Set by the wizard on the page it shows.
+        /// </summary>
+        public virtual bool IsCurrent { get; set; }
+
+        /// <summary>
+        /// A page that may be left without its DoGoNext step.
+        /// </summary>
+        public virtual bool CanSkip => false;
+
+        public virtual string BackButtonText { get; set; }
 
         public virtual bool IsVisible { get; set; }
 
@@ -103,7 +123,7 @@ namespace PrilaDex.Common.Styles.Generic.ViewModels
         /// <summary>
         /// Shows the page's errors again (its views re-read every property).
         /// </summary>
-        protected void Validate()
+        public void Validate()
         {
             this.RaisePropertiesChanged();
         }
