@@ -94,6 +94,31 @@ namespace Stubs.Host
             /// </summary>
             public List<Row> Rows { get; } = new List<Row>();
 
+            /// <summary>
+            /// Where the component's values come from; the employee's own unless set.
+            /// </summary>
+            public HrValueFromType ValueFromType { get; set; } = HrValueFromType.Individual;
+
+            /// <summary>
+            /// Whether the component holds thresholds.
+            /// </summary>
+            public bool Progi { get; set; }
+
+            public HrValueFromType GetValueFromType() => ValueFromType;
+
+            public bool IsProgi() => Progi;
+
+            public bool DeleteValue(long row)
+            {
+                if (row < 1 || row > Rows.Count)
+                {
+                    return false;
+                }
+
+                Rows.RemoveAt((int)row - 1);
+                return true;
+            }
+
             public int GetId() => (int)id;
 
             public string GetName() => id.ToString(CultureInfo.InvariantCulture);

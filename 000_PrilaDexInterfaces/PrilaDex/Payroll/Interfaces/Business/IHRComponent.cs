@@ -1,4 +1,5 @@
 using System;
+using PrilaDex.Payroll.Interfaces.Business.Enums;
 
 namespace PrilaDex.Payroll.Interfaces.Business
 {
@@ -54,5 +55,20 @@ namespace PrilaDex.Payroll.Interfaces.Business
         void DoInitValues(long row, int attributeId);
 
         void UnFixInitValue(long row, int attribIndex);
+
+        /// <summary>
+        /// Removes the row; the rows after it move up by one.
+        /// </summary>
+        bool DeleteValue(long row);
+
+        /// <summary>
+        /// Where the component's values come from: the employee's own or global.
+        /// </summary>
+        HrValueFromType GetValueFromType();
+
+        /// <summary>
+        /// Whether the component's values are thresholds (progi).
+        /// </summary>
+        bool IsProgi();
     }
 }

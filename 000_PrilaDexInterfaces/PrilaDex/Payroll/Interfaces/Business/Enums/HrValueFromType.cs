@@ -9,5 +9,10 @@ namespace PrilaDex.Payroll.Interfaces.Business.Enums
         Manual,
         Template,
         Global,
+
+        /// <summary>
+        /// The component holds the employee's own values only (neither global nor thresholds).
+        /// </summary>
+        Individual,
     }
 }
