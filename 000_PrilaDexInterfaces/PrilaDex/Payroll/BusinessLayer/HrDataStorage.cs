@@ -37,10 +37,10 @@ namespace PrilaDex.Payroll.BusinessLayer
 
             hrMgr.LoadValues(range.Begin, range.End);
             bulkMgr = hrMgr;
-            return new HrDataOperationToken(FinishBulkOperations);
+            return new HrDataOperationToken(commit => FinishBulkOperations(commit));
         }
 
-        private bool FinishBulkOperations(bool commit)
+        public bool FinishBulkOperations(bool commit = false)
         {
             var hrMgr = bulkMgr;
             bulkMgr = null;
@@ -66,6 +66,16 @@ namespace PrilaDex.Payroll.BusinessLayer
         {
             var component = Load(Mgr(), compId, range);
             return component == null ? Enumerable.Empty<HrDataComponentValue>() : HrComponentStorage.ReadRows(component, compId);
+        }
+
+        public IEnumerable<HrDataComponentValue> ReadComponent(int compId)
+        {
+            return ReadComponent(compId, null);
+        }
+
+        public HrDataComponentValue ReadLastIndividualComponentValueOrNull(int compId)
+        {
+            return ReadComponent(compId, null).LastOrDefault(x => !x.IsGlobal);
         }
 
         public HrDataComponentValue ReadLastComponentValueOrNull(int compId, DateRange range)

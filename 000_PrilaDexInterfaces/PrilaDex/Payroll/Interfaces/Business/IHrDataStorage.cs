@@ -13,6 +13,11 @@ namespace PrilaDex.Payroll.Interfaces.Business
     {
         HrDataOperationToken StartBulkOperations(int[] compIds, DateRange range);
 
+        /// <summary>
+        /// Ends the bulk operation, saving its writes when commit is set.
+        /// </summary>
+        bool FinishBulkOperations(bool commit = false);
+
         string GetComponentName(int compId);
 
         HrValueFromType GetComponentType(int compId);
@@ -21,7 +26,17 @@ namespace PrilaDex.Payroll.Interfaces.Business
 
         IEnumerable<HrDataComponentValue> ReadComponent(int compId, DateRange range);
 
+        /// <summary>
+        /// The values within the bulk operation's range.
+        /// </summary>
+        IEnumerable<HrDataComponentValue> ReadComponent(int compId);
+
         HrDataComponentValue ReadLastComponentValueOrNull(int compId, DateRange range);
+
+        /// <summary>
+        /// The last value that is the employee's own (not global), within the bulk operation's range.
+        /// </summary>
+        HrDataComponentValue ReadLastIndividualComponentValueOrNull(int compId);
 
         int CountComponentValues(int compId, DateRange range);
 

@@ -35,6 +35,18 @@ namespace PrilaDex.Common.Styles.Generic.ViewModels
 
         public virtual bool IsHeaderVisible { get; set; }
 
+        public virtual string HeaderTitle { get; set; }
+
+        /// <summary>
+        /// Text shown in the header beside the title.
+        /// </summary>
+        public virtual string HeaderAdditionalInfo { get; set; }
+
+        /// <summary>
+        /// Set by the view: makes the current page show its validation errors.
+        /// </summary>
+        public virtual Action<bool> ForceShowErrors { get; set; }
+
         public virtual ObservableCollection<WizardPageViewModel> Pages { get; set; }
 
         public virtual WizardPageViewModel CurrentPage { get; set; }
