@@ -41,7 +41,7 @@ namespace PrilaDex.Payroll.Common.ViewLayer.NewEmployeeWizard
 		private readonly bool hireExistingEmp;
 		public event EmpEventHandler SetLock;
 		public event EmpEventHandler Unlock;
-		public event RefreshEventHandler Refresh;
+		public event PrilaDex.Payroll.Common.ApplicationLayer.NewEmployeeWizard.RefreshEventHandler Refresh;
 		public event TitleEventHandler SetTitle;
 		public event EmpEventHandler ChangeWindowId;
 				
