@@ -14,6 +14,16 @@ namespace Stubs.Host
         /// </summary>
         public List<int> StartTransactionIds { get; } = new List<int>();
 
+        /// <summary>
+        /// Absence definitions by category id, as the test or run sets them.
+        /// </summary>
+        public Dictionary<int, List<EventDefAbsenceSetting>> AbsenceSettings { get; } = new Dictionary<int, List<EventDefAbsenceSetting>>();
+
+        public List<EventDefAbsenceSetting> GetAbsenceSettingForCategory(int categoryId)
+        {
+            return AbsenceSettings.TryGetValue(categoryId, out var settings) ? settings : new List<EventDefAbsenceSetting>();
+        }
+
         public List<int> GetEventDefStartTransaction()
         {
             return StartTransactionIds;

@@ -11,5 +11,10 @@ namespace PrilaDex.Payroll.Interfaces.Business
         /// Ids of the event definitions that start a transaction (contract).
         /// </summary>
         System.Collections.Generic.List<int> GetEventDefStartTransaction();
+
+        /// <summary>
+        /// The absence definitions of a category of the absence category dictionary.
+        /// </summary>
+        System.Collections.Generic.List<EventDefAbsenceSetting> GetAbsenceSettingForCategory(int categoryId);
     }
 }

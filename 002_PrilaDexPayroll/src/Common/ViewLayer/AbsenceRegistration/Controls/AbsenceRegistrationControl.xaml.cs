@@ -20,7 +20,7 @@ using PrilaDex.Payroll.Interfaces.Business;
 using PrilaDex.Payroll.Interfaces.Cpp;
 using PrilaDex.Payroll.Interfaces.Data;
 using PrilaDex.Payroll.Interfaces.Enums;
-using Symfonia.Common.Dictionaries;
+using Lorvomex.Common.Dictionaries;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using PrilaDex.Payroll.Interfaces.Business;
+
 namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Lists.ViewModels
 {
     /// <summary>
@@ -5,5 +8,8 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Lists.ViewModels
     /// </summary>
     public class EmpDateRanges
     {
+        public int EmpId { get; set; }
+
+        public List<DateRange> Ranges { get; set; } = new List<DateRange>();
     }
 }

@@ -22,7 +22,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.Models
         private readonly IWorkMgr workMgr;
         private IInfoPlanPracy infoPlan;        
         public IEmplData Employee { get; private set; }   
-        public string AbsenceName { get; private set; }
+        public string AbsenceName { get; protected set; }
         public string AbsenceReason { get; private set; }
 
         public double PaymentForDowntime { get; private set; }
@@ -50,7 +50,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.Models
         }
         #endregion
 
-        public void ChangeAbsence(string absenceName)
+        public virtual void ChangeAbsence(string absenceName)
         {
             AbsenceName = string.IsNullOrEmpty(absenceName) ||!AbsenceMappings.EventsIds.ContainsKey(absenceName) ? null : absenceName;
         }
@@ -384,7 +384,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.Models
                 absenceStatesRepo.SaveRelatedHrData((int)instance.IdInst, 13992, 16118, absenceReasonId);
         }
 
-        private int GetEvenDeftId(bool isHourly)
+        protected virtual int GetEvenDeftId(bool isHourly)
         {
             if (AbsenceName == null) return 0;
 
