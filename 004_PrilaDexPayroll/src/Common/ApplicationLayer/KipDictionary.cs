@@ -120,8 +120,8 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer
         };
 
 
-        public KipDictionaryDbStorage(Payroll.Interfaces.Business.ITemplateMgr templateMgr,
-            Payroll.Interfaces.Business.ITaxOfficeMgr taxOfficeMgr)
+        public KipDictionaryDbStorage(Payroll.Interfaces.Business.ITemplateMgr templateMgr = null,
+            Payroll.Interfaces.Business.ITaxOfficeMgr taxOfficeMgr = null)
         {
             this.templateMgr = templateMgr;
             this.taxOfficeMgr = taxOfficeMgr;

@@ -35,7 +35,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.ViewModel
         public override string Title => "Urlopy";
         public virtual AddDateRangesVacationViewModel DateRangesVM { get; set; }
         public virtual ObservableCollection<DictionaryElement> AbsenceTypes { get; set; }
-        public virtual DictionaryElement SelectedAbsenceType { get; set; }
+        public override DictionaryElement SelectedAbsenceType { get; set; }
         public virtual ObservableCollection<DictionaryElement> AbsenceReasons { get; set; }
         public virtual DictionaryElement SelectedAbsenceReason { get; set; }
         public virtual string AbsenceRasonWarning { get; set; }

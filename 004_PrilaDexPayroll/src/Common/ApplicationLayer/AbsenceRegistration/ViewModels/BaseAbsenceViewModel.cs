@@ -19,6 +19,14 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.ViewModel
         public virtual SelectEmployeeViewmodel SelectEmpVM { get; set; }
         public virtual ButtonsPanelViewModel ButtonsPanel { get; set; }
         public virtual ShowMessageEvent MessageBoxService { get; set; }
+        /// <summary>
+        /// The absence type chosen on the form; null on forms without such a choice.
+        /// </summary>
+        public virtual DictionaryElement SelectedAbsenceType { get; set; }
+        /// <summary>
+        /// Raised with the name of the absence type the user picks, so the host can switch forms.
+        /// </summary>
+        public event EventHandler<string> AbsenceChanged;
         public virtual string Title => "";
         /// <summary>
         /// Zero when no selector is set or no employee is chosen.
@@ -49,6 +57,11 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.ViewModel
         {
             b_isClosedFromPanel = true;
             close(this, EventArgs.Empty);
+        }
+
+        protected void RaiseAbsenceChanged(string absenceName)
+        {
+            AbsenceChanged?.Invoke(this, absenceName);
         }
 
         /// <summary>

@@ -163,7 +163,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.ViewModel
             }
         }
 
-        public virtual DictionaryElement SelectedAbsenceType { get; set; }
+        public override DictionaryElement SelectedAbsenceType { get; set; }
 
         public virtual DictionaryElement SelectedSubType { get; set; }
 

@@ -89,6 +89,19 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.ViewModel
 
         public virtual string HrDataEditedText { get; set; }
 
+        /// <summary>
+        /// The form of the registration screen: the managers come from the container.
+        /// </summary>
+        public ParentalAbsencesViewModel(IUnityContainer container, SelectEmployeeViewmodel selectEmpVM, WindowAbsenceListEvent openAbsenceListWindow,
+            IKipDictionaryStorage dictStorage, IEventsModel eventsModel, int instanceId, DateRange selectedRange, EventHandler closed,
+            Tuple<string, int, bool>[] absenceNamesAndIds)
+            : this(selectEmpVM, openAbsenceListWindow, dictStorage, container.Resolve<IEmployeeMgr>(), container.Resolve<ITemplateMgr>(),
+                  container.Resolve<IAbsenceStatesRepo>(), container.Resolve<IReportMgr>(), eventsModel, container,
+                  empId => new PrilaDex.Payroll.BusinessLayer.HrDataStorage(empId, () => container.Resolve<IHRMgr>(), x => container.Resolve<ISageMessageBoxService>().ShowError(x)),
+                  instanceId, selectedRange, closed)
+        {
+        }
+
         public ParentalAbsencesViewModel(SelectEmployeeViewmodel selectEmpVM,WindowAbsenceListEvent openAbsenceListWindow, IKipDictionaryStorage dictStorage, IEmployeeMgr empMgr, ITemplateMgr tempMgr, IAbsenceStatesRepo absenceStatesRepo, IReportMgr reportMgr, IEventsModel eventsModel, IUnityContainer container, Func<int, IHrDataStorage> storageFactory, int instanceId, DateRange selectedRange, EventHandler closed) :
             base(eventsModel.HasPermissionToExecuteEvents(), closed)
         {

@@ -632,6 +632,22 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.ViewModel
         }
 
         /// <summary>
+        /// The forms of the registration screen, which also hand over the category's absence names.
+        /// </summary>
+        public SickLeavesViewModel(EventHandler closed, SelectEmployeeViewmodel selectEmpVm, ISickLeavesModel sickLeavesModel,
+            WindowAbsenceListEvent openAbsenceListWindow, DateRange selectedDates, Tuple<string, int, bool>[] absenceNamesAndIds)
+            : this(closed, selectEmpVm, sickLeavesModel, openAbsenceListWindow, selectedDates)
+        {
+        }
+
+        public SickLeavesViewModel(EventHandler closed, SelectEmployeeViewmodel selectEmpVm, ISickLeavesModel sickLeavesModel,
+            WindowAbsenceListEvent openAbsenceListWindow, Func<int, int, DateRange, IHrComponentStorage> storageFactory, int instanceId,
+            Tuple<string, int, bool>[] absenceNamesAndIds)
+            : this(closed, selectEmpVm, sickLeavesModel, openAbsenceListWindow, storageFactory, instanceId)
+        {
+        }
+
+        /// <summary>
         /// Otwiera okno listy nieobecności.
         /// </summary>
         public virtual void OpenEmplAbsences()

@@ -17,8 +17,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.ViewMode
         public override int HrCompId => 0;
         public override int[] EventIds { get; } = new int[0];
 
-        public event EventHandler<string> AbsenceChanged;
-        public virtual DictionaryElement SelectedAbsenceType { get; set; }
+        public override DictionaryElement SelectedAbsenceType { get; set; }
         public virtual ObservableCollection<DictionaryElement> AbsenceTypes { get; set; }        
 
         public AllAbsencesViewModel(SelectEmployeeViewmodel selectEmpVM, WindowAbsenceListEvent openAbsenceListWindow, EventHandler close) : base(false, close)
@@ -26,6 +25,16 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.ViewMode
             openAbsListWindow = openAbsenceListWindow;
             SelectEmpVM = selectEmpVM;
             AbsenceTypes = CreateAbsenceTypes();
+        }
+
+        /// <summary>
+        /// The list of the registration screen: every absence name given, predefined and
+        /// user-defined, under its id, sorted by name.
+        /// </summary>
+        public AllAbsencesViewModel(SelectEmployeeViewmodel selectEmpVM, WindowAbsenceListEvent openAbsenceListWindow, EventHandler close,
+            Tuple<string, int, bool>[] absenceNamesAndIds) : this(selectEmpVM, openAbsenceListWindow, close)
+        {
+            AbsenceTypes = absenceNamesAndIds.Select(x => new DictionaryElement(x.Item1, x.Item2)).OrderBy(x => x.Value).ToObservableCollection();
         }
 
         /// <summary>
@@ -72,7 +81,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.ViewMode
         {
             if (SelectedAbsenceType != null)
             {
-                AbsenceChanged?.Invoke(this, SelectedAbsenceType.Value);
+                RaiseAbsenceChanged(SelectedAbsenceType.Value);
             }
         }
 
