@@ -15,8 +15,10 @@ using PrilaDex.Payroll.Common.Interfaces.NewEmployeeWizard;
 using PrilaDex.Payroll.Common.Interfaces.PPK;
 using PrilaDex.Payroll.Common.Interfaces.ImportExcel;
 using PrilaDex.Payroll.Common.Interfaces.CustomDisplayElement;
+using PrilaDex.Payroll.Common.Interfaces.Raporty;
 using PrilaDex.Payroll.Common.ViewLayer.ImportExcel.Services;
 using PrilaDex.Payroll.Common.ViewLayer.CustomDisplayElement.Services;
+using PrilaDex.Payroll.Common.ViewLayer.Raporty.Services;
 using PrilaDex.Payroll.Common.ViewLayer.NewEmployeeWizard;
 using PrilaDex.Payroll.EvlaRix.ApplicationLayer.Services;
 using PrilaDex.Payroll.Common.ViewLayer.PPK.Services;
@@ -127,6 +129,7 @@ namespace PrilaDex.Payroll.Common.ViewLayer
             container.RegisterType<IEventsModel, EventsModel>();
             container.RegisterType<IImportExcelService, ImportExcelService>(new ContainerControlledLifetimeManager());
             container.RegisterType<ICustomDisplayElementService, CustomDisplayElementService>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IReportsUIService, ReportsUIService>(new ContainerControlledLifetimeManager());
             Func<int, IHrDataStorage> hrDataStorage = empId => new HrDataStorage(empId, () => container.Resolve<IHRMgr>(), x => container.Resolve<ISageMessageBoxService>().ShowError(x));
             container.RegisterType<IAbsenceModel, AbsenceModel>(new InjectionConstructor(
                 new ResolvedParameter<IEventsModel>(),

@@ -23,6 +23,8 @@ using PrilaDex.Payroll.Common.Interfaces.CustomDisplayElement;
 using PrilaDex.Payroll.Common.Interfaces.NewEmployeeWizard;
 using PrilaDex.Payroll.Common.Interfaces.PPK;
 using PrilaDex.Payroll.Common.Interfaces.ImportExcel;
+using PrilaDex.Payroll.Common.Interfaces.Raporty;
+using PrilaDex.Payroll.Common.Interfaces.Raporty.MapRap;
 using PrilaDex.Payroll.Interfaces.Business;
 using PrilaDex.Payroll.Interfaces.Common;
 using PrilaDex.Payroll.Interfaces.Cpp;
@@ -125,6 +127,8 @@ namespace Stubs.Host
             container.RegisterInstance<IPermissionMgr>(new PermissionMgr());
             container.RegisterInstance<ILogOperacjiMgr>(new LogOperacjiMgr());
             container.RegisterInstance<IImportExcelRepository>(new ImportExcelRepository());
+            container.RegisterInstance<IRaportyRepository>(new RaportyRepository());
+            container.RegisterInstance<IMapRapRepository>(new MapRapRepository());
         }
 
         /// <summary>

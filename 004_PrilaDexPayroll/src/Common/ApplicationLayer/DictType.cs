@@ -8,6 +8,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer
         KipDict,
         TemplateClass,
         Templates,
-        TaxOffices
+        TaxOffices,
+        Volatile
     }
 }

@@ -1,3 +1,4 @@
+using Lorvomex.Common.Defs;
 using System.Collections.Generic;
 
 namespace Lorvomex.Common.StructTree.Struct
@@ -7,6 +8,8 @@ namespace Lorvomex.Common.StructTree.Struct
     /// </summary>
     public class CDict : IDict
     {
+        public CIdentifier Id { get; set; }
+
         public List<IExAttribute> ExtendedAttributes { get; } = new List<IExAttribute>();
     }
 }

@@ -19,5 +19,15 @@ namespace Lorvomex.Common.StructTree.Struct
             Dicts.TryGetValue(guid, out dict);
             return new CResult("FDicts.GetDictByGuid");
         }
+
+        /// <summary>
+        /// Gives the number id of the dictionary of the guid; 0 when it is unknown.
+        /// </summary>
+        public static IResult GetDictionaryIdFromGuid(Guid guid, out int dictId)
+        {
+            Dicts.TryGetValue(guid, out IDict dict);
+            dictId = dict?.Id?.IntId ?? 0;
+            return new CResult("FDicts.GetDictionaryIdFromGuid");
+        }
     }
 }

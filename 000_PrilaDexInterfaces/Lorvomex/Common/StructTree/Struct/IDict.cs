@@ -1,3 +1,4 @@
+using Lorvomex.Common.Defs;
 using System.Collections.Generic;
 
 namespace Lorvomex.Common.StructTree.Struct
@@ -7,6 +8,8 @@ namespace Lorvomex.Common.StructTree.Struct
     /// </summary>
     public interface IDict
     {
+        CIdentifier Id { get; }
+
         List<IExAttribute> ExtendedAttributes { get; }
     }
 }

@@ -59,7 +59,7 @@ namespace PrilaDex.Payroll.Common.ViewLayer.Behaviors
 
             // The button is needed for a volatile dictionary or when an explicit DictId is set.
             // DictionaryName.None together with DictId 0 hides it.
-            bool dictIsVolatile = dictName != DictionaryName.None && KipDictionaryDbStorage.NameToGuid[dictName].Type == DictType.Volatile;
+            bool dictIsVolatile = dictName != DictionaryName.BrakSłownika && KipDictionaryDbStorage.NameToGuid[dictName].Type == DictType.Volatile;
             bool dictHasId = dictId != 0;
             bool addButtonNeeded = dictIsVolatile || dictHasId;
 

@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+
+namespace PrilaDex.Payroll.Common.Interfaces.Raporty
+{
+    /// <summary>
+    /// The stored reports and the parameter values each user last gave them.
+    /// </summary>
+    public interface IRaportyRepository
+    {
+        /// <summary>
+        /// The report of the id; null when there is none.
+        /// </summary>
+        IRaportyEntity GetRaport(long id);
+
+        List<IRaportyUserSettingsEntity> GetUserSettings(int raportId, int userId);
+
+        /// <summary>
+        /// Replaces the user's settings of the report with those given.
+        /// </summary>
+        void SaveUserSettings(int raportId, int userId, List<IRaportyUserSettingsEntity> settings);
+    }
+}
