@@ -4,6 +4,10 @@ namespace Lorvomex.Common.Defs
 {
     public class CIdentifier : IIdentifier
     {
+        public CIdentifier()
+        {
+        }
+
         public CIdentifier(int intId)
         {
             IntId = intId;
@@ -22,7 +26,7 @@ namespace Lorvomex.Common.Defs
 
         public int IntId { get; }
 
-        public Guid GuidId { get; }
+        public Guid GuidId { get; set; }
 
         /// <summary>
         /// An identifier is empty when it is missing or zero.

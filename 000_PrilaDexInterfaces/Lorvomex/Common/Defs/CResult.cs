@@ -30,6 +30,11 @@ namespace Lorvomex.Common.Defs
         public bool Success => Succeeded;
 
         /// <summary>
+        /// Messages for the user about the errors.
+        /// </summary>
+        public List<string> UsersInfos { get; } = new List<string>();
+
+        /// <summary>
         /// A new (successful) result of the operation on the given data.
         /// </summary>
         public static CResult New(string operation, params object[] data)

@@ -1,3 +1,5 @@
+using System;
+
 namespace Lorvomex.Common.Defs
 {
     /// <summary>
@@ -6,5 +8,7 @@ namespace Lorvomex.Common.Defs
     public interface IIdentifier
     {
         int IntId { get; }
+
+        Guid GuidId { get; set; }
     }
 }

@@ -9,7 +9,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer
     /// Runs a list of checks against one view-model property and writes the first failing check's
     /// message into the error property.
     /// </summary>
-    internal class VmPropertyValidator<T>
+    internal partial class VmPropertyValidator<T>
     {
         private readonly Func<T, bool> validateFun;
         private readonly Func<string> error;

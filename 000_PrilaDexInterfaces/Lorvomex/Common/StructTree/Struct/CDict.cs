@@ -7,6 +7,8 @@ namespace Lorvomex.Common.StructTree.Struct
     /// </summary>
     public class CDict : IDict
     {
+        public string Name { get; set; }
+
         public List<IExAttribute> ExtendedAttributes { get; } = new List<IExAttribute>();
     }
 }

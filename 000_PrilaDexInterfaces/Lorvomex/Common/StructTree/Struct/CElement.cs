@@ -10,6 +10,8 @@ namespace Lorvomex.Common.StructTree.Struct
     {
         public string Title { get; set; }
 
+        public string Shortcut { get; set; }
+
         /// <summary>
         /// Kind (structure) the element belongs to.
         /// </summary>

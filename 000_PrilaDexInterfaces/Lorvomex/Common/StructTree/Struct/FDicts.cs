@@ -19,5 +19,14 @@ namespace Lorvomex.Common.StructTree.Struct
             Dicts.TryGetValue(guid, out dict);
             return new CResult("FDicts.GetDictByGuid");
         }
+
+        /// <summary>
+        /// Gives the dictionary of the identifier's guid; null when it is unknown.
+        /// </summary>
+        public static IResult GetDict(IIdentifier dictId, out IDict dict)
+        {
+            Dicts.TryGetValue(dictId.GuidId, out dict);
+            return new CResult("FDicts.GetDict");
+        }
     }
 }

@@ -41,5 +41,33 @@ namespace Lorvomex.Common.StructTree.Struct
 
             return new CResult("FElements.GetElementByShortcut");
         }
+
+        /// <summary>
+        /// Gives a new, unsaved element of the dictionary dictId.
+        /// </summary>
+        public static IResult NewElement(IIdentifier dictId, out IElement element)
+        {
+            element = new CElement { ElementKind = new CIdentifier(dictId.IntId, dictId.GuidId) };
+            return new CResult("FElements.NewElement");
+        }
+
+        /// <summary>
+        /// Keeps the element among the elements of its dictionary (a new one is added).
+        /// </summary>
+        public static IResult SaveElement(IElement element)
+        {
+            var item = (CElement)element;
+            if (!Elements.TryGetValue(item.ElementKind.GuidId, out var list))
+            {
+                Elements[item.ElementKind.GuidId] = list = new List<CElement>();
+            }
+
+            if (!list.Contains(item))
+            {
+                list.Add(item);
+            }
+
+            return new CResult("FElements.SaveElement");
+        }
     }
 }

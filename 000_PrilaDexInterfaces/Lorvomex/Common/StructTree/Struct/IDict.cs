@@ -7,6 +7,8 @@ namespace Lorvomex.Common.StructTree.Struct
     /// </summary>
     public interface IDict
     {
+        string Name { get; }
+
         List<IExAttribute> ExtendedAttributes { get; }
     }
 }

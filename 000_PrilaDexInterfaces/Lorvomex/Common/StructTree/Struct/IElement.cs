@@ -8,5 +8,11 @@ namespace Lorvomex.Common.StructTree.Struct
     public interface IElement
     {
         CIdentifier Id { get; set; }
+
+        string Title { get; set; }
+
+        string Shortcut { get; set; }
+
+        bool Active { get; set; }
     }
 }

@@ -14,6 +14,11 @@ namespace PrilaDex.Payroll.Interfaces.Business
 
         public HrValueType Type { get; }
 
+        /// <summary>
+        /// Component of the family members reported to the insurance (a spouse is kept under 8409).
+        /// </summary>
+        public const int R0ZatrZasadUbysp = 8387;
+
         public HrDataId(int attrId, HrValueType type)
         {
             AttrId = attrId;

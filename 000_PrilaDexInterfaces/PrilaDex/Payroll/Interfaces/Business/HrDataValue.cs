@@ -24,6 +24,11 @@ namespace PrilaDex.Payroll.Interfaces.Business
 
         public int Denominator { get; private set; }
 
+        /// <summary>
+        /// The years/months/days period the text holds (a length of service).
+        /// </summary>
+        public LmdPeriod LMDPeriod => LmdPeriod.Parse(StringValue);
+
         public static HrDataValue From(double value, int nominator, int denominator)
             => new HrDataValue { DoubleValue = value, Nominator = nominator, Denominator = denominator };
 

@@ -28,7 +28,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.NewEmployeeWizard
     /// and written back in ReadWizardHrData.
     /// </summary>
     [POCOViewModel(ImplementIDataErrorInfo = true)]
-    public class EmploymentViewModel : BaseVmAsDictDataAndEventTempsStorage
+    public partial class EmploymentViewModel : BaseVmAsDictDataAndEventTempsStorage
     {
         private const int CopyrightsEventId = 2832;
         private const int BankAccountPaymentTypeId = 19034;

@@ -2,7 +2,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Properties {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "15.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    public class NewEmployeeResources {
+    public partial class NewEmployeeResources {
         
         private static global::System.Resources.ResourceManager resourceMan;
         
