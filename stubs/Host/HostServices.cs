@@ -116,6 +116,7 @@ namespace Stubs.Host
             container.RegisterInstance<IElementMgr>(elementMgr);
             container.RegisterInstance<IElementMgrUnsafe>(elementMgr);
             container.RegisterInstance<IZipCodeMgr>(new ZipCodeMgr());
+            container.RegisterInstance<ITaxOfficeMgr>(new TaxOfficeMgr());
             container.RegisterInstance<ICustomDisplayElementRepository>(new CustomDisplayElementRepository());
             container.RegisterInstance<IEmployeeWizardStateRepository>(new EmployeeWizardStateRepository());
             container.RegisterInstance<ICppHrMgr>(new CppHrMgr());

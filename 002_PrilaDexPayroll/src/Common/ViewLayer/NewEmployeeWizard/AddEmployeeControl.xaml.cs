@@ -252,17 +252,13 @@ namespace PrilaDex.Payroll.Common.ViewLayer.NewEmployeeWizard
 				ViewModelSource.Create(() => new InsuranceDataViewModel(
 					messageBoxService,
 					hireEvents,
-					wizardEvents,
-					wizardUIService)),
+					wizardEvents)),
 				ViewModelSource.Create(() => new EducationViewModel(
-					messageBoxService,
-					wizardUIService)),
+					messageBoxService)),
 				ViewModelSource.Create(() => new QualificationsViewModel(
-					messageBoxService,
-					wizardUIService)),
+					messageBoxService)),
 				ViewModelSource.Create(() => new EmploymentHistoryViewModel(
-					messageBoxService,
-					wizardUIService)),
+					messageBoxService)),
 				ViewModelSource.Create(() => new SummaryViewModel(
 					empTemplates,
 					hireEvents,
