@@ -10,6 +10,8 @@ namespace Lorvomex.Common.StructTree.Struct
     {
         public CIdentifier Id { get; set; }
 
+        public string Name { get; set; }
+
         public List<IExAttribute> ExtendedAttributes { get; } = new List<IExAttribute>();
     }
 }

@@ -29,5 +29,14 @@ namespace Lorvomex.Common.StructTree.Struct
             dictId = dict?.Id?.IntId ?? 0;
             return new CResult("FDicts.GetDictionaryIdFromGuid");
         }
+
+        /// <summary>
+        /// Gives the dictionary of the identifier's guid; null when it is unknown.
+        /// </summary>
+        public static IResult GetDict(IIdentifier dictId, out IDict dict)
+        {
+            Dicts.TryGetValue(dictId.GuidId, out dict);
+            return new CResult("FDicts.GetDict");
+        }
     }
 }

@@ -10,6 +10,8 @@ namespace Lorvomex.Common.StructTree.Struct
     {
         CIdentifier Id { get; }
 
+        string Name { get; }
+
         List<IExAttribute> ExtendedAttributes { get; }
     }
 }
