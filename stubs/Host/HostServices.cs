@@ -23,6 +23,8 @@ using PrilaDex.Payroll.Common.Interfaces.CustomDisplayElement;
 using PrilaDex.Payroll.Common.Interfaces.NewEmployeeWizard;
 using PrilaDex.Payroll.Common.Interfaces.PPK;
 using PrilaDex.Payroll.Common.Interfaces.ImportExcel;
+using PrilaDex.Payroll.Common.Interfaces.Raporty;
+using PrilaDex.Payroll.Common.Interfaces.Raporty.MapRap;
 using PrilaDex.Payroll.Interfaces.Business;
 using PrilaDex.Payroll.Interfaces.Common;
 using PrilaDex.Payroll.Interfaces.Cpp;
@@ -116,6 +118,7 @@ namespace Stubs.Host
             container.RegisterInstance<IElementMgr>(elementMgr);
             container.RegisterInstance<IElementMgrUnsafe>(elementMgr);
             container.RegisterInstance<IZipCodeMgr>(new ZipCodeMgr());
+            container.RegisterInstance<ITaxOfficeMgr>(new TaxOfficeMgr());
             container.RegisterInstance<ICustomDisplayElementRepository>(new CustomDisplayElementRepository());
             container.RegisterInstance<IEmployeeWizardStateRepository>(new EmployeeWizardStateRepository());
             container.RegisterInstance<ICppHrMgr>(new CppHrMgr());
@@ -125,6 +128,8 @@ namespace Stubs.Host
             container.RegisterInstance<IPermissionMgr>(new PermissionMgr());
             container.RegisterInstance<ILogOperacjiMgr>(new LogOperacjiMgr());
             container.RegisterInstance<IImportExcelRepository>(new ImportExcelRepository());
+            container.RegisterInstance<IRaportyRepository>(new RaportyRepository());
+            container.RegisterInstance<IMapRapRepository>(new MapRapRepository());
         }
 
         /// <summary>
