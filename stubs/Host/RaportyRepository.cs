@@ -1,5 +1,5 @@
 // Stands in for the store of the reports and of the users' report settings (IRaportyRepository):
-// it keeps in memory the reports set and the settings saved.
+// it keeps in memory the reports and settings set.
 using System.Collections.Generic;
 using System.Linq;
 using PrilaDex.Payroll.Common.Interfaces.Raporty;
@@ -23,12 +23,6 @@ namespace Stubs.Host
         public List<IRaportyUserSettingsEntity> GetUserSettings(int raportId, int userId)
         {
             return Settings.Where(x => x.RaportId == raportId && x.UserId == userId).ToList();
-        }
-
-        public void SaveUserSettings(int raportId, int userId, List<IRaportyUserSettingsEntity> settings)
-        {
-            Settings.RemoveAll(x => x.RaportId == raportId && x.UserId == userId);
-            Settings.AddRange(settings);
         }
     }
 }

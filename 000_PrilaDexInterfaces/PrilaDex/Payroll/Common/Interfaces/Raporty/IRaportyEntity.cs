@@ -2,10 +2,6 @@ namespace PrilaDex.Payroll.Common.Interfaces.Raporty
 {
     public interface IRaportyEntity
     {
-        byte[] RepxFile { get; set; }
-
         string Name { get; set; }
-
-        string Shortcut { get; set; }
     }
 }

@@ -13,10 +13,5 @@ namespace PrilaDex.Payroll.Common.Interfaces.Raporty
         IRaportyEntity GetRaport(long id);
 
         List<IRaportyUserSettingsEntity> GetUserSettings(int raportId, int userId);
-
-        /// <summary>
-        /// Replaces the user's settings of the report with those given.
-        /// </summary>
-        void SaveUserSettings(int raportId, int userId, List<IRaportyUserSettingsEntity> settings);
     }
 }

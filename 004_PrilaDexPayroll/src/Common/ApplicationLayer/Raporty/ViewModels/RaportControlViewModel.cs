@@ -15,18 +15,13 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Raporty.ViewModels
 {
     /// <summary>
     /// The report-parameters dialog ("Dane do raportu"): it offers the values the user last gave
-    /// the report and runs the report through the report viewer.
+    /// the report.
     /// </summary>
     public class RaportControlViewModel
     {
-        private readonly IReportViewer reportViewer;
         private readonly long idRaportu;
-        private readonly string katalog_repx;
-        private readonly IParmetrsReport parmetrs;
-        private readonly EnumRepxActions enumRepxActions;
         private readonly IRaportyRepository raportyRepository;
         private readonly IUnityContainer container;
-        private readonly IRaportyEntity raport;
 
         /// <summary>
         /// The parameters the dialog edits.
@@ -36,16 +31,12 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Raporty.ViewModels
         public RaportControlViewModel(IReportViewer reportViewer, long idRaportu, string katalog_repx, DateTime date, IParmetrsReport parmetrs, EnumRepxActions enumRepxActions,
             IEmployeeMgr employeeMgr, IRaportyRepository raportyRepository, IUnityContainer container, IMapRapRepository mapRapRepository, IHRMgr hrMgr, ReportParams eventParams)
         {
-            this.reportViewer = reportViewer;
             this.idRaportu = idRaportu;
-            this.katalog_repx = katalog_repx;
-            this.parmetrs = parmetrs;
-            this.enumRepxActions = enumRepxActions;
             this.raportyRepository = raportyRepository;
             this.container = container;
 
             // The caption is the stored report's name, else the name the caller gave.
-            raport = raportyRepository.GetRaport(idRaportu);
+            var raport = raportyRepository.GetRaport(idRaportu);
             RaportName = raport?.Name ?? parmetrs?.m_strRaportName;
             var templateMgr = container.IsRegistered<ITemplateMgr>() ? container.Resolve<ITemplateMgr>() : null;
             baseViewModel = new RaportViewModelBase(new KipDictionaryDbStorage(templateMgr, null));
@@ -64,28 +55,6 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Raporty.ViewModels
             {
                 baseViewModel.Values[setting.SettingName] = setting.Value;
             }
-        }
-
-        /// <summary>
-        /// Keeps the values as the user's last ones and hands the report to the viewer: the values
-        /// as its data, the layout stored with the report written into the layout folder, the
-        /// action as the viewer's mode.
-        /// </summary>
-        public void Run()
-        {
-            int userId = UserId;
-            raportyRepository.SaveUserSettings((int)idRaportu, userId, baseViewModel.Values
-                .Select(x => (IRaportyUserSettingsEntity)new RaportyUserSettingsEntity { RaportId = (int)idRaportu, UserId = userId, SettingName = x.Key, Value = x.Value, LastUsed = true })
-                .ToList());
-            if (raport?.RepxFile != null)
-            {
-                parmetrs.ReportPath = Path.Combine(katalog_repx, raport.Shortcut + ".repx");
-                File.WriteAllBytes(parmetrs.ReportPath, raport.RepxFile);
-            }
-
-            parmetrs.daneraportu = new Dictionary<string, string>(baseViewModel.Values);
-            parmetrs.Mode = (int)enumRepxActions;
-            reportViewer.ShowForms(parmetrs);
         }
     }
 }
