@@ -1,9 +1,6 @@
-using System.Collections.ObjectModel;
-using System.Linq;
 using System.Windows.Interop;
 using PrilaDex.App.Interfaces;
 using PrilaDex.Common.Interfaces;
-using PrilaDex.Payroll.Common.BusinessLayer.Flexee;
 using PrilaDex.Payroll.Interfaces;
 using PrilaDex.Payroll.Interfaces.Business;
 using PrilaDex.Payroll.Interfaces.Cpp;
@@ -12,7 +9,7 @@ using PrilaDex.Users.Interfaces.Services;
 namespace PrilaDex.Payroll.Common.ApplicationLayer.Flexee.ViewModels
 {
     /// <summary>
-    /// The export of the employees to Flexee: one row per employee of the program.
+    /// The export of the employees to Flexee.
     /// </summary>
     public class FlexeeExportViewModel
     {
@@ -20,10 +17,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Flexee.ViewModels
             ISummary summary, IPeriodMgr periodMgr, IPeriodItem periodItem, IApplicationInfo applicationInfo, IStoredProcedureManager storedProcedureManager,
             KipDictionaryDbStorage dictionaryStorage, IWin32Window win32Window)
         {
-            Elements = new ObservableCollection<FlexeeExportObject>(cppEmployeeMgr.GetAllEmployess().Select(x => new FlexeeExportObject(x)));
         }
-
-        public virtual ObservableCollection<FlexeeExportObject> Elements { get; set; }
 
         /// <summary>
         /// Nothing runs in the background, so the window may always close.
