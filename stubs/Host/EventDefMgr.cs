@@ -19,6 +19,16 @@ namespace Stubs.Host
         /// </summary>
         public Dictionary<int, List<EventDefAbsenceSetting>> AbsenceSettings { get; } = new Dictionary<int, List<EventDefAbsenceSetting>>();
 
+        /// <summary>
+        /// HR element ids shown with an absence, by definition id, as the test or run sets them.
+        /// </summary>
+        public Dictionary<long, List<int>> AbsenceHrElements { get; } = new Dictionary<long, List<int>>();
+
+        public List<int> GetAbsenceHrElements(long eventDefId)
+        {
+            return AbsenceHrElements.TryGetValue(eventDefId, out var ids) ? ids : new List<int>();
+        }
+
         public List<EventDefAbsenceSetting> GetAbsenceSettingForCategory(int categoryId)
         {
             return AbsenceSettings.TryGetValue(categoryId, out var settings) ? settings : new List<EventDefAbsenceSetting>();

@@ -16,5 +16,10 @@ namespace PrilaDex.Payroll.Interfaces.Business
         /// The absence definitions of a category of the absence category dictionary.
         /// </summary>
         System.Collections.Generic.List<EventDefAbsenceSetting> GetAbsenceSettingForCategory(int categoryId);
+
+        /// <summary>
+        /// Ids of the HR elements shown with an absence of the definition.
+        /// </summary>
+        System.Collections.Generic.List<int> GetAbsenceHrElements(long eventDefId);
     }
 }
