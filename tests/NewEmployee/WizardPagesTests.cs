@@ -73,7 +73,7 @@ namespace PrilaDex.Tests.NewEmployee
         [Fact]
         public void EmploymentPageSavesNormsAndTheAmountOfItsPaymentType()
         {
-            var page = Load(ViewModelSource.Create(() => new EmploymentViewModel(new EmployeeTemplates(new TemplateMgr(), TaxDataViewModel.UsedTemp), null, messages, null, null, null)),
+            var page = Load(ViewModelSource.Create(() => new EmploymentViewModel(new EmployeeTemplates(new TemplateMgr(), new int[0]), null, messages, null, null, null)),
                 NewEmployeeResources.EmploymentStepTitle, null,
                 new DictionaryElement(DictionaryName.CzestotliwosciWynagrodzenia, "stała kwota", 30, 1), new DictionaryElement(DictionaryName.CzestotliwosciWynagrodzenia, "stawka godzinowa", 30, 2));
             page.SelectedPaymentType = page.PaymentTypes.Last();
