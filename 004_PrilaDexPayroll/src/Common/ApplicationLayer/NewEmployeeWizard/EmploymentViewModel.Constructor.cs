@@ -30,7 +30,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.NewEmployeeWizard
 
             this.selectedContractTypeValidators = new[]
             {
-                new VmPropertyValidator<DictionaryElement>(x => x == null, "Wybierz rodzaj umowy.")
+                new VmPropertyValidator<DictionaryElement>(x => x == null, P.Summary_NoContractType)
             };
 
             this.paymentValueValidators = new[]
