@@ -44,7 +44,10 @@ namespace Host
                 Console.WriteLine("  ISageMessageBoxService not registered: its answers are WPF types ({0})", ex.GetBaseException().Message);
             }
 
-            var initializer = new CustomModuleInitializer(new UnityServiceLocator(container), new ConsoleLogger());
+            var locator = new UnityServiceLocator(container);
+            // The modules' code reads the container through ServiceLocator.Current.
+            ServiceLocator.SetLocatorProvider(() => locator);
+            var initializer = new CustomModuleInitializer(locator, new ConsoleLogger());
             foreach (var typeName in ModuleTypes)
             {
                 var moduleType = Type.GetType(typeName, false);
