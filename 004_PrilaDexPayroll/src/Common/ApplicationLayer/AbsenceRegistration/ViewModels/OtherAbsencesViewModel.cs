@@ -30,7 +30,21 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.ViewModel
         public const string NieobecnosciGodziny = "Łączny czas rejestrowanej nieobecności w godzinach:";
         public const string PrzestojDni = "Łączna liczba dni przestoju w pracy:";
 
-        private readonly Dictionary<Tuple<string, string>, string> absenceNameMapping;
+        /// <summary>
+        /// Type and subtype to the event name; the collective registration maps them the same way.
+        /// </summary>
+        internal static readonly Dictionary<Tuple<string, string>, string> absenceNameMapping = new Dictionary<Tuple<string, string>, string>
+        {
+            [Tuple.Create(NieobecnoscUsprawiedliwionaPlatna, Calodzienna)] = AbsenceNames.NieobecnoscCalodziennaUsprawiedliwionaPlatna,
+            [Tuple.Create(NieobecnoscUsprawiedliwionaPlatna, Godzinowa)] = AbsenceNames.NieobecnoscUsprawiedliwionaGodzinowaPlatna,
+            [Tuple.Create(NieobecnoscUsprawiedliwionaNiePlatna, Calodzienna)] = AbsenceNames.NieobecnoscCalodziennaUsprawiedliwionaNieplatna,
+            [Tuple.Create(NieobecnoscUsprawiedliwionaNiePlatna, Godzinowa)] = AbsenceNames.NieobecnoscUsprawiedliwionaGodzinowaNieplatna,
+            [Tuple.Create(NieobecnoscNieusprawiedliwiona, Calodzienna)] = AbsenceNames.NieobecnoscCalodziennaNieusprawiedliwiona,
+            [Tuple.Create(NieobecnoscNieusprawiedliwiona, Godzinowa)] = AbsenceNames.NieobecnoscNieusprawiedliwionaGodzinowa,
+            [Tuple.Create(AbsenceNames.Spoznienie, Godzinowa)] = AbsenceNames.Spoznienie,
+            [Tuple.Create(AbsenceNames.PrzestujWPrac, DlaWynagrodzenStalych)] = AbsenceNames.PrzestujWPrac,
+            [Tuple.Create(AbsenceNames.PrzestujWPrac, DlaAkordowychIProwizyjnych)] = AbsenceNames.PrzestujWPracDlaAkordowychIprowizji
+        };
         private readonly ObservableCollection<DictionaryElement> workDownTimeSubTypes;
         private readonly ObservableCollection<DictionaryElement> dayOrHourSubTypes;
         private readonly Dictionary<String, Tuple<String, String>> summaryMapping;
@@ -103,18 +117,6 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.ViewModel
             {
                 new DictionaryElement(DictionaryName.BrakSłownika, DlaWynagrodzenStalych, 0, 3),
                 new DictionaryElement(DictionaryName.BrakSłownika, DlaAkordowychIProwizyjnych, 0, 4)
-            };
-            absenceNameMapping = new Dictionary<Tuple<string, string>, string>
-            {
-                [Tuple.Create(NieobecnoscUsprawiedliwionaPlatna, Calodzienna)] = AbsenceNames.NieobecnoscCalodziennaUsprawiedliwionaPlatna,
-                [Tuple.Create(NieobecnoscUsprawiedliwionaPlatna, Godzinowa)] = AbsenceNames.NieobecnoscUsprawiedliwionaGodzinowaPlatna,
-                [Tuple.Create(NieobecnoscUsprawiedliwionaNiePlatna, Calodzienna)] = AbsenceNames.NieobecnoscCalodziennaUsprawiedliwionaNieplatna,
-                [Tuple.Create(NieobecnoscUsprawiedliwionaNiePlatna, Godzinowa)] = AbsenceNames.NieobecnoscUsprawiedliwionaGodzinowaNieplatna,
-                [Tuple.Create(NieobecnoscNieusprawiedliwiona, Calodzienna)] = AbsenceNames.NieobecnoscCalodziennaNieusprawiedliwiona,
-                [Tuple.Create(NieobecnoscNieusprawiedliwiona, Godzinowa)] = AbsenceNames.NieobecnoscNieusprawiedliwionaGodzinowa,
-                [Tuple.Create(AbsenceNames.Spoznienie, Godzinowa)] = AbsenceNames.Spoznienie,
-                [Tuple.Create(AbsenceNames.PrzestujWPrac, DlaWynagrodzenStalych)] = AbsenceNames.PrzestujWPrac,
-                [Tuple.Create(AbsenceNames.PrzestujWPrac, DlaAkordowychIProwizyjnych)] = AbsenceNames.PrzestujWPracDlaAkordowychIprowizji
             };
             summaryMapping = new Dictionary<string, Tuple<string, string>>
             {

@@ -16,19 +16,6 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.ViewMode
     /// </summary>
     public class CollectiveOthersViewModel : ICollectiveSubVM
     {
-        private static readonly Dictionary<Tuple<string, string>, string> AbsenceNameMapping = new Dictionary<Tuple<string, string>, string>
-        {
-            [Tuple.Create(NieobecnoscUsprawiedliwionaPlatna, Calodzienna)] = AbsenceNames.NieobecnoscCalodziennaUsprawiedliwionaPlatna,
-            [Tuple.Create(NieobecnoscUsprawiedliwionaPlatna, Godzinowa)] = AbsenceNames.NieobecnoscUsprawiedliwionaGodzinowaPlatna,
-            [Tuple.Create(NieobecnoscUsprawiedliwionaNiePlatna, Calodzienna)] = AbsenceNames.NieobecnoscCalodziennaUsprawiedliwionaNieplatna,
-            [Tuple.Create(NieobecnoscUsprawiedliwionaNiePlatna, Godzinowa)] = AbsenceNames.NieobecnoscUsprawiedliwionaGodzinowaNieplatna,
-            [Tuple.Create(NieobecnoscNieusprawiedliwiona, Calodzienna)] = AbsenceNames.NieobecnoscCalodziennaNieusprawiedliwiona,
-            [Tuple.Create(NieobecnoscNieusprawiedliwiona, Godzinowa)] = AbsenceNames.NieobecnoscNieusprawiedliwionaGodzinowa,
-            [Tuple.Create(AbsenceNames.Spoznienie, Godzinowa)] = AbsenceNames.Spoznienie,
-            [Tuple.Create(AbsenceNames.PrzestujWPrac, DlaWynagrodzenStalych)] = AbsenceNames.PrzestujWPrac,
-            [Tuple.Create(AbsenceNames.PrzestujWPrac, DlaAkordowychIProwizyjnych)] = AbsenceNames.PrzestujWPracDlaAkordowychIprowizji
-        };
-
         public virtual ObservableCollection<DictionaryElement> AbsenceTypes { get; }
 
         public virtual DictionaryElement SelectedAbsenceType { get; set; }
@@ -50,7 +37,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.ViewMode
         /// Null while the type and subtype do not form an absence.
         /// </summary>
         public string AbsenceName =>
-            AbsenceNameMapping.TryGetValue(Tuple.Create(SelectedAbsenceType?.Value, SelectedSubType), out var name) ? name : null;
+            absenceNameMapping.TryGetValue(Tuple.Create(SelectedAbsenceType?.Value, SelectedSubType), out var name) ? name : null;
 
         public CollectiveOthersViewModel(ObservableCollection<DictionaryElement> absenceTypes)
         {
@@ -64,7 +51,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.ViewMode
         /// </summary>
         protected void OnSelectedAbsenceTypeChanged()
         {
-            SubTypes = AbsenceNameMapping.Keys.Where(x => x.Item1 == SelectedAbsenceType?.Value).Select(x => x.Item2).ToObservableCollection();
+            SubTypes = absenceNameMapping.Keys.Where(x => x.Item1 == SelectedAbsenceType?.Value).Select(x => x.Item2).ToObservableCollection();
             SelectedSubType = SubTypes.FirstOrDefault();
         }
 
