@@ -23,11 +23,7 @@ namespace PrilaDex.Payroll.BusinessLayer
             this.hrMgr = hrMgr;
             this.showError = showError;
             HrComponentId = compId;
-            hrMgr.FreeValues();
-            hrMgr.FreeHRComponentsSet();
-            hrMgr.SetEmpId(empId);
-            hrMgr.AddHRComponent(compId);
-            hrMgr.LoadValues(range.Begin, range.End);
+            LoadValues(hrMgr, empId, new[] { compId }, range);
             hrMgr.GetComponent(out component, compId);
         }
 
@@ -57,6 +53,23 @@ namespace PrilaDex.Payroll.BusinessLayer
 
             showError?.Invoke("Nie udało się zapisać danych kadrowych.");
             return false;
+        }
+
+        /// <summary>
+        /// Loads into the HR manager the values of the employee's components over the range, in
+        /// place of what it held.
+        /// </summary>
+        internal static void LoadValues(IHRMgr hrMgr, int empId, IEnumerable<int> compIds, DateRange range)
+        {
+            hrMgr.FreeValues();
+            hrMgr.FreeHRComponentsSet();
+            hrMgr.SetEmpId(empId);
+            foreach (int compId in compIds)
+            {
+                hrMgr.AddHRComponent(compId);
+            }
+
+            hrMgr.LoadValues(range.Begin, range.End);
         }
 
         /// <summary>

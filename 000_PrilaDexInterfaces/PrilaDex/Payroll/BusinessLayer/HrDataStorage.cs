@@ -27,15 +27,7 @@ namespace PrilaDex.Payroll.BusinessLayer
         public HrDataOperationToken StartBulkOperations(int[] compIds, DateRange range)
         {
             var hrMgr = hrMgrFactory();
-            hrMgr.FreeValues();
-            hrMgr.FreeHRComponentsSet();
-            hrMgr.SetEmpId(empId);
-            foreach (int compId in compIds)
-            {
-                hrMgr.AddHRComponent(compId);
-            }
-
-            hrMgr.LoadValues(range.Begin, range.End);
+            HrComponentStorage.LoadValues(hrMgr, empId, compIds, range);
             bulkMgr = hrMgr;
             return new HrDataOperationToken(commit => FinishBulkOperations(commit));
         }
@@ -221,24 +213,17 @@ namespace PrilaDex.Payroll.BusinessLayer
         /// </summary>
         private IHRComponent Load(IHRMgr hrMgr, int compId, DateRange range)
         {
+            IHRComponent component;
             if (bulkMgr != null && range == null)
             {
-                bulkMgr.GetComponent(out IHRComponent loaded, compId);
-                if (loaded == null)
-                {
-                    showError($"Nie udało się wczytać elementu {compId}.");
-                }
-
-                return loaded;
+                bulkMgr.GetComponent(out component, compId);
+            }
+            else
+            {
+                HrComponentStorage.LoadValues(hrMgr, empId, new[] { compId }, range ?? DateRange.FromMinToMax);
+                hrMgr.GetComponent(out component, compId);
             }
 
-            range = range ?? DateRange.FromMinToMax;
-            hrMgr.FreeValues();
-            hrMgr.FreeHRComponentsSet();
-            hrMgr.SetEmpId(empId);
-            hrMgr.AddHRComponent(compId);
-            hrMgr.LoadValues(range.Begin, range.End);
-            hrMgr.GetComponent(out IHRComponent component, compId);
             if (component == null)
             {
                 showError($"Nie udało się wczytać elementu {compId}.");
