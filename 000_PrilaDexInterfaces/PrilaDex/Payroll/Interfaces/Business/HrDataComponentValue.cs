@@ -96,11 +96,7 @@ namespace PrilaDex.Payroll.Interfaces.Business
         /// Returns a copy with the attribute set to the value; this value is left unchanged.
         /// </summary>
         public HrDataComponentValue AddOrUpdateAttribute(int attrDefId, HrValueType valueType, HrDataValue value)
-        {
-            var list = attributes.Where(x => x.DataId.AttrId != attrDefId).ToList();
-            list.Add(new HrDataAttribute(new HrDataId(attrDefId, valueType), value));
-            return Copy(list);
-        }
+            => AddOrUpdateAttribute(new HrDataId(attrDefId, valueType), value);
 
         public HrDataValue GetAttrOrNull(int attrId) => attributes.FirstOrDefault(x => x.DataId.AttrId == attrId)?.Value;
     }
