@@ -25,13 +25,5 @@ namespace DevExpress.Xpf.Bars
         }
 
         public event ItemClickEventHandler ItemClick;
-
-        /// <summary>Runs the item: raises ItemClick, then executes Command.</summary>
-        public void PerformClick()
-        {
-            ItemClick?.Invoke(this, new ItemClickEventArgs(this));
-            if (Command?.CanExecute(null) == true)
-                Command.Execute(null);
-        }
     }
 }

@@ -34,8 +34,5 @@ namespace DevExpress.Xpf.Editors
         }
 
         public event ProcessNewValueEventHandler ProcessNewValue;
-
-        /// <summary>Hands text that matches no item to the ProcessNewValue handlers.</summary>
-        protected void OnProcessNewValue(string displayText) => ProcessNewValue?.Invoke(this, new ProcessNewValueEventArgs(displayText));
     }
 }

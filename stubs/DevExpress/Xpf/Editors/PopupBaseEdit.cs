@@ -14,8 +14,6 @@ namespace DevExpress.Xpf.Editors
             set => SetValue(PopupWidthProperty, value);
         }
 
-        public bool IsPopupOpen { get; private set; }
-
         public event OpenPopupEventHandler PopupOpening;
 
         public event RoutedEventHandler PopupOpened;
@@ -27,7 +25,6 @@ namespace DevExpress.Xpf.Editors
             PopupOpening?.Invoke(this, args);
             if (args.Cancel)
                 return;
-            IsPopupOpen = true;
             PopupOpened?.Invoke(this, new RoutedEventArgs());
         }
     }

@@ -38,8 +38,6 @@ namespace DevExpress.Xpf.Editors
         /// <summary>Caret position in the display text.</summary>
         public int SelectionStart { get; set; }
 
-        public int SelectionLength { get; set; }
-
         protected override void OnEditValueChanged(object oldValue, object newValue)
         {
             SetCurrentValue(TextProperty, DisplayText);

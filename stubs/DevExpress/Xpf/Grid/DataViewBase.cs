@@ -13,20 +13,10 @@ namespace DevExpress.Xpf.Grid
             nameof(FocusedRowHandle), typeof(int), typeof(DataViewBase),
             new PropertyMetadata(DataControlBase.InvalidRowHandle));
 
-        public static readonly DependencyProperty FocusedColumnProperty = DependencyProperty.Register(
-            nameof(FocusedColumn), typeof(ColumnBase), typeof(DataViewBase),
-            new PropertyMetadata(null, (d, e) => ((DataViewBase)d).OnFocusedColumnChanged((ColumnBase)e.OldValue, (ColumnBase)e.NewValue)));
-
         public int FocusedRowHandle
         {
             get => (int)GetValue(FocusedRowHandleProperty);
             set => SetValue(FocusedRowHandleProperty, value);
-        }
-
-        public ColumnBase FocusedColumn
-        {
-            get => (ColumnBase)GetValue(FocusedColumnProperty);
-            set => SetValue(FocusedColumnProperty, value);
         }
 
         /// <summary>The grid this view belongs to.</summary>
@@ -39,21 +29,6 @@ namespace DevExpress.Xpf.Grid
         public event CellValueChangedEventHandler CellValueChanged;
 
         public event GridMenuEventHandler ShowGridMenu;
-
-        /// <summary>Raises <see cref="ShowGridMenu"/> for a menu about to open; returns its items.</summary>
-        protected GridMenuEventArgs OnShowGridMenu(GridMenuType menuType)
-        {
-            var args = new GridMenuEventArgs(menuType);
-            ShowGridMenu?.Invoke(this, args);
-            return args;
-        }
-
-        private void OnFocusedColumnChanged(ColumnBase oldColumn, ColumnBase newColumn)
-        {
-            if (DataControl != null)
-                DataControl.CurrentColumn = newColumn;
-            FocusedColumnChanged?.Invoke(this, new FocusedColumnChangedEventArgs(oldColumn, newColumn));
-        }
 
         /// <summary>The editor open in the focused cell, if any.</summary>
         public BaseEdit ActiveEditor { get; set; }
@@ -75,10 +50,10 @@ namespace DevExpress.Xpf.Grid
         {
         }
 
-        /// <summary>True after <see cref="ShowEditor"/> opened the focused cell's editor.</summary>
-        public bool IsEditing { get; private set; }
-
-        public void ShowEditor() => IsEditing = true;
+        /// <summary>Opens the focused cell's editor; nothing is shown here.</summary>
+        public void ShowEditor()
+        {
+        }
 
         public void ExportToXlsx(string filePath) => ExportToXlsx(filePath, null);
 
@@ -89,12 +64,5 @@ namespace DevExpress.Xpf.Grid
             GridExport.ToXlsx(stream, options?.SheetName, DataControl.ExportColumns, DataControl.Rows);
 
         public void ExportToXls(string filePath) => GridExport.ToXls(filePath, DataControl.ExportColumns, DataControl.Rows);
-
-        /// <summary>Raises <see cref="RowDoubleClick"/> for a row.</summary>
-        protected void OnRowDoubleClick(int rowHandle) => RowDoubleClick?.Invoke(this, new RowDoubleClickEventArgs(rowHandle));
-
-        /// <summary>Raises <see cref="CellValueChanged"/> after a cell of a row took a new value.</summary>
-        protected void OnCellValueChanged(int rowHandle, ColumnBase column, object value, object oldValue) =>
-            CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(rowHandle, column, value, oldValue));
     }
 }

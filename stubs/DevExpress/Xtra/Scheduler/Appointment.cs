@@ -7,8 +7,6 @@ namespace DevExpress.XtraScheduler
 {
     public class Appointment : IInternalAppointment
     {
-        private int _updateLock;
-
         public Appointment(AppointmentType type)
         {
             Type = type;
@@ -66,9 +64,14 @@ namespace DevExpress.XtraScheduler
 
         public Reminder CreateNewReminder() => new Reminder(this);
 
-        public void BeginUpdate() => _updateLock++;
+        /// <summary>Changes are applied at once here, so there is nothing to hold back.</summary>
+        public void BeginUpdate()
+        {
+        }
 
-        public void EndUpdate() => _updateLock--;
+        public void EndUpdate()
+        {
+        }
 
         public void Dispose() => IsDisposed = true;
 

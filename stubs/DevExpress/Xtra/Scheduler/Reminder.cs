@@ -17,12 +17,9 @@ namespace DevExpress.XtraScheduler
         /// <summary>When the alert is due.</summary>
         public DateTime AlertTime { get; set; }
 
-        public bool IsDismissed { get; private set; }
-
         /// <summary>Stops the alert; it is removed from its appointment.</summary>
         public void Dismiss()
         {
-            IsDismissed = true;
             Appointment?.Reminders.Remove(this);
         }
 
