@@ -6,22 +6,12 @@ using System.Linq;
 namespace Microsoft.Practices.Prism.Modularity
 {
     /// <summary>
-    /// Holds the modules to load and hands them out sorted so that every module comes after the
-    /// modules it depends on.
+    /// Sorts modules so that every module comes after the modules it depends on.
     /// </summary>
     public class ModuleCatalog
     {
-        private readonly List<ModuleInfo> items = new List<ModuleInfo>();
-
-        public IEnumerable<ModuleInfo> Modules => Sort(items);
-
-        public void AddModule(ModuleInfo moduleInfo)
-        {
-            items.Add(moduleInfo);
-        }
-
         /// <summary>
-        /// Dependency order; otherwise the order the modules were added in. A dependency on a
+        /// Dependency order; otherwise the order the modules come in. A dependency on a
         /// module the list does not hold (one of the shell's own) counts as met. Throws on a cycle.
         /// </summary>
         protected virtual IEnumerable<ModuleInfo> Sort(IEnumerable<ModuleInfo> modules)
