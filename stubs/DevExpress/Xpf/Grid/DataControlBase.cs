@@ -74,7 +74,7 @@ namespace DevExpress.Xpf.Grid
 
         protected virtual void OnItemsSourceChanged(object oldValue, object newValue)
         {
-            DataController = newValue is IListServer server ? new ServerModeDataController(server) : new DataControllerBase(newValue);
+            DataController = CreateDataController(newValue);
             _selected.Clear();
             ItemsSourceChanged?.Invoke(this, new ItemsSourceChangedEventArgs(oldValue, newValue));
         }
@@ -96,8 +96,11 @@ namespace DevExpress.Xpf.Grid
         public int GetRowHandleByVisibleIndex(int visibleIndex) => GetRowHandleByListIndex(visibleIndex);
 
         /// <summary>Reads a field (a property of the row, by name) of a row.</summary>
-        public object GetCellValue(int rowHandle, string fieldName) =>
-            GetRow(rowHandle)?.GetType().GetProperty(fieldName)?.GetValue(GetRow(rowHandle));
+        public object GetCellValue(int rowHandle, string fieldName)
+        {
+            var row = GetRow(rowHandle);
+            return row?.GetType().GetProperty(fieldName)?.GetValue(row);
+        }
 
         /// <summary>Writes a field (a property of the row, by name) of a row.</summary>
         public void SetCellValue(int rowHandle, string fieldName, object value)
@@ -169,7 +172,10 @@ namespace DevExpress.Xpf.Grid
             SelectionChanged?.Invoke(this, new GridSelectionChangedEventArgs(this));
         }
 
-        public void RefreshData() => DataController = ItemsSource is IListServer server ? new ServerModeDataController(server) : new DataControllerBase(ItemsSource);
+        public void RefreshData() => DataController = CreateDataController(ItemsSource);
+
+        private static DataControllerBase CreateDataController(object source) =>
+            source is IListServer server ? new ServerModeDataController(server) : new DataControllerBase(source);
 
         /// <summary>Copies the selected rows to the clipboard, one line each, cells split by tabs.</summary>
         public void CopySelectedItemsToClipboard()
