@@ -5,18 +5,12 @@ namespace DevExpress.Xpf.Core
 {
     public delegate void DragRecordOverEventHandler(object sender, DragRecordOverEventArgs e);
 
-    public class DragRecordOverEventArgs : RoutedEventArgs
+    public class DragRecordOverEventArgs : DragRecordEventArgsBase
     {
         public DragRecordOverEventArgs(IDataObject data, object targetRecord)
+            : base(data, targetRecord)
         {
-            Data = data;
-            TargetRecord = targetRecord;
         }
-
-        /// <summary>The dragged data; holds a <see cref="RecordDragDropData"/>.</summary>
-        public IDataObject Data { get; }
-
-        public object TargetRecord { get; }
 
         public DragDropEffects Effects { get; set; } = DragDropEffects.Move;
     }

@@ -5,19 +5,11 @@ namespace DevExpress.Xpf.Core
 {
     public delegate void DropRecordEventHandler(object sender, DropRecordEventArgs e);
 
-    public class DropRecordEventArgs : RoutedEventArgs
+    public class DropRecordEventArgs : DragRecordEventArgsBase
     {
         public DropRecordEventArgs(IDataObject data, object targetRecord)
+            : base(data, targetRecord)
         {
-            Data = data;
-            TargetRecord = targetRecord;
         }
-
-        /// <summary>The dragged data; holds a <see cref="RecordDragDropData"/>.</summary>
-        public IDataObject Data { get; }
-
-        public object TargetRecord { get; }
-
-        public DragDropEffects Effects { get; set; } = DragDropEffects.Move;
     }
 }
