@@ -15,8 +15,6 @@ namespace Stubs.Host
         /// </summary>
         public List<IInsuredPerson> Employees { get; } = new List<IInsuredPerson>();
 
-        public bool Disposed { get; private set; }
-
         public List<IImportFromPayerStatus> SaveInsuredPersonsToEmployees(List<IInsuredPerson> insuredPersons)
         {
             var statuses = new List<IImportFromPayerStatus>();
@@ -35,7 +33,6 @@ namespace Stubs.Host
 
         public void Dispose()
         {
-            Disposed = true;
         }
 
         private class Status : IImportFromPayerStatus

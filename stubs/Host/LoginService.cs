@@ -1,5 +1,5 @@
 // Stands in for the shell's login service (ILoginService): the signed-in user is the one the test
-// or run sets; LogOn and LogOff raise the events the shell raises.
+// or run sets; LogOn raises the event the shell raises.
 using System;
 using System.ComponentModel;
 using PrilaDex.Users.Interfaces;
@@ -21,12 +21,6 @@ namespace Stubs.Host
         {
             CurrentUser = user;
             UserLoggedOn?.Invoke(this, EventArgs.Empty);
-        }
-
-        public void LogOff()
-        {
-            CurrentUser = null;
-            UserLoggedOff?.Invoke(this, EventArgs.Empty);
         }
     }
 }

@@ -1,20 +1,16 @@
-// Stands in for the native program's main window (IMainFrame): it counts the wait cursors shown.
+// Stands in for the native program's main window (IMainFrame): it shows no wait cursor.
 using PrilaDex.Payroll.Interfaces.Cpp;
 
 namespace Stubs.Host
 {
     public class MainFrame : IMainFrame
     {
-        public int WaitCursors { get; private set; }
-
         public void StartWaitCursors()
         {
-            WaitCursors++;
         }
 
         public void StopWaitCursors()
         {
-            WaitCursors--;
         }
     }
 }

@@ -18,8 +18,6 @@ namespace Stubs.Host
 
         public Dictionary<ReminderType, ReminderTypeSettings> Settings { get; } = new Dictionary<ReminderType, ReminderTypeSettings>();
 
-        public bool IsDisposed { get; private set; }
-
         public ObservableCollection<Reminder> GetAllRemindersList()
         {
             return HandOut(Rows);
@@ -87,7 +85,6 @@ namespace Stubs.Host
         public void Dispose()
         {
             handedOut.Clear();
-            IsDisposed = true;
         }
 
         private ObservableCollection<Reminder> HandOut(IEnumerable<Reminder> rows)
