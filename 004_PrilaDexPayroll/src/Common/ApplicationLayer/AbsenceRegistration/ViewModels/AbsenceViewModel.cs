@@ -70,14 +70,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.ViewModel
             absenceModel.ChangeEmp(SelectEmpVM.EmployeeId);
             DateRangesVM = ViewModelSource.Create(() => new AddDateRangesVacationViewModel(absenceModel, mainFrame));
             SelectedAbsenceType = AbsenceTypes.FirstOrDefault(x => x.Value == absenceType) ?? AbsenceTypes.First();
-
-            foreach (var range in selectedDates ?? new List<DateRange>())
-            {
-                if (DateRangesVM.DateRangeVMs.Last().Begin.HasValue)
-                    DateRangesVM.AddRange();
-                DateRangesVM.DateRangeVMs.Last().Begin = range.Begin;
-                DateRangesVM.DateRangeVMs.Last().End = range.End;
-            }
+            DateRangesVM.PresetRanges(selectedDates);
 
             ButtonsPanel.SetInitialState(ButtonsPanelState.PlainAdd);
         }

@@ -58,6 +58,21 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.ViewModel
             AddRange();
         }
 
+        /// <summary>
+        /// Presets the given ranges, one row each: the first fills the empty row, every further
+        /// one gets a row of its own.
+        /// </summary>
+        public void PresetRanges(IEnumerable<DateRange> ranges)
+        {
+            foreach (var range in ranges ?? new List<DateRange>())
+            {
+                if (DateRangeVMs.Last().Begin.HasValue)
+                    AddRange();
+                DateRangeVMs.Last().Begin = range.Begin;
+                DateRangeVMs.Last().End = range.End;
+            }
+        }
+
         public DateTime? GetFirstDate() => AllRanges.FirstOrDefault(date => date.Begin.HasValue && date.End.HasValue)?.Begin?.Date;
 
         public DateTime? GetLastDate() => AllRanges.LastOrDefault(date => date.Begin.HasValue && date.End.HasValue)?.End?.Date;

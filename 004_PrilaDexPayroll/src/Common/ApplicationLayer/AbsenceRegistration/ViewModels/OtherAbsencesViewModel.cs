@@ -67,14 +67,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.ViewModel
             absenceModel.ChangeEmp(SelectEmpVM.EmployeeId);
             DateRangesVM = ViewModelSource.Create(() => new AddDateRangesOtherViewModel(absenceModel, mainFrame));
             SelectedAbsenceType = AbsenceTypes.First();
-
-            foreach (var range in selectedDates ?? new List<DateRange>())
-            {
-                if (DateRangesVM.DateRangeVMs.Last().Begin.HasValue)
-                    DateRangesVM.AddRange();
-                DateRangesVM.DateRangeVMs.Last().Begin = range.Begin;
-                DateRangesVM.DateRangeVMs.Last().End = range.End;
-            }
+            DateRangesVM.PresetRanges(selectedDates);
 
             ButtonsPanel.SetInitialState(ButtonsPanelState.PlainAdd);
         }
