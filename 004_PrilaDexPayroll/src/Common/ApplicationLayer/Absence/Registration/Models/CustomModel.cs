@@ -21,7 +21,6 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.Models
         public IWorkMgr WorkMgr { get; }
         public IInfoPlanPracy InfoPlan { get; }
         public IPeriodMgr PeriodMgr { get; }
-        public IEventDefMgr EventDefMgr { get; }
 
         public CustomModel(IEventsModel eventsModel, Func<int, IHrDataStorage> storageFactory, IEmployeeMgr empMgr,
             IWorkMgr workMgr, IInfoPlanPracy infoPlan, IEventDefMgr eventDefMgr, IUnityContainer container)
@@ -34,7 +33,6 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.Models
             WorkMgr = workMgr;
             InfoPlan = infoPlan;
             PeriodMgr = container.Resolve<IPeriodMgr>();
-            EventDefMgr = eventDefMgr;
         }
 
         public override void ChangeAbsence(string absenceName)
