@@ -159,10 +159,7 @@ namespace PrilaDex.Payroll.Common.ViewLayer
         {
             foreach (var loaderType in new[] { typeof(IEzlaLoader), typeof(IRemindersLoader), typeof(IHRsysLoader), typeof(IPpkLoader), typeof(IConnectionManager), typeof(INotificationsService) })
             {
-                if (container.IsRegistered(loaderType))
-                {
-                    container.Resolve(loaderType);
-                }
+                container.Resolve(loaderType);
             }
         }
     }
