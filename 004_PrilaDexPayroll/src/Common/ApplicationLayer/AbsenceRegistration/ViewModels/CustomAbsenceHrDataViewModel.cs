@@ -9,13 +9,8 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.ViewModel
     /// </summary>
     public class CustomAbsenceHrDataViewModel : IDictionaryRefreshable
     {
-        private readonly CustomHrDataModel model;
-        private readonly ICppHrValue cppHrValue;
-
         public CustomAbsenceHrDataViewModel(CustomHrDataModel model, ICppHrValue cppHrValue)
         {
-            this.model = model;
-            this.cppHrValue = cppHrValue;
         }
 
         /// <summary>
