@@ -9,10 +9,8 @@ using PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.Models;
 using PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.ViewModels;
 using PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.Models.Interfaces;
 using PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.ViewModels;
-using PrilaDex.Payroll.Common.ViewLayer;
 using PrilaDex.Payroll.Interfaces.Business;
 using PrilaDex.Payroll.Interfaces.Cpp;
-using Stubs.Host;
 using Xunit;
 
 namespace PrilaDex.Tests.Absence
@@ -24,38 +22,27 @@ namespace PrilaDex.Tests.Absence
     public class AbsenceFormTests
     {
         private const int EmpId = 7;
-        private static readonly DateTime Monday = new DateTime(2024, 3, 4);
+        private static readonly DateTime Monday = AbsenceHost.Monday;
 
-        private readonly IUnityContainer container = new UnityContainer();
-        private readonly EventMgr eventMgr;
+        private readonly AbsenceHost host = new AbsenceHost();
 
         public AbsenceFormTests()
         {
-            HostServices.Register(container);
-            new PayrollModule(container).Initialize();
-            eventMgr = (EventMgr)container.Resolve<IEventMgr>();
-            ((EmployeeMgr)container.Resolve<IEmployeeMgr>()).Employees.Add(new EmplData { id = EmpId, Surname = "Nowak", Name1 = "Anna" });
-            eventMgr.WorkDays[EmpId] = new HashSet<DateTime>(Enumerable.Range(0, 5).Select(i => Monday.AddDays(i)));
-            eventMgr.DailyHours[EmpId] = 8;
-            ((HRMgr)container.Resolve<IHRMgr>()).Component(EmpId, 14516, 14516).AddRow(new DateTime(DateTime.Now.Year, 1, 1), new DateTime(DateTime.Now.Year, 12, 31), "8");
+            host.AddEmployee(new EmplData { id = EmpId, Surname = "Nowak", Name1 = "Anna" });
+            host.SetHrRow(EmpId, 14516, new[] { 14516 }, "8");
         }
 
         private static readonly EventHandler Closed = (s, e) => { };
 
-        private SelectEmployeeViewmodel Employee()
-        {
-            var selectEmpVM = ViewModelSource.Create(() => new SelectEmployeeViewmodel(container.Resolve<ICppEmployeeMgr>()));
-            selectEmpVM.SetEmployee(container.Resolve<IEmployeeMgr>().GetEmployeeById(EmpId));
-            return selectEmpVM;
-        }
+        private SelectEmployeeViewmodel Employee() => host.SelectEmployee(EmpId);
 
         private AbsenceViewModel Vacation(List<DateRange> dates, string type) =>
-            ViewModelSource.Create(() => new AbsenceViewModel(Employee(), null, container.Resolve<IAbsenceModel>(),
-                new KipDictionaryDbStorage(null, null), container.Resolve<IMainFrame>(), dates, Closed, new Tuple<string, int, bool>[0], type));
+            ViewModelSource.Create(() => new AbsenceViewModel(Employee(), null, host.Container.Resolve<IAbsenceModel>(),
+                new KipDictionaryDbStorage(null, null), host.Container.Resolve<IMainFrame>(), dates, Closed, new Tuple<string, int, bool>[0], type));
 
         private OtherAbsencesViewModel Other() =>
-            ViewModelSource.Create(() => new OtherAbsencesViewModel(Employee(), null, container.Resolve<IAbsenceModel>(), container.Resolve<IMainFrame>(),
-                null, container.Resolve<IWorkMgr>(), Closed, new Tuple<string, int, bool>[0], container));
+            ViewModelSource.Create(() => new OtherAbsencesViewModel(Employee(), null, host.Container.Resolve<IAbsenceModel>(), host.Container.Resolve<IMainFrame>(),
+                null, host.Container.Resolve<IWorkMgr>(), Closed, new Tuple<string, int, bool>[0], host.Container));
 
         [Fact]
         public void VacationPickedInTheCalendarIsSavedFromTheButtonsPanel()
@@ -65,7 +52,7 @@ namespace PrilaDex.Tests.Absence
             Assert.True(form.ButtonsPanel.CanSaveAbsence());
             Assert.True(form.ButtonsPanel.SaveAbsence());
 
-            var saved = eventMgr.Events.Single();
+            var saved = host.EventMgr.Events.Single();
             Assert.Equal(AbsenceMappings.EventsIds["Urlop wypoczynkowy na żądanie"], saved.IdDef);
             Assert.Equal(Monday, saved.DataOd);
             Assert.Equal(Monday.AddDays(2), saved.DataDo);

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using DevExpress.Mvvm.POCO;
 using PrilaDex.Payroll.Common.ApplicationLayer.Absence.Lists.Events;
 using PrilaDex.Payroll.Common.ApplicationLayer.Absence.Lists.ViewModels;
-using PrilaDex.Payroll.Common.ViewLayer;
-using Stubs.Host;
 using Xunit;
 
 namespace PrilaDex.Tests.Absence
@@ -14,9 +12,7 @@ namespace PrilaDex.Tests.Absence
         [Fact]
         public void ListOpenedFromTheCalendarKeepsItsRangeAndHandsItsViewToTheHelp()
         {
-            IUnityContainer container = new UnityContainer();
-            HostServices.Register(container);
-            new PayrollModule(container).Initialize();
+            var container = new AbsenceHost().Container;
             var view = new object();
             object helped = null;
             SetIDHelp help = v => helped = v;

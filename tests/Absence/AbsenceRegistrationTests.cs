@@ -8,7 +8,6 @@ using PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.Configuratio
 using PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.Models;
 using PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration;
 using PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.Models.Interfaces;
-using PrilaDex.Payroll.Common.ViewLayer;
 using PrilaDex.Payroll.Interfaces.Business;
 using PrilaDex.Payroll.Interfaces.Cpp;
 using Stubs.Host;
@@ -19,38 +18,19 @@ namespace PrilaDex.Tests.Absence
     public class AbsenceRegistrationTests
     {
         private const int EmpId = 7;
-        private static readonly DateTime Monday = new DateTime(2024, 3, 4);
+        private static readonly DateTime Monday = AbsenceHost.Monday;
 
-        private readonly IUnityContainer container = new UnityContainer();
-        private readonly EventMgr eventMgr;
-        private readonly HRMgr hrMgr;
+        private readonly AbsenceHost host = new AbsenceHost();
 
         public AbsenceRegistrationTests()
         {
-            HostServices.Register(container);
-            new PayrollModule(container).Initialize();
-            eventMgr = (EventMgr)container.Resolve<IEventMgr>();
-            hrMgr = (HRMgr)container.Resolve<IHRMgr>();
-            ((EmployeeMgr)container.Resolve<IEmployeeMgr>()).Employees.Add(new EmplData { id = EmpId, Surname = "Nowak", Name1 = "Anna" });
-            var workDays = new HashSet<DateTime>();
-            for (int i = 0; i < 5; i++)
-            {
-                workDays.Add(Monday.AddDays(i));
-            }
-
-            eventMgr.WorkDays[EmpId] = workDays;
-            eventMgr.DailyHours[EmpId] = 8;
-            SetHrRow(14516, new[] { 14516 }, "8");
-        }
-
-        private void SetHrRow(int compId, int[] attrIds, params string[] values)
-        {
-            hrMgr.Component(EmpId, compId, attrIds).AddRow(new DateTime(DateTime.Now.Year, 1, 1), new DateTime(DateTime.Now.Year, 12, 31), values);
+            host.AddEmployee(new EmplData { id = EmpId, Surname = "Nowak", Name1 = "Anna" });
+            host.SetHrRow(EmpId, 14516, new[] { 14516 }, "8");
         }
 
         private IAbsenceModel Model(string absenceName)
         {
-            var model = container.Resolve<IAbsenceModel>();
+            var model = host.Container.Resolve<IAbsenceModel>();
             model.ChangeEmp(EmpId);
             model.ChangeAbsence(absenceName);
             return model;
@@ -64,15 +44,15 @@ namespace PrilaDex.Tests.Absence
             int id = model.SaveAbsence(Monday, Monday.AddDays(2), false, 0);
 
             Assert.True(id > 0);
-            Assert.Equal(AbsenceMappings.EventsIds["Urlop wypoczynkowy"], eventMgr.Events.Single(e => e.IdInst == id).IdDef);
+            Assert.Equal(AbsenceMappings.EventsIds["Urlop wypoczynkowy"], host.EventMgr.Events.Single(e => e.IdInst == id).IdDef);
             Assert.True(model.ConfirmAbsence(id));
-            Assert.True(eventMgr.Events.Single(e => e.IdInst == id).IsClosed);
+            Assert.True(host.EventMgr.Events.Single(e => e.IdInst == id).IsClosed);
         }
 
         [Fact]
         public void OverlappingEventIsRefusedWithTheConflictNamed()
         {
-            var eventsModel = container.Resolve<IEventsModel>();
+            var eventsModel = host.Container.Resolve<IEventsModel>();
             var saved = eventsModel.SaveEvent(EmpId, 2997, Monday, Monday.AddDays(4));
 
             bool canAdd = eventsModel.CanAddEvent(EmpId, 17, Monday.AddDays(3), Monday.AddDays(8), out _, out _, out var code, out var conflicts);
@@ -96,7 +76,7 @@ namespace PrilaDex.Tests.Absence
         [Fact]
         public void VacationDaysAreRecomputedFromHoursWhenTheScheduleDiffersFromTheNorm()
         {
-            eventMgr.DailyHours[EmpId] = 4;
+            host.EventMgr.DailyHours[EmpId] = 4;
 
             var vacation = Model("Urlop wypoczynkowy").GetNumberOfWorkDays(Monday, Monday.AddDays(4), false);
 
@@ -114,7 +94,7 @@ namespace PrilaDex.Tests.Absence
         [Fact]
         public void VacationBalanceIsReadFromHrDataAndANegativeOverdueLimitBecomesZero()
         {
-            SetHrRow(14211, new[] { 14206, 14290, 14205, 15429, 14214 }, "12", "96", "4", "3", "5");
+            host.SetHrRow(EmpId, 14211, new[] { 14206, 14290, 14205, 15429, 14214 }, "12", "96", "4", "3", "5");
 
             var balance = Model("Urlop wypoczynkowy").ReadVacationBalance();
 
@@ -127,8 +107,8 @@ namespace PrilaDex.Tests.Absence
         [Fact]
         public void BeginOfAnAbsenceInAClosedPeriodCannotBeEdited()
         {
-            ((PeriodMgr)container.Resolve<IPeriodMgr>()).FirstOpenDays[EmpId] = new DateTime(2024, 4, 1);
-            var eventsModel = container.Resolve<IEventsModel>();
+            ((PeriodMgr)host.Container.Resolve<IPeriodMgr>()).FirstOpenDays[EmpId] = new DateTime(2024, 4, 1);
+            var eventsModel = host.Container.Resolve<IEventsModel>();
             var instance = eventsModel.SaveEvent(EmpId, 2997, Monday, Monday.AddDays(2));
 
             var constraints = eventsModel.GetDatesConstraints(new[] { instance }, EmpId);
@@ -141,10 +121,10 @@ namespace PrilaDex.Tests.Absence
         [Fact]
         public void AbsenceNameComesFromTheMappingBeforeTheDefinitionManager()
         {
-            var definitions = (EventDefMgr)container.Resolve<IEventDefMgr>();
+            var definitions = (EventDefMgr)host.Container.Resolve<IEventDefMgr>();
             definitions.Names[2997] = "UW";
             definitions.Names[90001] = "Szkolenie";
-            var eventsModel = container.Resolve<IEventsModel>();
+            var eventsModel = host.Container.Resolve<IEventsModel>();
 
             Assert.Equal("Urlop wypoczynkowy", eventsModel.GetAbsenceName(2997));
             Assert.Equal("Szkolenie", eventsModel.GetAbsenceName(90001));
@@ -154,7 +134,7 @@ namespace PrilaDex.Tests.Absence
         [Fact]
         public void SeveralEmployeesPickedForTheListAreCountedInTheSelectionText()
         {
-            var cppEmployeeMgr = (CppEmployeeMgr)container.Resolve<ICppEmployeeMgr>();
+            var cppEmployeeMgr = (CppEmployeeMgr)host.Container.Resolve<ICppEmployeeMgr>();
             cppEmployeeMgr.Picked.Add(new EmplData { id = 1 });
             cppEmployeeMgr.Picked.Add(new EmplData { id = 2 });
             var selection = ViewModelSource.Create(() => new SelectEmployeeMultiSelectionViewmodel(cppEmployeeMgr));

@@ -11,9 +11,7 @@ using PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.Configuratio
 using PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.Models;
 using PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.ViewModels;
 using PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.ViewModels.VacationLeave.CollectiveLeaves;
-using PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.Models;
 using PrilaDex.Payroll.Common.Interfaces.Absence;
-using PrilaDex.Payroll.Common.ViewLayer;
 using PrilaDex.Payroll.Interfaces.Business;
 using PrilaDex.Payroll.Interfaces.Cpp;
 using Stubs.Host;
@@ -26,31 +24,22 @@ namespace PrilaDex.Tests.Absence
     /// </summary>
     public class CollectiveAbsenceRegistrationTests
     {
-        private static readonly DateTime Monday = new DateTime(2024, 3, 4);
-        private readonly IUnityContainer container = new UnityContainer();
-        private readonly EventMgr eventMgr;
+        private static readonly DateTime Monday = AbsenceHost.Monday;
+        private readonly AbsenceHost host = new AbsenceHost();
 
         public CollectiveAbsenceRegistrationTests()
         {
-            HostServices.Register(container);
-            new PayrollModule(container).Initialize();
-            eventMgr = (EventMgr)container.Resolve<IEventMgr>();
             foreach (var emp in new[] { new EmplData { id = 7, Surname = "Nowak", Name1 = "Anna" }, new EmplData { id = 8, Surname = "Kowalski", Name1 = "Jan" } })
             {
-                ((EmployeeMgr)container.Resolve<IEmployeeMgr>()).Employees.Add(emp);
-                ((CppEmployeeMgr)container.Resolve<ICppEmployeeMgr>()).Employees.Add(emp);
-                eventMgr.WorkDays[emp.id] = new HashSet<DateTime>(Enumerable.Range(0, 5).Select(i => Monday.AddDays(i)));
-                eventMgr.DailyHours[emp.id] = 8;
+                host.AddEmployee(emp);
+                ((CppEmployeeMgr)host.Container.Resolve<ICppEmployeeMgr>()).Employees.Add(emp);
             }
         }
 
         private CollectiveAbsenceRegistrationViewModel Collective(string guid, ICollectiveSubVM subVm, Func<CustomModel, IAbsenceModel> model)
         {
-            var eventDefMgr = container.Resolve<IEventDefMgr>();
-            var periodMgr = container.Resolve<IPeriodMgr>();
-            Func<int, IHrDataStorage> storageFactory = empId => new HrDataStorage(empId, () => container.Resolve<IHRMgr>(), x => { });
-            Func<IAbsenceModel> factory = () => model(new CustomModel(new EventsModel(container.Resolve<IEventMgr>(), eventDefMgr, () => container.Resolve<ITimePeriod>(), periodMgr),
-                storageFactory, container.Resolve<IEmployeeMgr>(), container.Resolve<IWorkMgr>(), container.Resolve<IInfoPlanPracy>(), eventDefMgr, container));
+            var container = host.Container;
+            Func<IAbsenceModel> factory = () => model(host.CustomModel());
             var ranges = new List<EmpDateRanges>
             {
                 new EmpDateRanges { EmpId = 7, Ranges = { new DateRange(Monday, Monday.AddDays(2)) } },
@@ -58,7 +47,7 @@ namespace PrilaDex.Tests.Absence
             };
             EventHandler closed = (s, e) => { };
             return ViewModelSource.Create(() => new CollectiveAbsenceRegistrationViewModel(guid, closed, ranges,
-                container.Resolve<ICppEmployeeMgr>(), container.Resolve<IMainFrame>(), periodMgr, factory, subVm, null));
+                container.Resolve<ICppEmployeeMgr>(), container.Resolve<IMainFrame>(), container.Resolve<IPeriodMgr>(), factory, subVm, null));
         }
 
         private static ObservableCollection<DictionaryElement> Types(string guid) =>
@@ -68,15 +57,15 @@ namespace PrilaDex.Tests.Absence
         public void VacationIsConfirmedForEachEmployeeAndARangeInAClosedPeriodIsListed()
         {
             const string guid = "51C2AC65-E1ED-4D33-84FB-ADD5A25B2C6A";
-            ((PeriodMgr)container.Resolve<IPeriodMgr>()).FirstOpenDays[8] = Monday.AddDays(7);
+            ((PeriodMgr)host.Container.Resolve<IPeriodMgr>()).FirstOpenDays[8] = Monday.AddDays(7);
             var vm = Collective(guid, ViewModelSource.Create(() => new CollectiveLeavesViewModel(Types(guid))),
-                custom => new VacationModel(custom, container.Resolve<IAbsenceStatesRepo>(), custom.StorageFactory, custom.EventsModel));
+                custom => new VacationModel(custom, host.Container.Resolve<IAbsenceStatesRepo>(), custom.StorageFactory, custom.EventsModel));
 
             Assert.True(vm.HasEmployee(8));
             Assert.True(vm.ButtonsPanel.CanSaveAbsence());
             Assert.True(vm.ButtonsPanel.ConfirmAbsence());
 
-            var saved = eventMgr.Events.Single();
+            var saved = host.EventMgr.Events.Single();
             Assert.Equal(7, saved.IdPracownika);
             Assert.Equal(AbsenceMappings.EventsIds["Urlop wypoczynkowy"], saved.IdDef);
             Assert.True(saved.IsClosed);
@@ -92,13 +81,13 @@ namespace PrilaDex.Tests.Absence
             others.SelectedAbsenceType = others.AbsenceTypes.Single(x => x.Value == "Przestój w pracy");
             others.SelectedSubType = "Dla wynagrodzeń akordowych i prowizyjnych";
             others.PaymentForDowntime = 25.5;
-            var vm = Collective(guid, others, custom => new OtherModel(custom, container.Resolve<IAbsenceStatesRepo>(), custom.StorageFactory));
+            var vm = Collective(guid, others, custom => new OtherModel(custom, host.Container.Resolve<IAbsenceStatesRepo>(), custom.StorageFactory));
 
             Assert.True(vm.Save());
 
             var pieceworkId = AbsenceMappings.EventsIds["Przestój w pracy dla wynagrodzeń akordowych i prowizji"];
-            Assert.Equal(new[] { pieceworkId, pieceworkId }, eventMgr.Events.Select(x => (int)x.IdDef));
-            Assert.Equal("25.5", container.Resolve<IAbsenceStatesRepo>().ReadRelatedHrDataOrNull((int)eventMgr.Events[0].IdInst, 13126, 13126).Value);
+            Assert.Equal(new[] { pieceworkId, pieceworkId }, host.EventMgr.Events.Select(x => (int)x.IdDef));
+            Assert.Equal("25.5", host.Container.Resolve<IAbsenceStatesRepo>().ReadRelatedHrDataOrNull((int)host.EventMgr.Events[0].IdInst, 13126, 13126).Value);
         }
     }
 }

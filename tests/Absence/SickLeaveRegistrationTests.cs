@@ -5,7 +5,6 @@ using PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.Configuratio
 using PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.Models;
 using PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.Models.Interfaces;
 using PrilaDex.Payroll.Common.Interfaces.Absence;
-using PrilaDex.Payroll.Common.ViewLayer;
 using PrilaDex.Payroll.Interfaces.Business;
 using Stubs.Host;
 using Xunit;
@@ -15,18 +14,11 @@ namespace PrilaDex.Tests.Absence
     public class SickLeaveRegistrationTests
     {
         private const int EmpId = 7;
-        private readonly IUnityContainer container = new UnityContainer();
-        private readonly EventMgr eventMgr;
-
-        public SickLeaveRegistrationTests()
-        {
-            HostServices.Register(container);
-            new PayrollModule(container).Initialize();
-            eventMgr = (EventMgr)container.Resolve<IEventMgr>();
-        }
+        private readonly AbsenceHost host = new AbsenceHost();
 
         private SickLeavesModel Model(string sickLeave)
         {
+            var container = host.Container;
             var model = new SickLeavesModel(container.Resolve<IEventsModel>(),
                 empId => new HrDataStorage(empId, () => container.Resolve<IHRMgr>(), x => throw new InvalidOperationException(x)),
                 null, container.Resolve<IHRMgr>(), container.Resolve<IAbsenceStatesRepo>(), container.Resolve<IEmployeeMgr>(),
@@ -38,7 +30,7 @@ namespace PrilaDex.Tests.Absence
 
         private DateTime[] Saved(string absence)
         {
-            var e = eventMgr.Events.Single(x => x.IdDef == AbsenceMappings.EventsIds[absence]);
+            var e = host.EventMgr.Events.Single(x => x.IdDef == AbsenceMappings.EventsIds[absence]);
             return new[] { e.DataOd.Value, e.DataDo.Value };
         }
 
@@ -53,8 +45,8 @@ namespace PrilaDex.Tests.Absence
 
             Assert.Equal(new[] { new DateTime(2024, 3, 1), new DateTime(2024, 3, 3) }, Saved("Pobyt w szpitalu"));
             Assert.Equal(new[] { new DateTime(2024, 3, 4), new DateTime(2024, 3, 10) }, Saved("Choroba"));
-            var linked = ((AbsenceStatesRepo)container.Resolve<IAbsenceStatesRepo>()).Linkages.Single();
-            Assert.Equal(eventMgr.Events.Select(e => e.IdInst).OrderBy(x => x), linked.OrderBy(x => x));
+            var linked = ((AbsenceStatesRepo)host.Container.Resolve<IAbsenceStatesRepo>()).Linkages.Single();
+            Assert.Equal(host.EventMgr.Events.Select(e => e.IdInst).OrderBy(x => x), linked.OrderBy(x => x));
         }
 
         [Fact]
@@ -72,14 +64,14 @@ namespace PrilaDex.Tests.Absence
         [Fact]
         public void SicknessOverlappingAnotherAbsenceIsNotSaved()
         {
-            eventMgr.AddEvent(EmpId, AbsenceMappings.EventsIds["Urlop wypoczynkowy"], new DateTime(2024, 3, 8), new DateTime(2024, 3, 12), null);
+            host.EventMgr.AddEvent(EmpId, AbsenceMappings.EventsIds["Urlop wypoczynkowy"], new DateTime(2024, 3, 8), new DateTime(2024, 3, 12), null);
             var model = Model("Choroba");
             model.SetHospitalStayAndSickLeaveDates(new DateTime(2024, 3, 1), new DateTime(2024, 3, 10), 0, null, 0);
 
             Assert.False(model.SaveEvents(out var message));
 
             Assert.False(string.IsNullOrEmpty(message));
-            Assert.Single(eventMgr.Events);
+            Assert.Single(host.EventMgr.Events);
         }
     }
 }
