@@ -1,7 +1,5 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
-using CommonServiceLocator;
 using Microsoft.Practices.Prism.Logging;
 using Microsoft.Practices.Prism.Modularity;
 using PrilaDex.FK.Api.Interfaces;
@@ -30,7 +28,7 @@ namespace PrilaDex.Tests.FK
             container.RegisterInstance<IDateProvider>(new DateProvider { PostingDate = new DateTime(2024, 3, 15) });
             container.RegisterInstance<ILoginService>(loginService);
             container.RegisterInstance<ISageConnectStateProvider>(new ConnectStateProvider());
-            var initializer = new CustomModuleInitializer(new ContainerLocator(container), new Logger());
+            var initializer = new CustomModuleInitializer(new UnityServiceLocator(container), new Logger());
 
             initializer.Initialize(new ModuleInfo { ModuleName = "FkCoreUIModule", ModuleType = typeof(FkCoreUIModule).AssemblyQualifiedName });
 
@@ -39,20 +37,6 @@ namespace PrilaDex.Tests.FK
             Assert.Equal(2024, ((YearComponent)registry.Items[3]).Year);
             loginService.LogOn(new User { Login = "ksiegowa" });
             Assert.Equal("ksiegowa", ((CurrentUserStatusItemComponent)registry.Items[4]).UserName);
-        }
-
-        private class ContainerLocator : ServiceLocatorImplBase
-        {
-            private readonly IUnityContainer container;
-
-            public ContainerLocator(IUnityContainer container)
-            {
-                this.container = container;
-            }
-
-            protected override object DoGetInstance(Type serviceType, string key) => container.Resolve(serviceType, key);
-
-            protected override IEnumerable<object> DoGetAllInstances(Type serviceType) => container.ResolveAll(serviceType);
         }
 
         private class Logger : ILoggerFacade

@@ -1,12 +1,11 @@
+// Stands in for the shell's service locator: the container, as Prism's module initializer and
+// the modules' code read it.
 using System;
 using System.Collections.Generic;
 using CommonServiceLocator;
 
-namespace Host
+namespace Stubs.Host
 {
-    /// <summary>
-    /// The service locator Prism's module initializer creates the modules through: the container.
-    /// </summary>
     public class UnityServiceLocator : ServiceLocatorImplBase
     {
         private readonly IUnityContainer container;
