@@ -1,5 +1,5 @@
 // Stands in for DevExpress (DevExpress.XtraScheduler.Appointment): a scheduled event with reminders,
-// custom fields and, for a pattern, a recurrence rule.
+// custom fields and, for a pattern, a recurrence rule; its storage learns of a change on the last EndUpdate.
 using System;
 using DevExpress.XtraScheduler.Native;
 
@@ -7,6 +7,8 @@ namespace DevExpress.XtraScheduler
 {
     public class Appointment : IInternalAppointment
     {
+        private int updates;
+
         public Appointment(AppointmentType type)
         {
             Type = type;
@@ -64,13 +66,26 @@ namespace DevExpress.XtraScheduler
 
         public Reminder CreateNewReminder() => new Reminder(this);
 
-        /// <summary>Changes are applied at once here, so there is nothing to hold back.</summary>
+        /// <summary>Raised with the appointment when it changed (the storage holding it listens).</summary>
+        internal event Action<Appointment> Changed;
+
         public void BeginUpdate()
         {
+            updates++;
         }
 
+        /// <summary>The last EndUpdate reports the appointment changed.</summary>
         public void EndUpdate()
         {
+            updates--;
+            ReportChange();
+        }
+
+        /// <summary>Reports a change at once, or with the last EndUpdate while an update runs.</summary>
+        internal void ReportChange()
+        {
+            if (updates == 0)
+                Changed?.Invoke(this);
         }
 
         public void Dispose() => IsDisposed = true;
@@ -79,11 +94,13 @@ namespace DevExpress.XtraScheduler
         public Appointment Copy()
         {
             var copy = (Appointment)MemberwiseClone();
+            copy.updates = 0;
+            copy.Changed = null;
             copy.CustomFields = new CustomFieldCollection();
             CustomFields.CopyTo(copy.CustomFields);
             copy.Reminders = new ReminderCollection();
             foreach (var reminder in Reminders)
-                copy.Reminders.Add(new Reminder(copy) { TimeBeforeStart = reminder.TimeBeforeStart, AlertTime = reminder.AlertTime });
+                copy.Reminders.Add(reminder.CopyFor(copy));
             copy.RecurrenceInfo = (RecurrenceInfo as RecurrenceInfo)?.Clone();
             return copy;
         }
@@ -96,7 +113,7 @@ namespace DevExpress.XtraScheduler
             copy.CustomFields.CopyTo(CustomFields);
             Reminders.Clear();
             foreach (var reminder in copy.Reminders)
-                Reminders.Add(new Reminder(this) { TimeBeforeStart = reminder.TimeBeforeStart, AlertTime = reminder.AlertTime });
+                Reminders.Add(reminder.CopyFor(this));
         }
 
         void IInternalAppointment.SetTypeCore(AppointmentType type)
