@@ -41,6 +41,7 @@ using PrilaDex.Payroll.GUS.ApplicationLayer;
 using PrilaDex.Payroll.GUS.Interfaces;
 using PrilaDex.Payroll.GUS.ViewLayer.Services;
 using PrilaDex.Payroll.Reminders.Interfaces;
+using PrilaDex.Payroll.Reminders.ViewLayer.Services;
 using PrilaDex.PIT.ApplicationLayer;
 using PrilaDex.PIT.Interfaces;
 using PrilaDex.PIT.ViewLayer.Services;
@@ -124,6 +125,7 @@ namespace PrilaDex.Payroll.Common.ViewLayer
             container.RegisterType<IReminderInitializeChecker, ReminderInitializeChecker>(new ContainerControlledLifetimeManager());
             container.RegisterType<IRemindersService, RemindersService>(new ContainerControlledLifetimeManager());
             container.RegisterType<IRemindersLoader, RemindersLoader>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IReminderUIService, ReminderUIService>(new ContainerControlledLifetimeManager());
             container.RegisterType<INotificationPlugin, RemindersNotificationPlugin>("Reminders", new ContainerControlledLifetimeManager());
             container.RegisterType<INotificationsService, NotificationsRemoteService>(new ContainerControlledLifetimeManager());
             container.RegisterType<IEventsModel, EventsModel>();

@@ -1,8 +1,11 @@
 using System;
+using System.Collections;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using DevExpress.Mvvm.POCO;
+using DevExpress.Xpf.Scheduler;
 using DevExpress.XtraScheduler;
 using Lorvomex.Common.DAL;
 using Lorvomex.Common.Defs;
@@ -21,6 +24,7 @@ using PrilaDex.Payroll.Reminders.BusinessLayer;
 using PrilaDex.Payroll.Reminders.BusinessLayer.Entities;
 using PrilaDex.Payroll.Reminders.Interfaces;
 using PrilaDex.Payroll.Reminders.Interfaces.Events;
+using PrilaDex.Payroll.Reminders.ViewLayer.Services;
 using PrilaDex.Users.Interfaces.DTO;
 using PrilaDex.Users.Interfaces.Services;
 using Stubs.Host;
@@ -219,6 +223,60 @@ namespace PrilaDex.Tests.Reminders
 
             Assert.Empty(appointment.Reminders);
             Assert.Equal(AppointmentType.Normal, appointment.Type);
+        }
+
+        /// <summary>
+        /// The scheduler's storage as the reminders' UI service starts it (the service itself holds
+        /// WPF views, which do not load here).
+        /// </summary>
+        [Fact]
+        public void StorageHoldsSelectedEmployeesRemindersRaisesTheDueOneAndSnoozeHoldsItBack()
+        {
+            var rows = ((ReminderRepository)container.Resolve<IReminderRepository>()).Rows;
+            var past = DateTime.Now.AddMinutes(-5);
+            rows.Add(new Reminder { Id = 1, EmployeeId = 7, Type = ReminderType.Birthday, Start = past });
+            rows.Add(new Reminder { Id = 2, EmployeeId = 7, Type = ReminderType.MedicalExamination, State = ReminderState.OK, Start = past });
+            rows.Add(new Reminder { Id = 3, EmployeeId = 8, Type = ReminderType.Birthday, Start = past });
+            var storage = new SchedulerStorage();
+            var due = new BlockingCollection<ReminderAlertNotification>();
+            storage.ReminderAlert += (s, e) => e.AlertNotifications.ToList().ForEach(due.Add);
+            var modified = new List<IList>();
+            Events.GetEvent<StorageAppointmentsModified>().Subscribe(modified.Add);
+            var reminders = new ReminderStorage(container, storage);
+
+            reminders.Load(new[] { 7 });
+            storage.RemindersCheckInterval = 20;
+
+            Assert.Equal(new object[] { 1, 2 }, storage.AppointmentStorage.Items.Select(x => x.Id));
+            Assert.True(due.TryTake(out var alert, 5000));
+            Assert.Equal(1, alert.ActualAppointment.Id);
+            Assert.Equal(ReminderType.Birthday, alert.ActualAppointment.GetReminderType());
+
+            reminders.ProtectFromChangingWhenLockSnoozeAction(() =>
+            {
+                storage.BeginUpdate();
+                alert.Reminder.Snooze(DateTime.Now, TimeSpan.FromMinutes(15));
+                storage.EndUpdate();
+            });
+
+            Assert.Same(alert.ActualAppointment, Assert.Single(Assert.Single(modified)));
+            Assert.False(due.TryTake(out _, 200));
+        }
+
+        [Fact]
+        public void ReminderMadeForOneMoreEmployeeIsStored()
+        {
+            var storage = new SchedulerStorage();
+            var reminders = new ReminderStorage(container, storage);
+            reminders.Load(null);
+            var source = new Appointment(AppointmentType.Normal) { Subject = "Szkolenie BHP", Start = new DateTime(2026, 5, 4, 9, 0, 0) };
+            var appointment = storage.CreateAppointment(AppointmentType.Normal);
+
+            reminders.CreateAppointment(ReminderType.PersonalEvent, appointment, new EmplData { id = 8, DisplayName = "Nowak Jan" }, source);
+
+            var row = Assert.Single(((ReminderRepository)container.Resolve<IReminderRepository>()).Rows);
+            Assert.Equal(row.Id, appointment.Id);
+            Assert.Equal((8, ReminderType.PersonalEvent, ReminderState.Active, "Szkolenie BHP"), (row.EmployeeId, row.Type, row.State, row.Subject));
         }
 
         /// <summary>
