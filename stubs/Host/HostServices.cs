@@ -91,6 +91,12 @@ namespace Stubs.Host
             container.RegisterInstance<IPpkSettingRepository>(new PpkSettingRepository());
             container.RegisterInstance<IPpkRecivedDataRepository>(new PpkRecivedDataRepository());
             container.RegisterInstance<IPPKParticipantDateRepository>(new PPKParticipantDateRepository());
+            container.RegisterInstance<IPpkContributionTransferRepository>(new PpkContributionTransferRepository());
+            var correctionsSent = new PpkContributionCorrectionSentRepository();
+            var correctionAccounts = new PpkContributionCorrectionAccountRepository();
+            container.RegisterInstance<IPpkContributionCorrectionSentRepository>(correctionsSent);
+            container.RegisterInstance<IPpkContributionCorrectionAccountRepository>(correctionAccounts);
+            container.RegisterInstance<IPpkContributionCorrectionRepository>(new PpkContributionCorrectionRepository(correctionsSent, correctionAccounts));
             container.RegisterInstance<IConversionDatabase>(new ConversionDatabase());
             container.RegisterInstance<ISessionData>(new SessionData());
             container.RegisterInstance<IExceptionHandler>(new ExceptionHandler());
