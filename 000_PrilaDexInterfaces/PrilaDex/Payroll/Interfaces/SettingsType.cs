@@ -41,13 +41,19 @@ namespace PrilaDex.Payroll.Interfaces
         HSysAlias,
         OBLIGATION_PPK_DATE,
         PAYMENT_AFTER60_DATE,
-        PPKInstitutionApiStatus,
-        PPKPlugin,
-        PPKPluginFileName,
         PPK_Enabled,
+
+        /// <summary>The exchange mode the PPK settings save as PPK_Enabled; the plug-in service reads it under this name.</summary>
+        PPKInstitutionApiStatus = PPK_Enabled,
         PPK_Enabled_Api_AgreementUrl,
         PPK_Enabled_Api_PlugginGuid,
+
+        /// <summary>The plug-in chosen in the PPK settings (PPK_Enabled_Api_PlugginGuid).</summary>
+        PPKPlugin = PPK_Enabled_Api_PlugginGuid,
         PPK_Enabled_Api_PlugginName,
+
+        /// <summary>The file of the plug-in chosen in the PPK settings (PPK_Enabled_Api_PlugginName).</summary>
+        PPKPluginFileName = PPK_Enabled_Api_PlugginName,
         PPK_WarunekPracyNaUmowieZlecenie,
         PasswordEncryptPassword,
         Payroll_SendEmailSubject,

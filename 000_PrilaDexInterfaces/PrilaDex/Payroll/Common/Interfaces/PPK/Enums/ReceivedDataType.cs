@@ -6,9 +6,11 @@ namespace PrilaDex.Payroll.Common.Interfaces.PPK.Enums
         RefundSubscription,
         Withdrawal,
         WithdrawalFunds,
-        ReadRefund,
-        ReadRefundFromCorrection,
-        ReadTransferPayment,
-        ReadPaymentAfter60,
+
+        /// <summary>The kinds the display reads: each is the kind the return-file import stores.</summary>
+        ReadRefund = Refund,
+        ReadRefundFromCorrection = RefundSubscription,
+        ReadTransferPayment = Withdrawal,
+        ReadPaymentAfter60 = WithdrawalFunds,
     }
 }
