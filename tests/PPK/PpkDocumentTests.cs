@@ -78,6 +78,54 @@ namespace PrilaDex.Tests.PPK
         }
 
         [Fact]
+        public void MonthsContributionsAreWrittenToTheFileAndSavedWithTheirTransfer()
+        {
+            var container = PrilaDex.Tests.eZLA.EzlaTestStart.Start();
+            // Under Mono the container cannot build the plug-in service (its signature names a WPF type).
+            container.RegisterInstance(new ApiPluginService(container));
+            ((LoginService)container.Resolve<ILoginService>()).LogOn(new PrilaDex.Users.Interfaces.DTO.User { Login = "kadry" });
+            var sql = (StoredProcedureManager)container.Resolve<PrilaDex.Payroll.Interfaces.IStoredProcedureManager>();
+            sql.Register("[KD].[kd_PPK_GetCompanyData]", new PRACODAWCA { NIP = "1234563218" });
+            sql.Register("[KD].[kd_PPK_GetContributions]", new SKLADKA { ID_KIP = 7, IdOkresu = 1, UCZ_WAR_POD = 20, FIR_WAR_POD = 15 });
+            var writer = new StringWriter();
+            new XmlSerializer(typeof(UCZESTNIK)).Serialize(writer, Participant("7", 0));
+            container.Resolve<IPpkParticipantRepository>().SavePpkParticipant(new PpkParticipant { Status = ParticipantStatusType.Register, ParticipantXml = writer.ToString() }, 7);
+            var prepare = container.Resolve<IPrepareDateToSend>();
+            var month = new DateTime(2024, 3, 1);
+            var employees = new List<int> { 7 };
+            var document = ((PrepareDateToSend)prepare).ContributionToSend(out _, out _, out var rows, month, new List<int> { 1 }, employees, employees);
+            string path = Path.Combine(Path.GetTempPath(), "ppk-" + Guid.NewGuid().ToString("N") + ".xml");
+
+            // The view model as the generate-payments view creates it with what the UI service is handed.
+            var vm = ViewModelSource.Create(() => new GeneratePaymentsViewModel(sql, prepare, null, rows, document, month, employees,
+                container.Resolve<IPpkFileRepository>(), container.Resolve<IPpkParticipantRepository>(),
+                container.Resolve<IPPKParticipantDateRepository>(), container.Resolve<IPpkContributionRepository>(),
+                container.Resolve<IPpkContributionTransferRepository>(), container.Resolve<IPpkContributionCorrectionRepository>(),
+                container.Resolve<IPpkContributionCorrectionSentRepository>(), container.Resolve<IPpkContributionCorrectionAccountRepository>(),
+                container.Resolve<IPpkRecivedDataRepository>(), container.Resolve<ApiPluginService>(), container.Resolve<IRefundToDisplay>(),
+                container.Resolve<PrilaDex.Payroll.Interfaces.ISettingsSafe>(), container.Resolve<IPpkSettingsService>(),
+                container.Resolve<ICppEmployeeMgr>(), container.Resolve<PrilaDex.LockService.Interfaces.ILockService>(),
+                container.Resolve<ILoginService>(), container.Resolve<IHRMgr>(), container.Resolve<IEventMgr>(), container.Resolve<IPeriodMgr>(),
+                container.Resolve<IEmployeeMgr>(), () => false, container.Resolve<PrilaDex.App.Interfaces.IApplicationInfo>(),
+                container.Resolve<PrilaDex.Payroll.Interfaces.IKDApplicationInfo>(), false, new PrilaDex.Payroll.Common.BusinessLayer.PPK.ContributionParametr(), null, null));
+            ((ISupportServices)vm).ServiceContainer.RegisterService(new ViewServices(path, messages));
+            vm.Loaded();
+            vm.SaveFile();
+
+            Assert.True(vm.DialogResult);
+            Assert.Equal(7, vm.ContributionsToDisplay.Single().ID_KADRY);
+            var sent = (PpkDocument)new XmlSerializer(typeof(PpkDocument)).Deserialize(new StringReader(File.ReadAllText(path)));
+            Assert.Equal(20, sent.DANE_UCZESTNIKA.Single().SKLADKA.UCZ_WAR_POD);
+            var file = (PpkFile)((PpkFileRepository)container.Resolve<IPpkFileRepository>()).Rows.Single();
+            Assert.Equal(FileStatusType.Generated, file.Status);
+            Assert.Equal(35, ((PpkContributionRepository)container.Resolve<IPpkContributionRepository>()).Rows.Single(x => x.IdDocument == file.Id).WplataMiesieczna);
+            var transfer = ((PpkContributionTransferRepository)container.Resolve<IPpkContributionTransferRepository>()).Rows.Single();
+            Assert.Equal(35, transfer.Amount);
+            Assert.Equal(file.Id, transfer.DocumentId);
+            Assert.Empty(messages);
+        }
+
+        [Fact]
         public void TransferPaymentsAreGeneratedForTheParticipantWithTheInvalidOnesReported()
         {
             ((LoginService)host.Get<ILoginService>()).LogOn(new PrilaDex.Users.Interfaces.DTO.User { Login = "kadry" });

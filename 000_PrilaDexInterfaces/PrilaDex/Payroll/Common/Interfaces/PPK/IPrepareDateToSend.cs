@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using PrilaDex.Payroll.Common.Interfaces.PPK.Enums;
 
 namespace PrilaDex.Payroll.Common.Interfaces.PPK
 {
@@ -9,6 +10,8 @@ namespace PrilaDex.Payroll.Common.Interfaces.PPK
     public interface IPrepareDateToSend
     {
         object RemoveEmptyContribution(object document);
+
+        bool SaveAllDataToDatabase(object doc, DateTime onMonth, FileStatusType fileStatusType, bool apiMode, int contributionsTransferId);
 
         object GetContributionDocument(int idDocument, out List<IContributionsToSendSummaryBase> listToDisplay, out DateTime? date);
 
