@@ -15,8 +15,8 @@ namespace PrilaDex.Tests.PPK
         private List<SKLADKA> Calculate(params SKLADKA[] rows)
         {
             host.Sql.Register("[KD].[kd_PPK_GetContributions]", rows);
-            var calculation = new CalculationOfContributions(new NoCorrections(), null, host.Get<IPpkContributionRepository>(), null, null, null,
-                host.Sql, host.ActualData());
+            var calculation = new CalculationOfContributions(host.Get<IPpkContributionCorrectionRepository>(), host.Get<IPpkContributionCorrectionAccountRepository>(),
+                host.Get<IPpkContributionRepository>(), null, null, null, host.Sql, host.ActualData());
             return calculation.GetContributions(new DateTime(2024, 3, 1), new List<int> { 1, 2 }, new List<int> { 7 });
         }
 
@@ -56,26 +56,6 @@ namespace PrilaDex.Tests.PPK
             var result = Calculate(new SKLADKA { ID_KIP = 7, IdOkresu = 1, UCZ_WAR_POD = 5, Proc_WPL_Podst_Prac = rate }).Single();
 
             Assert.Equal(flag, result.UCZ_OBNIZ_SKL_POD);
-        }
-
-        /// <summary>
-        /// No corrections of earlier months wait to be accounted.
-        /// </summary>
-        private class NoCorrections : IPpkContributionCorrectionRepository
-        {
-            public void AddUpdateCorrection(IPpkContributionCorrection correction)
-            {
-            }
-
-            public List<IPpkContributionCorrection> GetCorrectionsNotAccountedForParticipant(int employeeId, DateTime date) => new List<IPpkContributionCorrection>();
-
-            public List<IPpkContributionCorrection> GetCorrectionsNotAccountedWithRestValue(DateTime date) => new List<IPpkContributionCorrection>();
-
-            public List<IPpkContributionCorrectionSent> GetCorrectionsSentOnDate(DateTime date) => new List<IPpkContributionCorrectionSent>();
-
-            public void UpdateCorrectionAccountState(List<int> ids)
-            {
-            }
         }
     }
 }

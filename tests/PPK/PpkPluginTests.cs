@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using PrilaDex.Payroll.Common.ApplicationLayer.PPK.Services;
 using PrilaDex.Payroll.Common.ApplicationLayer.PPK.Services.PluginManagement;
+using PrilaDex.Payroll.Common.Interfaces.PPK;
 using PrilaDex.Payroll.Interfaces;
 using Stubs.Host;
 using Xunit;
@@ -58,13 +59,17 @@ namespace PrilaDex.Tests.PPK
             Assert.Null(loader.GetSelectedPlugin(new Guid(TestPpkPlugin.Id)));
         }
 
+        /// <summary>
+        /// The settings written as the PPK settings view saves API mode (PPKSettingsViewModel.Save;
+        /// the view model itself names a WPF control type, so it does not load here).
+        /// </summary>
         [Fact]
-        public void ApiModeWithTheConfiguredPluginFileMissingTellsWhichFileToRestore()
+        public void ApiModeSavedInTheSettingsWithThePluginFileGoneTellsWhichFileToRestore()
         {
             functions.Active.Add(FunctionActivityType.PPKPlatform);
-            settings.SetValue(0, SettingsType.PPKInstitutionApiStatus, 2);
-            settings.SetStringData(0, SettingsType.PPKPlugin, TestPpkPlugin.Id, true);
-            settings.SetStringData(0, SettingsType.PPKPluginFileName, "Instytucja.dll", true);
+            settings.PutValue(0, SettingsType.PPK_Enabled, (int)PPKProviderType.ProviderAPI);
+            settings.SetStringData(0, SettingsType.PPK_Enabled_Api_PlugginGuid, new Guid(TestPpkPlugin.Id).ToString(), true);
+            settings.SetStringData(0, SettingsType.PPK_Enabled_Api_PlugginName, "Instytucja.dll", true);
             var service = new ApiPluginService(container);
 
             var ex = Assert.Throws<FileNotFoundException>(() => service.IsApiPluginEnabled);

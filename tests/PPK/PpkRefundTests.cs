@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
@@ -11,6 +12,7 @@ using PrilaDex.Payroll.Common.Interfaces.PPK.Enums;
 using PrilaDex.Payroll.Interfaces.Business;
 using Stubs.Host;
 using Xunit;
+using PpkDocument = PrilaDex.Payroll.Common.BusinessLayer.PPK.Xml.PPK;
 
 namespace PrilaDex.Tests.PPK
 {
@@ -19,20 +21,38 @@ namespace PrilaDex.Tests.PPK
         private readonly PpkHost host = new PpkHost();
 
         [Fact]
-        public void RefundsReceivedAreShownWithTheEmployeeAndPayoutDate()
+        public void RefundAndPaymentOfAReturnFileAreShownWithTheEmployeeAndPayoutDate()
         {
+            host.Sql.Register("[KD].[kd_PPK_GetCompanyData]", new PRACODAWCA { NIP = "1234563218" });
+            host.Sql.Register("[KD].[kd_PPK_GetEmployeesForIdsMainData]", new UCZESTNIK { ID_KADRY = "7", NR_PESEL = "90010112345", OBYW = "PL" });
             ((EmployeeMgr)host.Get<IEmployeeMgr>()).Employees.Add(new EmplData { id = 7, Name1 = "Anna", Surname = "Nowak", Pesel = "90010112345" });
-            var writer = new StringWriter();
-            new XmlSerializer(typeof(ZWROT)).Serialize(writer, new ZWROT { DATA_WYPLATY = new DateTime(2024, 4, 15) });
-            var received = host.Get<IPpkRecivedDataRepository>();
-            received.AddRecivedData(7, ReceivedDataType.ReadRefund, writer.ToString());
-            received.AddRecivedData(7, ReceivedDataType.ReadRefund, "<niepoprawny");
+            var path = Path.Combine(Path.GetTempPath(), "ppk-return-" + Guid.NewGuid().ToString("N") + ".xml");
+            using (var writer = File.CreateText(path))
+            {
+                new XmlSerializer(typeof(PpkDocument)).Serialize(writer, new PpkDocument
+                {
+                    PRACODAWCA = new PRACODAWCA { NIP = "123-456-32-18" },
+                    DANE_UCZESTNIKA = new List<UCZESTNIK>
+                    {
+                        new UCZESTNIK
+                        {
+                            ID_KADRY = "7", IMIE = "Anna", NAZWISKO = "Nowak", OBYW = "PL", NR_PESEL = "90010112345",
+                            ZWROT = new ZWROT { DATA_WYPLATY = new DateTime(2024, 4, 15) },
+                            WYPLATA_SRODKOW = new WYPLATA_SRODKOW { DATA_WYPLATY = new DateTime(2024, 4, 20) },
+                        },
+                    },
+                });
+            }
 
-            var refund = (RefundInfo)new RefundToDisplay(received, host.Get<IEmployeeMgr>()).GetRefund().Single();
+            host.Import(_ => { }).ProcessFromXml(path, null);
+            host.Get<IPpkRecivedDataRepository>().AddRecivedData(7, ReceivedDataType.Refund, "<niepoprawny");
+            var display = new RefundToDisplay(host.Get<IPpkRecivedDataRepository>(), host.Get<IEmployeeMgr>());
 
+            var refund = (RefundInfo)display.GetRefund().Single();
             Assert.Equal("Nowak", refund.Nazwisko);
             Assert.Equal("90010112345", refund.PESEL);
             Assert.Equal(new DateTime(2024, 4, 15), refund.DATA_WYPLATY);
+            Assert.Equal(new DateTime(2024, 4, 20), ((PaymentAfter60)display.GetPaymentAfter60().Single()).DATA_WYPLATY);
         }
     }
 }
