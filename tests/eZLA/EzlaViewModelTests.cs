@@ -85,6 +85,26 @@ namespace PrilaDex.Tests.eZLA
         }
 
         [Fact]
+        public void GraphicPreviewShowsTheFieldsOfTheEventsCertificate()
+        {
+            var container = EzlaTestStart.Start();
+            var repository = container.Resolve<IEzlaRepository>();
+            var service = container.Resolve<IEzlaService>();
+            repository.SaveEzlaData(new EzlaData(), "<dokumentyEzla><daneUbezpieczonego><identyfikator><typ>PESEL</typ><wartosc>80010112345</wartosc></identyfikator>"
+                + "<imie>Anna</imie><nazwisko>Nowak</nazwisko></daneUbezpieczonego><daneDokumentu><seria>ZY</seria><numer>1234567</numer><status>Wystawione</status>"
+                + "<okresZwolnienia><dataOd>2026-03-02</dataOd><dataDo>2026-03-06</dataDo></okresZwolnienia><okresWSzpitalu/><kodChorobyB>B</kodChorobyB></daneDokumentu></dokumentyEzla>",
+                EzlaEntityType.ez_zla_odebraneWyszukanieWExe);
+            repository.SaveEzlaIdEventId(new EzlaIdEventId(1, 42));
+
+            var html = ViewModelSource.Create(() => new EzlaGraphicPreviewViewModel(service, container.Resolve<IEzlaUIService>(), container.Resolve<IHelpOnline>())).UpdateAndGetViewEZLA(42);
+
+            foreach (var cell in new[] { "<td>ZY 1234567</td>", "<td>Anna Nowak</td>", "<th>PESEL</th>", "<td>80010112345</td>", "<td>2026-03-02 - 2026-03-06</td>", "<td>B</td>" })
+            {
+                Assert.Contains(cell, html);
+            }
+        }
+
+        [Fact]
         public void SkipAllFollowsTheRowsAndACommonPasswordGoesToEveryRow()
         {
             var rows = new List<IZusReportPassword> { new ZusReportPassword(new ZusReport(), "a", false), new ZusReportPassword(new ZusReport(), "b", false) };
