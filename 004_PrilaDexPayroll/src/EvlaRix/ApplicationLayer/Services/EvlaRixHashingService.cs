@@ -34,6 +34,7 @@ namespace PrilaDex.Payroll.EvlaRix.ApplicationLayer.Services
             return (type.IsPrimitive ||
                     type.IsEnum ||
                     type.Equals(typeof(string)) || // jest specjalnym stringiem
+                    type.Equals(typeof(DateTime)) ||
                     type.Equals(typeof(decimal)));
         }
 
