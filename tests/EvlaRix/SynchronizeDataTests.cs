@@ -93,29 +93,28 @@ namespace PrilaDex.Tests.EvlaRix
         }
 
         [Fact]
-        public async Task OnlyEventsOfAKnownKindAreSentAndBothLeaveTheBuffer()
+        public async Task HolidayAndOvertimeEventsAreSentAsTheirKindsAndLeaveTheBuffer()
         {
             using (var link = new EvlaRixLink())
             {
                 var sync = Start(link);
-                Guid overtime = Guid.NewGuid(), unknown = Guid.NewGuid();
+                Guid overtime = Guid.NewGuid(), holiday = Guid.NewGuid();
                 link.Sql.Register("[KD].[kd_EvlaRix_GetEventsForIDs]",
                     new SQLEventDataToSend { UserIdentifier = 1, HolidayIdentifier = overtime, Type = (int)ExtraAbsence.Overtime_to_be_paid_out_using_time, DateFrom = new DateTime(2026, 3, 2), DateTo = new DateTime(2026, 3, 2), Entitlement1 = 8 },
-                    new SQLEventDataToSend { UserIdentifier = 1, HolidayIdentifier = unknown, Type = 999, DateFrom = new DateTime(2026, 3, 3), DateTo = new DateTime(2026, 3, 3) });
+                    new SQLEventDataToSend { UserIdentifier = 1, HolidayIdentifier = holiday, Type = (int)ExtraAbsence.Annual_leave, DateFrom = new DateTime(2026, 3, 3), DateTo = new DateTime(2026, 3, 3) });
                 link.Get<IEmployeesInfoRepository>().AddEmployeeAsSynchronize(new List<Tuple<int, DateTime?>> { Tuple.Create(1, (DateTime?)null) });
                 link.Get<IEventDefinitionRepository>().AddNewEventToExport(new List<IEventSqlResultData>
                 {
                     new EventSqlResultData { ID = 10, GuidId = overtime, Employee = 1 },
-                    new EventSqlResultData { ID = 11, GuidId = unknown, Employee = 1 },
+                    new EventSqlResultData { ID = 11, GuidId = holiday, Employee = 1 },
                 }, SynchronizationItemType.Events);
                 link.Api.Reply("v1/holiday/set", null);
                 link.Api.Reply("v1/holiday/entitlement/set", null);
 
                 await sync.ExportAllDataFromBuffer(new HashSet<int>(), null);
 
-                var holiday = Assert.Single(link.Api.Requests.Single(r => r.Item1 == "v1/holiday/set").Item2["parameters"]["holidays"]);
-                Assert.Equal(overtime.ToString(), (string)holiday["holidayIdentifier"]);
-                Assert.Equal(2, (int)holiday["type"]);
+                var sent = link.Api.Requests.Single(r => r.Item1 == "v1/holiday/set").Item2["parameters"]["holidays"];
+                Assert.Equal(new[] { overtime + ":3", holiday + ":1" }, sent.Select(h => (string)h["holidayIdentifier"] + ":" + (int)h["type"]));
                 Assert.Empty(link.Get<IEventDefinitionRepository>().GetGuidsListToExport(SynchronizationItemType.Events));
             }
         }

@@ -8,5 +8,7 @@ namespace PrilaDex.Payroll.Absences.Definitions
         Overtime_to_be_paid_out_using_time = 1,
         Reserve_domestic = 2,
         Not_included_in_overtime_and_nightwork = 3,
+        Annual_leave = 4,
+        Paid_leave = 5,
     }
 }

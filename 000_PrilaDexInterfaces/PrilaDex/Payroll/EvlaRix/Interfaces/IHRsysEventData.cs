@@ -7,7 +7,7 @@ namespace PrilaDex.Payroll.EvlaRix.Interfaces
         string holidayIdentifier { get; }
 
         /// <summary>
-        /// The HolidayType value; 0 when the subtype maps to none.
+        /// The HolidayType value; a subtype no kind lists counts as Holiday.
         /// </summary>
         int type { get; }
     }

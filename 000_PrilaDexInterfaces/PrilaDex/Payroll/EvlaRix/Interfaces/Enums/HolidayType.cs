@@ -9,12 +9,15 @@ namespace PrilaDex.Payroll.EvlaRix.Interfaces.Enums
     /// </summary>
     public enum HolidayType
     {
-        Holiday,
+        [FilterableElement((int)ExtraAbsence.Annual_leave)]
+        Holiday = 1,
+        [FilterableElement((int)ExtraAbsence.Paid_leave)]
         PaidLeave,
         [FilterableElement((int)ExtraAbsence.Overtime_to_be_paid_out_using_time)]
         OvertimeHoliday,
         [FilterableElement((int)ExtraAbsence.Reserve_domestic)]
         Reserve,
+        [FilterableElement((int)ExtraAbsence.Not_included_in_overtime_and_nightwork)]
         SickLeave_AdditionalWork,
     }
 }
