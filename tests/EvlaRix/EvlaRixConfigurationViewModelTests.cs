@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Threading.Tasks;
 using DevExpress.Mvvm.POCO;
 using PrilaDex.App.Interfaces;
 using PrilaDex.Company.Interfaces.DTO;
@@ -26,6 +28,25 @@ namespace PrilaDex.Tests.EvlaRix
 
                 Assert.Equal("biuro-kadr-lodz-sp--z-o-o-", viewModel.Alias);
                 Assert.Single(viewModel.Servers);
+            }
+        }
+
+        [Fact]
+        public async Task TheConnectionUsesTheServerAndAliasTheConfigurationSaves()
+        {
+            using (var link = new EvlaRixLink())
+            {
+                var service = link.Get<IHRsysService>();
+                service.Initialize();
+                link.Api.Reply("v1/instance/create", null);
+                var viewModel = Create(link, "Biuro Kadr");
+
+                // What OnControlLoaded and Send save and call (their bodies name WPF and WinForms types Mono cannot run).
+                link.Settings.SetStringData(0, SettingsType.EvlaRixServer, viewModel.SelectedServer.Item2, true);
+                link.Settings.SetStringData(0, SettingsType.HSysAlias, viewModel.Alias, true);
+                await service.CreateNewInstanceAsync("kadry@firma.pl", viewModel.CompanyNip);
+
+                Assert.StartsWith("biuro-kadr-", (string)link.Api.Requests.Single().Item2["Header"]["requestId"]);
             }
         }
 

@@ -5,6 +5,7 @@ using PrilaDex.Company.Interfaces.Services;
 using PrilaDex.Payroll.Common.ViewLayer;
 using PrilaDex.Payroll.EvlaRix.ApplicationLayer;
 using PrilaDex.Payroll.EvlaRix.ApplicationLayer.Services;
+using PrilaDex.Payroll.EvlaRix.Interfaces;
 using PrilaDex.Payroll.Interfaces;
 using Stubs.Host;
 using Stubs.HrApi;
@@ -30,7 +31,8 @@ namespace PrilaDex.Tests.EvlaRix
             var hashing = new HashingService(connection);
             Api = new HrApiServer("proj", sign ?? ((data, id, time) => hashing.GenerateResponseHash(data, "proj", id, time, connection.ResponseKey)));
 
-            Settings.SetStringData(0, SettingsType.EvlaRixServer, Api.BaseUrl, true);
+            Settings.SetStringData(0, SettingsType.EvlaRixServer, ((int)ServerType.Paid).ToString(), true);
+            Settings.SetStringData(0, SettingsType.EvlaRixServerPaid, Api.BaseUrl, true);
             Settings.SetStringData(0, SettingsType.EvlaRixApiProjectCode, "proj", true);
             Settings.SetStringData(0, SettingsType.EvlaRixApiRequestKey, "req", true);
             Settings.SetStringData(0, SettingsType.EvlaRixApiResponseKey, "resp", true);

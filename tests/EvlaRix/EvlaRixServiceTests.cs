@@ -1,6 +1,9 @@
 using System;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
 using System.Threading.Tasks;
+using PrilaDex.OnlineLicencing.Interfaces.Entities;
 using PrilaDex.Payroll.EvlaRix.ApplicationLayer.Interfaces;
 using PrilaDex.Payroll.EvlaRix.ApplicationLayer.Services;
 using PrilaDex.Payroll.EvlaRix.Interfaces;
@@ -25,6 +28,32 @@ namespace PrilaDex.Tests.EvlaRix
                 link.Get<IHRsysService>().StartSynchronizeInitializeData();
 
                 Assert.Empty(((EventDefinitionRepository)link.Get<IEventDefinitionRepository>()).Export);
+            }
+        }
+
+        [Fact]
+        public void BehindTheGateTheLicenceWithItsDatesIsSentOnceAndItsDateKept()
+        {
+            using (var link = new EvlaRixLink())
+            {
+                var loader = link.Get<IHRsysLoader>();
+                var service = link.Get<IHRsysService>();
+                link.Settings.SetValue(0, PrilaDex.Payroll.Interfaces.SettingsType.EvlaRixPullFlag, 1);
+                link.Api.Reply("v1/licence/update", new ResponseData { Request = new RequestInfo { Data = new IData[] { new Data { RequestStatus = "Prepared" } } } });
+                var licence = new Licence { Module = "HRC", ValidPeriod = 30 };
+                licence.Functionalities.Add(new Functionality { Code = "HR", Enabled = true, ValidTo = DateTime.Today.AddDays(10) });
+
+                // What the loader runs once GetModuleLicence("HRC") gave a licence (the licence stand-in gives none).
+                service.Initialize();
+                service.SaveInstanceActiveStatus();
+                var update = typeof(EvlaRixLoader).GetMethod("UpdateHRCLicence", BindingFlags.NonPublic | BindingFlags.Instance);
+                update.Invoke(loader, new object[] { licence, service });
+                Assert.True(SpinWait.SpinUntil(() => link.Settings.GetStringData(0, PrilaDex.Payroll.Interfaces.SettingsType.EvlaRixValidLicence) != null, 10000));
+                update.Invoke(loader, new object[] { licence, service });
+
+                var sent = Assert.Single(link.Api.Requests, r => r.Item1 == "v1/licence/update").Item2["parameters"];
+                Assert.Equal(EvlaRixLink.Alias, (string)sent["Alias"]);
+                Assert.Equal(DateTime.Today.AddDays(10).ToString(), (string)sent["Functionalities"][0]["ValidTo"]);
             }
         }
 

@@ -23,10 +23,20 @@ namespace PrilaDex.Payroll.Interfaces
         EvlaRixActive = EvlaRixInstanceStatus,
         EvlaRixPullFlag,
         EvlaRixServer,
+
+        /// <summary>The address of each server type the configuration stores as EvlaRixServer.</summary>
+        EvlaRixServerPaid,
+        EvlaRixServerStaging,
+        EvlaRixServerTest,
         EvlaRixUseMaintanceMode,
         EvlaRixValidLicence,
-        EvlaRixValidToDate,
+
+        /// <summary>The licence date the service writes once sent; the loader reads it as EvlaRixValidLicence.</summary>
+        EvlaRixValidToDate = EvlaRixValidLicence,
         EvlarixCompanyAlias,
+
+        /// <summary>The company alias the configuration saves; the connection reads it as EvlarixCompanyAlias.</summary>
+        HSysAlias = EvlarixCompanyAlias,
         EzlaApiURL,
         EzlaChildcareDefinitionId,
         EzlaEmail,
@@ -38,7 +48,6 @@ namespace PrilaDex.Payroll.Interfaces
         EzlaSicknessDefinitionId,
         EzlaValidateEvents,
         FirstPersonalFilesType,
-        HSysAlias,
         OBLIGATION_PPK_DATE,
         PAYMENT_AFTER60_DATE,
         PPKInstitutionApiStatus,

@@ -3,7 +3,7 @@ namespace PrilaDex.Payroll.EvlaRix.Interfaces
     /// <summary>
     /// A reply of the HR web service with typed data; any such reply can be read untyped.
     /// </summary>
-    public interface IAPIResponseObject<T> : IAPIResponseObject
+    public interface IAPIResponseObject<out T> : IAPIResponseObject
     {
         T Data { get; }
     }

@@ -67,6 +67,7 @@ namespace PrilaDex.Payroll.EvlaRix.ApplicationLayer.Services
                 if (module != null)
                 {
                     Container.Resolve<IHRsysService>().Initialize();
+                    UpdateHRCLicence(module as Licence, Container.Resolve<IHRsysService>());
                 }
             }
         }

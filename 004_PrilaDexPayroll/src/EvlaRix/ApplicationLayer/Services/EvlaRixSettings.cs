@@ -34,7 +34,8 @@ namespace PrilaDex.Payroll.EvlaRix.ApplicationLayer.Services
 
         public string EndPoint
         {
-            get => (Settings.GetStringData(0, Payroll.Interfaces.SettingsType.EvlaRixServer, true));
+            // EvlaRixServer holds the chosen ServerType's number; the address is that type's setting.
+            get => (Settings.GetStringData(0, new[] { Payroll.Interfaces.SettingsType.EvlaRixServerPaid, Payroll.Interfaces.SettingsType.EvlaRixServerTest, Payroll.Interfaces.SettingsType.EvlaRixServerStaging }[int.Parse(Settings.GetStringData(0, Payroll.Interfaces.SettingsType.EvlaRixServer, true))], true));
         }
 
         public string ProjectCode

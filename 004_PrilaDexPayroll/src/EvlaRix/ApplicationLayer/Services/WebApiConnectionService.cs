@@ -453,7 +453,7 @@ namespace PrilaDex.Payroll.EvlaRix.ApplicationLayer.Services
 
             var requestId = SaveToRepository(licenceInfo);
 
-            var response = await this.SendPostMessage<IHRsysLicence, IResponseData>(url, licenceInfo, requestId);
+            var response = await this.SendPostMessage<IHRsysLicence, ResponseData>(url, licenceInfo, requestId);
 
             return response;
         }
