@@ -150,6 +150,46 @@ namespace PrilaDex.Tests.GUS
             procedures.Answers["[KD].[kd_GUS_POS_Z06_D2_EmployeeSalary]"] = p => new object[] { new TabResult { Id = 1, Value = 5000 } };
             procedures.Answers["[KD].[kd_GUS_POS_Z06_D5_CompanyReturnsFromParentalLeave]"] = p => new object[] { 1.0 };
             procedures.Answers["[KD].[kd_GUS_POS_Z06_D5_EmployeesReturnsFromParentalLeave]"] = p => new object[] { new TabResult { Id = 1, Value = 1 } };
+            foreach (var figures in Z06EmployeeAndTotal(container))
+            {
+                // twelve month-end salaries of 5000, in thousands
+                Assert.Equal(60.0, (double)figures["WynagrodzenieOsobowe"]);
+                // the hires of the year add up the returns from parental leave
+                Assert.Equal(1.0, (double)figures["PelnozatrudnieniPrzyjeciWCiaguRoku"]);
+            }
+        }
+
+        /// <summary>
+        /// 100 hours of paid time not worked on 1 March, and a disabled woman employed from July.
+        /// </summary>
+        [Fact]
+        public void Z06EmployeeFiguresAreTheCompanyFiguresOfTheSameRows()
+        {
+            var container = Start();
+            ((EmployeeMgr)container.Resolve<IEmployeeMgr>()).Employees.Add(new EmplData { id = 1, Surname = "Nowak", Name1 = "Anna" });
+            var procedures = (StoredProcedureParallelManager)container.Resolve<IStoredProcedureParallelManager>();
+            Func<SqlParameter[], double> hours = p => Date(p) == new DateTime(2023, 3, 1) ? 100 : 0;
+            Func<SqlParameter[], double> women = p => Date(p).Month >= 7 ? 1 : 0;
+            procedures.Answers["[KD].[kd_GUS_POS_Z06_D3_CompanyPayedTimeNotWorked]"] = p => new object[] { hours(p) };
+            procedures.Answers["[KD].[kd_GUS_POS_Z06_D3_EmployeesPayedTimeNotWorked]"] = p => new object[] { new TabResult { Id = 1, Value = hours(p) } };
+            procedures.Answers["[KD].[kd_GUS_POS_Z06_D4_CompanyDisabledEmployeeWomen]"] = p => new object[] { women(p) };
+            procedures.Answers["[KD].[kd_GUS_POS_Z06_D4_EmployeeDisabledEmployeeWomen]"] = p => new object[] { new TabResult { Id = 1, Value = women(p) } };
+
+            foreach (var figures in Z06EmployeeAndTotal(container))
+            {
+                // the hours summed from 1 January, in thousands
+                Assert.Equal(0.1, (double)figures["CzasNieprzepracowanyOplacanyTylkoPrzezZakladPracy"]);
+                // the state on 31 December
+                Assert.Equal(1.0, (double)figures["PracownicyNiepelnosprawniKobiety"]);
+            }
+        }
+
+        /// <summary>
+        /// The Z-06 of 2023 with the details of employee 1, written as the viewer writes them: that
+        /// employee's figures and the company's.
+        /// </summary>
+        private static JToken[] Z06EmployeeAndTotal(IUnityContainer container)
+        {
             var content = new Z06ReportContent("1.0", container.Resolve<ICompanyDataService>()) { Year = 2023, ClosedTerm = true };
 
             var reports = container.Resolve<IReportParametersService>().GetZ06ReportParameters(container.Resolve<IZ06Report>(), AverageCalcMethod.Arithmetic,
@@ -158,14 +198,7 @@ namespace PrilaDex.Tests.GUS
 
             Assert.Equal(new[] { "Z06Details.json", "Z06.json" }, files.Select(Path.GetFileName));
             var employee = JObject.Parse(File.ReadAllText(files[0]))["Data"][0]["EmployeesData"].Single();
-            var total = JObject.Parse(File.ReadAllText(files[1]))["Data"][0]["Data"];
-            foreach (var figures in new[] { employee, total })
-            {
-                // twelve month-end salaries of 5000, in thousands
-                Assert.Equal(60.0, (double)figures["WynagrodzenieOsobowe"]);
-                // the hires of the year add up the returns from parental leave
-                Assert.Equal(1.0, (double)figures["PelnozatrudnieniPrzyjeciWCiaguRoku"]);
-            }
+            return new[] { employee, JObject.Parse(File.ReadAllText(files[1]))["Data"][0]["Data"] };
         }
     }
 }

@@ -23,15 +23,16 @@ namespace PrilaDex.Payroll.GUS.ApplicationLayer
         protected List<ITabResult> GetCzasNieprzepracowanyOplacanyTylkoPrzezZakladPracyDlaPracownikow(DateTime date, AverageCalcMethod method, List<Int32> empIds, CancellationToken? token)
         {
             // Unlike the other per-employee methods in this class, this call passes the caller's
-            // date unchanged rather than moving it to 31 December of that year, and it asks for a
-            // whole-year period (GUSCalculatePeriod.Year) rather than a half-year one. A change to
+            // date unchanged rather than moving it to 31 December of that year, and it asks for the
+            // sum from the year's beginning (GUSCalculatePeriod.FromYearBeginning), as the company
+            // figure does, rather than a half-year one. A change to
             // either the date or the period changes which days the procedure covers, so the two
             // must stay consistent with each other. The averaging method does not go through the
             // shared method argument here. It is turned into the extra "arithmetic" SQL parameter
             // instead: 1 only when method is AverageCalcMethod.Ari, and 0 for every other enum
             // value. A new averaging method added to the enum will therefore be sent as 0 unless
             // this mapping is extended. The token is passed on as given, and it may be null.
-            var ret = repCommon.ExecuteCompanyProcedureForEmployees("[KD].[kd_GUS_POS_Z06_D3_EmployeesPayedTimeNotWorked]", date, GUSCalculatePeriod.Year, empIds, token: token,
+            var ret = repCommon.ExecuteCompanyProcedureForEmployees("[KD].[kd_GUS_POS_Z06_D3_EmployeesPayedTimeNotWorked]", date, GUSCalculatePeriod.FromYearBeginning, empIds, token: token,
                 extraParam: new List<SqlParameter> { new SqlParameter("arithmetic", method == AverageCalcMethod.Ari ? 1 : 0) });
 
             // Every row's Value is divided by 1000 in place on the list returned by the procedure

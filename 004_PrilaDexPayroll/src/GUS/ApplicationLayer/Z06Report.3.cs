@@ -37,9 +37,10 @@ namespace PrilaDex.Payroll.GUS.ApplicationLayer
             return this.repCommon.ExecuteCompanyProcedureForEmployees(
                 "[KD].[kd_GUS_POS_Z06_D4_EmployeeDisabledEmployeeWomen]",
                 new DateTime(date.Year, 12, 31),
-                GUSCalculatePeriod.PovereachEmployeeForYear,
+                GUSCalculatePeriod.HalfYear,
                 empIds,
                 method,
+                true,
                 token: token);
         }
 
