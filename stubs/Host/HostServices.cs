@@ -31,6 +31,7 @@ using PrilaDex.Payroll.Interfaces.Cpp;
 using PrilaDex.Payroll.eZLA.Interfaces;
 using PrilaDex.Payroll.PayerZus.Interfaces;
 using PrilaDex.Payroll.Reminders.Interfaces;
+using PrilaDex.PIT.Interfaces.CPP;
 using PrilaDex.Users.Interfaces.Repositories;
 using PrilaDex.Reports.Interfaces;
 using PrilaDex.Users.Interfaces.Services;
@@ -130,6 +131,7 @@ namespace Stubs.Host
             container.RegisterInstance<IImportExcelRepository>(new ImportExcelRepository());
             container.RegisterInstance<IRaportyRepository>(new RaportyRepository());
             container.RegisterInstance<IMapRapRepository>(new MapRapRepository());
+            container.RegisterInstance<IShowEDeclarationCPP>(new ShowEDeclarationCPP());
         }
 
         /// <summary>
