@@ -9,6 +9,7 @@ using System.Xml.Serialization;
 using Lorvomex.Common.Defs;
 using Lorvomex.Common.StructTree.Struct;
 using Lorvomex.Common.Users;
+using PrilaDex.App.Interfaces;
 using PrilaDex.Documents.Services;
 using PrilaDex.CommonDocuments.Client;
 using PrilaDex.Company.Interfaces.DTO;
@@ -25,7 +26,9 @@ using PrilaDex.PIT.ApplicationLayer;
 using PrilaDex.PIT.ApplicationLayer.ViewModels;
 using PrilaDex.PIT.BusinessLayer.Entities;
 using PrilaDex.PIT.Interfaces;
+using PrilaDex.PIT.Interfaces.CPP;
 using PrilaDex.PIT.Interfaces.Enums;
+using PrilaDex.PIT.ViewLayer.Services;
 using Stubs.Host;
 using Xunit;
 
@@ -111,6 +114,7 @@ namespace PrilaDex.Tests.PIT
                 LocalisationFilesExport = folder,
                 Footer = "Stopka",
                 GenerateEDeclaration = true,
+                ShowEDeclarationAfterExport = true,
             };
 
             container.Resolve<IPITService>().GetREPXReport(parameters, out object list);
@@ -141,11 +145,11 @@ namespace PrilaDex.Tests.PIT
             Assert.Equal(1234.56m, written.PozycjeSzczegolowe.P_29);
         }
 
-        [Fact]
-        public void WithTheEDeclarationRightTheDeclarationGoesToTheRegisterForTheUser()
+        /// <summary>
+        /// Exports as user 5, who holds the e-declaration right and has a user element (500).
+        /// </summary>
+        private static void ExportWithTheEDeclarationRight(IUnityContainer container, string folder)
         {
-            var container = Start();
-            var folder = NewFolder();
             var users = new CIdentifier(40);
             FLoginService.CurrentUserId = new CIdentifier(5);
             FOPermissions.Granted[5] = new HashSet<string> { PermissionData.ModuleRight_EDX };
@@ -162,12 +166,57 @@ namespace PrilaDex.Tests.PIT
                 FOPermissions.Granted.Remove(5);
                 FElements.Elements.Remove(elements);
             }
+        }
+
+        [Fact]
+        public void WithTheEDeclarationRightTheDeclarationGoesToTheRegisterForTheUser()
+        {
+            var container = Start();
+            var folder = NewFolder();
+
+            ExportWithTheEDeclarationRight(container, folder);
 
             var registered = Assert.Single(ClientFacade.Declarations);
             Assert.Equal("PIT-11_03 Kowalski Jan 7 2021", registered.Name);
             Assert.Equal("Kowalski", PIT11_27Declaration.CreateDeclaration(registered.Xml).GetSurName());
             Assert.Equal(new[] { 500 }, FDocuments.Accessors[registered.Id]);
             Assert.Empty(Directory.GetFiles(folder, "*.xml"));
+            Assert.Equal(new[] { registered.Name }, ((ShowEDeclarationCPP)container.Resolve<IShowEDeclarationCPP>()).Shown);
+        }
+
+        /// <summary>
+        /// The status dialog as the user leaves it: its preset answer, confirmed with OK.
+        /// </summary>
+        private class PresetAnswer : PITService, IPITService
+        {
+            public PresetAnswer(IUnityContainer container, IShellNavigator shellNavigator, IApplicationInfo appInfo, IReportPIT iReportPIT)
+                : base(container, shellNavigator, appInfo, iReportPIT)
+            {
+            }
+
+            public new bool ShowDeclarationStatus(string title, bool isKorekta, bool isSent, out DeclarationEventEnum declarationEventEnum, out bool setForAllDeclaration)
+            {
+                var model = ShowDeclarationStatusViewModel.Create(container, title, isKorekta, isSent);
+                model.OkButton();
+                declarationEventEnum = model.DeclarationEventRadioButton;
+                setForAllDeclaration = model.SetForAllDeclaration;
+                return model.DialogResult == true;
+            }
+        }
+
+        [Fact]
+        public void ExportedAgainWithThePresetAnswerTheDeclarationReplacesTheRegisteredOne()
+        {
+            var container = Start();
+            container.RegisterType<IPITService, PresetAnswer>();
+            ClientFacade.Declarations.Add(new RegisteredDeclaration { Id = 1, Name = "PIT-11_03 Kowalski Jan 7 2021", Status = Statuses.Elements.Valid.Guid });
+
+            ExportWithTheEDeclarationRight(container, NewFolder());
+
+            var registered = Assert.Single(ClientFacade.Declarations);
+            Assert.Equal("PIT-11_03 Kowalski Jan 7 2021", registered.Name);
+            Assert.NotNull(registered.Xml);
+            Assert.Equal(new[] { registered.Name }, ((ShowEDeclarationCPP)container.Resolve<IShowEDeclarationCPP>()).Shown);
         }
 
         [Fact]

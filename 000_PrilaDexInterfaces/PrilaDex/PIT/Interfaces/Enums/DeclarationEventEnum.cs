@@ -1,8 +1,10 @@
 namespace PrilaDex.PIT.Interfaces.Enums
 {
     /// <summary>
-    /// What happened to a declaration already in the register, and what to do with it when it is
-    /// exported again (the Setting values, one radio button each in the status dialog).
+    /// What to do with a declaration already in the register when it is exported again (the
+    /// Setting values, one radio button each in the status dialog). The dialog's presets name the
+    /// same values: for an exported declaration the batch's default, SettingDisable, and for a
+    /// signed, sent or confirmed one SettingAbortOperation (ReportPIT.Initialize).
     /// </summary>
     public enum DeclarationEventEnum
     {
@@ -11,24 +13,18 @@ namespace PrilaDex.PIT.Interfaces.Enums
         /// </summary>
         SettingDisable = 0,
 
+        DeclarationExported = SettingDisable,
+
         /// <summary>
         /// Skip the employee.
         /// </summary>
         SettingAbortOperation = 1,
 
+        DeclarationConfirmed = SettingAbortOperation,
+
         /// <summary>
         /// Add another one beside it.
         /// </summary>
         SettingCreateDeclaration = 2,
-
-        /// <summary>
-        /// The declaration was exported only.
-        /// </summary>
-        DeclarationExported = 3,
-
-        /// <summary>
-        /// The declaration was signed, sent or confirmed.
-        /// </summary>
-        DeclarationConfirmed = 4,
     }
 }
