@@ -1,8 +1,10 @@
 // Stands in for the shell's saving of insured persons from the payer program as employees
 // (IImportFromPayerZusManager): the employees are kept in memory; a person whose identity
-// (PESEL, else document) an employee already has is refused as a duplicate (status 1).
+// (PESEL, else document) an employee already has is refused as a duplicate (status 1); the
+// statuses are the project's ImportFromPayerStatus.
 using System.Collections.Generic;
 using System.Linq;
+using PrilaDex.Payroll.PayerZus.ApplicationLayer.DTO;
 using PrilaDex.Payroll.PayerZus.Interfaces;
 using PrilaDex.Payroll.PayerZus.Interfaces.InsuredPerson;
 
@@ -26,25 +28,13 @@ namespace Stubs.Host
                 {
                     Employees.Add(person);
                 }
-                statuses.Add(new Status { ID_InsuredPerson = person.InsuredPersonBaseData.ID, StatusCode = (short)(duplicated ? 1 : 0) });
+                statuses.Add(new ImportFromPayerStatus(person.InsuredPersonBaseData.ID, (byte)(duplicated ? 1 : 0)));
             }
             return statuses;
         }
 
         public void Dispose()
         {
-        }
-
-        private class Status : IImportFromPayerStatus
-        {
-            public int ID_InsuredPerson { get; set; }
-
-            public short StatusCode { get; set; }
-
-            public string GetStatusDescription()
-            {
-                return StatusCode == 0 ? "Zapisano" : "Pracownik o tym identyfikatorze już istnieje";
-            }
         }
     }
 }

@@ -6,6 +6,7 @@ using System.Linq;
 using DevExpress.Mvvm.POCO;
 using PrilaDex.Company.Interfaces.DTO;
 using PrilaDex.Common.Styles.Generic.ViewModels;
+using PrilaDex.Payroll.Common.ApplicationLayer.PayerZus.Resources;
 using PrilaDex.Payroll.Common.ApplicationLayer.PayerZus.ViewModels;
 using PrilaDex.Payroll.DAL;
 using PrilaDex.Payroll.PayerZus.ApplicationLayer.Services;
@@ -69,9 +70,9 @@ namespace PrilaDex.Tests.PayerZus
         [Fact]
         public void PayerOfTheCompanyIsChosenAndItsInsuredPersonsComeBySurname()
         {
-            database.Add(new FirmPayerData { ID_Platnik = 1, ShortName = "A", Name = "Inna", NIP = "1", PayerType = "P" },
+            database.Add("Platnik", new FirmPayerData { ID_Platnik = 1, ShortName = "A", Name = "Inna", NIP = "1", PayerType = "P" },
                 new FirmPayerData { ID_Platnik = 2, ShortName = "B", Name = "Firma", NIP = "5260001246", REGON = "012345678", PayerType = "P" });
-            database.Add(new InsuredPersonIdentData { ID_InsuredPerson = 5, Surname = "Zawada" }, new InsuredPersonIdentData { ID_InsuredPerson = 6, Surname = "Adamski" });
+            database.Add("Ubezpieczony", new InsuredPersonIdentData { ID_InsuredPerson = 5, Surname = "Zawada" }, new InsuredPersonIdentData { ID_InsuredPerson = 6, Surname = "Adamski" });
             var payers = CreatePayerPage();
             new PagesWizard(payers, CreateEmployeesPage());
 
@@ -84,28 +85,49 @@ namespace PrilaDex.Tests.PayerZus
             Assert.Equal(2, database.Queries.Last().Item2.Single().Value);
         }
 
-        [Fact]
-        public void SelectedInsuredPersonsAreImportedAsEmployeesAndDuplicatesReported()
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void SelectedInsuredPersonsAreImportedAsEmployeesAndDuplicatesReported(bool sqlServer)
         {
-            database.Add(new InsuredPersonBase { ID = 5 }, new InsuredPersonBase { ID = 6 });
-            database.Add(new InsuredPersonAddress { ID_InsuredPerson = 5, HouseNumber = "12" });
+            database.Add("Ubezpieczony", new InsuredPersonBase { ID = 5 }, new InsuredPersonBase { ID = 6 });
+            database.Add("Ubezpieczony", new InsuredPersonAdditionalData { ID_InsuredPerson = 5 });
+            database.Add("Adres", new InsuredPersonAddress { ID_InsuredPerson = 5, HouseNumber = "12" });
+            database.Add("Ubezpieczenie", new InsuredPersonInsure { ID_InsuredPerson = 5 });
+            database.Add("KodPracy", new InsuredPersonWorkCode { ID_InsuredPerson = 5 });
+            database.Add("Rodzina", new InsuredPersonFamilyPerson { ID_InsuredPerson = 5 });
             manager.Employees.Add(new InsuredPerson { InsuredPersonIdentData = new InsuredPersonIdentData { Pesel = "75020254321" } });
             model.ListDatabaseAndPayer.PayersZus = new FirmPayerData { ID_Platnik = 2 };
             model.InsuredPersonsIdentData.Add(new InsuredPersonIdentData { ID_InsuredPerson = 5, Surname = "Zawada", Pesel = "80010112345" });
             model.InsuredPersonsIdentData.Add(new InsuredPersonIdentData { ID_InsuredPerson = 6, Surname = "Adamski", Pesel = "75020254321" });
-            service.CreateConnection(model.MSSQLConnectionData);
+            if (sqlServer)
+            {
+                service.CreateConnection(model.MSSQLConnectionData);
+            }
+            else
+            {
+                service.CreateConnection(new AccessConnectionData { FilePath = "Platnik.mdb" });
+            }
             var employees = CreateEmployeesPage();
+            employees.InsuranceData = employees.FamilyData = true;
             var wizard = new PagesWizard(employees);
 
             Assert.Equal(2, employees.SelectedEmpolyees.Count);
             Assert.True(wizard.Next());
 
-            Assert.Equal("12", manager.Employees.Last().ListInsuredPersonAddress.Cast<InsuredPersonAddress>().Single().HouseNumber);
-            Assert.Equal(2, database.Queries.First().Item2[0].Value);
+            var saved = manager.Employees.Last();
+            Assert.Equal("12", saved.ListInsuredPersonAddress.Cast<InsuredPersonAddress>().Single().HouseNumber);
+            Assert.NotNull(saved.InsuredPersonAdditionalData);
+            Assert.NotNull(saved.InsuredPersonInsure);
+            Assert.NotNull(saved.InsuredPersonWorkCode);
+            Assert.Single(saved.ListInsuredPersonFamilyPerson);
+            Assert.Equal(6, database.Queries.Count);
+            Assert.All(database.Queries, q => Assert.Equal(2, q.Item2[0].Value));
+            Assert.All(database.Queries, q => Assert.Contains(sqlServer ? "#SelectedPeyersIds" : "IN (5, 6)", q.Item1));
             Assert.Equal(1, model.ImportedInsuredPersonsCount);
             Assert.Equal(1, model.NotImportedInsuredPersonsCount);
             Assert.Equal(6, model.NotImportedInsuredPersonsIdentData.Single().ID_InsuredPerson);
-            Assert.Equal("Pracownik o tym identyfikatorze już istnieje", model.NotImportedInsuredPersonsIdentData.Single().StatusDescription);
+            Assert.Equal(StatusCodes.DuplicatedEmployee, model.NotImportedInsuredPersonsIdentData.Single().StatusDescription);
         }
 
         [Fact]
@@ -124,8 +146,8 @@ namespace PrilaDex.Tests.PayerZus
         public void TrialImportReadsOnlyBaseDataAndLeavesTheDocumentOut()
         {
             service.CreateConnection(model.MSSQLConnectionData);
-            database.Add(new InsuredPersonBase { ID = 5 }, new InsuredPersonBase { ID = 7 });
-            database.Add(new InsuredPersonAddress { ID_InsuredPerson = 5 });
+            database.Add("Ubezpieczony", new InsuredPersonBase { ID = 5 }, new InsuredPersonBase { ID = 7 });
+            database.Add("Adres", new InsuredPersonAddress { ID_InsuredPerson = 5 });
             var ident = new InsuredPersonIdentData { ID_InsuredPerson = 5, Pesel = "80010112345", TypeOfDocument = "1", SeriesNumberOfDocument = "ABC123456" };
 
             var persons = service.GetInsuredPersons(new List<IInsuredPersonIdentData> { ident }, 1, true, true, true, true);
