@@ -45,7 +45,7 @@ namespace PrilaDex.Tests.PersonalFiles
             server = PersonalFilesServer.Start(url);
             server.Firm = new Firm { Id = FirmId, NIP = "123-456-32-18", Name = "Firma" };
             server.AddUser("kadry", "Start1!", PayrollUserId, "Admin");
-            server.Sections.AddRange(new[] { new Section { Id = 1, Name = "A" }, new Section { Id = 2, Name = "B" } });
+            server.Sections.AddRange(new[] { "A", "B", "C", "D", "E" }.Select((name, i) => new Section { Id = i + 1, Name = name }));
             server.DocumentTypes.AddRange(new[]
             {
                 new DocumentType { Id = 10, Name = "Kwestionariusz", ShortName = "KW", SectionId = 1, IsActive = true },
@@ -139,6 +139,16 @@ namespace PrilaDex.Tests.PersonalFiles
 
             Assert.Equal(server.DocumentTypes.Single(t => t.ShortName == "U_SP").Id, types.GetDocumetTypeId("U_SP"));
             Assert.Null(types.GetDocumetTypeId(string.Empty));
+        }
+
+        [Fact]
+        public void NewServerGetsTheBuiltInTypeOfEachSection()
+        {
+            var builtIn = server.DocumentTypes.Where(t => t.Id != 10 && t.Id != 11).ToList();
+
+            Assert.Equal(new[] { "A", "B", "C", "D", "E" }, builtIn.Select(t => server.Sections.Single(s => s.Id == t.SectionId).Name));
+            Assert.All(builtIn, t => Assert.True(t.IsActive && t.DocumentTypeDefinition == DocumentTypeDefinition.System));
+            Assert.Equal("Dokumenty związane z ustaniem zatrudnienia", builtIn[2].Name);
         }
 
         [Fact]
