@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using DevExpress.Mvvm.POCO;
 using Lorvomex.Common.Defs;
 using Microsoft.Practices.Prism.Events;
+using Microsoft.Practices.ServiceLocation;
 using PersonalFilesApi.BusinessModel;
 using PersonalFilesApi.Client;
 using PrilaDex.Administration.Interfaces;
@@ -160,6 +162,22 @@ namespace PrilaDex.Tests.PersonalFiles
             server.DocumentStatuses.RemoveAll(s => s.Id == 2);
             Cache.Manager.Refresh();
             Assert.Equal(1, Cache.DocumentStatusCache.GetDefaultDocumentStatusId(container));
+        }
+
+        [Fact]
+        public void SectionChosenInTheFilterDialogReachesTheList()
+        {
+            ServiceLocator.SetLocatorProvider(() => new UnityServiceLocator(container));
+            var filters = new DocumentFilters();
+            var list = ViewModelSource.Create(() => new DocumentsListViewModel(filters));
+            var dialog = ViewModelSource.Create(() => new DocumentsListFiltersViewModel(container, filters));
+            dialog.Loaded();
+            Assert.True(SpinWait.SpinUntil(() => !dialog.WaitShow, 5000));
+
+            dialog.SelectedSections = new List<object> { server.Sections[1] };
+            dialog.CloseWindow();
+
+            Assert.Equal("Filtrowanie po: teczkach", list.DisplayedFilters);
         }
 
         [Fact]

@@ -314,7 +314,7 @@ namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer.ViewModels
 
         private void OnMessage(EntityMessage<DocumentFilters> message)
         {
-            if (message.MessageType == EntityMessageType.FiltersUpdated)
+            if (message.MessageType == EntityMessageType.FilterDocuments)
             {
                 RefreshContent();
             }
