@@ -181,6 +181,22 @@ namespace PrilaDex.Tests.PersonalFiles
         }
 
         [Fact]
+        public void ConfigurationChecksTheEMailAsItIsTyped()
+        {
+            var shown = new List<bool>();
+            var configuration = ViewModelSource.Create(() => new PersonalFilesConfigurationViewModel(container));
+            configuration.SetParameters("Firma", "1234563218", url);
+            configuration.ForceShowErrors = shown.Add;
+
+            configuration.Email = "kadry@";
+            Assert.Equal("Błędny adres e-mail.", configuration.EmailError);
+
+            configuration.Email = "kadry@firma.pl";
+            Assert.Equal(string.Empty, configuration.EmailError);
+            Assert.Equal(new[] { true, true }, shown);
+        }
+
+        [Fact]
         public void CurrentUserChangesHisPassword()
         {
             var viewModel = ViewModelSource.Create(() => new ChangePasswordControlViewModel(container));

@@ -1,3 +1,4 @@
+using PrilaDex.Common.Styles.Generic.Behaviors;
 using PrilaDex.Payroll.PersonalFiles.ApplicationLayer.ViewModels;
 using System;
 using System.Windows;
@@ -28,6 +29,7 @@ namespace PrilaDex.Payroll.PersonalFiles.ViewLayer.Controls
             var viewModel = DevExpress.Mvvm.POCO.
                 ViewModelSource.Create<PersonalFilesConfigurationViewModel>(() => new PersonalFilesConfigurationViewModel(container));
             viewModel.SetParameters(companyName, nip, url);
+            viewModel.ForceShowErrors = show => ValidationHelper.ShowErrors(this, show);
             this.DataContext = viewModel;
         }
 

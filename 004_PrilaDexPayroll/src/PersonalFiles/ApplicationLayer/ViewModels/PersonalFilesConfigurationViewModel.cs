@@ -120,7 +120,7 @@ public class PersonalFilesConfigurationViewModel : IDisposable
 
         // Re-raising Email makes the view re-read the error through IDataErrorInfo.
         this.RaisePropertyChanged(x => x.Email);
-        // Throws if the view has not assigned ForceShowErrors before validation runs.
+        // The view (PersonalFilesConfigurationControl) sets ForceShowErrors as it creates the view model.
         ForceShowErrors(true);
 
         return validated;
