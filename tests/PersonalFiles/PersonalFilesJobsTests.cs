@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using DevExpress.Mvvm.POCO;
 using Lorvomex.Common.Defs;
 using Microsoft.Practices.Prism.Events;
+using Microsoft.Practices.ServiceLocation;
 using PersonalFilesApi.BusinessModel;
 using PersonalFilesApi.Client;
 using PrilaDex.Administration.Interfaces;
@@ -45,7 +47,7 @@ namespace PrilaDex.Tests.PersonalFiles
             server = PersonalFilesServer.Start(url);
             server.Firm = new Firm { Id = FirmId, NIP = "123-456-32-18", Name = "Firma" };
             server.AddUser("kadry", "Start1!", PayrollUserId, "Admin");
-            server.Sections.AddRange(new[] { new Section { Id = 1, Name = "A" }, new Section { Id = 2, Name = "B" } });
+            server.Sections.AddRange(new[] { "A", "B", "C", "D", "E" }.Select((name, i) => new Section { Id = i + 1, Name = name }));
             server.DocumentTypes.AddRange(new[]
             {
                 new DocumentType { Id = 10, Name = "Kwestionariusz", ShortName = "KW", SectionId = 1, IsActive = true },
@@ -142,6 +144,16 @@ namespace PrilaDex.Tests.PersonalFiles
         }
 
         [Fact]
+        public void NewServerGetsTheBuiltInTypeOfEachSection()
+        {
+            var builtIn = server.DocumentTypes.Where(t => t.Id != 10 && t.Id != 11).ToList();
+
+            Assert.Equal(new[] { "A", "B", "C", "D", "E" }, builtIn.Select(t => server.Sections.Single(s => s.Id == t.SectionId).Name));
+            Assert.All(builtIn, t => Assert.True(t.IsActive && t.DocumentTypeDefinition == DocumentTypeDefinition.System));
+            Assert.Equal("Dokumenty związane z ustaniem zatrudnienia", builtIn[2].Name);
+        }
+
+        [Fact]
         public void TypesGetTheirSectionAndTheDefaultStateIsTheCurrentOne()
         {
             Assert.Equal("B", Cache.DocumentTypesCache.Get(container).Single(t => t.Id == 11).Section.Name);
@@ -150,6 +162,38 @@ namespace PrilaDex.Tests.PersonalFiles
             server.DocumentStatuses.RemoveAll(s => s.Id == 2);
             Cache.Manager.Refresh();
             Assert.Equal(1, Cache.DocumentStatusCache.GetDefaultDocumentStatusId(container));
+        }
+
+        [Fact]
+        public void SectionChosenInTheFilterDialogReachesTheList()
+        {
+            ServiceLocator.SetLocatorProvider(() => new UnityServiceLocator(container));
+            var filters = new DocumentFilters();
+            var list = ViewModelSource.Create(() => new DocumentsListViewModel(filters));
+            var dialog = ViewModelSource.Create(() => new DocumentsListFiltersViewModel(container, filters));
+            dialog.Loaded();
+            Assert.True(SpinWait.SpinUntil(() => !dialog.WaitShow, 5000));
+
+            dialog.SelectedSections = new List<object> { server.Sections[1] };
+            dialog.CloseWindow();
+
+            Assert.Equal("Filtrowanie po: teczkach", list.DisplayedFilters);
+        }
+
+        [Fact]
+        public void ConfigurationChecksTheEMailAsItIsTyped()
+        {
+            var shown = new List<bool>();
+            var configuration = ViewModelSource.Create(() => new PersonalFilesConfigurationViewModel(container));
+            configuration.SetParameters("Firma", "1234563218", url);
+            configuration.ForceShowErrors = shown.Add;
+
+            configuration.Email = "kadry@";
+            Assert.Equal("Błędny adres e-mail.", configuration.EmailError);
+
+            configuration.Email = "kadry@firma.pl";
+            Assert.Equal(string.Empty, configuration.EmailError);
+            Assert.Equal(new[] { true, true }, shown);
         }
 
         [Fact]
