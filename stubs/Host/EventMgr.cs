@@ -1,9 +1,11 @@
-// Stands in for the native program's calendar events (IEventMgr): it keeps the events the test
-// or run adds, refuses an event that overlaps another of the same employee (code 5, overlap),
-// and counts working days and hours from the working days and daily hours the test or run sets.
+// Stands in for the native program's calendar object (IEventMgr): each one has its own calendar
+// (employee, definitions, loaded events) over the shared store of events; it refuses an absence
+// that overlaps another absence of the same employee (code 5, overlap), and counts working days
+// and hours from the working days and daily hours the test or run sets.
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.ConfigurationAndConstants;
 using PrilaDex.Payroll.Interfaces.Business;
 
 namespace Stubs.Host
@@ -13,24 +15,21 @@ namespace Stubs.Host
         private const int Overlap = 5;
         private readonly HashSet<long> definitions = new HashSet<long>();
         private List<EventInstance> loaded = new List<EventInstance>();
+        private readonly EventStore store;
         private int calendarEmpId;
 
-        public List<EventInstance> Events { get; } = new List<EventInstance>();
+        public EventMgr(EventStore store)
+        {
+            this.store = store;
+        }
 
-        /// <summary>
-        /// Working days by employee id.
-        /// </summary>
-        public Dictionary<int, HashSet<DateTime>> WorkDays { get; } = new Dictionary<int, HashSet<DateTime>>();
+        public List<EventInstance> Events => store.Events;
 
-        /// <summary>
-        /// Working hours of one working day, by employee id.
-        /// </summary>
-        public Dictionary<int, double> DailyHours { get; } = new Dictionary<int, double>();
+        public Dictionary<int, HashSet<DateTime>> WorkDays => store.WorkDays;
 
-        /// <summary>
-        /// Definitions the user may save and execute.
-        /// </summary>
-        public HashSet<long> Permitted { get; } = new HashSet<long>();
+        public Dictionary<int, double> DailyHours => store.DailyHours;
+
+        public HashSet<long> Permitted => store.Permitted;
 
         public void SetCalendar(int empId)
         {
@@ -59,16 +58,16 @@ namespace Stubs.Host
         }
 
         public int CanAddEvent(int empId, int eventDefId, DateTime dateFrom, DateTime dateTo, ref string errorMsg, ref string warningMsg, ref List<int> conflictedEventIds, List<int> skipEventDef)
-            => Check(empId, dateFrom, dateTo, 0, skipEventDef, null, ref errorMsg, ref conflictedEventIds);
+            => Check(empId, eventDefId, dateFrom, dateTo, 0, skipEventDef, null, ref errorMsg, ref conflictedEventIds);
 
         public int CanAddEvent(int empId, int eventDefId, DateTime day, ITimePeriod timeFrom, ITimePeriod timeTo, ref string errorMsg, ref string warningMsg, ref List<int> conflictedEventIds, List<int> skipEventDef)
-            => Check(empId, At(day, timeFrom), At(day, timeTo), 0, skipEventDef, null, ref errorMsg, ref conflictedEventIds);
+            => Check(empId, eventDefId, At(day, timeFrom), At(day, timeTo), 0, skipEventDef, null, ref errorMsg, ref conflictedEventIds);
 
         public int CanAddEventWithScope(int empId, int eventDefId, DateTime dateFrom, DateTime dateTo, ref string errorMsg, ref string warningMsg, ref List<int> conflictedEventIds, Dictionary<int, int> actionWithTemplate, List<int> skipEventDef)
-            => Check(empId, dateFrom, dateTo, 0, skipEventDef, null, ref errorMsg, ref conflictedEventIds);
+            => Check(empId, eventDefId, dateFrom, dateTo, 0, skipEventDef, null, ref errorMsg, ref conflictedEventIds);
 
         public int CanUpdateEvent(IEventInstance instance, ref string errorMsg, ref string warningMsg, ref List<int> conflictedEventIds, List<int> skipEventDef, List<int> skipEventInst)
-            => Check(instance.IdPracownika, instance.DataOd.Value, instance.DataDo.Value, instance.IdInst, skipEventDef, skipEventInst, ref errorMsg, ref conflictedEventIds);
+            => Check(instance.IdPracownika, instance.IdDef, instance.DataOd.Value, instance.DataDo.Value, instance.IdInst, skipEventDef, skipEventInst, ref errorMsg, ref conflictedEventIds);
 
         public int CanRemoveEvent(long instanceId, ref string errorMsg) => 0;
 
@@ -94,7 +93,7 @@ namespace Stubs.Host
         {
             string message = null;
             List<int> conflicts = null;
-            int result = Check(instance.IdPracownika, instance.DataOd.Value, instance.DataDo.Value, instance.IdInst, null, null, ref message, ref conflicts);
+            int result = Check(instance.IdPracownika, instance.IdDef, instance.DataOd.Value, instance.DataDo.Value, instance.IdInst, null, null, ref message, ref conflicts);
             return Events.Contains(instance) && (result == 0 || (errorMessagesToSkip?.Contains(result) ?? false));
         }
 
@@ -150,9 +149,9 @@ namespace Stubs.Host
         private int CountWorkDays(int empId, DateTime dateFrom, DateTime dateTo)
             => WorkDays.TryGetValue(empId, out var days) ? days.Count(d => dateFrom.Date <= d && d <= dateTo.Date) : 0;
 
-        private int Check(int empId, DateTime dateFrom, DateTime dateTo, int ownId, List<int> skipEventDef, List<int> skipEventInst, ref string errorMsg, ref List<int> conflicts)
+        private int Check(int empId, long eventDefId, DateTime dateFrom, DateTime dateTo, int ownId, List<int> skipEventDef, List<int> skipEventInst, ref string errorMsg, ref List<int> conflicts)
         {
-            conflicts = Events.Where(e => e.IdPracownika == empId && e.IdInst != ownId
+            conflicts = Events.Where(e => IsAbsence(eventDefId) && IsAbsence(e.IdDef) && e.IdPracownika == empId && e.IdInst != ownId
                     && !(skipEventDef?.Contains((int)e.IdDef) ?? false) && !(skipEventInst?.Contains(e.IdInst) ?? false)
                     && e.DataOd <= dateTo && dateFrom <= e.DataDo)
                 .Select(e => e.IdInst).ToList();
@@ -169,7 +168,7 @@ namespace Stubs.Host
         {
             string message = null;
             List<int> conflicts = null;
-            int result = Check(empId, dateFrom, dateTo, 0, null, null, ref message, ref conflicts);
+            int result = Check(empId, eventDefId, dateFrom, dateTo, 0, null, null, ref message, ref conflicts);
             if (result != 0 && !(errorMessagesToSkip?.Contains(result) ?? false))
             {
                 return null;
@@ -190,6 +189,8 @@ namespace Stubs.Host
             Events.Add(instance);
             return instance;
         }
+
+        private static bool IsAbsence(long eventDefId) => AbsenceMappings.EventsIds.ContainsValue((int)eventDefId);
 
         private static DateTime At(DateTime day, ITimePeriod time) => day.Date.AddHours(time.Godziny).AddMinutes(time.Minuty);
 

@@ -1,5 +1,6 @@
 // Stands in for the shell's start-up: it registers the shell's services (the stand-ins of this
-// folder) in the container, one instance each, before the modules are initialized.
+// folder) in the container, one instance each (a calendar object each resolve, over one store of
+// events), before the modules are initialized.
 using Microsoft.Practices.Prism.Events;
 using PrilaDex.Administration.Interfaces;
 using PrilaDex.App.Interfaces;
@@ -99,9 +100,10 @@ namespace Stubs.Host
             container.RegisterInstance<IImportFromPayerZusManager>(new ImportFromPayerZusManager());
             container.RegisterInstance<ISymmetricCryptographyService>(new SymmetricCryptographyService());
             container.RegisterInstance<IAddCompanyConfiguration>(new AddCompanyConfiguration());
-            var eventMgr = new EventMgr();
-            container.RegisterInstance<IEventMgr>(eventMgr);
-            container.RegisterInstance<IEventMgrUnsafe>(eventMgr);
+            // One store of events; each resolve gets its own calendar object over it.
+            container.RegisterInstance(new EventStore());
+            container.RegisterType<IEventMgr, EventMgr>();
+            container.RegisterType<IEventMgrUnsafe, EventMgr>();
             var eventDefMgr = new EventDefMgr();
             container.RegisterInstance<IEventDefMgr>(eventDefMgr);
             container.RegisterInstance<IEventDefMgrUnsafe>(eventDefMgr);

@@ -99,7 +99,7 @@ namespace PrilaDex.Tests.NewEmployee
         [Fact]
         public void HireMadeThroughTheEventManagerIsSeenAndUndone()
         {
-            var eventMgr = new EventMgr();
+            var eventMgr = new EventMgr(new EventStore());
             var events = new Lazy<IEmployeeEvents>(() => new EmployeeEvents(7, eventMgr, new EventDefMgr(), messages));
             var hire = new HireEvents(events, null, messages);
 
@@ -109,6 +109,18 @@ namespace PrilaDex.Tests.NewEmployee
             Assert.True(hire.UnHireEmployee(Hired));
             Assert.Empty(eventMgr.Events);
             Assert.False(hire.IsHired(Hired));
+        }
+
+        [Fact]
+        public void HireOnAnIndefiniteContractAddsItsEventAndAgreementOnTheOneDate()
+        {
+            IUnityContainer container = new UnityContainer();
+            HostServices.Register(container);
+            var events = new Lazy<IEmployeeEvents>(() => new EmployeeEvents(7, container.Resolve<IEventMgr>(), container.Resolve<IEventDefMgr>(), messages));
+
+            Assert.True(new HireEvents(events, null, messages).HireEmployee(Hired, null, new DictionaryElement("stała kwota", 1)));
+
+            Assert.Equal(new[] { 13, 14 }, ((EventMgr)container.Resolve<IEventMgr>()).Events.Where(x => x.IsClosed && x.DataOd == Hired).Select(x => (int)x.IdDef));
         }
     }
 }
