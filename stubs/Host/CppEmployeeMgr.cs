@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using PrilaDex.Payroll.Interfaces.Business;
 using PrilaDex.Payroll.Interfaces.Cpp;
+using PrilaDex.Payroll.Interfaces.Enums;
 
 namespace Stubs.Host
 {
@@ -24,7 +25,7 @@ namespace Stubs.Host
         public List<Tuple<int, int?>> ShownEmployees { get; } = new List<Tuple<int, int?>>();
 
         /// <summary>
-        /// Matches by PESEL and sets the found employee's id.
+        /// Matches by PESEL and sets the found employee's id and the status of an employee found.
         /// </summary>
         public bool FindEmploee(IEmplData emplData)
         {
@@ -35,6 +36,7 @@ namespace Stubs.Host
             }
 
             emplData.id = found.id;
+            emplData.Status = FindEmploeeStatus.FoundEmployee;
             return true;
         }
 

@@ -4,7 +4,10 @@ using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
 using PrilaDex.Payroll.Common.BusinessLayer.PPK.Xml;
+using PrilaDex.Payroll.BusinessLayer;
 using PrilaDex.Payroll.Common.Interfaces.PPK.Enums;
+using PrilaDex.Payroll.Interfaces.Cpp;
+using Stubs.Host;
 using Xunit;
 using PpkDocument = PrilaDex.Payroll.Common.BusinessLayer.PPK.Xml.PPK;
 
@@ -21,11 +24,11 @@ namespace PrilaDex.Tests.PPK
             host.Sql.Register("[KD].[kd_PPK_GetEmployeesForIdsMainData]", new UCZESTNIK { ID_KADRY = "7", NR_PESEL = "90010112345", OBYW = "PL" });
         }
 
-        private string InstitutionFile(string nip)
+        private string InstitutionFile(string nip, string idKadry = "7")
         {
             var participant = new UCZESTNIK
             {
-                ID_KADRY = "7", IMIE = "Anna", NAZWISKO = "Nowak", OBYW = "PL", NR_PESEL = "90010112345",
+                ID_KADRY = idKadry, IMIE = "Anna", NAZWISKO = "Nowak", OBYW = "PL", NR_PESEL = "90010112345",
                 NUMER_PPK = new NUMER_PPK { ID_PPK = "PPK-000123", PZIF_RACH_PPK = "11112222" },
             };
             var path = Path.Combine(Path.GetTempPath(), "ppk-import-" + Guid.NewGuid().ToString("N") + ".xml");
@@ -49,6 +52,19 @@ namespace PrilaDex.Tests.PPK
             Assert.Equal(new[] { "PPK-000123", "11112222" }, numbers.Rows.Single().Values);
             Assert.Contains(messages, m => m.ImportElement == ImportElementType.PPK && m.Status == ImportStatusType.Success);
             Assert.Empty(shown);
+        }
+
+        [Fact]
+        public void ParticipantWithoutHisIdInTheFileIsFoundByPesel()
+        {
+            ((CppEmployeeMgr)host.Get<ICppEmployeeMgr>()).Employees.Add(new EmplData { id = 7, Pesel = "90010112345" });
+            var numbers = host.Hr.Component(7, 15929, 15927, 15928);
+            var employees = new List<int>();
+
+            host.Import(shown.Add).ProcessFromXml(InstitutionFile("123-456-32-18", null), employees);
+
+            Assert.Equal(new[] { 7 }, employees);
+            Assert.Equal(new[] { "PPK-000123", "11112222" }, numbers.Rows.Single().Values);
         }
 
         [Fact]
