@@ -33,9 +33,11 @@ namespace Stubs.Host
             return component;
         }
 
+        /// <summary>
+        /// Frees the loaded values; the components added stay in the set.
+        /// </summary>
         public void FreeValues()
         {
-            added.Clear();
         }
 
         public void FreeHRComponentsSet()

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using PrilaDex.Payroll.BusinessLayer;
 using PrilaDex.Payroll.Common.ApplicationLayer.ImportExcel.ViewModels;
 using PrilaDex.Payroll.Common.BusinessLayer.ImportExcel;
 using PrilaDex.Payroll.Common.BusinessLayer.ImportExcel.Entities;
@@ -91,6 +94,31 @@ namespace PrilaDex.Tests.ImportExcel
 
             Assert.False(viewModel.PossibleImport);
             Assert.Equal("Użytkownik nie posiada prawa do edycji danych kadrowych.", viewModel.Message);
+        }
+
+        /// <summary>
+        /// Import() names the WPF message box on its error paths and does not load under Mono, so
+        /// its steps for the one row are run as it runs them.
+        /// </summary>
+        [Fact]
+        public void ImportWritesTheValueOfTheEmployeesRow()
+        {
+            employees.Employees.Add(new EmplData { id = 7, Pesel = "90010112345", Name1 = "Anna", Surname = "Nowak" });
+            var rates = hr.Component(7, Stawka, Stawka);
+            var viewModel = Open("Stawka");
+            object stylesheet = null;
+            var rows = new ImportExcelExcel().GetDataFromFile(path, 1, ref stylesheet, false, false);
+            Action<string, object> set = (name, value) => typeof(ImportDataFromExcelViewModel).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(viewModel, value);
+            Func<string, object[], object> call = (name, args) => typeof(ImportDataFromExcelViewModel).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(viewModel, args);
+            set("Rows", rows);
+            set("Errors", new string[rows.Count]);
+            set("RightsToElementsAndTemplates", new string[2]);
+            hr.FreeHRComponentsSet();
+            call("CheckElementsAndTemplates", new object[0]);
+
+            call("ImportData", new object[] { 0, 7, from, to });
+
+            Assert.Equal(new[] { "2.5" }, rates.Rows.Single().Values);
         }
 
         /// <summary>
