@@ -1,7 +1,10 @@
 // Stands in for the store of the Excel import profiles (IImportExcelRepository): it keeps the
-// profiles in memory and numbers new ones.
+// profiles in memory and numbers new ones; like the database it keeps and hands out copies of the
+// stored fields (the profile's and its arrangements').
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
+using PrilaDex.Payroll.Common.BusinessLayer.ImportExcel.Entities;
 using PrilaDex.Payroll.Common.Interfaces.ImportExcel;
 
 namespace Stubs.Host
@@ -12,12 +15,12 @@ namespace Stubs.Host
 
         public List<IProfile> LoadProfiles()
         {
-            return profiles.Values.ToList();
+            return profiles.Values.Select(Copy).ToList();
         }
 
         public IProfile ReloadProfile(int id)
         {
-            return profiles.TryGetValue(id, out var profile) ? profile : null;
+            return profiles.TryGetValue(id, out var profile) ? Copy(profile) : null;
         }
 
         public bool SaveProfile(IProfile profile)
@@ -27,7 +30,7 @@ namespace Stubs.Host
                 profile.Id = profiles.Count == 0 ? 1 : profiles.Keys.Max() + 1;
             }
 
-            profiles[profile.Id] = profile;
+            profiles[profile.Id] = Copy(profile);
             return true;
         }
 
@@ -44,7 +47,7 @@ namespace Stubs.Host
         {
             if (target == null)
             {
-                target = (IProfile)typeof(object).GetMethod("MemberwiseClone", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(source, null);
+                target = Copy(source);
                 target.Id = 0;
                 return;
             }
@@ -54,6 +57,36 @@ namespace Stubs.Host
             target.ImportDateFromFile = source.ImportDateFromFile;
             target.ColumnDataFrom = source.ColumnDataFrom;
             target.ColumnDataTo = source.ColumnDataTo;
+        }
+
+        private static IProfile Copy(IProfile source)
+        {
+            var profile = (Profile)source;
+            return new Profile
+            {
+                Id = profile.Id,
+                Name = profile.Name,
+                Type = profile.Type,
+                Description = profile.Description,
+                ImportDateFromFile = profile.ImportDateFromFile,
+                ColumnDataFrom = profile.ColumnDataFrom,
+                ColumnDataTo = profile.ColumnDataTo,
+                GenerateSettlements = profile.GenerateSettlements,
+                PerformEvents = profile.PerformEvents,
+                ColumnTypeOfContract = profile.ColumnTypeOfContract,
+                ColumnPayment = profile.ColumnPayment,
+                Arrangements = new ObservableCollection<Arrangement>(profile.Arrangements.Select(a => new Arrangement
+                {
+                    Id = a.Id,
+                    ProfileId = a.ProfileId,
+                    ColumnNameFromFile = a.ColumnNameFromFile,
+                    Type = a.Type,
+                    HRElementParentId = a.HRElementParentId,
+                    HRElementChildId = a.HRElementChildId,
+                    CanIdentyfity = a.CanIdentyfity,
+                    PatternId = a.PatternId,
+                })),
+            };
         }
     }
 }

@@ -1,3 +1,8 @@
+using System.Linq;
+using PrilaDex.App.Interfaces;
+using PrilaDex.Payroll.Common.ApplicationLayer.ImportExcel.ViewModels;
+using PrilaDex.Payroll.Common.BusinessLayer.ImportExcel.Entities;
+using PrilaDex.Payroll.Common.Interfaces.ImportExcel;
 using PrilaDex.Payroll.Common.Interfaces.ImportExcel.Enums;
 using PrilaDex.Payroll.Common.ViewLayer.ImportExcel.Services;
 using PrilaDex.Payroll.Interfaces.Business;
@@ -19,6 +24,27 @@ namespace PrilaDex.Tests.ImportExcel
 
             var entry = Assert.Single(((LogOperacjiMgr)container.Resolve<ILogOperacjiMgr>()).Entries);
             Assert.Equal((1011, 7, (int)OperationLogEnum.Edition, "Stawka;Kolumna Stawka"), entry);
+        }
+
+        [Fact]
+        public void CopyOfAProfileIsChangedWithoutTouchingTheOriginal()
+        {
+            IUnityContainer container = new UnityContainer();
+            HostServices.Register(container);
+            var repository = container.Resolve<IImportExcelRepository>();
+            var original = new Profile { Name = "Stawki", Type = ProfileTypeEnum.Employee };
+            original.Arrangements.Add(new Arrangement { ColumnNameFromFile = "Stawka", HRElementParentId = 100 });
+            repository.SaveProfile(original);
+            var settings = new ImportDataFromExcelSettingViewModel(container.Resolve<IShellNavigator>(), new ImportExcelService(container), repository);
+            settings.Profile = settings.Profiles.Single();
+
+            settings.CopyProfileCommand.Execute(null);
+            var copy = (Profile)settings.Profiles.Last();
+            copy.Arrangements[0].ColumnNameFromFile = "Stawka godzinowa";
+            repository.SaveProfile(copy);
+
+            Assert.Equal(new[] { "Stawki", "Kopia Stawki" }, repository.LoadProfiles().Select(p => p.Name));
+            Assert.Equal("Stawka", ((Profile)repository.ReloadProfile(original.Id)).Arrangements.Single().ColumnNameFromFile);
         }
     }
 }
