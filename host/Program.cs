@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Lorvomex.Common.Defs;
 using Microsoft.Practices.Prism.Modularity;
 using PrilaDex.Administration.Interfaces;
 using PrilaDex.App.Interfaces;
@@ -47,6 +48,7 @@ namespace Host
             var locator = new UnityServiceLocator(container);
             // The modules' code reads the container through ServiceLocator.Current.
             ServiceLocator.SetLocatorProvider(() => locator);
+            FServiceLocator.Provider = t => locator.GetInstance(t);
             var initializer = new CustomModuleInitializer(locator, new ConsoleLogger());
             foreach (var typeName in ModuleTypes)
             {

@@ -1,7 +1,9 @@
 // Stands in for the database's store of the user's custom display elements
-// (ICustomDisplayElementRepository): the elements the test or run puts in, kept in memory.
+// (ICustomDisplayElementRepository): the elements the test or run puts in, kept in memory; what
+// is saved is stored as copies, and what is read is handed out as copies.
 using System.Collections.Generic;
 using System.Linq;
+using PrilaDex.Payroll.Common.BusinessLayer.CustomDisplayElement;
 using PrilaDex.Payroll.Common.Interfaces.CustomDisplayElement;
 using PrilaDex.Payroll.Common.Interfaces.CustomDisplayElement.Enum;
 
@@ -13,7 +15,7 @@ namespace Stubs.Host
 
         public List<ICustomElementDisplay> ReadElements(CustomElementTypeEnum elementType)
         {
-            return Elements.Where(x => x.ElementType == elementType).ToList();
+            return Elements.Where(x => x.ElementType == elementType).Select(Copy).ToList();
         }
 
         public List<ICustomElementDisplay> ReadElements(CustomElementTypeEnum elementType, bool forEdit)
@@ -27,7 +29,7 @@ namespace Stubs.Host
         public void SaveElements(List<ICustomElementDisplay> elements, CustomElementTypeEnum elementType)
         {
             Elements.RemoveAll(x => x.ElementType == elementType);
-            foreach (var element in elements)
+            foreach (var element in elements.Select(Copy))
             {
                 element.ElementType = elementType;
                 Elements.Add(element);
@@ -40,7 +42,7 @@ namespace Stubs.Host
         public void SaveElements(List<ICustomElementDisplay> elements, CustomElementTypeEnum elementType, int userId)
         {
             Elements.RemoveAll(x => x.ElementType == elementType && x.UserId == userId);
-            foreach (var element in elements)
+            foreach (var element in elements.Select(Copy))
             {
                 element.ElementType = elementType;
                 element.UserId = userId;
@@ -57,6 +59,11 @@ namespace Stubs.Host
             {
                 item.CustomText = value;
             }
+        }
+
+        private static ICustomElementDisplay Copy(ICustomElementDisplay element)
+        {
+            return new CustomElementDisplay(element) { Elements = element.Elements?.Select(x => (IElementDescription)new ElementDescription(x)).ToList() };
         }
     }
 }

@@ -17,13 +17,14 @@ namespace PrilaDex.Tests.CustomDisplayElement
         private static readonly Guid PanelGroups = new Guid("DEFAD9F7-E825-4DD1-A21B-6D0A753F2818");
 
         [Fact]
-        public void VisibleUsersGetTheDefaultPanelColumnsOfTheGroupsTheDictionaryHolds()
+        public void EachVisibleUserGetsTheDefaultPanelColumnsOfTheGroupsTheDictionaryHolds()
         {
             IUnityContainer container = new UnityContainer();
             HostServices.Register(container);
             FServiceLocator.Provider = t => container.Resolve(t);
             FUsers.Users[9105] = new User(9105, false);
             FUsers.Users[9106] = new User(9106, true);
+            FUsers.Users[9107] = new User(9107, false);
             FElements.Elements[PanelGroups] = new List<CElement>
             {
                 new CElement { Id = new CIdentifier(31, DefaultElementsFoCustomView.DanePodstawoweGuid), Title = "Dane podstawowe", ElementKind = new CIdentifier(1), Active = true },
@@ -33,15 +34,16 @@ namespace PrilaDex.Tests.CustomDisplayElement
                 Assert.True(new CustomDisplayElementService(container).AddDefaultViewForAllUseres(0));
 
                 var all = ((CustomDisplayElementRepository)container.Resolve<ICustomDisplayElementRepository>()).Elements;
-                var saved = all.Where(x => x.UserId == 9105).ToList();
                 Assert.DoesNotContain(all, x => x.UserId == 9106);
-                Assert.All(saved, x => Assert.Equal(31, x.IdElementDictionary));
-                Assert.Equal(DefaultElementsFoCustomView.DefaultElementsForPERSONAL_DATA.Count(x => x.GuidId == DefaultElementsFoCustomView.DanePodstawoweGuid), saved.Count);
+                Assert.All(all, x => Assert.Equal(31, x.IdElementDictionary));
+                int count = DefaultElementsFoCustomView.DefaultElementsForPERSONAL_DATA.Count(x => x.GuidId == DefaultElementsFoCustomView.DanePodstawoweGuid);
+                Assert.Equal(new[] { count, count }, new[] { 9105, 9107 }.Select(id => all.Count(x => x.UserId == id)));
             }
             finally
             {
                 FUsers.Users.Remove(9105);
                 FUsers.Users.Remove(9106);
+                FUsers.Users.Remove(9107);
                 FElements.Elements.Remove(PanelGroups);
             }
         }
