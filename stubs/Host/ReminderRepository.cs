@@ -1,6 +1,7 @@
 // Stands in for the database table of reminders and of the reminder types' settings
-// (IReminderRepository): rows kept in memory; the lists handed out hold copies of the rows, which
-// SaveReminders writes back and RefreshReminder reloads.
+// (IReminderRepository): rows kept in memory; the lists handed out hold copies of the rows, whose
+// changes since they were handed out (or last saved) SaveReminders writes back, and which
+// RefreshReminder reloads.
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -12,7 +13,10 @@ namespace Stubs.Host
 {
     public class ReminderRepository : IReminderRepository
     {
-        private readonly Dictionary<ObservableCollection<Reminder>, HashSet<int>> handedOut = new Dictionary<ObservableCollection<Reminder>, HashSet<int>>();
+        /// <summary>
+        /// The lists handed out, each with copies of what it held when handed out or last saved.
+        /// </summary>
+        private readonly Dictionary<ObservableCollection<Reminder>, List<Reminder>> handedOut = new Dictionary<ObservableCollection<Reminder>, List<Reminder>>();
 
         public List<Reminder> Rows { get; } = new List<Reminder>();
 
@@ -30,13 +34,13 @@ namespace Stubs.Host
 
         /// <summary>
         /// New reminders (Id 0) get the next id, changed ones overwrite their row, and those taken
-        /// out of a list handed out are deleted.
+        /// out of a list handed out are deleted; a reminder a list holds unchanged is not written.
         /// </summary>
         public bool SaveReminders()
         {
             foreach (var list in handedOut)
             {
-                foreach (var reminder in list.Key)
+                foreach (var reminder in list.Key.Where(x => !list.Value.Any(held => Same(held, x))))
                 {
                     if (reminder.Id == 0)
                     {
@@ -49,9 +53,9 @@ namespace Stubs.Host
                     }
                     Copy(reminder, row);
                 }
-                Rows.RemoveAll(x => list.Value.Contains(x.Id) && !list.Key.Any(r => r.Id == x.Id));
+                Rows.RemoveAll(x => list.Value.Any(held => held.Id == x.Id) && !list.Key.Any(r => r.Id == x.Id));
                 list.Value.Clear();
-                list.Value.UnionWith(list.Key.Select(x => x.Id));
+                list.Value.AddRange(list.Key.Select(x => Copy(x, new Reminder())));
             }
             return true;
         }
@@ -67,7 +71,7 @@ namespace Stubs.Host
         public void RefreshReminder(int id)
         {
             var row = Rows.FirstOrDefault(x => x.Id == id);
-            foreach (var reminder in handedOut.Keys.SelectMany(x => x).Where(x => x.Id == id))
+            foreach (var reminder in handedOut.Keys.SelectMany(x => x).Concat(handedOut.Values.SelectMany(x => x)).Where(x => x.Id == id))
             {
                 if (row != null)
                 {
@@ -90,8 +94,13 @@ namespace Stubs.Host
         private ObservableCollection<Reminder> HandOut(IEnumerable<Reminder> rows)
         {
             var list = new ObservableCollection<Reminder>(rows.Select(x => Copy(x, new Reminder())));
-            handedOut.Add(list, new HashSet<int>(list.Select(x => x.Id)));
+            handedOut.Add(list, list.Select(x => Copy(x, new Reminder())).ToList());
             return list;
+        }
+
+        private static bool Same(Reminder a, Reminder b)
+        {
+            return a.Id == b.Id && a.EmployeeId == b.EmployeeId && a.Type == b.Type && a.State == b.State && a.Subject == b.Subject && a.Start == b.Start;
         }
 
         private static Reminder Copy(Reminder from, Reminder to)

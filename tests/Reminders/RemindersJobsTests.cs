@@ -64,6 +64,21 @@ namespace PrilaDex.Tests.Reminders
         }
 
         [Fact]
+        public void ListSavedWithASecondListOpenKeepsTheMovedDate()
+        {
+            var service = container.Resolve<IRemindersService>();
+            service.GetAllReminders().Add(new Reminder { EmployeeId = 7, Type = ReminderType.Birthday, Start = new DateTime(2026, 3, 5) });
+            service.SaveReminders();
+            var list = service.GetAllReminders();
+            var second = service.GetRemindersForEmployees(new[] { 7 });
+
+            list.Single().Start = new DateTime(2026, 3, 12);
+            service.SaveReminders();
+
+            Assert.Equal(new DateTime(2026, 3, 12), service.GetReminderById(second.Single().Id).Start);
+        }
+
+        [Fact]
         public void TypeWithoutStoredSettingsGetsDefaults()
         {
             var service = container.Resolve<IRemindersService>();
