@@ -132,6 +132,11 @@ namespace Stubs.Host
             container.RegisterInstance<IImportExcelRepository>(new ImportExcelRepository());
             container.RegisterInstance<IRaportyRepository>(new RaportyRepository());
             container.RegisterInstance<IMapRapRepository>(new MapRapRepository());
+            container.RegisterInstance<ICppElementMgr>(new CppElementMgr());
+            container.RegisterInstance<ICppTempateMgr>(new CppTempateMgr());
+            container.RegisterInstance<ICommonLayoutSettingsRepository>(new CommonLayoutSettingsRepository());
+            container.RegisterInstance<ISummary>(new Summary());
+            container.RegisterInstance<IPeriodItem>(new PeriodItem());
         }
 
         /// <summary>
