@@ -48,7 +48,8 @@ namespace PrilaDex.Tests.FK
         {
             using (var nbp = new NbpApiServer())
             {
-                foreach (var day in new[] { new DateTime(2024, 1, 2), new DateTime(2024, 6, 28), new DateTime(2024, 6, 30) })
+                // 2024-03-31 ends the first part; it must not be fetched again with the second.
+                foreach (var day in new[] { new DateTime(2024, 1, 2), new DateTime(2024, 3, 31), new DateTime(2024, 6, 28), new DateTime(2024, 6, 30) })
                     nbp.AddRate("A", "USD", "dolar amerykański", day.ToString("MMdd"), day, 4m);
                 var rates = new CurrencyRateRepository();
                 var currencies = new CurrencyRepository();
@@ -64,7 +65,7 @@ namespace PrilaDex.Tests.FK
                 viewModel.ImportAsync(errors.Add).Wait();
 
                 Assert.Empty(errors);
-                Assert.Equal(new[] { "0102", "0628", "0630" }, rates.Rates.Select(r => r.Remarks));
+                Assert.Equal(new[] { "0102", "0331", "0628", "0630" }, rates.Rates.Select(r => r.Remarks));
             }
         }
 

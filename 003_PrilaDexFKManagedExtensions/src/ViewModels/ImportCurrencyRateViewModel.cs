@@ -525,10 +525,10 @@ namespace PrilaDex.FK.ManagedExtensions.ViewModels
         /// <returns>Zwraca przedziały czasowo w dniach</returns>
         public static IEnumerable<Tuple<DateTime, DateTime>> SplitDateRange(DateTime start, DateTime end, int dayChunkSize)
         {
-            // Each range spans dayChunkSize days and the next range starts on the previous end
-            // date. The loop stops once start plus dayChunkSize reaches or passes end, and the
-            // last range always ends exactly at end.
-            for (DateTime chunkEnd; (chunkEnd = start.AddDays(dayChunkSize)) < end; start = chunkEnd)
+            // Each range ends dayChunkSize days after its start and the next range starts the day
+            // after the previous end date, so no day is fetched twice. The loop stops once start
+            // plus dayChunkSize reaches or passes end, and the last range always ends exactly at end.
+            for (DateTime chunkEnd; (chunkEnd = start.AddDays(dayChunkSize)) < end; start = chunkEnd.AddDays(1))
                 yield return Tuple.Create(start, chunkEnd);
             // This always yields at least one range. When start is on or after end, the only range
             // returned is (start, end) as given.
