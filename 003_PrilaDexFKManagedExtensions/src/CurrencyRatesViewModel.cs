@@ -40,7 +40,8 @@ namespace PrilaDex.FK.ManagedExtensions
         public IQueryable<CurrencyRate> CurrencyRates { get; set; }
 
         /// <summary>
-        /// Setting this raises change notices for IsOnlyOneCellSelected and CanDeleteCurrencyRates
+        /// Setting this makes the first selected rate the SelectedCurrencyRate that edit, delete and
+        /// use read, and raises change notices for IsOnlyOneCellSelected and CanDeleteCurrencyRates
         /// too, so bindings on them stay current; the same reference is ignored.
         /// </summary>
         public IEnumerable<int> SelectedCurrencyRateIds
@@ -51,6 +52,7 @@ namespace PrilaDex.FK.ManagedExtensions
                 if (_selectedCurrencyRateIds == value)
                     return;
                 _selectedCurrencyRateIds = value;
+                SelectedCurrencyRate = _currencyRateRepository.GetByIds(value).FirstOrDefault();
                 OnPropertyChanged(nameof(SelectedCurrencyRateIds));
                 OnPropertyChanged(nameof(IsOnlyOneCellSelected));
                 OnPropertyChanged(nameof(CanDeleteCurrencyRates));

@@ -77,6 +77,28 @@ namespace PrilaDex.Tests.FK
             Assert.Equal(new[] { used.Id }, repository.Rates.Select(r => r.Id));
         }
 
+        [Fact]
+        public void EditDeleteAndUseFollowTheIdsTheViewSelects()
+        {
+            var first = AddRate("USD", false);
+            var second = AddRate("EUR", false);
+            var third = AddRate("GBP", false);
+            var handler = new ReturnHandler { IdKursu = first.Id };
+            var viewModel = CreateViewModel();
+            viewModel.ReturnAfterUseHandler = handler;
+
+            viewModel.SelectedCurrencyRateIds = new int[0];
+            Assert.False(viewModel.CanDeleteCurrencyRates || viewModel.CanEditCurrencyRate());
+            viewModel.SelectedCurrencyRateIds = new[] { second.Id, third.Id };
+            Assert.True(viewModel.CanDeleteCurrencyRates && viewModel.CanEditCurrencyRate());
+            Assert.False(viewModel.CanUseCurrencyRate());
+            viewModel.SelectedCurrencyRateIds = new[] { third.Id };
+            viewModel.Use();
+
+            Assert.Equal(third.Id, handler.IdKursu);
+            Assert.Equal("GBP", handler.Waluta);
+        }
+
         private class ReturnHandler : CurrencyRatesReturnHandler
         {
             public string Error { get; set; }
