@@ -1,9 +1,12 @@
 // Stands in for the FK database's exchange rates (ICurrencyRateRepository and its queryable
-// form): rates and settings kept in memory; a new rate gets the next id when saved.
+// form): rates and settings kept in memory; a new rate gets the next id when saved. Like the FK
+// data layer, it publishes CurrencyRateModifiedEvent after a save or delete.
 using System.Collections.Generic;
 using System.Linq;
+using Microsoft.Practices.Prism.Events;
 using PrilaDex.Common.Application;
 using PrilaDex.FK.Api.BusinessLayer.Entities;
+using PrilaDex.FK.Api.Interfaces.Events;
 using PrilaDex.FK.Api.Interfaces.Repositories;
 
 namespace Stubs.Host
@@ -15,6 +18,8 @@ namespace Stubs.Host
         public List<CurrencyRate> Rates { get; } = new List<CurrencyRate>();
 
         public CurrencyRatesSettings Settings { get; set; } = new CurrencyRatesSettings();
+
+        public IEventAggregator EventAggregator { get; set; }
 
         public List<CurrencyRate> GetByIds(IEnumerable<int> ids)
         {
@@ -33,12 +38,14 @@ namespace Stubs.Host
                 Rates.RemoveAll(r => r.Id == rate.Id);
                 Rates.Add(rate);
             }
+            EventAggregator?.GetEvent<CompositePresentationEvent<CurrencyRateModifiedEvent>>().Publish(new CurrencyRateModifiedEvent());
         }
 
         public void Delete(IEnumerable<int> ids)
         {
             var toDelete = ids.ToList();
             Rates.RemoveAll(r => toDelete.Contains(r.Id));
+            EventAggregator?.GetEvent<CompositePresentationEvent<CurrencyRateModifiedEvent>>().Publish(new CurrencyRateModifiedEvent());
         }
 
         public void Delete(IEnumerable<CurrencyRate> currencyRates)

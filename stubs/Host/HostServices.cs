@@ -73,6 +73,7 @@ namespace Stubs.Host
             container.RegisterInstance<IPeriodMgr>(new PeriodMgr());
             container.RegisterInstance<IReportMgr>(new ReportMgr());
             container.RegisterInstance<IEventAggregator>(new EventAggregator());
+            currencyRates.EventAggregator = container.Resolve<IEventAggregator>();
             container.RegisterInstance<ILockService>(new LockService());
             container.RegisterInstance<IImportAbsence>(new ImportAbsence());
             container.RegisterInstance<IImportHRValue>(new ImportHRValue());

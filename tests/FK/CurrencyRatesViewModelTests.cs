@@ -5,6 +5,7 @@ using PrilaDex.App.Interfaces.Commands;
 using PrilaDex.App.Interfaces.Enums;
 using PrilaDex.FK.Api.BusinessLayer.Entities;
 using PrilaDex.FK.ManagedExtensions;
+using PrilaDex.FK.ManagedExtensions.ViewModels;
 using Stubs.Host;
 using Xunit;
 
@@ -97,6 +98,30 @@ namespace PrilaDex.Tests.FK
 
             Assert.Equal(third.Id, handler.IdKursu);
             Assert.Equal("GBP", handler.Waluta);
+        }
+
+        [Fact]
+        public void OpenListShowsRatesAddedEditedAndDeletedThroughTheProgram()
+        {
+            var container = new UnityContainer();
+            HostServices.Register(container);
+            // Its toolbar commands and view navigator are WPF types, which Mono does not load.
+            var list = container.Resolve<CurrencyRatesViewModel>(new ParameterOverride("commands", new ICommandPlugin<CurrencyRate>[0]),
+                new ParameterOverride("useCommands", new ICommandPlugin<CurrencyRateUse>[0]), new ParameterOverride("viewNavigator", new InjectionParameter(typeof(IViewNavigator), null)));
+
+            var add = container.Resolve<AddCurrencyRateViewModel>();
+            add.CurrencyRates.Add(new CurrencyRateViewModel { Currency = "USD", Date = new DateTime(2024, 1, 2), BuyingRate = 4.10m, SellingRate = 4.30m, Remarks = "001/A/NBP/2024" });
+            add.Save();
+            var rate = Assert.Single(list.CurrencyRates);
+            var edit = container.Resolve<EditCurrencyRateViewModel>();
+            edit.Edit(new[] { rate.Id });
+            edit.CurrencyRates.Single().SellingRate = 4.50m;
+            edit.Save();
+            Assert.Equal(4.50m, Assert.Single(list.CurrencyRates).SellingRate);
+            list.SelectedCurrencyRateIds = new[] { rate.Id };
+            list.DeleteSelectedCurrencyRates();
+
+            Assert.Empty(list.CurrencyRates);
         }
 
         private class ReturnHandler : CurrencyRatesReturnHandler
