@@ -66,7 +66,8 @@ namespace Host
                 }
                 catch (Exception ex)
                 {
-                    Console.WriteLine("Module {0} stopped: {1}", name, ex.GetBaseException().Message);
+                    // What it registered before it stopped names the step it reached.
+                    Print("Module " + name + " stopped (" + ex.GetBaseException().Message + "), registered", container.Registrations.Except(before));
                 }
             }
 

@@ -16,6 +16,8 @@ using PrilaDex.VatRegisters.Common;
 using PrilaDex.FK.ManagedExtensions.Commands;
 using PrilaDex.FK.Api.DataAccessLayer.Interfaces;
 using PrilaDex.FK.ManagedExtensions.Components;
+using PrilaDex.FK.ManagedExtensions.Implementations;
+using PrilaDex.FK.ManagedExtensions.Interfaces;
 
 namespace PrilaDex.FK.ManagedExtensions
 {
@@ -66,6 +68,9 @@ namespace PrilaDex.FK.ManagedExtensions
 
 				var sageConnectComponent = container.Resolve<SageConnectStateItemComponent>();
 				statusItemsRegistry.AddStatusItem(sageConnectComponent);
+
+                // The menus come last: the status bar stays filled if building them fails.
+                container.Resolve<IMenuItemsAdder>().InsertMenuItems();
             }
         }
 
@@ -74,7 +79,8 @@ namespace PrilaDex.FK.ManagedExtensions
         /// </summary>
         private void RegisterTypes()
         {
-            // aktualnie brak
+            container.RegisterType<IMenuItemsCreator, MenuItemsCreator>();
+            container.RegisterType<IMenuItemsAdder, MenuItemsAdder>();
         }
     }
 }

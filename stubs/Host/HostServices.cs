@@ -65,6 +65,8 @@ namespace Stubs.Host
             container.RegisterInstance<IDynamicCurrencyRateRepository>(currencyRates);
             container.RegisterInstance<ISageConnectStateProvider>(new ConnectStateProvider());
             container.RegisterInstance<ICompanyStateProvider>(new CompanyStateProvider());
+            container.RegisterInstance<INativeCommandSender>(new NativeCommandSender());
+            container.RegisterInstance<IMainWindowProvider>(new MainWindowProvider());
             container.RegisterInstance<IFkNavigator>(new FkNavigator());
             container.RegisterInstance<ICMNLibsRunParams>(new CMNLibsRunParams());
             container.RegisterInstance<IMainFrame>(new MainFrame());

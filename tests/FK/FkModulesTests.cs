@@ -6,6 +6,7 @@ using PrilaDex.FK.Api.Interfaces;
 using PrilaDex.FK.ManagedExtensions;
 using PrilaDex.FK.ManagedExtensions.Components;
 using PrilaDex.FK.ManagedExtensions.Interfaces;
+using PrilaDex.App.Interfaces;
 using PrilaDex.Navigation.Interfaces;
 using PrilaDex.Navigation.Services.StatusItems;
 using PrilaDex.Users.Interfaces.DTO;
@@ -19,24 +20,29 @@ namespace PrilaDex.Tests.FK
     public class FkModulesTests
     {
         [Fact]
-        public void CoreModuleInitializedOnContainerFillsStatusBarInOrder()
+        public void CoreModuleStartFillsStatusBarInOrderAndRegistersMenus()
         {
             var container = new UnityContainer();
-            var registry = new StatusItemsRegistry();
-            var loginService = new LoginService();
-            container.RegisterInstance<IStatusItemsRegistry>(registry);
-            container.RegisterInstance<IDateProvider>(new DateProvider { PostingDate = new DateTime(2024, 3, 15) });
-            container.RegisterInstance<ILoginService>(loginService);
-            container.RegisterInstance<ISageConnectStateProvider>(new ConnectStateProvider());
+            HostServices.Register(container);
+            ((DateProvider)container.Resolve<IDateProvider>()).PostingDate = new DateTime(2024, 3, 15);
             var initializer = new CustomModuleInitializer(new UnityServiceLocator(container), new Logger());
 
-            initializer.Initialize(new ModuleInfo { ModuleName = "FkCoreUIModule", ModuleType = typeof(FkCoreUIModule).AssemblyQualifiedName });
+            var error = Record.Exception(() => initializer.Initialize(new ModuleInfo { ModuleName = "FkCoreUIModule", ModuleType = typeof(FkCoreUIModule).AssemblyQualifiedName }));
 
+            var registry = (StatusItemsRegistry)container.Resolve<IStatusItemsRegistry>();
             Assert.Equal(new[] { typeof(LogoComponent), typeof(StatusProgressItem), typeof(DateComponent), typeof(YearComponent),
                 typeof(CurrentUserStatusItemComponent), typeof(SageConnectStateItemComponent) }, registry.Items.Select(i => i.GetType()));
             Assert.Equal(2024, ((YearComponent)registry.Items[3]).Year);
-            loginService.LogOn(new User { Login = "ksiegowa" });
+            ((LoginService)container.Resolve<ILoginService>()).LogOn(new User { Login = "ksiegowa" });
             Assert.Equal("ksiegowa", ((CurrentUserStatusItemComponent)registry.Items[4]).UserName);
+            // Compared by name: Mono does not load the creator's class, whose methods return WPF MenuItems.
+            Assert.Equal(new[] { "MenuItemsCreator", "MenuItemsAdder" }, new[] { typeof(IMenuItemsCreator), typeof(IMenuItemsAdder) }
+                .Select(t => container.Registrations.Single(r => r.RegisteredType == t).MappedToType.Name));
+            // Mono loads no WPF: the menus, built last, stop at their first MenuItem.
+            if (error == null)
+                Assert.NotEmpty(((ShellNavigator)container.Resolve<IShellNavigator>()).MenuItems);
+            else
+                Assert.Contains("PresentationFramework", error.GetBaseException().Message);
         }
 
         private class Logger : ILoggerFacade
