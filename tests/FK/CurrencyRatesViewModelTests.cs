@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading;
 using Microsoft.Practices.Prism.Events;
 using PrilaDex.App.Interfaces.Commands;
 using PrilaDex.App.Interfaces.Enums;
@@ -103,6 +104,9 @@ namespace PrilaDex.Tests.FK
         [Fact]
         public void OpenListShowsRatesAddedEditedAndDeletedThroughTheProgram()
         {
+            // xunit's context would post the list's reload to the thread pool; the host's start has
+            // no UI context, so the aggregator delivers on the publishing thread.
+            SynchronizationContext.SetSynchronizationContext(null);
             var container = new UnityContainer();
             HostServices.Register(container);
             // Its toolbar commands and view navigator are WPF types, which Mono does not load.
