@@ -67,6 +67,8 @@ namespace Stubs.Host
             container.RegisterInstance<IDynamicCurrencyRateRepository>(currencyRates);
             container.RegisterInstance<ISageConnectStateProvider>(new ConnectStateProvider());
             container.RegisterInstance<ICompanyStateProvider>(new CompanyStateProvider());
+            container.RegisterInstance<INativeCommandSender>(new NativeCommandSender());
+            container.RegisterInstance<IMainWindowProvider>(new MainWindowProvider());
             container.RegisterInstance<IFkNavigator>(new FkNavigator());
             container.RegisterInstance<ICMNLibsRunParams>(new CMNLibsRunParams());
             container.RegisterInstance<IMainFrame>(new MainFrame());
@@ -75,6 +77,7 @@ namespace Stubs.Host
             container.RegisterInstance<IPeriodMgr>(new PeriodMgr());
             container.RegisterInstance<IReportMgr>(new ReportMgr());
             container.RegisterInstance<IEventAggregator>(new EventAggregator());
+            currencyRates.EventAggregator = container.Resolve<IEventAggregator>();
             container.RegisterInstance<ILockService>(new LockService());
             container.RegisterInstance<IImportAbsence>(new ImportAbsence());
             container.RegisterInstance<IImportHRValue>(new ImportHRValue());

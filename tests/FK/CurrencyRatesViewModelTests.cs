@@ -1,10 +1,12 @@
 using System;
 using System.Linq;
+using System.Threading;
 using Microsoft.Practices.Prism.Events;
 using PrilaDex.App.Interfaces.Commands;
 using PrilaDex.App.Interfaces.Enums;
 using PrilaDex.FK.Api.BusinessLayer.Entities;
 using PrilaDex.FK.ManagedExtensions;
+using PrilaDex.FK.ManagedExtensions.ViewModels;
 using Stubs.Host;
 using Xunit;
 
@@ -75,6 +77,55 @@ namespace PrilaDex.Tests.FK
             showMessage.QuestionAnswer = MessageResult.Yes;
             viewModel.DeleteSelectedCurrencyRates();
             Assert.Equal(new[] { used.Id }, repository.Rates.Select(r => r.Id));
+        }
+
+        [Fact]
+        public void EditDeleteAndUseFollowTheIdsTheViewSelects()
+        {
+            var first = AddRate("USD", false);
+            var second = AddRate("EUR", false);
+            var third = AddRate("GBP", false);
+            var handler = new ReturnHandler { IdKursu = first.Id };
+            var viewModel = CreateViewModel();
+            viewModel.ReturnAfterUseHandler = handler;
+
+            viewModel.SelectedCurrencyRateIds = new int[0];
+            Assert.False(viewModel.CanDeleteCurrencyRates || viewModel.CanEditCurrencyRate());
+            viewModel.SelectedCurrencyRateIds = new[] { second.Id, third.Id };
+            Assert.True(viewModel.CanDeleteCurrencyRates && viewModel.CanEditCurrencyRate());
+            Assert.False(viewModel.CanUseCurrencyRate());
+            viewModel.SelectedCurrencyRateIds = new[] { third.Id };
+            viewModel.Use();
+
+            Assert.Equal(third.Id, handler.IdKursu);
+            Assert.Equal("GBP", handler.Waluta);
+        }
+
+        [Fact]
+        public void OpenListShowsRatesAddedEditedAndDeletedThroughTheProgram()
+        {
+            // xunit's context would post the list's reload to the thread pool; the host's start has
+            // no UI context, so the aggregator delivers on the publishing thread.
+            SynchronizationContext.SetSynchronizationContext(null);
+            var container = new UnityContainer();
+            HostServices.Register(container);
+            // Its toolbar commands and view navigator are WPF types, which Mono does not load.
+            var list = container.Resolve<CurrencyRatesViewModel>(new ParameterOverride("commands", new ICommandPlugin<CurrencyRate>[0]),
+                new ParameterOverride("useCommands", new ICommandPlugin<CurrencyRateUse>[0]), new ParameterOverride("viewNavigator", new InjectionParameter(typeof(IViewNavigator), null)));
+
+            var add = container.Resolve<AddCurrencyRateViewModel>();
+            add.CurrencyRates.Add(new CurrencyRateViewModel { Currency = "USD", Date = new DateTime(2024, 1, 2), BuyingRate = 4.10m, SellingRate = 4.30m, Remarks = "001/A/NBP/2024" });
+            add.Save();
+            var rate = Assert.Single(list.CurrencyRates);
+            var edit = container.Resolve<EditCurrencyRateViewModel>();
+            edit.Edit(new[] { rate.Id });
+            edit.CurrencyRates.Single().SellingRate = 4.50m;
+            edit.Save();
+            Assert.Equal(4.50m, Assert.Single(list.CurrencyRates).SellingRate);
+            list.SelectedCurrencyRateIds = new[] { rate.Id };
+            list.DeleteSelectedCurrencyRates();
+
+            Assert.Empty(list.CurrencyRates);
         }
 
         private class ReturnHandler : CurrencyRatesReturnHandler
