@@ -4,7 +4,9 @@ namespace PrilaDex.Payroll.Interfaces.Enums
     {
         NotFound,
         Found,
-        FoundEmployee,
+
+        /// <summary>The PPK import's name for an employee found (Found).</summary>
+        FoundEmployee = Found,
         Inactive,
     }
 }
