@@ -77,6 +77,18 @@ namespace PrilaDex.Tests.Absence
         }
 
         [Fact]
+        public void HoursOfAnAbsenceLongerThanADayAreShownInTotal()
+        {
+            host.EventMgr.DailyHours[EmpId] = 12;
+            var form = Other();
+            form.SelectedAbsenceType = form.AbsenceTypes.Single(x => x.Value == "Przestój w pracy");
+
+            form.DateRangesVM.PresetRanges(new[] { new DateRange(Monday, Monday.AddDays(3)) });
+
+            Assert.Equal("48 godz. 0 min", form.DateRangesVM.AbsentHoursAndMinutes);
+        }
+
+        [Fact]
         public void EveryTypeOfTheAllAbsencesListHasItsOwnIdAndPickingOneNamesIt()
         {
             var all = ViewModelSource.Create(() => new AllAbsencesViewModel(Employee(), null, Closed));

@@ -89,8 +89,8 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.ViewModel
         private void ConvertDoubleToHoursAndMinues()
         {
             var time = TimeSpan.FromHours(AbsentHours);
-            // Hours of the TimeSpan wrap at 24, so 25.5 hours is shown as "1 godz. 30 min".
-            AbsentHoursAndMinutes = $"{time.Hours} godz. {time.Minutes} min";
+            // The whole hours are counted in total, so 25.5 hours is shown as "25 godz. 30 min".
+            AbsentHoursAndMinutes = $"{(int)time.TotalHours} godz. {time.Minutes} min";
         }
 
         public virtual void AddRange()
