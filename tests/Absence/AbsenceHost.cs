@@ -5,6 +5,7 @@ using DevExpress.Mvvm.POCO;
 using PrilaDex.Payroll.BusinessLayer;
 using PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.Models;
 using PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.Models;
+using PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.Models.Interfaces;
 using PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.ViewModels;
 using PrilaDex.Payroll.Common.ViewLayer;
 using PrilaDex.Payroll.Interfaces.Business;
@@ -59,15 +60,16 @@ namespace PrilaDex.Tests.Absence
         }
 
         /// <summary>
-        /// The model of a user-defined absence, over its own events model, as the registration
-        /// controls build it.
+        /// The model of a user-defined absence, as the registration controls build it: over its
+        /// own events model (the collective one) or the one given (the single one's, from the
+        /// container).
         /// </summary>
-        public CustomModel CustomModel()
+        public CustomModel CustomModel(IEventsModel eventsModel = null)
         {
             var eventDefMgr = Container.Resolve<IEventDefMgr>();
             var periodMgr = Container.Resolve<IPeriodMgr>();
             Func<int, IHrDataStorage> storageFactory = empId => new HrDataStorage(empId, () => Container.Resolve<IHRMgr>(), x => { });
-            return new CustomModel(new EventsModel(Container.Resolve<IEventMgr>(), eventDefMgr, () => Container.Resolve<ITimePeriod>(), periodMgr),
+            return new CustomModel(eventsModel ?? new EventsModel(Container.Resolve<IEventMgr>(), eventDefMgr, () => Container.Resolve<ITimePeriod>(), periodMgr),
                 storageFactory, Container.Resolve<IEmployeeMgr>(), Container.Resolve<IWorkMgr>(), Container.Resolve<IInfoPlanPracy>(), eventDefMgr, Container);
         }
     }

@@ -61,6 +61,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer
         KodPokrewienstwa,
         KodWniosku,
         RodzajWymiaruUrlopu,
-        GrupyPanelPracownika
+        GrupyPanelPracownika,
+        KategorieNieobecnosci
     }
 }

@@ -105,6 +105,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer
             [DictionaryName.KodWniosku] = new DictIds("C47C3BD1-1C77-447B-B1F3-E0C159357332", "kod"),
             [DictionaryName.RodzajWymiaruUrlopu] = new DictIds("9DC6D044-8BC6-4887-BA74-D1C37A42272E", "kod"),
             [DictionaryName.GrupyPanelPracownika] = new DictIds("DEFAD9F7-E825-4DD1-A21B-6D0A753F2818", "Pokaż nagłówek"),
+            [DictionaryName.KategorieNieobecnosci] = new DictIds("B4BD6029-8D9C-4C4C-8FC6-42567645473A"),
             #endregion KIP dicts
             #region Templates
             [DictionaryName.SKładnikiWynagrodzenia] = new DictIds("19096,19106,19068,19108,19109,19110,19112,38,19101,19102,19105,5,40,42,19097,19074", type: DictType.Templates),

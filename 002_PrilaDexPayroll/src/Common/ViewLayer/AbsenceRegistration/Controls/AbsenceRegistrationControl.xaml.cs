@@ -105,6 +105,26 @@ namespace PrilaDex.Payroll.Common.ViewLayer.AbsenceRegistration.Controls
         }
 
         /// <summary>
+        /// Call this once, after SetParams and SetEditAbsence: it builds the form of the category,
+        /// or of the absence to edit, and the window's view model around it.
+        /// </summary>
+        public void InitializeControl()
+        {
+            _EvModel = Container.Resolve<IEventsModel>();
+            _EventDefMgr = Container.Resolve<PrilaDex.Payroll.Interfaces.Business.IEventDefMgr>();
+            _AbsenceCategoryDict = new KipDictionaryDbStorage().Read(DictionaryName.KategorieNieobecnosci);
+
+            _CurrentAbsenceSubViewModel = CreateAbsenceViewModel(_AbsenceToEdit.CategoryId);
+            // Opened for all absences, the list is the first form, and the forms picked on it
+            // return to it.
+            _AllAbsencesSubViewModel = _CurrentAbsenceSubViewModel as AllAbsencesViewModel;
+            _CurrentAbsenceSubViewModel.AbsenceChanged += new EventHandler<string>(OnAbsenceChanged);
+
+            DataContext = ViewModelSource.Create(() => new AbsenceRegistrationViewModel(SetWindowTitle, _CurrentAbsenceSubViewModel,
+                Container.Resolve<System.Windows.Interop.IWin32Window>()));
+        }
+
+        /// <summary>
         /// The title is raised through the dispatcher so that callers on other threads still update
         /// the window on the UI thread.
         /// </summary>
