@@ -38,5 +38,9 @@ namespace PrilaDex.Payroll.Interfaces.Business
         public override bool Equals(object obj) => obj is HrDataId other && other.CompId == CompId && other.AttrId == AttrId && other.Type == Type;
 
         public override int GetHashCode() => (CompId * 31 + AttrId) * 31 + (int)Type;
+
+        public static bool operator ==(HrDataId left, HrDataId right) => left?.Equals(right) ?? right is null;
+
+        public static bool operator !=(HrDataId left, HrDataId right) => !(left == right);
     }
 }
