@@ -1,6 +1,7 @@
 // Stands in for the native program's HR data (IHRMgr): components of each employee kept in
 // memory as rows of attribute values held as text (numbers and dates in invariant form, a
-// dictionary value as its element id); the test or run puts them in with Component(...).
+// dictionary value as its element id, its dictionary set per attribute); the test or run puts
+// them in with Component(...).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -90,6 +91,11 @@ namespace Stubs.Host
             public Dictionary<int, HrValueType> Types { get; } = new Dictionary<int, HrValueType>();
 
             /// <summary>
+            /// Dictionary a dictionary attribute draws from, by attribute id; none when not set.
+            /// </summary>
+            public Dictionary<int, int> Dictionaries { get; } = new Dictionary<int, int>();
+
+            /// <summary>
             /// Rows in order; row n of the callers is Rows[n - 1].
             /// </summary>
             public List<Row> Rows { get; } = new List<Row>();
@@ -148,7 +154,8 @@ namespace Stubs.Host
             public bool GetValue(out IHRValue value, long row, int attribIndex)
             {
                 value = row >= 1 && row <= Rows.Count && attribIndex >= 0
-                    ? new HRValue(Rows[(int)row - 1], attribIndex, Types.TryGetValue(attributeIds[attribIndex], out var type) ? type : HrValueType.String)
+                    ? new HRValue(Rows[(int)row - 1], attribIndex, Types.TryGetValue(attributeIds[attribIndex], out var type) ? type : HrValueType.String,
+                        Dictionaries.TryGetValue(attributeIds[attribIndex], out var dictId) ? dictId : 0)
                     : null;
                 return value != null;
             }
@@ -238,11 +245,12 @@ namespace Stubs.Host
             private readonly Row row;
             private readonly int attribIndex;
 
-            public HRValue(Row row, int attribIndex, HrValueType valueType)
+            public HRValue(Row row, int attribIndex, HrValueType valueType, int dictId)
             {
                 this.row = row;
                 this.attribIndex = attribIndex;
                 ValueType = valueType;
+                DictId = dictId;
             }
 
             public int Id_Row => row.Id;
@@ -278,6 +286,8 @@ namespace Stubs.Host
                 get => int.TryParse(StrValue, NumberStyles.Integer, CultureInfo.InvariantCulture, out var element) ? element : 0;
                 set => StrValue = value.ToString(CultureInfo.InvariantCulture);
             }
+
+            public int DictId { get; }
 
             public string LMD => StrValue;
         }

@@ -89,8 +89,8 @@ namespace PrilaDex.Payroll.BusinessLayer
                     {
                         begin = begin ?? value.BeginDate;
                         end = end ?? value.EndDate;
-                        attributes.Add(new HrDataAttribute(new HrDataId(attrId, value.ValueType),
-                            HrDataValue.FromAll(value.Value, value.StrValue, value.date, 0, value.Id_elmentu)));
+                        attributes.Add(new HrDataAttribute(new HrDataId(compId, attrId, value.ValueType),
+                            HrDataValue.FromAll(value.Value, value.StrValue, value.date, value.DictId, value.Id_elmentu)));
                     }
                 }
 

@@ -30,6 +30,11 @@ namespace PrilaDex.Payroll.Interfaces.Business
         int Id_elmentu { get; set; }
 
         /// <summary>
+        /// Dictionary id of a dictionary value (the dictionary its attribute draws from).
+        /// </summary>
+        int DictId { get; }
+
+        /// <summary>
         /// Years/months/days period of a value, as text.
         /// </summary>
         string LMD { get; }
