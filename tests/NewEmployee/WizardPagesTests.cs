@@ -97,6 +97,18 @@ namespace PrilaDex.Tests.NewEmployee
         }
 
         [Fact]
+        public void ContractTypePickedIsReadBack()
+        {
+            var page = Load(ViewModelSource.Create(() => new EmploymentViewModel(new EmployeeTemplates(new TemplateMgr(), new int[0]), null, messages, null, null, null)),
+                NewEmployeeResources.EmploymentStepTitle, null, new DictionaryElement(DictionaryName.RodzajeUmowy, "czas określony", 1, 2, "2"));
+
+            page.SelectedContractType = page.ContractTypes.Single();
+
+            Assert.Equal(2, page.SelectedContractType?.ValueId);
+            Assert.Null(page.SelectedContractTypeError);
+        }
+
+        [Fact]
         public void HireMadeThroughTheEventManagerIsSeenAndUndone()
         {
             var eventMgr = new EventMgr(new EventStore());
