@@ -63,7 +63,8 @@ namespace PrilaDex.Tests.NewEmployee
             var empEvents = new Lazy<IEmployeeEvents>(() => new EmployeeEvents(employeeId, Container.Resolve<IEventMgr>(), Container.Resolve<IEventDefMgr>(), messages));
             var hireEvents = new HireEvents(empEvents, wizardHrData, messages);
             var wizardEvents = new Lazy<IWizardEvents>(() => new EmployeeWizardEvents(employeeId, empEvents, stateRepo, hireEvents));
-            var empTemplates = new EmployeeTemplates(templateMgr, TaxDataViewModel.UsedTemp);
+            // The tax page's templates (TaxDataViewModel.UsedTemp) go with the tax page.
+            var empTemplates = new EmployeeTemplates(templateMgr, new int[0]);
             TitleEventHandler setTitle = title => { };
             var pages = new WizardPageViewModel[]
             {
