@@ -8,6 +8,7 @@ using PrilaDex.App.Interfaces;
 using PrilaDex.FK.ManagedExtensions;
 using PrilaDex.Navigation.Interfaces;
 using PrilaDex.Payroll.Common.ViewLayer;
+using PrilaDex.Payroll.Reminders.Interfaces;
 using Stubs.Host;
 
 namespace Host
@@ -83,6 +84,16 @@ namespace Host
             var state = (AdministrationStateManager)container.Resolve<IAdministrationStateManager>();
             state.RaiseShowMainFrame();
             Console.WriteLine("ShowMainFrame raised");
+            try
+            {
+                // The reminders loader starts this service on ShowMainFrame once allowed, and swallows its errors.
+                Console.WriteLine("Reminders UI service: {0}", container.Resolve<IReminderUIService>().GetType().Name);
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine("Reminders UI service stopped: {0}", ex.GetBaseException().Message);
+            }
+
             return 0;
         }
 
