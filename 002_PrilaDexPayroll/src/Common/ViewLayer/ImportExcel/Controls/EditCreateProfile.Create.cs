@@ -13,7 +13,7 @@ namespace PrilaDex.Payroll.Common.ViewLayer.ImportExcel.Controls
         {
             this.container = container;
             this.InitializeComponent();
-            this.DataContext = new EditCreateProfileViewModel(container.Resolve<IImportExcelRepository>(), profile, this.CloseWindow);
+            this.DataContext = DevExpress.Mvvm.POCO.ViewModelSource.Create(() => new EditCreateProfileViewModel(container.Resolve<IImportExcelRepository>(), profile, this.CloseWindow));
         }
     }
 }

@@ -15,7 +15,7 @@ namespace PrilaDex.Payroll.Common.ViewLayer.ImportExcel.Controls
         private void EditCreateProfileTransactions_Loaded(object sender, RoutedEventArgs e)
         {
             this.Loaded -= this.EditCreateProfileTransactions_Loaded;
-            this.wizardControl.DataContext = new EditCreateProfileViewModel(this.container.Resolve<IImportExcelRepository>(), this.Profile, this.OnClosed);
+            this.wizardControl.DataContext = DevExpress.Mvvm.POCO.ViewModelSource.Create(() => new EditCreateProfileViewModel(this.container.Resolve<IImportExcelRepository>(), this.Profile, this.OnClosed));
         }
 
         private void OnClosed(object sender, EventArgs e)
