@@ -3,10 +3,10 @@ namespace PrilaDex.Payroll.Common.Interfaces.CustomDisplayElement.Enum
     public enum CustomElementTypeEnum
     {
         PanelPracownika,
+        PERSONAL_DATA = PanelPracownika,
+        Content = PanelPracownika,
         AbsenceRegister,
-        PERSONAL_DATA,
         ABSENCES_NCD_DISPLAY,
         CustomHeader,
-        Content,
     }
 }
