@@ -1,7 +1,8 @@
 // Stands in for the store of the reports and of the users' report settings (IRaportyRepository):
-// it keeps in memory the reports and settings set.
+// it keeps in memory the reports set and copies of the settings set or saved.
 using System.Collections.Generic;
 using System.Linq;
+using PrilaDex.Payroll.Common.BusinessLayer.Raporty.Entities;
 using PrilaDex.Payroll.Common.Interfaces.Raporty;
 
 namespace Stubs.Host
@@ -22,7 +23,18 @@ namespace Stubs.Host
 
         public List<IRaportyUserSettingsEntity> GetUserSettings(int raportId, int userId)
         {
-            return Settings.Where(x => x.RaportId == raportId && x.UserId == userId).ToList();
+            return Settings.Where(x => x.RaportId == raportId && x.UserId == userId).Select(Copy).ToList();
+        }
+
+        public void SaveUserSettings(int raportId, int userId, List<IRaportyUserSettingsEntity> settings)
+        {
+            Settings.RemoveAll(x => x.RaportId == raportId && x.UserId == userId && x.LastUsed);
+            Settings.AddRange(settings.Select(Copy));
+        }
+
+        private static IRaportyUserSettingsEntity Copy(IRaportyUserSettingsEntity x)
+        {
+            return new RaportyUserSettingsEntity { RaportId = x.RaportId, UserId = x.UserId, SettingName = x.SettingName, Value = x.Value, LastUsed = x.LastUsed };
         }
     }
 }

@@ -13,5 +13,10 @@ namespace PrilaDex.Payroll.Common.Interfaces.Raporty
         IRaportyEntity GetRaport(long id);
 
         List<IRaportyUserSettingsEntity> GetUserSettings(int raportId, int userId);
+
+        /// <summary>
+        /// Keeps the settings given as the user's last values of the report, in place of the last ones.
+        /// </summary>
+        void SaveUserSettings(int raportId, int userId, List<IRaportyUserSettingsEntity> settings);
     }
 }
