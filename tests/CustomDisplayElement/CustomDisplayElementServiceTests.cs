@@ -5,7 +5,9 @@ using Lorvomex.Common.Defs;
 using Lorvomex.Common.StructTree.Struct;
 using Lorvomex.Common.Users;
 using PrilaDex.Payroll.Common.ApplicationLayer.CustomDisplayElement.Resource;
+using PrilaDex.Payroll.Common.BusinessLayer.CustomDisplayElement;
 using PrilaDex.Payroll.Common.Interfaces.CustomDisplayElement;
+using PrilaDex.Payroll.Common.Interfaces.CustomDisplayElement.Enum;
 using PrilaDex.Payroll.Common.ViewLayer.CustomDisplayElement.Services;
 using Stubs.Host;
 using Xunit;
@@ -46,6 +48,23 @@ namespace PrilaDex.Tests.CustomDisplayElement
                 FUsers.Users.Remove(9107);
                 FElements.Elements.Remove(PanelGroups);
             }
+        }
+
+        /// <summary>
+        /// Neither the panel's editor (its owner window is a WPF type) nor the employee tab's
+        /// UpdateEmployee (it builds the WPF photo) loads under Mono: the editor's save of the
+        /// panel (type 138) and the tab's read, as they call the repository.
+        /// </summary>
+        [Fact]
+        public void PanelElementsSavedByTheEditorAreReadByTheEmployeeTab()
+        {
+            IUnityContainer container = new UnityContainer();
+            HostServices.Register(container);
+            var repository = container.Resolve<ICustomDisplayElementRepository>();
+
+            repository.SaveElements(new List<ICustomElementDisplay> { new CustomElementDisplay { HeaderName = "Telefon", IdElementDictionary = 31 } }, CustomElementTypeEnum.PERSONAL_DATA);
+
+            Assert.Equal("Telefon", Assert.Single(repository.ReadElements(CustomElementTypeEnum.Content, false)).HeaderName);
         }
 
         private class User : IUser

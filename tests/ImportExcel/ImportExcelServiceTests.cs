@@ -1,4 +1,6 @@
+using System;
 using System.Linq;
+using DevExpress.Mvvm.POCO;
 using PrilaDex.App.Interfaces;
 using PrilaDex.Payroll.Common.ApplicationLayer.ImportExcel.ViewModels;
 using PrilaDex.Payroll.Common.BusinessLayer.ImportExcel.Entities;
@@ -45,6 +47,27 @@ namespace PrilaDex.Tests.ImportExcel
 
             Assert.Equal(new[] { "Stawki", "Kopia Stawki" }, repository.LoadProfiles().Select(p => p.Name));
             Assert.Equal("Stawka", ((Profile)repository.ReloadProfile(original.Id)).Arrangements.Single().ColumnNameFromFile);
+        }
+
+        /// <summary>
+        /// The editor's view model made as its controls make it (they are WPF, and Save names the
+        /// WPF message box: neither loads under Mono); CanSave is what lets Save run.
+        /// </summary>
+        [Fact]
+        public void ProfileEditorPutsTheTypedNameOnTheProfileAndRefusesAnEmptyOne()
+        {
+            IUnityContainer container = new UnityContainer();
+            HostServices.Register(container);
+            var profile = new Profile { Name = "Stawki", Type = ProfileTypeEnum.Employee };
+            EventHandler close = (s, e) => { };
+            var editor = ViewModelSource.Create(() => new EditCreateProfileViewModel(container.Resolve<IImportExcelRepository>(), profile, close));
+
+            Assert.Equal("Stawki", editor.ProfileName);
+            editor.ProfileName = "";
+            Assert.False(editor.CanSave());
+            editor.ProfileName = "Stawki 2026";
+            Assert.True(editor.CanSave());
+            Assert.Equal("Stawki 2026", profile.Name);
         }
     }
 }
