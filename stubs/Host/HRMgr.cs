@@ -35,7 +35,8 @@ namespace Stubs.Host
         }
 
         /// <summary>
-        /// Frees the loaded values; the components added stay in the set.
+        /// Nothing is loaded apart from the components, which stay in the set (FreeHRComponentsSet
+        /// drops them).
         /// </summary>
         public void FreeValues()
         {

@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Linq;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using PrilaDex.Payroll.DAL;
 
@@ -14,8 +13,6 @@ namespace Stubs.Host
 {
     public class PayerDatabase : IDbConnectionService
     {
-        private static readonly MethodInfo copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
-
         private readonly Dictionary<Tuple<string, Type>, List<object>> rows = new Dictionary<Tuple<string, Type>, List<object>>();
 
         /// <summary>
@@ -44,7 +41,7 @@ namespace Stubs.Host
         public List<T> ExecuteQuery<T>(string query, params DbParameter[] parameters) where T : new()
         {
             Queries.Add(Tuple.Create(query, parameters));
-            return rows.TryGetValue(Tuple.Create(TableOf(query), typeof(T)), out var found) ? found.Select(r => (T)copy.Invoke(r, null)).ToList() : new List<T>();
+            return rows.TryGetValue(Tuple.Create(TableOf(query), typeof(T)), out var found) ? found.Select(r => RowCopy.Copy((T)r)).ToList() : new List<T>();
         }
 
         public List<string> ExecuteQueryWithListStringResult(string query)

@@ -16,7 +16,7 @@ namespace Stubs.Host
 
         public int AddCorrectionAccount(IPpkContributionCorrectionAccount account)
         {
-            var row = PpkContributionCorrectionRepository.Copy((PpkContributionCorrectionAccount)account);
+            var row = RowCopy.Copy((PpkContributionCorrectionAccount)account);
             row.Id = Rows.Count + 1;
             Rows.Add(row);
             return row.Id;
@@ -24,13 +24,13 @@ namespace Stubs.Host
 
         public List<IPpkContributionCorrectionAccount> GetAllCorrections(IEnumerable<int> correctionIds)
         {
-            return Rows.Where(x => correctionIds.Contains(x.IdCorrection)).Select(PpkContributionCorrectionRepository.Copy).ToList<IPpkContributionCorrectionAccount>();
+            return Rows.Where(x => correctionIds.Contains(x.IdCorrection)).Select(RowCopy.Copy).ToList<IPpkContributionCorrectionAccount>();
         }
 
         public List<IPpkContributionCorrectionAccount> GetCorrectionsForContribution(int contributionId, bool accounted)
         {
             return Rows.Where(x => x.IdOryginalContribution == contributionId && Accounted.Contains(x.Id) == accounted)
-                .Select(PpkContributionCorrectionRepository.Copy).ToList<IPpkContributionCorrectionAccount>();
+                .Select(RowCopy.Copy).ToList<IPpkContributionCorrectionAccount>();
         }
     }
 }

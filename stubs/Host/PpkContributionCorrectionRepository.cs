@@ -6,7 +6,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using PrilaDex.Payroll.Common.BusinessLayer.PPK.Entities;
 using PrilaDex.Payroll.Common.Interfaces.PPK;
 using PrilaDex.Payroll.Common.Interfaces.PPK.Enums;
@@ -15,7 +14,6 @@ namespace Stubs.Host
 {
     public class PpkContributionCorrectionRepository : IPpkContributionCorrectionRepository
     {
-        private static readonly MethodInfo Clone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
         private readonly PpkContributionCorrectionSentRepository sent;
         private readonly PpkContributionCorrectionAccountRepository accounts;
 
@@ -27,31 +25,23 @@ namespace Stubs.Host
 
         public List<PpkContributionCorrection> Rows { get; } = new List<PpkContributionCorrection>();
 
-        /// <summary>
-        /// A copy of a row of the tables (their entities hold only values).
-        /// </summary>
-        internal static T Copy<T>(T row)
-        {
-            return (T)Clone.Invoke(row, null);
-        }
-
         public void AddUpdateCorrection(IPpkContributionCorrection correction)
         {
             int index = Rows.FindIndex(x => x.Id == correction.Id);
             if (index < 0)
             {
                 correction.Id = Rows.Count + 1;
-                Rows.Add(Copy((PpkContributionCorrection)correction));
+                Rows.Add(RowCopy.Copy((PpkContributionCorrection)correction));
             }
             else
             {
-                Rows[index] = Copy((PpkContributionCorrection)correction);
+                Rows[index] = RowCopy.Copy((PpkContributionCorrection)correction);
             }
         }
 
         private IEnumerable<IPpkContributionCorrection> NotAccounted(DateTime date)
         {
-            return Rows.Where(x => x.StatusAccounted != ContributionStatusType.Calculated && x.DateCorrection <= date).Select(Copy);
+            return Rows.Where(x => x.StatusAccounted != ContributionStatusType.Calculated && x.DateCorrection <= date).Select(RowCopy.Copy);
         }
 
         public List<IPpkContributionCorrection> GetCorrectionsNotAccountedForParticipant(int employeeId, DateTime date)
@@ -66,7 +56,7 @@ namespace Stubs.Host
 
         public List<IPpkContributionCorrectionSent> GetCorrectionsSentOnDate(DateTime date)
         {
-            return sent.Rows.Where(x => x.Date.Year == date.Year && x.Date.Month == date.Month).Select(Copy).ToList<IPpkContributionCorrectionSent>();
+            return sent.Rows.Where(x => x.Date.Year == date.Year && x.Date.Month == date.Month).Select(RowCopy.Copy).ToList<IPpkContributionCorrectionSent>();
         }
 
         public void UpdateCorrectionAccountState(List<int> ids)

@@ -12,7 +12,7 @@ namespace Stubs.Host
 
         public int SavePpkCorrectionSent(IPpkContributionCorrectionSent correctionSent)
         {
-            var row = PpkContributionCorrectionRepository.Copy((PpkContributionCorrectionSent)correctionSent);
+            var row = RowCopy.Copy((PpkContributionCorrectionSent)correctionSent);
             row.Id = Rows.Count + 1;
             Rows.Add(row);
             return row.Id;

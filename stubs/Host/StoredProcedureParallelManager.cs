@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using PrilaDex.Payroll.Interfaces;
 
@@ -14,8 +13,6 @@ namespace Stubs.Host
 {
     public class StoredProcedureParallelManager : IStoredProcedureParallelManager
     {
-        private static readonly MethodInfo Clone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
-
         private readonly StoredProcedureManager procedures;
 
         public StoredProcedureParallelManager(StoredProcedureManager procedures)
@@ -40,7 +37,7 @@ namespace Stubs.Host
                     : procedures.RunProcedure<object>(procedureName, parameters);
             }
 
-            return rows.Select(r => (T)(r == null || r.GetType().IsValueType || r is string ? r : Clone.Invoke(r, null))).ToList();
+            return rows.Select(r => (T)(r == null || r.GetType().IsValueType || r is string ? r : RowCopy.Copy(r))).ToList();
         }
 
         public T RunProcedureWithSingleResult<T>(string procedureName, SqlParameter[] parameters, CancellationToken? token = null)
