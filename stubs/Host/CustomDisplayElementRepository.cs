@@ -1,21 +1,32 @@
 // Stands in for the database's store of the user's custom display elements
 // (ICustomDisplayElementRepository): the elements the test or run puts in, kept in memory; what
-// is saved is stored as copies, and what is read is handed out as copies.
+// is saved is stored as copies, and what is read is handed out as copies. The calls without a user
+// act for the user logged on, as a store behind the logged-on connection does.
 using System.Collections.Generic;
 using System.Linq;
 using PrilaDex.Payroll.Common.BusinessLayer.CustomDisplayElement;
 using PrilaDex.Payroll.Common.Interfaces.CustomDisplayElement;
 using PrilaDex.Payroll.Common.Interfaces.CustomDisplayElement.Enum;
+using PrilaDex.Users.Interfaces.Services;
 
 namespace Stubs.Host
 {
     public class CustomDisplayElementRepository : ICustomDisplayElementRepository
     {
+        private readonly ILoginService loginService;
+
+        public CustomDisplayElementRepository(ILoginService loginService)
+        {
+            this.loginService = loginService;
+        }
+
         public List<ICustomElementDisplay> Elements { get; } = new List<ICustomElementDisplay>();
+
+        private int CurrentUserId => loginService.CurrentUser?.Id ?? 0;
 
         public List<ICustomElementDisplay> ReadElements(CustomElementTypeEnum elementType)
         {
-            return Elements.Where(x => x.ElementType == elementType).Select(Copy).ToList();
+            return Elements.Where(x => x.ElementType == elementType && x.UserId == CurrentUserId).Select(Copy).ToList();
         }
 
         public List<ICustomElementDisplay> ReadElements(CustomElementTypeEnum elementType, bool forEdit)
@@ -24,16 +35,11 @@ namespace Stubs.Host
         }
 
         /// <summary>
-        /// Replaces the stored elements of the type with the given ones.
+        /// Replaces the logged-on user's stored elements of the type with the given ones.
         /// </summary>
         public void SaveElements(List<ICustomElementDisplay> elements, CustomElementTypeEnum elementType)
         {
-            Elements.RemoveAll(x => x.ElementType == elementType);
-            foreach (var element in elements.Select(Copy))
-            {
-                element.ElementType = elementType;
-                Elements.Add(element);
-            }
+            SaveElements(elements, elementType, CurrentUserId);
         }
 
         /// <summary>

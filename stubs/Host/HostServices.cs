@@ -131,7 +131,7 @@ namespace Stubs.Host
             container.RegisterInstance<IElementMgrUnsafe>(elementMgr);
             container.RegisterInstance<IZipCodeMgr>(new ZipCodeMgr());
             container.RegisterInstance<ITaxOfficeMgr>(new TaxOfficeMgr());
-            container.RegisterInstance<ICustomDisplayElementRepository>(new CustomDisplayElementRepository());
+            container.RegisterInstance<ICustomDisplayElementRepository>(new CustomDisplayElementRepository(container.Resolve<ILoginService>()));
             container.RegisterInstance<IEmployeeWizardStateRepository>(new EmployeeWizardStateRepository());
             container.RegisterInstance<ICppHrMgr>(new CppHrMgr());
             container.RegisterInstance<IReportViewer>(new ReportViewer());

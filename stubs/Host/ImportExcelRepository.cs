@@ -52,11 +52,19 @@ namespace Stubs.Host
                 return;
             }
 
-            target.Name = source.Name;
-            target.Type = source.Type;
-            target.ImportDateFromFile = source.ImportDateFromFile;
-            target.ColumnDataFrom = source.ColumnDataFrom;
-            target.ColumnDataTo = source.ColumnDataTo;
+            var copy = (Profile)Copy(source);
+            var profile = (Profile)target;
+            profile.Name = copy.Name;
+            profile.Type = copy.Type;
+            profile.Description = copy.Description;
+            profile.ImportDateFromFile = copy.ImportDateFromFile;
+            profile.ColumnDataFrom = copy.ColumnDataFrom;
+            profile.ColumnDataTo = copy.ColumnDataTo;
+            profile.GenerateSettlements = copy.GenerateSettlements;
+            profile.PerformEvents = copy.PerformEvents;
+            profile.ColumnTypeOfContract = copy.ColumnTypeOfContract;
+            profile.ColumnPayment = copy.ColumnPayment;
+            profile.Arrangements = copy.Arrangements;
         }
 
         private static IProfile Copy(IProfile source)

@@ -9,6 +9,7 @@ using PrilaDex.Payroll.Common.BusinessLayer.CustomDisplayElement;
 using PrilaDex.Payroll.Common.Interfaces.CustomDisplayElement;
 using PrilaDex.Payroll.Common.Interfaces.CustomDisplayElement.Enum;
 using PrilaDex.Payroll.Common.ViewLayer.CustomDisplayElement.Services;
+using PrilaDex.Users.Interfaces.Services;
 using Stubs.Host;
 using Xunit;
 
@@ -40,6 +41,16 @@ namespace PrilaDex.Tests.CustomDisplayElement
                 Assert.All(all, x => Assert.Equal(31, x.IdElementDictionary));
                 int count = DefaultElementsFoCustomView.DefaultElementsForPERSONAL_DATA.Count(x => x.GuidId == DefaultElementsFoCustomView.DanePodstawoweGuid);
                 Assert.Equal(new[] { count, count }, new[] { 9105, 9107 }.Select(id => all.Count(x => x.UserId == id)));
+
+                // The panel's editor saves, and the employee tab reads, for the user logged on.
+                var repository = container.Resolve<ICustomDisplayElementRepository>();
+                var login = (LoginService)container.Resolve<ILoginService>();
+                login.LogOn(new PrilaDex.Users.Interfaces.DTO.User { Id = 9105 });
+                Assert.Equal(count, repository.ReadElements(CustomElementTypeEnum.Content, false).Count);
+                repository.SaveElements(new List<ICustomElementDisplay> { new CustomElementDisplay { HeaderName = "Telefon", IdElementDictionary = 31 } }, CustomElementTypeEnum.PERSONAL_DATA);
+                Assert.Equal("Telefon", Assert.Single(repository.ReadElements(CustomElementTypeEnum.Content, false)).HeaderName);
+                login.LogOn(new PrilaDex.Users.Interfaces.DTO.User { Id = 9107 });
+                Assert.Equal(count, repository.ReadElements(CustomElementTypeEnum.Content, false).Count);
             }
             finally
             {

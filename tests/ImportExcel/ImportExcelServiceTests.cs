@@ -69,5 +69,29 @@ namespace PrilaDex.Tests.ImportExcel
             Assert.True(editor.CanSave());
             Assert.Equal("Stawki 2026", profile.Name);
         }
+
+        [Fact]
+        public void ProfileEditorCopiesTheOtherProfilesColumnsAsItsOwn()
+        {
+            IUnityContainer container = new UnityContainer();
+            HostServices.Register(container);
+            var repository = container.Resolve<IImportExcelRepository>();
+            var rates = new Profile { Name = "Tylko stawki", Type = ProfileTypeEnum.Employee };
+            rates.Arrangements.Add(new Arrangement { ColumnNameFromFile = "PESEL*", HRElementParentId = 8322 });
+            rates.Arrangements.Add(new Arrangement { ColumnNameFromFile = "Stawka", HRElementParentId = 100 });
+            repository.SaveProfile(rates);
+            var edited = new Profile { Name = "Premie", Type = ProfileTypeEnum.Employee };
+            repository.SaveProfile(edited);
+            EventHandler close = (s, e) => { };
+            var editor = ViewModelSource.Create(() => new EditCreateProfileViewModel(repository, repository.ReloadProfile(edited.Id), close));
+
+            editor.ProfileToCopy = editor.Profiles.Single();
+            var columns = ((Profile)editor.Profile).Arrangements;
+            columns[1].ColumnNameFromFile = "Stawka godzinowa";
+
+            Assert.Equal("Premie", editor.Profile.Name);
+            Assert.Equal(new[] { 8322, 100 }, columns.Select(a => a.HRElementParentId));
+            Assert.Equal("Stawka", ((Profile)repository.ReloadProfile(rates.Id)).Arrangements[1].ColumnNameFromFile);
+        }
     }
 }

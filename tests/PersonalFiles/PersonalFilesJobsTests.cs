@@ -324,6 +324,36 @@ namespace PrilaDex.Tests.PersonalFiles
             Assert.Equal(server.Groups.Single().Id, document.GroupId);
         }
 
+        /// <summary>
+        /// The type's editor and the add-document dialog, as their controls create them; the
+        /// list re-reads the types after the save.
+        /// </summary>
+        [Fact]
+        public void TypeMovedToSectionDNeedsAGroupInTheAddDocumentDialog()
+        {
+            var employee = Employee(26);
+            var file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".pdf");
+            System.IO.File.WriteAllText(file, "umowa");
+            var typeC = Cache.DocumentTypesCache.Get(container).Single(t => t.SectionId == 3 && t.DocumentTypeDefinition == DocumentTypeDefinition.System);
+            var editor = ViewModelSource.Create(() => new AddDocumentTypeViewModel(container, typeC));
+            ((DevExpress.Mvvm.ISupportServices)editor).ServiceContainer.RegisterService(new PrilaDex.Tests.eZLA.RecordingMessageBox());
+            editor.UserControlLoaded(null);
+            editor.SectionsSelected = editor.SectionsList.Single(x => x.Name == "D");
+            editor.SaveButton();
+            Assert.True(editor.DialogResult);
+            Cache.DocumentTypesCache.RefreshCache();
+
+            var dialog = ViewModelSource.Create(() => new ImportFilesPropertiesViewModel(container, employee));
+            dialog.AddSelectedFiles(new[] { file });
+            dialog.SelectedDocumentType = dialog.DocumentTypes.Single(t => t.Id == typeC.Id);
+
+            Assert.Equal("D", dialog.SelectedDocumentType.Section.Name);
+            Assert.False(dialog.SendButtonIsEnabled);
+            dialog.SelectedGroupType = new Group { Name = "Świadectwa" };
+            Assert.True(dialog.SendButtonIsEnabled);
+            System.IO.File.Delete(file);
+        }
+
         private class Session : ISession
         {
             public int SessionId => 5;

@@ -9,7 +9,8 @@ using PersonalFilesApi.BusinessModel.Message;
 namespace PersonalFilesApi.Client
 {
     /// <summary>
-    /// Document types.
+    /// Document types. The server keeps its own copies and answers with copies that carry the
+    /// section's id; the section itself is filled in by the caller.
     /// </summary>
     public class DocumentTypeCli : CliBase
     {
@@ -20,7 +21,7 @@ namespace PersonalFilesApi.Client
 
         public ResponseMessageWithData<List<DocumentType>> GetAllDocumentTypes()
         {
-            return Ok(Server.DocumentTypes.ToList());
+            return Ok(Server.DocumentTypes.Select(Copy).ToList());
         }
 
         /// <summary>
@@ -41,7 +42,7 @@ namespace PersonalFilesApi.Client
                 documentType.Id = Server.NextId();
             }
             Server.DocumentTypes.RemoveAll(t => t.Id == documentType.Id);
-            Server.DocumentTypes.Add(documentType);
+            Server.DocumentTypes.Add(Copy(documentType));
             return Ok(documentType);
         }
 
@@ -65,7 +66,25 @@ namespace PersonalFilesApi.Client
         {
             return Ok(Server.DocumentTypes.Where(t => templates.Any(x => (x.Id == 0 || x.Id == t.Id)
                 && (x.ShortName == null || x.ShortName == t.ShortName) && (x.Name == null || x.Name == t.Name)
-                && (x.SectionId == null || x.SectionId == t.SectionId))).ToList());
+                && (x.SectionId == null || x.SectionId == t.SectionId))).Select(Copy).ToList());
+        }
+
+        private static DocumentType Copy(DocumentType t)
+        {
+            return new DocumentType
+            {
+                Id = t.Id,
+                Name = t.Name,
+                ShortName = t.ShortName,
+                Description = t.Description,
+                SectionId = t.SectionId,
+                IsActive = t.IsActive,
+                IsRequired = t.IsRequired,
+                Expires = t.Expires,
+                AfterDaysExpires = t.AfterDaysExpires,
+                Sign = t.Sign,
+                DocumentTypeDefinition = t.DocumentTypeDefinition,
+            };
         }
     }
 }
