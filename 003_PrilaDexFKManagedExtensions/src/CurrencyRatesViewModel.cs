@@ -421,8 +421,9 @@ return;
         public void ReloadList()
         {
             // A new queryable is taken and the change is announced, so the grid runs its query
-            // again.
+            // again; the selected rate is read again, so edit, delete and use see the new values.
             CurrencyRates = dynamicCurrencyRateRepository.GetCurrencyRatesQueryable(_workingContext);
+            SelectedCurrencyRate = _currencyRateRepository.GetByIds(SelectedCurrencyRateIds).FirstOrDefault();
             OnPropertyChanged(nameof(CurrencyRates));
         }
 

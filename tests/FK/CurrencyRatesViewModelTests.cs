@@ -5,6 +5,7 @@ using Microsoft.Practices.Prism.Events;
 using PrilaDex.App.Interfaces.Commands;
 using PrilaDex.App.Interfaces.Enums;
 using PrilaDex.FK.Api.BusinessLayer.Entities;
+using PrilaDex.FK.Api.Interfaces.Repositories;
 using PrilaDex.FK.ManagedExtensions;
 using PrilaDex.FK.ManagedExtensions.ViewModels;
 using Stubs.Host;
@@ -126,6 +127,31 @@ namespace PrilaDex.Tests.FK
             list.DeleteSelectedCurrencyRates();
 
             Assert.Empty(list.CurrencyRates);
+        }
+
+        [Fact]
+        public void UseAfterAnEditSendsTheEditedRate()
+        {
+            SynchronizationContext.SetSynchronizationContext(null);
+            var container = new UnityContainer();
+            HostServices.Register(container);
+            var rates = (CurrencyRateRepository)container.Resolve<ICurrencyRateRepository>();
+            rates.Save(new[] { new CurrencyRate { Id = 5, Currency = "EUR", Date = new DateTime(2024, 1, 2), BuyingRate = 4.31m, SellingRate = 4.39m } });
+            var list = container.Resolve<CurrencyRatesViewModel>(new ParameterOverride("commands", new ICommandPlugin<CurrencyRate>[0]),
+                new ParameterOverride("useCommands", new ICommandPlugin<CurrencyRateUse>[0]), new ParameterOverride("viewNavigator", new InjectionParameter(typeof(IViewNavigator), null)));
+            var handler = new ReturnHandler();
+            list.ReturnAfterUseHandler = handler;
+            list.SelectedCurrencyRateIds = new[] { 5 };
+
+            var edit = container.Resolve<EditCurrencyRateViewModel>();
+            edit.Edit(new[] { 5 });
+            edit.CurrencyRates.Single().BuyingRate = 4.33m;
+            edit.Save();
+            list.SelectedCurrencyRateType = CurrencyRateType.Buying;
+            list.Use();
+
+            Assert.Equal(4.33m, handler.Rate);
+            Assert.Equal(4.33m, rates.GetByIds(new[] { 5 }).Single().BuyingRate);
         }
 
         private class ReturnHandler : CurrencyRatesReturnHandler

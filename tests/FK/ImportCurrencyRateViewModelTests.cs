@@ -69,6 +69,39 @@ namespace PrilaDex.Tests.FK
             }
         }
 
+        /// <summary>
+        /// 2024-01-06 (Saturday) to 2024-04-07 (Sunday) ends in a range of a weekend only.
+        /// </summary>
+        [Fact]
+        public void RangeWithoutATableIsSkippedUnlessNoRangeHasRates()
+        {
+            using (var nbp = new NbpApiServer())
+            {
+                foreach (var code in new[] { "USD", "EUR", "CHF" })
+                    nbp.AddRate("A", code, code, "067/A/NBP/2024", new DateTime(2024, 4, 5), 4m);
+                var rates = new CurrencyRateRepository();
+                var currencies = new CurrencyRepository();
+                currencies.Currencies.AddRange(new[] { "USD", "EUR", "CHF" }.Select(c => new Currency { Shortcut = c }));
+                var errors = new List<string>();
+                var viewModel = new ImportCurrencyRateViewModel(rates, new NbpCurrencyRateService { ServiceURL = nbp.BaseUrl },
+                    currencies, new MessageService())
+                {
+                    DateFrom = new DateTime(2024, 1, 6),
+                    DateTo = new DateTime(2024, 4, 7)
+                };
+
+                viewModel.ImportAsync(errors.Add).Wait();
+                Assert.Empty(errors);
+                Assert.Equal(new[] { "USD", "EUR", "CHF" }, rates.Rates.Select(r => r.Currency));
+
+                viewModel.DateFrom = new DateTime(2024, 4, 6);
+                viewModel.DateTo = new DateTime(2024, 7, 14);
+                viewModel.ImportAsync(errors.Add).Wait();
+                Assert.EndsWith("nie zostały jeszcze opublikowane.", Assert.Single(errors));
+                Assert.Equal(3, rates.Rates.Count);
+            }
+        }
+
         [Fact]
         public void MissingTableIsReportedAsNotYetPublished()
         {

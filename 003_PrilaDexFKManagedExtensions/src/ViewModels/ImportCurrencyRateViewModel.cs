@@ -285,6 +285,11 @@ namespace PrilaDex.FK.ManagedExtensions.ViewModels
                     
                 }
 
+                // In a split download a range with no table (a weekend, say) saves nothing and the
+                // download goes on; its 404 is reported only when no range got any rates.
+                WebException notFound = null;
+                bool anyRates = false;
+
                 // Iterujemy po wszytkich walutach w FK
                 foreach (Currency currency in currencyRepository.GetAll())
                 {
@@ -297,9 +302,22 @@ namespace PrilaDex.FK.ManagedExtensions.ViewModels
                         foreach (Tuple<DateTime, DateTime> range in rangesDays)
                         {
                             // Importujemy kurs waluty a dany przedziale czasowym
-                            ImportCurrencyRates(currency, range.Item1, range.Item2);
+                            try
+                            {
+                                ImportCurrencyRates(currency, range.Item1, range.Item2);
+                                anyRates = true;
+                            }
+                            catch (WebException wex) when ((wex.Response as HttpWebResponse)?.StatusCode == HttpStatusCode.NotFound)
+                            {
+                                notFound = wex;
+                            }
                         }
                     }
+                }
+
+                if (notFound != null && !anyRates)
+                {
+                    throw notFound;
                 }
 
             }
