@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using DevExpress.Mvvm.POCO;
@@ -47,6 +48,29 @@ namespace PrilaDex.Tests.EvlaRix
                 await service.CreateNewInstanceAsync("kadry@firma.pl", viewModel.CompanyNip);
 
                 Assert.StartsWith("biuro-kadr-", (string)link.Api.Requests.Single().Item2["Header"]["requestId"]);
+            }
+        }
+
+        /// <summary>
+        /// ForceShowErrors set as the configuration control sets it (the control is WPF, and what
+        /// Send does past the checks names WPF and WinForms types Mono cannot run).
+        /// </summary>
+        [Fact]
+        public void SendChecksTheEMailAndTheAliasIsCheckedAsItIsTyped()
+        {
+            using (var link = new EvlaRixLink())
+            {
+                var shown = new List<bool>();
+                var viewModel = Create(link, "Biuro Kadr");
+                viewModel.ForceShowErrors = shown.Add;
+
+                viewModel.Send();
+                Assert.Equal("Wprowadź adres e-mail.", viewModel.EmailError);
+                Assert.Empty(link.Api.Requests);
+
+                viewModel.Alias = "1biuro";
+                Assert.Equal("Alias musi zaczynać się od małych liter.", viewModel.AliasError);
+                Assert.Equal(new[] { true, true }, shown);
             }
         }
 

@@ -1,8 +1,13 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using PrilaDex.Payroll.Common.ApplicationLayer.PPK;
 using PrilaDex.Payroll.Common.ApplicationLayer.PPK.Services;
+using PrilaDex.Payroll.Common.BusinessLayer.PPK.API;
+using PrilaDex.Payroll.Common.BusinessLayer.PPK.Entities;
 using PrilaDex.Payroll.Common.Interfaces.PPK;
+using PrilaDex.Payroll.Interfaces;
+using PrilaDex.Users.Interfaces.Services;
 using Stubs.Host;
 using Xunit;
 
@@ -59,6 +64,68 @@ namespace PrilaDex.Tests.PPK
 
             Assert.Equal(string.Empty, row.KONTAKT_EMAIL);
             Assert.Equal("500600700", row.KONTAKT_TEL);
+        }
+
+        /// <summary>
+        /// API mode as the PPK settings save it (PPK_Enabled), with the plug-in chosen.
+        /// </summary>
+        [Fact]
+        public void InApiModeTheChoiceSavedForApiModeIsSent()
+        {
+            host.Settings.PutValue(0, SettingsType.PPK_Enabled, (int)PPKProviderType.ProviderAPI);
+            host.SettingsService.SetOptionalDataToSettings(true, new List<IOptionalDataItem>
+            {
+                new OptionalDataItem(OptionalDataItemsEnum.Email) { Selected = false },
+                new OptionalDataItem(OptionalDataItemsEnum.Phone) { Selected = true },
+            });
+            host.Sql.Register("[KD].[kd_PPK_GetEmployeesForIdsRegistration]",
+                new PrilaDex.Payroll.Common.BusinessLayer.PPK.Xml.REJESTRACJA { KONTAKT_EMAIL = "a@b.pl", KONTAKT_TEL = "500600700" });
+            var data = new ActualDataFromSQL(host.Sql, host.Get<ILoginService>(), new ChosenPlugin(host.Container), host.Settings, host.SettingsService);
+
+            var row = data.GetRegistrationData(new List<int> { 7 }).Single();
+
+            Assert.Equal(string.Empty, row.KONTAKT_EMAIL);
+            Assert.Equal("500600700", row.KONTAKT_TEL);
+        }
+
+        private class ChosenPlugin : ApiPluginService
+        {
+            public ChosenPlugin(IUnityContainer container) : base(container)
+            {
+                SelectedPlugin = new Plugin();
+            }
+        }
+
+        private class Plugin : PPKApiPlugin
+        {
+            public Plugin()
+            {
+                ApiService = new Connection();
+            }
+        }
+
+        /// <summary>
+        /// An institution's connection offering every optional item (the base list); it sends nothing.
+        /// </summary>
+        private class Connection : APIService
+        {
+            public Connection() : base(null, null)
+            {
+            }
+
+            public override Guid APIClientId => new Guid(TestPpkPlugin.Id);
+            public override string APIClientName => "Instytucja testowa";
+            public override string SendContributions(ContributionsList contributions) => throw new NotSupportedException();
+            public override EmployeeIDs RegisterEmployee(EmployeeRegistrationData registrationData) => throw new NotSupportedException();
+            public override EmployeeIDs FindEmployee(EmployeeFindData employeeFind) => throw new NotSupportedException();
+            public override string RegisterContributionCorection(IEnumerable<Correction> correcions) => throw new NotSupportedException();
+            public override void SendDeclarations(Declaration declaration) => throw new NotSupportedException();
+            public override string GetPPKIds(EmployeeFindData employeeFind) => throw new NotSupportedException();
+            public override IEnumerable<Transaction> GetRefundFromCorrection(DateTime dateFrom, DateTime dateTo) => throw new NotSupportedException();
+            public override IEnumerable<Transaction> GetRefund(DateTime dateFrom, DateTime dateTo) => throw new NotSupportedException();
+            public override IEnumerable<Transaction> GetPaymentAfter60(DateTime dateFrom, DateTime dateTo) => throw new NotSupportedException();
+            public override void ChangeEmployeeData(ChangedEmployeeData newEmployeeData) => throw new NotSupportedException();
+            public override bool GetStatus(EmployeeFindData employee) => throw new NotSupportedException();
         }
     }
 }

@@ -71,13 +71,15 @@ namespace PrilaDex.Tests.eZLA
             var container = EzlaTestStart.Start();
             var repository = container.Resolve<IEzlaRepository>();
             var data = new EzlaData();
-            repository.SaveEzlaData(data, "ZY,1234567", EzlaEntityType.AccidentReport);
+            // As EzlaService stores a certificate read from a CSV line (its import step names WPF types).
+            repository.SaveEzlaData(data, "ZY,1234567", EzlaEntityType.ez_zla_csv);
             repository.SaveEzlaIdEventId(new EzlaIdEventId(data.Id, 42));
             var service = container.Resolve<IEzlaService>();
 
             var preview = ViewModelSource.Create(() => new EzlaDataPreviewViewModel(service) { EzlaOriginalData = service.GetEzlaOriginalDataForEvent(42) });
 
             Assert.Equal("ZY,1234567", preview.EzlaOriginalData.OriginalData);
+            Assert.True(preview.IsCheckHeaderVisible);
             Assert.True(preview.IsTextblockHeaderVisible);
             preview.IsCsvHeaderVisible = false;
             Assert.False(preview.IsTextblockHeaderVisible);

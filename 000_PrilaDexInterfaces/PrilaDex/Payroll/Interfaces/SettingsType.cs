@@ -54,6 +54,9 @@ namespace PrilaDex.Payroll.Interfaces
 
         /// <summary>The exchange mode the PPK settings save as PPK_Enabled; the plug-in service reads it under this name.</summary>
         PPKInstitutionApiStatus = PPK_Enabled,
+
+        /// <summary>The exchange mode (PPK_Enabled) as the optional data service reads it: 2 is the API mode.</summary>
+        PPK_WarunekPracyNaUmowieZlecenie = PPK_Enabled,
         PPK_Enabled_Api_AgreementUrl,
         PPK_Enabled_Api_PlugginGuid,
 
@@ -63,7 +66,6 @@ namespace PrilaDex.Payroll.Interfaces
 
         /// <summary>The file of the plug-in chosen in the PPK settings (PPK_Enabled_Api_PlugginName).</summary>
         PPKPluginFileName = PPK_Enabled_Api_PlugginName,
-        PPK_WarunekPracyNaUmowieZlecenie,
         PasswordEncryptPassword,
         Payroll_SendEmailSubject,
         Payroll_SendEmailText,

@@ -1,5 +1,6 @@
 using DevExpress.Mvvm.POCO;
 using PrilaDex.App.Interfaces;
+using PrilaDex.Common.Styles.Generic.Behaviors;
 using PrilaDex.Company.Interfaces.DTO;
 using PrilaDex.Company.Interfaces.Services;
 using PrilaDex.Payroll.EvlaRix.ApplicationLayer.ViewModels;
@@ -45,12 +46,14 @@ namespace PrilaDex.Payroll.EvlaRix.ViewLayer.Controls
             // changes are not seen by this dialog.
             CompanyData = companyDataService.GetCompanyData();
 
-            this.DataContext = ViewModelSource.Create(() => new EvlaRixConfigurationViewModel(kDApplicationInfo, 
+            var viewModel = ViewModelSource.Create(() => new EvlaRixConfigurationViewModel(kDApplicationInfo, 
                                                                                             iApplicationInfo, 
                                                                                             iSettingsSafe, 
                                                                                             iEvlaRixService,
                                                                                             CompanyData,
                                                                                             iHelpOnline));
+            viewModel.ForceShowErrors = show => ValidationHelper.ShowErrors(this, show);
+            this.DataContext = viewModel;
         }
 
         /// <summary>

@@ -35,7 +35,7 @@ namespace PrilaDex.Payroll.eZLA.ApplicationLayer.ViewModels
         public virtual bool IsCsvHeaderVisible { get; set; }
 
         /// <summary>
-        /// The header checkbox is only offered for accident reports.
+        /// The header checkbox is only offered for certificates read from CSV.
         /// </summary>
         public virtual bool IsCheckHeaderVisible
         {
@@ -60,8 +60,8 @@ namespace PrilaDex.Payroll.eZLA.ApplicationLayer.ViewModels
         }
 
         /// <summary>
-        /// The header is copied only for accident reports with the header switched on, so the
-        /// clipboard matches what the preview shows.
+        /// The header is copied only for certificates read from CSV with the header switched on, so
+        /// the clipboard matches what the preview shows.
         /// </summary>
         public void CopyToClipboard()
         {

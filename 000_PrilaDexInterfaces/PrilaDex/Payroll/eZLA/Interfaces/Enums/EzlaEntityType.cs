@@ -8,6 +8,8 @@ namespace PrilaDex.Payroll.eZLA.Interfaces.Enums
         ez_zla_unknown = 0,
         ez_zla_csv,
         ez_zla_odebraneWyszukanieWExe,
-        AccidentReport,
+
+        /// <summary>The preview's name for an entry read from CSV (ez_zla_csv), the kind whose lines the CSV header fits.</summary>
+        AccidentReport = ez_zla_csv,
     }
 }
