@@ -131,6 +131,23 @@ namespace PrilaDex.Tests.PayerZus
         }
 
         [Fact]
+        public void HundredPersonsFromAccessAreImportedInOnePack()
+        {
+            var ids = Enumerable.Range(1, 100).ToList();
+            database.Add("Ubezpieczony", ids.Select(id => new InsuredPersonBase { ID = id }).ToArray());
+            model.ListDatabaseAndPayer.PayersZus = new FirmPayerData { ID_Platnik = 2 };
+            ids.ForEach(id => model.InsuredPersonsIdentData.Add(new InsuredPersonIdentData { ID_InsuredPerson = id, Pesel = "80010" + id.ToString("D6") }));
+            service.CreateConnection(new AccessConnectionData { FilePath = "Platnik.mdb" });
+            var employees = CreateEmployeesPage();
+
+            Assert.True(new PagesWizard(employees).Next());
+
+            Assert.Equal(100, model.ImportedInsuredPersonsCount);
+            Assert.Equal(0, model.NotImportedInsuredPersonsCount);
+            Assert.DoesNotContain(database.Queries, q => q.Item1.Contains("IN ()"));
+        }
+
+        [Fact]
         public void WithoutPayerTheWizardStays()
         {
             var payers = CreatePayerPage();

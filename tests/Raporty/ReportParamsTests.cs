@@ -80,5 +80,28 @@ namespace PrilaDex.Tests.Raporty
             next.UserControlLoaded(null);
             Assert.Equal(new[] { "Dyzur", "RodzajRoczna" }, next.baseViewModel.Values.Keys);
         }
+
+        [Fact]
+        public void ReportWithoutAStoredEntryRunsWithTheCallersLayout()
+        {
+            IUnityContainer container = new UnityContainer();
+            HostServices.Register(container);
+            var viewer = (ReportViewer)container.Resolve<IReportViewer>();
+            viewer.OutputDirectory = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            ((LoginService)container.Resolve<ILoginService>()).LogOn(new User { Id = 7 });
+            var repository = (RaportyRepository)container.Resolve<IRaportyRepository>();
+            var viewModel = ViewModelSource.Create(() => new RaportControlViewModel(viewer, 9874, "layouts", new DateTime(2024, 3, 1),
+                new ParametersReport { m_strRaportName = "Regulamin", ReportPath = "Regulamin.repx" }, EnumRepxActions.Print, container.Resolve<IEmployeeMgr>(), repository, container,
+                container.Resolve<IMapRapRepository>(), null, new ReportParams()));
+            viewModel.baseViewModel.Values["Dyzur"] = "True";
+
+            viewModel.CloseWindow();
+
+            var report = JObject.Parse(File.ReadAllText(viewer.Files.Single()));
+            Directory.Delete(viewer.OutputDirectory, true);
+            Assert.Equal("Regulamin.repx", (string)report["Layout"]);
+            Assert.Equal("True", (string)report["Data"]["Dyzur"]);
+            Assert.Equal("Dyzur", repository.GetUserSettings(9874, 7).Single().SettingName);
+        }
     }
 }

@@ -167,9 +167,8 @@ namespace PrilaDex.Payroll.PayerZus.ApplicationLayer.ViewModels
 
             int i = 0;
 
-            // Uses <= so a final empty pack is also sent; for example 200 persons make packs at 0,
-            // 100 and 200, the last one empty.
-            while (i <= this.SelectedEmpolyees.Count)
+            // For example 200 persons make packs at 0 and 100; no empty pack is sent.
+            while (i < this.SelectedEmpolyees.Count)
             {
                 List<IInsuredPersonIdentData> packData = this.SelectedEmpolyees.Skip(i).Take(packSize).ToList();
 

@@ -69,20 +69,22 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Raporty.ViewModels
         }
 
         /// <summary>
-        /// The dialog's confirmation: keeps the values as the user's last ones and hands the report
-        /// to the viewer with the values as its data, the report's layout from the layout folder
-        /// and the action as the viewer's mode; the employees are those the caller gave.
+        /// The dialog's confirmation: hands the report to the viewer with the values as its data,
+        /// the stored report's layout from the layout folder (else the caller's) and the action as
+        /// the viewer's mode, then keeps the values as the user's last ones; the employees are
+        /// those the caller gave.
         /// </summary>
         public void CloseWindow()
         {
+            parmetrs.daneraportu = new Dictionary<string, string>(baseViewModel.Values);
+            if (raport != null)
+                parmetrs.ReportPath = Path.Combine(katalog_repx, raport.Shortcut + ".repx");
+            parmetrs.Mode = (int)enumRepxActions;
+            reportViewer.ShowForms(parmetrs);
             int userId = UserId;
             raportyRepository.SaveUserSettings((int)idRaportu, userId, baseViewModel.Values
                 .Select(x => (IRaportyUserSettingsEntity)new RaportyUserSettingsEntity { RaportId = (int)idRaportu, UserId = userId, SettingName = x.Key, Value = x.Value, LastUsed = true })
                 .ToList());
-            parmetrs.daneraportu = new Dictionary<string, string>(baseViewModel.Values);
-            parmetrs.ReportPath = Path.Combine(katalog_repx, raport.Shortcut + ".repx");
-            parmetrs.Mode = (int)enumRepxActions;
-            reportViewer.ShowForms(parmetrs);
             DialogResult = true;
         }
     }
