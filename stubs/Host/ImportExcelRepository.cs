@@ -52,49 +52,43 @@ namespace Stubs.Host
                 return;
             }
 
-            var copy = (Profile)Copy(source);
-            var profile = (Profile)target;
-            profile.Name = copy.Name;
-            profile.Type = copy.Type;
-            profile.Description = copy.Description;
-            profile.ImportDateFromFile = copy.ImportDateFromFile;
-            profile.ColumnDataFrom = copy.ColumnDataFrom;
-            profile.ColumnDataTo = copy.ColumnDataTo;
-            profile.GenerateSettlements = copy.GenerateSettlements;
-            profile.PerformEvents = copy.PerformEvents;
-            profile.ColumnTypeOfContract = copy.ColumnTypeOfContract;
-            profile.ColumnPayment = copy.ColumnPayment;
-            profile.Arrangements = copy.Arrangements;
+            CopySettings(source, (Profile)target);
         }
 
         private static IProfile Copy(IProfile source)
         {
+            var profile = new Profile { Id = source.Id };
+            CopySettings(source, profile);
+            return profile;
+        }
+
+        /// <summary>
+        /// Everything of the profile but its id; the arrangements as new objects.
+        /// </summary>
+        private static void CopySettings(IProfile source, Profile target)
+        {
             var profile = (Profile)source;
-            return new Profile
+            target.Name = profile.Name;
+            target.Type = profile.Type;
+            target.Description = profile.Description;
+            target.ImportDateFromFile = profile.ImportDateFromFile;
+            target.ColumnDataFrom = profile.ColumnDataFrom;
+            target.ColumnDataTo = profile.ColumnDataTo;
+            target.GenerateSettlements = profile.GenerateSettlements;
+            target.PerformEvents = profile.PerformEvents;
+            target.ColumnTypeOfContract = profile.ColumnTypeOfContract;
+            target.ColumnPayment = profile.ColumnPayment;
+            target.Arrangements = new ObservableCollection<Arrangement>(profile.Arrangements.Select(a => new Arrangement
             {
-                Id = profile.Id,
-                Name = profile.Name,
-                Type = profile.Type,
-                Description = profile.Description,
-                ImportDateFromFile = profile.ImportDateFromFile,
-                ColumnDataFrom = profile.ColumnDataFrom,
-                ColumnDataTo = profile.ColumnDataTo,
-                GenerateSettlements = profile.GenerateSettlements,
-                PerformEvents = profile.PerformEvents,
-                ColumnTypeOfContract = profile.ColumnTypeOfContract,
-                ColumnPayment = profile.ColumnPayment,
-                Arrangements = new ObservableCollection<Arrangement>(profile.Arrangements.Select(a => new Arrangement
-                {
-                    Id = a.Id,
-                    ProfileId = a.ProfileId,
-                    ColumnNameFromFile = a.ColumnNameFromFile,
-                    Type = a.Type,
-                    HRElementParentId = a.HRElementParentId,
-                    HRElementChildId = a.HRElementChildId,
-                    CanIdentyfity = a.CanIdentyfity,
-                    PatternId = a.PatternId,
-                })),
-            };
+                Id = a.Id,
+                ProfileId = a.ProfileId,
+                ColumnNameFromFile = a.ColumnNameFromFile,
+                Type = a.Type,
+                HRElementParentId = a.HRElementParentId,
+                HRElementChildId = a.HRElementChildId,
+                CanIdentyfity = a.CanIdentyfity,
+                PatternId = a.PatternId,
+            }));
         }
     }
 }
