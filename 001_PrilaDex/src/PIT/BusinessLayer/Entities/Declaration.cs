@@ -61,6 +61,8 @@ namespace PrilaDex.PIT.BusinessLayer.Entities
             return Naglowek.CelZlozenia.Value == 2;
         }
 
+        private static XmlSerializer _overridesSerializer;
+
         /// <summary>
         /// Parses a statement from its XML text and gives back null on any failure, including a
         /// null xml, so callers must check the result rather than catch.
@@ -92,7 +94,7 @@ namespace PrilaDex.PIT.BusinessLayer.Entities
                 XmlSerializer serializer;
 
                 if (attributeOverrides != null)
-                    serializer = new XmlSerializer(typeof(T), attributeOverrides);
+                    serializer = _overridesSerializer ?? (_overridesSerializer = new XmlSerializer(typeof(T), attributeOverrides));
                 else
                     serializer = new XmlSerializer(typeof(T));
 
