@@ -9,8 +9,7 @@ namespace PrilaDex.PIT.BusinessLayer.Entities
 	{
 		/// <summary>
 		/// P_89 to P_96 (authorised person) are left out here and checked by
-		/// HasAuthorizedPersonFullName. P_101 is also absent from this list, unlike in the string
-		/// variant.
+		/// HasAuthorizedPersonFullName.
 		/// </summary>
 		public override bool HasAnyValue()
 		{
@@ -30,7 +29,7 @@ namespace PrilaDex.PIT.BusinessLayer.Entities
 				this.P_81 != decimal.Zero || this.P_82 != decimal.Zero || this.P_83 != decimal.Zero || this.P_84 != decimal.Zero ||
 				this.P_85 != decimal.Zero || this.P_86 != decimal.Zero || this.P_87 != decimal.Zero || this.P_88 != decimal.Zero ||
 				this.P_97 != decimal.Zero || this.P_98 != decimal.Zero || this.P_99 != decimal.Zero || 
-				this.P_100 != decimal.Zero || this.P_102 != decimal.Zero ||
+				this.P_100 != decimal.Zero || this.P_101 != decimal.Zero || this.P_102 != decimal.Zero ||
                 this.P_103 != decimal.Zero || this.P_104 != decimal.Zero || this.P_105 != decimal.Zero || this.P_106 != decimal.Zero ||
                 this.P_107_1 != 0 || this.P_107_2 != 0 || this.P_107_3 != 0 || this.P_108 != 0 ||
                 this.P_109 != decimal.Zero || this.P_110 != decimal.Zero;
