@@ -53,11 +53,11 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.ImportExcel
             {
                 // A null triggeredProperty forwards every change of the triggering model,
                 // including changes raised with a null name.
-                if (triggeredProperty == null || e.PropertyName == triggeredProperty)
+                if ((triggeredProperty == null || e.PropertyName == triggeredProperty) &&
+                    !(sender == changedModel && e.PropertyName == changedProperty))
                 {
-                    // When both models default to this and changedProperty names a property that
-                    // itself passes the filter, the raise re-enters this handler; a null
-                    // triggeredProperty with this as both ends recurses without end.
+                    // When both models are the same object, the raise of changedProperty re-enters
+                    // this handler; that re-entered change is not forwarded again.
                     changedModel.RaisePropertyChanged(changedProperty);
                 }
             };
