@@ -57,7 +57,7 @@ namespace PrilaDex.Payroll.Common.BusinessLayer.Absence.Lists.Models
             this.BillingMonth = absencesDisplay.BillingMonth;
             this.EventNameDetailed = absencesDisplay.EventNameDetailed;
             this.Percent = absencesDisplay.Percent;
-            // Days is not copied here and is 0 in the copy.
+            this.Days = absencesDisplay.Days;
             this.WorkDays = absencesDisplay.WorkDays;
             this.WorkHours = absencesDisplay.WorkHours;
             this.Amount = absencesDisplay.Amount;
