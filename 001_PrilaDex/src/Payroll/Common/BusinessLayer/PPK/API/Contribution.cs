@@ -74,8 +74,8 @@ namespace PrilaDex.Payroll.Common.BusinessLayer.PPK.API
                 ExtraContributionEmployee = ucz.SKLADKA.UCZ_WAR_DOD;
                 BasicContributionEmployer = ucz.SKLADKA.FIR_WAR_POD;
                 ExtraContributionEmployer = ucz.SKLADKA.FIR_WAR_DOD;
-                // Only T in either case counts as lowering. A null UCZ_OBNIZ_SKL_POD throws here.
-                LoweringBasicContribution = ucz.SKLADKA.UCZ_OBNIZ_SKL_POD.ToUpper() == "T" ? true : false;
+                // Only T in either case counts as lowering. A null UCZ_OBNIZ_SKL_POD counts as not lowering.
+                LoweringBasicContribution = "T".Equals(ucz.SKLADKA.UCZ_OBNIZ_SKL_POD, StringComparison.InvariantCultureIgnoreCase) ? true : false;
             }
         }
         /// <summary>
