@@ -33,8 +33,8 @@ namespace PrilaDex.Payroll.Common.BusinessLayer.PPK.API
                 ExtraContributionEmployee = korekta.UCZ_WAR_DOD;
                 BasicContributionEmployer = korekta.FIR_WAR_POD;
                 ExtraContributionEmployer = korekta.FIR_WAR_DOD;
-                // Only T in either case counts as lowering, and a null UCZ_OBNIZ_SKL_POD throws.
-                LoweringBasicContribution = korekta.UCZ_OBNIZ_SKL_POD.ToUpper() == "T" ? true : false;
+                // Only T in either case counts as lowering, and a null UCZ_OBNIZ_SKL_POD counts as not lowering.
+                LoweringBasicContribution = "T".Equals(korekta.UCZ_OBNIZ_SKL_POD, StringComparison.InvariantCultureIgnoreCase) ? true : false;
 
                 // The period must be exactly yyyy-MM. For example 2020-03 gives Year 2020 and
                 // Month 3, and any other format leaves both at 0.
