@@ -26,8 +26,8 @@ namespace PrilaDex.Payroll.PayerZus.BusinessLayer.InsuredPerson
             set
             {
                 // Keeps the text before the first 'R', e.g. "07R" gives "07"; a value without 'R'
-                // makes IndexOf return -1 and Substring throw.
-                codeOfNFZ = value?.Substring(0, value.IndexOf('R'));
+                // is stored as given.
+                codeOfNFZ = value != null && value.IndexOf('R') >= 0 ? value.Substring(0, value.IndexOf('R')) : value;
             }
         }
 
