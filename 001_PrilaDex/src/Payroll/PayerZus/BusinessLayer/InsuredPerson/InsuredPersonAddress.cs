@@ -89,8 +89,8 @@ namespace PrilaDex.Payroll.PayerZus.BusinessLayer.InsuredPerson
                     // An empty AnotherCountry means a domestic address.
                     return "PL";
                 }
-                // Text before the first '-'; a value without '-' makes Substring throw.
-                return AnotherCountry?.Substring(0, AnotherCountry.IndexOf('-'));
+                // Text before the first '-'; a value without '-' is returned whole.
+                return AnotherCountry.IndexOf('-') < 0 ? AnotherCountry : AnotherCountry.Substring(0, AnotherCountry.IndexOf('-'));
             }
         }
 
