@@ -23,19 +23,19 @@ namespace PrilaDex.Payroll.Common.ViewLayer.AttachedProps
 
 
         /// <summary>
-        /// DictId is registered as an int defaulting to 0, but its accessors below read and write
-        /// DictNameProperty, not this property.
+        /// DictId is an int defaulting to 0, read as an int by EditDictionaryBehavior; its accessors
+        /// below read and write this property.
         /// </summary>
         public static readonly DependencyProperty DictIdProperty =
             DependencyProperty.RegisterAttached("DictId", typeof(int), typeof(CustomProps), new PropertyMetadata(0));
 
-        public static DictionaryName GetDictId(DependencyObject obj)
+        public static int GetDictId(DependencyObject obj)
         {
-            return (DictionaryName)obj.GetValue(DictNameProperty);
+            return (int)obj.GetValue(DictIdProperty);
         }
-        public static void SetDictId(DependencyObject obj, DictionaryName value)
+        public static void SetDictId(DependencyObject obj, int value)
         {
-            obj.SetValue(DictNameProperty, value);
+            obj.SetValue(DictIdProperty, value);
         }
 
 
