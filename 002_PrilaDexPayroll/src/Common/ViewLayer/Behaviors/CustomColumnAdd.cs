@@ -33,11 +33,36 @@ namespace PrilaDex.Payroll.Common.ViewLayer.Behaviors
             AssociatedObject.Unloaded -= Unloaded;
         }
 
+        private readonly List<GridColumn> addedColumns = new List<GridColumn>();
+        private readonly List<GridControlBand> addedBands = new List<GridControlBand>();
+
+        private void RemoveAddedColumns(GridControl gridControl)
+        {
+            foreach (GridColumn column in addedColumns)
+            {
+                gridControl.Columns.Remove(column);
+                foreach (GridControlBand band in gridControl.Bands)
+                {
+                    band.Columns.Remove(column);
+                }
+            }
+            foreach (GridControlBand band in addedBands)
+            {
+                gridControl.Bands.Remove(band);
+            }
+            addedColumns.Clear();
+            addedBands.Clear();
+        }
+
         protected void Initialized(object sender, EventArgs e)
         {
             // Runs on the Initialized event and again whenever ListNewColumnHeader changes. It
-            // does nothing for a null or empty list, or when the sender is not exactly a
+            // adds nothing for a null or empty list, and does nothing when the sender is not exactly a
             // GridControl; a subclass is rejected too.
+            if (sender != null && sender.GetType() == typeof(GridControl))
+            {
+                RemoveAddedColumns((GridControl)sender);
+            }
             if (ListNewColumnHeader?.Count > 0 && sender != null && sender.GetType() == typeof(GridControl))
             {
                 GridControl gridControl = (GridControl)sender;
@@ -81,7 +106,7 @@ namespace PrilaDex.Payroll.Common.ViewLayer.Behaviors
                         // Band names match ignoring case, so "Wages" and "WAGES" share one band.
                         // The first definition with an unknown name creates the band, and later
                         // ones reuse it.
-                        var existingBand = gridControl.Bands.FirstOrDefault(x => x.Header.ToString().Equals(headerPropoerty.BandName, StringComparison.InvariantCultureIgnoreCase));
+                        var existingBand = gridControl.Bands.FirstOrDefault(x => string.Equals(x.Header?.ToString(), headerPropoerty.BandName, StringComparison.InvariantCultureIgnoreCase));
                         if (existingBand is Object)
                         {
                             existingBand.Columns.Add(gridColumn);
@@ -97,8 +122,10 @@ namespace PrilaDex.Payroll.Common.ViewLayer.Behaviors
                                 gridBand.HeaderStyle = BandHeaderCellStyle;
                             }
                             gridControl.Bands.Add(gridBand);
+                            addedBands.Add(gridBand);
                         }
                     }
+                    addedColumns.Add(gridColumn);
                     indexer++;
                 }
                 this.AssociatedObject.Columns.EndUpdate();
