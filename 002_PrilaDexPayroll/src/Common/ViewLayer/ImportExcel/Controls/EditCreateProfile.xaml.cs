@@ -67,6 +67,7 @@ namespace PrilaDex.Payroll.Common.ViewLayer.ImportExcel.Controls
 
                         GridArrangements.SetCellValue(rowHandle, nameof(IHrElementProfile.HRElementParentId),
                             element.id_elmentu);
+                        GridArrangements.SetCellValue(rowHandle, nameof(IHrElementProfile.HRElementChildId), 0);
 
                         if (element.id_atrybutu > 0)
                         {
