@@ -183,8 +183,8 @@ namespace PrilaDex.Payroll.Common.ViewLayer.NewEmployeeWizard
 
 		private void AddEmployeeControl_Loaded(object sender, RoutedEventArgs e)
 		{
-			// Only ids above 1 are locked on load; an id of 1 or below is not locked here.
-			if (this.EmployeeId > 1)
+			// Ids of 1 and above are locked on load; an id below 1 is not locked here.
+			if (this.EmployeeId >= 1)
 			{
 				this.SetLock?.Invoke(this.EmployeeId);
 			}
