@@ -93,10 +93,12 @@ namespace PrilaDex.Payroll.PersonalFiles.ViewLayer.Controls
             // Shortcut keys reach the view model only when the parent is one of these two hosts.
             if (Parent is CppStylesContainer)
             {
+                (Parent as CppStylesContainer).KeyDown -= UserControl_KeyDown;
                 (Parent as CppStylesContainer).KeyDown += UserControl_KeyDown;
             }
             else if (Parent is BaseWindow)
             {
+                (Parent as BaseWindow).KeyDown -= UserControl_KeyDown;
                 (Parent as BaseWindow).KeyDown += UserControl_KeyDown;
             }
         }
@@ -170,8 +172,8 @@ namespace PrilaDex.Payroll.PersonalFiles.ViewLayer.Controls
                     if (element2?.DataContext != null)
                     {
                         GroupRowData info = element2.DataContext as GroupRowData;
-                        document = info.Row as DocumentExtended;
-                        selectedLevel = info.Level;
+                        document = info?.Row as DocumentExtended;
+                        selectedLevel = info?.Level ?? -1;
                         if (document != null)
                         {
                             // The group is taken only on the group column's own level (level 2
