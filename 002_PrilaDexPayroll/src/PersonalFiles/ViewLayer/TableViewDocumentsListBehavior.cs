@@ -67,11 +67,17 @@ namespace PrilaDex.Payroll.PersonalFiles.ViewLayer
 
         private void OnDragRecordOver(object sender, DragRecordOverEventArgs e)
         {
-            // Only the first dragged record is checked. Every record is assumed to be a
-            // DocumentExtended.
+            // Only the first dragged record is checked. A drag without a DocumentExtended record
+            // or target is refused.
             var rdd = e.Data.GetData(typeof(RecordDragDropData)) as RecordDragDropData;
-            var record = rdd.Records[0] as DocumentExtended;
+            var record = rdd?.Records[0] as DocumentExtended;
             var recordTarget = e.TargetRecord as DocumentExtended;
+            if (record == null || recordTarget == null)
+            {
+                e.Effects = DragDropEffects.None;
+                e.Handled = true;
+                return;
+            }
 
             // Dropping onto another section or another employee is refused while dragging.
             if (record.Document.DocumentType.SectionId != recordTarget.Document.DocumentType.SectionId
@@ -85,8 +91,12 @@ namespace PrilaDex.Payroll.PersonalFiles.ViewLayer
         private void OnDropRecord(object sender, DropRecordEventArgs e)
         {
             var rdd = e.Data.GetData(typeof(RecordDragDropData)) as RecordDragDropData;
-            var record = rdd.Records[0] as DocumentExtended;
+            var record = rdd?.Records[0] as DocumentExtended;
             var recordTarget = e.TargetRecord as DocumentExtended;
+            if (record == null || recordTarget == null)
+            {
+                return;
+            }
 
             // Repeats the drag checks, because the drop handler runs separately. A drop into the
             // document's own group does nothing.
