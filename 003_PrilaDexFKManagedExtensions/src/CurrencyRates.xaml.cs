@@ -309,9 +309,8 @@ namespace PrilaDex.FK.ManagedExtensions
                 return;
 
             _isGridSelctionCurrentlyModifiedByView = true;
-            // Select is deferred. Handles are captured now, but they are mapped to ids each time
-            // the sequence is enumerated.
-            context.SelectedCurrencyRateIds = CurrencyRatesGrid.GetSelectedRowHandles().Select(GetItemIdFromHandle);            
+            // Handles are captured and mapped to ids now, against the current grid state.
+            context.SelectedCurrencyRateIds = CurrencyRatesGrid.GetSelectedRowHandles().Select(GetItemIdFromHandle).ToList();            
             _isGridSelctionCurrentlyModifiedByView = false;
         }
 
