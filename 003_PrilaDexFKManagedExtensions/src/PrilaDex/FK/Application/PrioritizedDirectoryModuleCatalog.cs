@@ -33,15 +33,15 @@ namespace PrilaDex.FK.Application
         }
 
         /// <summary>
-        /// Keeps the base dependency order and then sorts by priority, lower first. List.Sort is
-        /// not stable, so modules with equal priority may change places.
+        /// Places each module after its dependencies, taking the lowest priority first among the
+        /// modules that are ready. Modules with equal priority keep the base dependency order.
         /// </summary>
         protected override IEnumerable<ModuleInfo> Sort(IEnumerable<ModuleInfo> modules)
         {
             Dictionary<string, int> priorities = GetModulePriorities(modules);
 
             var sorted = new List<ModuleInfo>(base.Sort(modules));
-            sorted.Sort((ModuleInfo x, ModuleInfo y) =>
+            Comparison<ModuleInfo> comparison = (ModuleInfo x, ModuleInfo y) =>
             {
                 string moduleName = x.ModuleName;
                 string moduleName2 = y.ModuleName;
@@ -64,9 +64,31 @@ namespace PrilaDex.FK.Application
 
                 // A module missing from the priority map compares equal to every other module.
                 return 0;
-            });
+            };
 
-            return sorted;
+            // Repeatedly takes the lowest priority module whose dependencies are already placed.
+            var result = new List<ModuleInfo>();
+            while (sorted.Count > 0)
+            {
+                ModuleInfo next = null;
+                foreach (var candidate in sorted)
+                {
+                    if (candidate.DependsOn.Any(d => sorted.Any(m => m.ModuleName == d)))
+                    {
+                        continue;
+                    }
+
+                    if (next == null || comparison(candidate, next) < 0)
+                    {
+                        next = candidate;
+                    }
+                }
+
+                sorted.Remove(next);
+                result.Add(next);
+            }
+
+            return result;
         }
 
         private class ModulePriorityLoader : MarshalByRefObject
