@@ -33,8 +33,8 @@ namespace PrilaDex.FK.ManagedExtensions.ViewModels
             _importViewModel = importViewModel;
 
 
-            // ReadSettings writes the field directly, so loading neither notifies the view nor
-            // sets HasChanges.
+            // ReadSettings writes the field directly and notifies the view, so loading does not
+            // set HasChanges.
             ReadSettingsCommand = new DelegateCommand(ReadSettings, () => true);
             // The command wraps the async save, so exceptions are caught inside SaveSettings
             // rather than reaching the command.
@@ -143,6 +143,7 @@ namespace PrilaDex.FK.ManagedExtensions.ViewModels
             {
                 var settings = _currencyRateRepository.GetSettings();
                 _autoImport = settings.AutoImport;
+                OnPropertyChanged("AutoImport");
             }
             catch (Exception ex)
             {
