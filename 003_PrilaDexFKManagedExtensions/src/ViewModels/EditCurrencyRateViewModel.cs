@@ -50,9 +50,8 @@ namespace PrilaDex.FK.ManagedExtensions.ViewModels
             this.currencyRates.CollectionChanged += CurrencyRates_CollectionChanged;
         }
         /// <summary>
-        /// Replaces the collection instance, so the CollectionChanged handler attached in the
-        /// constructor stays on the old, empty collection; only per-row PropertyChanged marks this
-        /// list dirty. If nothing is found, the list stays empty and CanSave remains false.
+        /// Replaces the collection instance and attaches the CollectionChanged handler to the new
+        /// one. If nothing is found, the list stays empty and CanSave remains false.
         /// </summary>
         public void Edit(IEnumerable<int> ids)
         {
@@ -76,6 +75,7 @@ namespace PrilaDex.FK.ManagedExtensions.ViewModels
                 // Built from the loaded rows at once, so no CollectionChanged fires and IsDirty
                 // stays false right after loading.
                 currencyRates = new ObservableCollection<CurrencyRateViewModel>(rates);
+                currencyRates.CollectionChanged += CurrencyRates_CollectionChanged;
 
                 foreach (var rate in currencyRates)
                 {
@@ -101,10 +101,8 @@ namespace PrilaDex.FK.ManagedExtensions.ViewModels
                 {
                     if (e.OldItems == null || !e.OldItems.Contains(item))
                     {
-                        // Only CurrencyRate items are handled here; the collection holds
-                        // CurrencyRateViewModel, so this branch and the removal branch below do
-                        // not match its items.
-                        if (item is CurrencyRate rate)
+                        // Row view models are hooked so that edits to them mark the dialog dirty.
+                        if (item is CurrencyRateViewModel rate)
                             rate.PropertyChanged += CurrencyRate_PropertyChanged;
                     }
                 }
@@ -116,7 +114,7 @@ namespace PrilaDex.FK.ManagedExtensions.ViewModels
                 {
                     if (e.NewItems == null || !e.NewItems.Contains(item))
                     {
-                        var rate = item as CurrencyRate;
+                        var rate = item as CurrencyRateViewModel;
                         if (rate != null)
                         {
                             rate.PropertyChanged -= CurrencyRate_PropertyChanged;
@@ -124,7 +122,17 @@ namespace PrilaDex.FK.ManagedExtensions.ViewModels
                             // delete for them.
                             if (rate.Id > 0)
                             {
-                                toDelete.Add(rate);
+                                toDelete.Add(new CurrencyRate()
+                                {
+                                    Id = rate.Id,
+                                    Date = rate.Date,
+                                    Currency = rate.Currency,
+                                    TableName = rate.TableName,
+                                    BuyingRate = rate.BuyingRate,
+                                    SellingRate = rate.SellingRate,
+                                    Remarks = rate.Remarks ?? String.Empty,
+                                    IsUsed = rate.IsUsed
+                                });
                             }
                         }
                     }
