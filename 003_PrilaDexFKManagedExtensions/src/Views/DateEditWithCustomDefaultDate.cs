@@ -38,13 +38,13 @@ namespace PrilaDex.FK.ManagedExtensions.Views
             switch(currentlyEditedDatePart)
             {
                 case 0:
-                    this.EditValue = new DateTime(DefaultDate.Year, this.DateTime.Month, this.DateTime.Day);
+                    this.EditValue = new DateTime(DefaultDate.Year, this.DateTime.Month, Math.Min(this.DateTime.Day, System.DateTime.DaysInMonth(DefaultDate.Year, this.DateTime.Month)));
                     break;
                 case 1:
-                    this.EditValue = new DateTime(this.DateTime.Year, DefaultDate.Month, this.DateTime.Day);
+                    this.EditValue = new DateTime(this.DateTime.Year, DefaultDate.Month, Math.Min(this.DateTime.Day, System.DateTime.DaysInMonth(this.DateTime.Year, DefaultDate.Month)));
                     break;
                 case 2:
-                    this.EditValue = new DateTime(this.DateTime.Year, this.DateTime.Month, DefaultDate.Day);
+                    this.EditValue = new DateTime(this.DateTime.Year, this.DateTime.Month, Math.Min(DefaultDate.Day, System.DateTime.DaysInMonth(this.DateTime.Year, this.DateTime.Month)));
                     break;
             }
 
