@@ -113,6 +113,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Lists.ViewModels
 			{
 				AreStopRead = true;
 				cancellationTokenSource.Cancel(true);
+				cancellationTokenSource = null;
 			}
 			AreStopRead = false;
 			if (AreWaitCursor)
@@ -165,11 +166,13 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Lists.ViewModels
 				{
 					AllEmployeesCount = filteredEmployee.Count();
 					// A new background load starts only when no token source exists. The
-					// continuation clears the source once the loop ends, whether it was cancelled
-					// or completed.
+					// continuation clears the source, if it is still this run's, once the loop
+					// ends, whether it was cancelled or completed.
 					if (cancellationTokenSource == null)
 					{
 						cancellationTokenSource = new CancellationTokenSource();
+						var ownSource = cancellationTokenSource;
+						iCountReaded = 0;
 						Task.Factory.StartNew(() =>
 						{
 							double currentTokenid = taskid;
@@ -219,7 +222,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Lists.ViewModels
 										cancellationTokenSource.Token.ThrowIfCancellationRequested();
 									}
 								}
-								if (currentTokenid == taskid)
+								if (currentTokenid == taskid && cancellationTokenSource == ownSource)
 								{
 
 									// Rows and the progress text are marshalled to the dispatcher
@@ -247,8 +250,11 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Lists.ViewModels
 						{
 							// The continuation runs on the pool thread, so it resets the counters
 							// without raising EmployeeReadStatus.
-							this.AllEmployeesCount = iCountReaded = 0;
-							cancellationTokenSource = null;
+							if (cancellationTokenSource == ownSource)
+							{
+								this.AllEmployeesCount = iCountReaded = 0;
+								cancellationTokenSource = null;
+							}
 						});
 					}
 				}
@@ -542,15 +548,16 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Lists.ViewModels
 
 		/// <summary>
 		/// After an absence is saved, its old rows are removed and reloaded. The reload happens
-		/// only if the employee is in the current selection and either date falls inside the
-		/// current range. The reload uses the instance's own dates, not the list range.
+		/// only if the employee is in the current selection and the absence overlaps the
+		/// current range; otherwise the old rows are only removed. The reload uses the
+		/// instance's own dates, not the list range.
 		/// </summary>
 		public void RefreshData(IEventInstance eventInstance)
 		{
 			if (eventInstance != null && selectedEmployee.Any(x => x.id == eventInstance.IdPracownika))
 			{
-				if ((absenceBeginDate != null && eventInstance.DataOd >= absenceBeginDate.Value && eventInstance.DataOd <= absenceEndDate.Value)
-					  || (absenceEndDate != null && eventInstance.DataDo >= absenceBeginDate.Value && eventInstance.DataDo <= absenceEndDate.Value))
+				if (absenceBeginDate != null && absenceEndDate != null && eventInstance.DataOd <= absenceEndDate.Value
+					  && eventInstance.DataDo >= absenceBeginDate.Value)
 				{
 					var chagnedData = EventsToDisplay.Where(x => x.IdInst == eventInstance.IdInst).ToList();
 
@@ -572,6 +579,10 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Lists.ViewModels
 						EventsToDisplay.AddRange(listOfEvents);
 						GridSafeUpdateService.EndUpdate();
 					}
+				}
+				else
+				{
+					RemoveData(eventInstance.IdInst);
 				}
 			}
 		}
@@ -667,6 +678,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Lists.ViewModels
 								int count = hrComponent.GetValuesCount();
 								if (count > 0)
 								{
+									bool settled = false;
 									for (int i = 1; i <= count; i++)
 									{
 										// Each matching settlement row becomes a separate grid
@@ -778,7 +790,12 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Lists.ViewModels
 												newAbsencesDisplay.RSADescription = hrValue.StrValue;
 											}
 											listOfEvents.Add(newAbsencesDisplay);
+											settled = true;
 										}
+									}
+									if (!settled)
+									{
+										listOfEvents.Add(absencesDisplay);
 									}
 								}
 								else
