@@ -173,7 +173,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Lists.ViewModels
 
             // A two-way set difference compares the ids as sets, so a change in order or in
             // duplicates alone does not count as a change.
-            if (empIds.Except(eIds).Any() || eIds.Except(empIds).Any())
+            if ((empIds ?? Enumerable.Empty<int>()).Except(eIds).Any() || eIds.Except(empIds ?? Enumerable.Empty<int>()).Any())
             {
                 this.empIds = eIds;
                 // A changed employee set needs the employees loaded again, and that path reloads
@@ -238,7 +238,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Lists.ViewModels
 
         private void SelectEmpVM_EmployeeSelected(object sender, EventArgs e)
         {
-            // Null when the selection is null; later id comparisons need a list.
+            // Null when the selection is null; RefreshData compares it as an empty list.
             this.empIds = this.SelectEmpsVM.SelectedEmployee?.Select(i => i.id).ToList();
             this.RefreshData();
         }
