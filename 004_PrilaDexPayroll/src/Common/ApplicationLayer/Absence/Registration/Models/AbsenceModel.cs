@@ -220,8 +220,8 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.Models
 
         public IEventInstance AddSavedAbsece(int instanceId)
         {
-            // AddAbsence already adds the instance to the list, and line 202 adds it again, so a
-            // loaded event appears twice until a save runs RemoveAll.
+            // AddAbsence already adds the instance to the list. Entries with the same id are
+            // removed before it is added again, so a loaded event appears once.
             var instance = AddAbsence(instanceId);
             if (instance != null)
             {
@@ -231,6 +231,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.Models
                 // Hourly leave is shown under the daily leave name. GetEvenDeftId maps it back
                 // when isHourly is set.
                 this.AbsenceName = GetAbsenceName(instance.IdDef, true);
+                instances.RemoveAll(x => x.IdInst == instance.IdInst);
                 instances.Add(instance);
 
                 // Downtime pay is read for both downtime kinds, but SavePaymentForDowntime writes
@@ -358,12 +359,13 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.Models
                 if (IsHourly ? eventsModel.UpdateHourlyEvent(IEventInstanceToUpdate, startDate, endDate, parametersToUpdate) :
                                 eventsModel.UpdateEvent(IEventInstanceToUpdate, startDate, endDate, parametersToUpdate))
                 {
-                    // The local dates change only when the update succeeds, but the instance is
-                    // returned either way, so SaveAbsence treats a failed update as saved.
+                    // The local dates change only when the update succeeds. A failed update
+                    // returns null.
                     IEventInstanceToUpdate.DataOd = startDate;
                     IEventInstanceToUpdate.DataDo = endDate;
+                    return IEventInstanceToUpdate;
                 }
-                return IEventInstanceToUpdate;
+                return null;
             }
             var instance = IsHourly ? 
                 eventsModel.SaveHourlyEvent(Employee.id, GetEvenDeftId(IsHourly), startDate, endDate, parametersToUpdate) :
