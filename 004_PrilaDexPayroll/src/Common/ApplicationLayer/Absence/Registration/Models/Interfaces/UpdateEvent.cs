@@ -256,14 +256,17 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.Models.I
         eventToUndo.dateToToSet = currentDateTo;
         eventToUndo.currentInstance = null;
 
-        // The caller is told at once that no instance is set, so if the save below fails its view
-        // already reflects the removal.
+        // The caller is told at once that no instance is set, until the save below or the re-add
+        // of the old event sets one.
         setInstance(eventToUndo.currentInstance);
 
-        // If this save fails, the removal above stays in effect here; the returned undo re-adds
-        // the old event.
+        // If this save fails, the old event is re-added here before returning.
         if (!SaveEv(out var instanceToSave))
+        {
+          eventToUndo.ErrorsAsWarnings = ErrorsAsWarnings;
+          eventToUndo.Update(out var _);
           return false;
+        }
 
         eventToUndo.currentInstance = instanceToSave;
       }
