@@ -120,12 +120,16 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.Models.P
                         isUnchanged = false;
                     }
                 }
+                else if (item.HasValue)
+                {
+                    isUnchanged = false;
+                }
             }
 
             // Outside edit mode every call counts as a change. In edit mode it is a change when
             // the definition or either date differs from the last checked snapshot, or when
             // confirmation is requested for an event that is not yet closed.
-            return !isUnchanged || (toConfirmed && !baseInstance.IsClosed);
+            return !isUnchanged || (toConfirmed && baseInstance?.IsClosed != true);
         }
 
         public int[] GetEventIds()
@@ -254,9 +258,11 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.Models.P
                 if (eventInstance.DataOd.HasValue && eventInstance.DataDo.HasValue)
                 {
                     // The snapshot is taken only when both dates exist. It lets IsEditAndChange
-                    // detect edits and lets CanSaveEvents reuse a result for unchanged input.
+                    // detect edits. Conflicts of an earlier check are cleared, so CanSaveEvents
+                    // checks once before it reuses a result for unchanged input.
                     baseInstanceTupleLastCheck = new Tuple<int, DateTime, DateTime>((int)eventInstance.IdDef, eventInstance.DataOd.Value, eventInstance.DataDo.Value);
                     isBaseInstanceValid = true;
+                    conflictedBaseEventIds = null;
                 }
 
                 if (baseInstance?.IdDef > 0)
