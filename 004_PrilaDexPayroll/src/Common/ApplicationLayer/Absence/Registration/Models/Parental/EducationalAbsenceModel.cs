@@ -306,22 +306,21 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.Models.P
                     if (component.GetEventID(num) == additionalInstance.IdInst)
                     {
                         component.GetValue(out value, num, component.GetAttribIndexById(8427));
-                        // An attribute is overwritten only when it already holds a value. An empty
-                        // stored name, surname or date is left empty, and the cached field is not
-                        // updated.
-                        if (value != null && !string.IsNullOrEmpty(value.StrValue))
+                        // The name, surname and date are written whenever the attribute exists,
+                        // including when the stored value is empty.
+                        if (value != null)
                         {
                             childName = (value.StrValue = selectChildVM.Name);
                             component.SetValue(value, num, component.GetAttribIndexById(8427));
                         }
                         component.GetValue(out value, num, component.GetAttribIndexById(8431));
-                        if (value != null && !string.IsNullOrEmpty(value.StrValue))
+                        if (value != null)
                         {
                             childSurname = (value.StrValue = selectChildVM.Surname);
                             component.SetValue(value, num, component.GetAttribIndexById(8431));
                         }
                         component.GetValue(out value, num, component.GetAttribIndexById(16126));
-                        if (value != null && value.date.HasValue)
+                        if (value != null)
                         {
                             value.date = (childBirthdayDate = selectChildVM.BirthdayDate);
                             component.SetValue(value, num, component.GetAttribIndexById(16126));
