@@ -329,24 +329,23 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.Models.P
 						}
 
 						result.GetValue(out IHRValue value, i, result.GetAttribIndexById(8427));
-						// An attribute is overwritten only when it already holds a non-empty value
-						// (or a non-null date for the birth date). Attributes that are empty are
-						// left unset.
-						if (value != null && !string.IsNullOrEmpty(value.StrValue))
+						// An attribute is overwritten whenever the HR row provides a value object
+						// for it, including when the stored value is empty.
+						if (value != null)
 						{
 							value.StrValue = selectChildVM.Name;
 							result.SetValue(value, i, result.GetAttribIndexById(8427));
 						}
 
 						result.GetValue(out value, i, result.GetAttribIndexById(8431));
-						if (value != null && !string.IsNullOrEmpty(value.StrValue))
+						if (value != null)
 						{
 							value.StrValue = selectChildVM.Surname;
 							result.SetValue(value, i, result.GetAttribIndexById(8431));
 						}
 
 						result.GetValue(out value, i, result.GetAttribIndexById(16126));
-						if (value != null && value.date!=null)
+						if (value != null)
 						{
 							value.date = selectChildVM.BirthdayDate;
 							result.SetValue(value, i, result.GetAttribIndexById(16126));
