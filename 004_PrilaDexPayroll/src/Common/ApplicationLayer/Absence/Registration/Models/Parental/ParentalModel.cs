@@ -371,9 +371,9 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.Models.P
                 }
             }
             GetDateFromEvent(out beginDate, out endDate);
-            if (instate != null)
+            if (instate?.TypeEvent != null)
             {
-                // Relies on TypeEvent having a value whenever a stored type record exists.
+                // A stored type record without a type value falls back to the application data.
                 return (MaternityParentalEnum)instate.TypeEvent.Value;
             }
             else
