@@ -228,6 +228,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.Models.P
         {
             beginDate = endDate = null;
             this.baseInstance = eventInstance;
+            this.isEditMode = this.baseInstance != null;
             if (this.baseInstance != null)
             {
                 this.isEditMode = true;
@@ -244,9 +245,8 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.Models.P
                     this.eventMgr.AddEventDef(eventInstance.IdDef);
 
                     this.eventMgr.LoadEvents(beginDate.Value, endDate.Value);
-                    // The loop runs up to and including the action count, one index past a
-                    // zero-based range.
-                    for (int i = 0; i <= this.eventMgr.GetEventActionCount((int)eventInstance.IdInst); i++)
+                    // The loop runs over the zero-based range of the event's actions.
+                    for (int i = 0; i < this.eventMgr.GetEventActionCount((int)eventInstance.IdInst); i++)
                     {
                         var action = this.eventMgr.GetEventAction((int)eventInstance.IdInst, i);
                         if (action.IdDefAkcja == this.idDefAkcjiWithTemplate)
@@ -275,8 +275,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.Models.P
                          this.baseInstance.DataOd == this.baseInstanceTupleLastCheck?.Item2 &&
                          this.baseInstance.DataDo == this.baseInstanceTupleLastCheck?.Item3;
             }
-            // If isEditMode is set while baseInstance is null, the toConfirmed branch dereferences
-            // null.
+            // isEditMode is set only while baseInstance is set, so IsClosed is read on an instance.
             return result == false || (toConfirmed && !this.baseInstance.IsClosed);
         }
 
