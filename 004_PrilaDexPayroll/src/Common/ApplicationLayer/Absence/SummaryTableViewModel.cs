@@ -260,9 +260,9 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.Absence
 
         private void UpdateColumnWidth(string title, double width)
         {
-            // Matches columns by title, so titles must be unique within a row. First throws for
-            // any row that has no cell with this title.
-            foreach (SummaryCell cell in Rows.Select(row => row.Cells.First(cell => cell.Title == title)))
+            // Matches columns by title, so titles must be unique within a row. Rows that have no
+            // cell with this title are skipped.
+            foreach (SummaryCell cell in Rows.Select(row => row.Cells.FirstOrDefault(cell => cell.Title == title)).Where(c => c != null))
                 cell.Width = width;
         }
 
