@@ -233,7 +233,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.ViewModel
 
             //Walidacja danych dla opieki już po walidacji podstawowych informacji z events
             bool canSave = SelectDateVM.CanBeSaved() && ChildCareDeclaration?.SelectedAbsenceType != null
-                && isValidDate && ChildCareDeclaration.ValidateChildData() && !HasErrors;
+                && isValidDate && ChildCareDeclaration.ValidateChildData() && (IsDailyAbsence || !HasErrors);
 
 
             //Wyświetlenie komunikatów do walidacji
@@ -531,8 +531,8 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.ViewModel
             // hours are fine. ClearErrors sets it to string.Empty, which would count as an error
             // if the check were skipped.
             HourToIsInvalid = EndErrorText != null;
-            // HasErrors is fed only from the hour check. CanSave reads it, so stale hour errors
-            // block saving until Validate runs again.
+            // HasErrors is fed only from the hour check. CanSave reads it in hourly mode, so stale
+            // hour errors block an hourly save until Validate runs again.
             HasErrors = HourToIsInvalid;
         }
 
