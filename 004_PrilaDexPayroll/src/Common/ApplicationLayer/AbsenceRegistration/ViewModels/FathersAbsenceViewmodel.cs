@@ -265,7 +265,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.ViewModel
                     // A non-empty error takes precedence, and the warning is shown only when there
                     // is no error.
                     if (string.IsNullOrEmpty(errorMassage))
-                        SelectDateVM.SetWarningMessage(warningMessage);
+                        SelectDateVM.SetWarningMessage(string.IsNullOrEmpty(warningMessage) ? newWarningString : warningMessage);
 
                 }
                 else if (!(string.IsNullOrEmpty(errorMassage)))
