@@ -254,10 +254,9 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.ViewModel
             if (isNowUpdateing || evInstance?.IdPracownika != SelectEmpVM.EmployeeId) return;
             if (!isEditMode)
             {
-                // AbsenceModel is dereferenced without a null check. An external change that
-                // arrives before an absence kind is chosen reaches this call with AbsenceModel
-                // null.
-                AbsenceModel.Update();
+                // An external change that arrives before an absence kind is chosen reaches this
+                // call with AbsenceModel null, and then there is nothing to refresh.
+                AbsenceModel?.Update();
                 return;
             }
 
