@@ -2031,10 +2031,10 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.ViewModel
 
             // The minimum-date error is added only when no range error is set and the day is also
             // not enabled by the model.
-            DateFromError = DateFromError == null && DateFrom.HasValue && DateConst != null && DateFrom < DateConst?.MinBegin
+            DateFromError = DateToError == null && DateFrom.HasValue && DateConst != null && DateFrom < DateConst?.MinBegin
                 && !sickLeavesModel.IsDayEnabled(DateFrom.Value)
                 ? $"Data nie może być mniejsza niż {DateConst?.MinBegin.ToString("yyyy-MM-dd")}"
-                : DateFromError;
+                : null;
 
             this.RaisePropertyChanged(x => x.DateFromHasError);
             this.RaisePropertyChanged(x => x.DateToHasError);
