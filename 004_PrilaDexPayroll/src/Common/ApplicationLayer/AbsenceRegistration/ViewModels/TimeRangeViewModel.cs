@@ -258,10 +258,9 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.ViewModel
         /// </summary>
         private void SetFromAndTo()
         {
-            if (From == null)
+            if (From == null && Date != null)
             {
-                // Date.Value assumes a date is set; changing Date to null reaches this line and
-                // throws when From is also empty.
+                // Date.Value is read only when a date is set; an empty date proposes no hours.
                 From = absenceModel.GetEmployeeWorkHours(Date.Value)?.Begin;
 
                 if (IncludeWarning && From != null)
