@@ -26,7 +26,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.CustomDisplayElement
 
 			customElementDisplays = new List<ICustomElementDisplay>();
 			// The repository result replaces the empty list, so customElementDisplays can be null
-			// here; every later caller but ReadCustomElements guards for that.
+			// here; every later caller guards for that.
 			customElementDisplays = customDisplayElementRepository.ReadElements(customElementTypeEnum);
 			if (customElementDisplays?.Count() > 0)
 			{
@@ -61,8 +61,8 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.CustomDisplayElement
 
 		public void ReadCustomElements(ICustomColumnValue absencesDisplay, IHRMgrUnsafe hRMgr, ref IHRComponentUnsafe hrComponent, ref IHRValue hrValue)
 		{
-			long count = this.customElementDisplays.Count();
-			if (this.customElementDisplays.Count() > 0)
+			long count = this.customElementDisplays?.Count() ?? 0;
+			if (count > 0)
 			{
 				// iCol is 1-based, so column iCol is written to CustomElement[iCol - 1]; a row
 				// that is null or has no elements leaves its slot unchanged.
