@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using DevExpress.Mvvm;
 using DevExpress.Mvvm.POCO;
 using DevExpress.XtraEditors;
@@ -338,9 +339,9 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.EmployeeView.ViewModels {
                             foreach (var gItem in items) {
                                 int count = hrComponent.GetValuesCount();
                                 if (count > 0) {
-                                    // A missing attribute id falls back to 0, which is passed to
-                                    // GetAttribIndexById as it is.
-                                    hrComponent.GetValue(out hrValue, count, hrComponent.GetAttribIndexById(gItem.IdAtrybutu > 0 ? (int) gItem.IdAtrybutu : 0));
+                                    // A missing attribute id falls back to the element id, as in
+                                    // the initial load.
+                                    hrComponent.GetValue(out hrValue, count, hrComponent.GetAttribIndexById(gItem.IdAtrybutu > 0 ? (int) gItem.IdAtrybutu : (int)gItem.IdElement));
                                     if (hrValue != null) {
                                         gItem.StringValue = string.IsNullOrEmpty(hrValue.StrValue) ? null : hrValue.StrValue;
                                         gItem.DateFrom = hrValue.BeginDate;
@@ -363,7 +364,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.EmployeeView.ViewModels {
                         if (gItem != null && gItem.IdElement == idComponent) {
                             int count = hrComponent.GetValuesCount();
                             if (count > 0) {
-                                hrComponent.GetValue(out hrValue, count, hrComponent.GetAttribIndexById(gItem.IdAtrybutu > 0 ? (int)gItem.IdAtrybutu : 0));
+                                hrComponent.GetValue(out hrValue, count, hrComponent.GetAttribIndexById(gItem.IdAtrybutu > 0 ? (int)gItem.IdAtrybutu : (int)gItem.IdElement));
                                 if (hrValue != null) {
                                     gItem.StringValue = string.IsNullOrEmpty(hrValue.StrValue) ? null : hrValue.StrValue;
                                     gItem.DateFrom = hrValue.BeginDate;
@@ -496,6 +497,10 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.EmployeeView.ViewModels {
 
         #region Set Icone of gender
 
+        [DllImport("gdi32.dll")]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         /// <summary>
         /// Ustawienie domyślnej ikony na podstawie składnika płci
         /// </summary>
@@ -514,14 +519,19 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.EmployeeView.ViewModels {
                             var bitmap = data as System.Drawing.Bitmap;
                             if (bitmap != null) {
                                 // GetHbitmap creates a GDI handle that WPF copies into a
-                                // BitmapSource; this code never frees the handle.
+                                // BitmapSource; the handle is freed after the copy.
                                 var hBitmap = bitmap.GetHbitmap();
-                                this.PersonalDataDisplay.CustomImage =
-                                  System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
-                                    hBitmap,
-                                    IntPtr.Zero,
-                                    System.Windows.Int32Rect.Empty,
-                                    System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+                                try {
+                                    this.PersonalDataDisplay.CustomImage =
+                                      System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
+                                        hBitmap,
+                                        IntPtr.Zero,
+                                        System.Windows.Int32Rect.Empty,
+                                        System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+                                }
+                                finally {
+                                    DeleteObject(hBitmap);
+                                }
 
                                 isEmoloyeeInDemo = true;
                             }
