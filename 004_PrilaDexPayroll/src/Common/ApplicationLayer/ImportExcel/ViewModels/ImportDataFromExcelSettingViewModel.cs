@@ -66,7 +66,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.ImportExcel.ViewModels
         {
             // Deletes the checked profiles, or only the current profile when none is checked.
             var dppr = Profiles.Where(p => p.Selected).ToList();
-            if (dppr.Count() == 0) dppr.Add(Profile);
+            if (dppr.Count() == 0 && Profile != null) dppr.Add(Profile);
 
             foreach (var delprofile in dppr)
             {
