@@ -25,13 +25,13 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.NewEmployeeWizard
 
         public KipDictionary Read(DictionaryName name)
         {
-            // Returns null for an unknown name; a known name yields a new KipDictionary built from
-            // the name alone, without the stored elements.
+            // Returns null for an unknown name; a known name yields a new KipDictionary holding
+            // the stored elements.
             if (!dictionaries.ContainsKey(name))
             {
                 return null;
             }
-            return new KipDictionary(name);
+            return new KipDictionary(name).AddOrUpdateRange(dictionaries[name]);
         }
 
         protected internal ObservableCollection<DictionaryElement> GetDict(DictionaryName name)
