@@ -239,7 +239,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.NewEmployeeWizard
             var rangeTo = DateRange.To.Value;
             if (rangeTo < rangeFrom) return false;
             if(rangeFrom < From || rangeTo > To) return false;
-            if (VacationRanges.Any(x => IsDateBetweenRange(rangeFrom, x) || IsDateBetweenRange(rangeTo, x))) return false;
+            if (VacationRanges.Any(x => IsDateBetweenRange(rangeFrom, x) || IsDateBetweenRange(rangeTo, x) || (x.From >= rangeFrom && x.From <= rangeTo))) return false;
             return true;
         }
 
