@@ -192,6 +192,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.NewEmployeeWizard {
 				var empIdData = ReadEmpIdData(pageTitle);
 				var newEmpId = ((IEmployeeMgrUnsafe) empMgr).AddEmployee(empIdData)?.id ?? 0;
 				if (newEmpId > 0) {
+					empId = newEmpId;
 					setLock(newEmpId);
 				} else {
 					return false;
