@@ -83,6 +83,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.NewEmployeeWizard {
             // return the cached list.
             if (this.empId != empId) {
                 this.empId = empId;
+                templates.Clear();
                 LoadTemplates(empDate);
             }
 
@@ -152,11 +153,12 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.NewEmployeeWizard {
                     templates.Remove(templ);
                     templ.BeginDate = from;
                     // DateTime.MaxValue stands for an open end, so no end date is stored.
-                    if (end != DateTime.MaxValue) templ.EndDate = end;
+                    templ.EndDate = end != DateTime.MaxValue ? end : (DateTime?)null;
                     var saved = tempMgr.AssignedTemplateToEmployess(templ);
                     if (saved) templates.Add(templ);
                     return saved;
                 }
+                return false;
             }
 
             if (templ == null) {
