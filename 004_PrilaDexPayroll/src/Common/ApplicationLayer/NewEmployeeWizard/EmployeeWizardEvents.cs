@@ -43,6 +43,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.NewEmployeeWizard
                 return;
             }
             empEvents.Value.LoadEvents(employmentDate, DateTime.MaxValue);
+            AssignAndExecuteEventIfMissing(eventDefId, employmentDate);
         }
 
         public void RemoveEvent(int eventDefId, DateTime employmentDate)
