@@ -589,7 +589,8 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.NewEmployeeWizard
                    this.DailyNormHasError() |
                    this.SelectedContractTypeHasError() |
                    this.SelectedPaymentTypeHasError() |
-                   this.PaymentValueHasError();
+                   this.PaymentValueHasError() |
+                   this.CopyrightsPercentageHasError();
         }
 
         private bool CopyrightsPercentageHasError()
