@@ -202,7 +202,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.NewEmployeeWizard
             // Adds a copy and leaves the edited instance in place. OnAddedToCollection then
             // replaces the item under edit.
             var itemToAdd = ItemUnderEdit.Copy();
-            if (itemIndex >= 0)
+            if (itemIndex >= 0 && itemIndex <= AddedItems.Count)
             {
                 AddedItems.Insert(itemIndex, itemToAdd);
             }
