@@ -186,9 +186,10 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.NewEmployeeWizard
 
             if (!Birthdate.HasValue)
             {
-                // Can still throw for a day the month does not have (for example 31 in April),
+                // A day the month does not have (for example 31 in April) is skipped here,
                 // because InvalidDay only limits the day to 1..31.
-                Birthdate = new DateTime(tmpBirthYear, tmpBirthYearFirst2DigitsAndMonth.Item2, tmpBirthDate);
+                if (tmpBirthDate <= DateTime.DaysInMonth(tmpBirthYear, tmpBirthYearFirst2DigitsAndMonth.Item2))
+                    Birthdate = new DateTime(tmpBirthYear, tmpBirthYearFirst2DigitsAndMonth.Item2, tmpBirthDate);
             }
 
             if (Gender == null)
