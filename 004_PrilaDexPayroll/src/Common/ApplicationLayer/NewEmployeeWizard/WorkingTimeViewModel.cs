@@ -108,17 +108,18 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.NewEmployeeWizard
             int denominator;
             if (workingTime.Contains(","))
             {
-                // Everything after the first two characters is the decimal part. For example,
-                // "0,25" gives temp "25", denominator 100 and nominator 25.
-                var temp = workingTime.Substring(2);
+                // Everything after the comma is the decimal part, and the integer part is added on
+                // top. For example, "0,25" gives temp "25", denominator 100 and nominator 25.
+                string[] parts = workingTime.Split(new[] { ',' });
+                var temp = parts[1];
                 denominator = int.Parse("1" + new string(temp.Select(_ => '0').ToArray()));
-                nominator = int.Parse(temp);
+                nominator = int.Parse(parts[0]) * denominator + int.Parse(temp);
             }
             else
             {
                 string[] strings = workingTime.Split(new[] { '/' });
                 nominator = int.Parse(strings[0]);
-                denominator = int.Parse(strings[1]);
+                denominator = strings.Length > 1 ? int.Parse(strings[1]) : 1;
             }
             // Zero over a non-zero denominator and n/n collapse to "0" and "1". 0/0 is left
             // unchanged for DenominatorIsZero to report.
