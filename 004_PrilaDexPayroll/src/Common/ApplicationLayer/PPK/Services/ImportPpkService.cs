@@ -1096,8 +1096,8 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.PPK.Services
                 FTrace.TraceEvent(SCTTraceEventType.Public, "FindEmployeeId", error.StackTrace);
                 FTrace.TraceEvent(SCTTraceEventType.Public, "FindEmployeeId", $"{error.Message}");
 
-                // Any exception leaves employeeId at whatever was last assigned; the message
-                // reports employee 0.
+                // Any exception resets employeeId to 0; the message reports employee 0.
+                employeeId = 0;
                 details = "Nie znaleziono pracownika w bazie KIP. Wystąpił nieoczekiwany błąd: " + error.Message;
                 message = new ImportMessage(0, imie, imie_2, nazwisko, ImportStatusType.Error, ImportElementType.Employee, details);
             }
