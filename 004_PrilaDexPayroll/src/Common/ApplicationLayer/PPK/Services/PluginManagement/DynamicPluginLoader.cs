@@ -59,9 +59,18 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.PPK.Services.PluginManagement
 
             foreach (string api in existingAPi)
             {
-                // LoadFrom is outside the try blocks, so a file that is not a loadable assembly
-                // throws out of the constructor.
-                Assembly assembly = Assembly.LoadFrom(api);
+                // A file that is not a loadable assembly is traced and skipped.
+                Assembly assembly;
+                try
+                {
+                    assembly = Assembly.LoadFrom(api);
+                }
+                catch (Exception e)
+                {
+                    FTrace.TraceEvent(SCTTraceEventType.Error, "LoadModulesInfo", e.StackTrace);
+                    FTrace.TraceEvent(SCTTraceEventType.Error, "LoadModulesInfo", e.Message);
+                    continue;
+                }
 
                 Type[] availableTypes = null;
                 // A token match makes a plugin PPKSAGE-gated; any other token, including none,
