@@ -220,9 +220,13 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.PPK.Services
                         if (nipAttribute != null)
                         {
                            
-                                // Dictionary.Add throws on a repeated key, so two active elements
-                                // with the same NIP value end the call with an exception.
-                                nipNameDict.Add(((object)nipAttribute.Value).ToString(),e.Title);
+                                // When two active elements share an NIP value, the first one
+                                // read keeps its name in the map.
+                                var nipKey = ((object)nipAttribute.Value).ToString();
+                                if (!nipNameDict.ContainsKey(nipKey))
+                                {
+                                    nipNameDict.Add(nipKey, e.Title);
+                                }
                         }
                     }
                 }
