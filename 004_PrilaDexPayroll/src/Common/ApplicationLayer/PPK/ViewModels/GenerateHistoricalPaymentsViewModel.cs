@@ -274,6 +274,11 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.PPK.ViewModels
 							},
 							"SaveFile");
 						}
+						else
+						{
+							this.WaitShow = false;
+							this.WaitShowMessage = string.Empty;
+						}
 					}
 					catch (Exception ex)
 					{
