@@ -230,6 +230,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.PPK.ViewModels
             // in.
             var optionalDataItems = this.OptionalDataDictionary.Values.SelectMany(x => x).ToList();
             this.settingsService.SetOptionalDataToSettings(this.IsApiEnabled, optionalDataItems);
+            this.OriginalDataItemsList = optionalDataItems.Select(x => x.Clone()).ToList();
             this.IsEditingOptionalDataMode = false;
         }
 
@@ -237,7 +238,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.PPK.ViewModels
         {
             // Rebuilds from fresh clones of the snapshot, which throws if the optional data was
             // never loaded.
-            this.CreateDictionaryFromList(this.OriginalDataItemsList);
+            this.CreateDictionaryFromList(this.OriginalDataItemsList.Select(x => x.Clone()).ToList());
             this.IsEditingOptionalDataMode = false;
         }
 
