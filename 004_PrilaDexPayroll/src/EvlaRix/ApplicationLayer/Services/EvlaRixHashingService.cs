@@ -118,7 +118,7 @@ namespace PrilaDex.Payroll.EvlaRix.ApplicationLayer.Services
             var props = objectToDict.GetType().GetProperties();
 
             // zabranie rzeczy oznaczonych jako czytane i sortowanie po nazwach.
-            foreach (var propInfo in props.Where(x => x.CanRead).OrderBy(x => x.Name))
+            foreach (var propInfo in props.Where(x => x.CanRead && x.GetIndexParameters().Length == 0).OrderBy(x => x.Name))
             {
                 // first save all base types in object to string
                 if (IsSimple(propInfo.PropertyType))
@@ -175,7 +175,7 @@ namespace PrilaDex.Payroll.EvlaRix.ApplicationLayer.Services
                                 // Rozpoznanie czy dany element z tablicy jest typem tablicowym.
                                 if (ob?.GetType().IsArray == true)
                                 {
-                                    IEnumerable<object> values = ob as IEnumerable<object>;
+                                    IEnumerable<object> values = ((System.Collections.IEnumerable)ob).Cast<object>();
 
                                     // zabranie wartości nie pustych ze sring'a
                                     var notEmptyStringList = values.Where(p => !string.IsNullOrEmpty(p.ToString()));
