@@ -136,6 +136,11 @@ namespace PrilaDex.Payroll.EvlaRix.ApplicationLayer.Services
             // Always reinitialises, so the check runs against the settings as they are saved now.
             InitilizeConnection();
 
+            if (iWebApiConnectionService == null)
+            {
+                return false;
+            }
+
             // Authorization is tested with fixed sample values. Only status 200 counts as
             // available; a null response counts as unavailable.
             var response = await iWebApiConnectionService.TestAuthorization("testInstancji", "emailTest", "companyTest", "1231231212");
@@ -157,6 +162,11 @@ namespace PrilaDex.Payroll.EvlaRix.ApplicationLayer.Services
             if (iWebApiConnectionService == null)
             {
                 InitilizeConnection();
+            }
+
+            if (iWebApiConnectionService == null)
+            {
+                return responseCode;
             }
 
             var webApiResult = await iWebApiConnectionService.GetStatusCreateFirm();
