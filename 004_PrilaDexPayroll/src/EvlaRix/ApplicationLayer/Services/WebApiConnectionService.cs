@@ -426,13 +426,18 @@ namespace PrilaDex.Payroll.EvlaRix.ApplicationLayer.Services
             string requestId = SaveToRepository(data);
 
             APIResponseObject<EvlaRixEventImportData> response = await base.SendPostMessage<EvlaRixGetEventsReques, EvlaRixEventImportData, object>(url, data, requestId, cancellationToken);
+            if (response?.Data?.Holidays == null)
+            {
+                throw new HttpRequestException(string.Format("Błąd pobierania urlopów: {0} {1}", response?.StatusCode, response?.Message));
+            }
+
             // For cancelled requests only entries with status accepted are kept; otherwise only
             // created ones. The comparison ignores case, and entries with an empty status are
             // dropped.
             if (isCancaled)
             {
-                // Throws NullReferenceException when the response has no Data or no Holidays, for
-                // example after a failed call.
+                // A response with no Data or no Holidays, for example after a failed call, has
+                // already been reported above with its status.
                 return response.Data.Holidays.Where(x => !string.IsNullOrEmpty(x.status) && x.status.ToUpper() == ApplicationStatus.aceepted.ToString().ToUpper()).ToList();
             }
             else
