@@ -135,8 +135,8 @@ namespace PrilaDex.Payroll.EvlaRix.ApplicationLayer.Services
             APIResponseObject<D, AD> data = null;
             HttpResponseMessage response = await client.GetAsync(apiUUrl, cancellationToken ?? CancellationToken.None);
 
-            // The body is read before the status is checked; on a non-OK status it is returned
-            // without hash verification.
+            // The body is read before the status is checked; on a non-OK status its status and
+            // message are raised as an APIRequestException.
             data = await response.Content.ReadAsAsync<APIResponseObject<D, AD>>();
             if (response.StatusCode == System.Net.HttpStatusCode.OK)
             {
@@ -149,6 +149,12 @@ namespace PrilaDex.Payroll.EvlaRix.ApplicationLayer.Services
                     throw new CommunicationException("Błąd autoryzacji. Niepoprawna odpowiedź serwera.",
                         CommunicationErrorCodes.IllegalResponse, response.StatusCode);
                 }
+            }
+            else
+            {
+                if (data != null)
+                    throw new APIRequestException(data.Status, data.Message, response.StatusCode);
+                return null;
             }
             return data;
         }
