@@ -292,10 +292,9 @@ namespace PrilaDex.Payroll.GUS.ApplicationLayer.ViewModels
                     Queue<IParmetrsReport> reportParameters = null;
                     bool showWait = this.WaitShow;
                     IReportParametersService reportParametersService = new ReportParametersService(container);
-                    // Recalculation runs on the UI thread through BeginInvoke, which does not wait
-                    // for it. The report parameters below can therefore be read while the
-                    // recalculation is still queued or running.
-                    DispatcherService.BeginInvoke(()=> {
+                    // Recalculation runs on the UI thread through Invoke, which waits for it, so
+                    // the report parameters below are read from the recalculated pay data.
+                    Application.Current.Dispatcher.Invoke(()=> {
                         this.WaitShow = true;
                         var parollHrMgr =
                             container.Resolve<ICppHrMgr>();
