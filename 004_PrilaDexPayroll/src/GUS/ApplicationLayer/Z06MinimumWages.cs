@@ -192,6 +192,7 @@ namespace PrilaDex.Payroll.GUS.ApplicationLayer
                     }
                 }
             }
+            DateCalculated = date;
         }
 
         /// <summary>
@@ -215,9 +216,9 @@ namespace PrilaDex.Payroll.GUS.ApplicationLayer
 
         public List<ITabResult> GetDatMinimumWagesForEmployess(DateTime date, List<int> empIds, CancellationToken? token)
         {
-            // Uses the cache when present even if it was built for another date, so calling the
-            // company method first keeps both results from the same calculation.
-            if (dataEmployess == null)
+            // Uses the cache when it was built for the same date, so calling the company method
+            // first keeps both results from the same calculation.
+            if ((dataEmployess == null) || (DateCalculated != date))
             {
                 CalculateData(date, token);
             }
