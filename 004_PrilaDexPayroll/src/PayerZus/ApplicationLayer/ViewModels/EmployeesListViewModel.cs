@@ -159,6 +159,8 @@ namespace PrilaDex.Payroll.PayerZus.ApplicationLayer.ViewModels
         {
             // Blocks closing the wizard during the import; reset at the end.
             this.canClose = false;
+            try
+            {
 
             List<IImportFromPayerStatus> statuses = new List<IImportFromPayerStatus>();
 
@@ -202,9 +204,12 @@ namespace PrilaDex.Payroll.PayerZus.ApplicationLayer.ViewModels
             // failures gives 247.
             this.DataModel.ImportedInsuredPersonsCount = this.SelectedEmpolyees.Count - errors.Count;
 
-            this.canClose = null;
-
             return true;
+            }
+            finally
+            {
+                this.canClose = null;
+            }
         }
         #endregion
     }
