@@ -455,7 +455,7 @@ namespace PrilaDex.Payroll.PayerZus.ApplicationLayer.ViewModels
                         if ((SelectedPayer == null && string.IsNullOrEmpty(selectedName) || !PayersList.Select(x => x.ShortName).Contains(selectedName)) && PayersList != null && PayersList.Count > 0)
                         {
                             // selected pierwszy z nip firmy
-                            var firstNip = PayersList.Where(x => x.PayerType == "F" && CompanyData.Nip == x.NIP && CompanyData.Pesel == x.PESEL || x.PayerType == "P" && CompanyData.Nip == x.NIP && CompanyData.Regon == x.REGON && CompanyData.Name == x.Name);
+                            var firstNip = PayersList.Where(x => CompanyData != null && (x.PayerType == "F" && CompanyData.Nip == x.NIP && CompanyData.Pesel == x.PESEL || x.PayerType == "P" && CompanyData.Nip == x.NIP && CompanyData.Regon == x.REGON && CompanyData.Name == x.Name));
                             if (firstNip != null && firstNip.Count() > 0 && firstNip.First() != null)
                             {
                                 SelectedPayer = firstNip.First();
