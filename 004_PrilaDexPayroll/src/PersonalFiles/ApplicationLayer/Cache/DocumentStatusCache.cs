@@ -71,8 +71,11 @@ namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer.Cache
             {
                 getFromApi(container);
             }
-            // Unlike Get, this does not turn null into an empty list, so a null result from the
-            // manager throws here.
+            // As in Get, a null result from the manager becomes an empty list.
+            if (collection == null)
+            {
+                Clear();
+            }
             if (collection.Count > 0)
             {
                 //ustawiamy w pierwszej kolejności "Aktualny" a jeżeli go nie będzie to bierzemy pierwszy z brzegu.
