@@ -63,8 +63,8 @@ namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer.Cache
             {
                 getFromApi(container);
             }
-            // A null list from the manager is not replaced here and would throw.
-            if (collection.Count > 0)
+            // A null list from the manager is not replaced here and yields a blank default.
+            if (collection != null && collection.Count > 0)
             {
                 //ustawiamy w pierwszej kolejności "W firmie" a jeżeli jej nie będzie to bierzemy pierwszą z brzegu.
                 var l = collection.Find(x => x.Name.ToLower() == "w firmie");
