@@ -138,7 +138,7 @@ namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer
 
                 }
             }
-            return client;
+            return asAdmin ? adminApiClient : userApiClient;
         }
 
         private bool validateServiceConnectionData(IServiceConnectionData data)
