@@ -240,11 +240,11 @@ namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer
                             //Jeżeli nie wystąpił żaden błąd w przesyłaniu danych ustawiam flagę wskazującą że pracownik jest powiązany z plikami osobowymi
                             if (resp.Success)
                             {
-                                // The flag for the whole batch is set in one stored-procedure call
-                                // with a table parameter of the batch's ids.
+                                // The flag for the sent employees is set in one stored-procedure call
+                                // with a table parameter of their ids.
                                 sqlManager.RunProcedure("[KD].[kd_set_flag_pracownicy]", new SqlParameter[2]
                                 {
-                                    sqlManager.CreateIntTableParameter("employeeIds", listExIdEmployees),
+                                    sqlManager.CreateIntTableParameter("employeeIds", employeesUserRights.Keys.Select(x => x.ExternalId).ToList()),
                                     new SqlParameter("flags", (int)EmployeeFlagsEnum.PersonalFilesExist)
                                 });
                             }
