@@ -210,6 +210,8 @@ namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer
                         object obj = null;
                         try
                         {
+                            AppDomain.CurrentDomain.AssemblyResolve += new ResolveEventHandler(assemblyResolve);
+
                             SCTUtility.Verify(FConfig.GetEntityValue(AdminConnectionDataGuid.ToString(), ConfigEntryScope.WholeApplication, out obj));
 
                             this.adminConnectionData = new ServiceConnectionData();
@@ -217,19 +219,22 @@ namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer
                             var parentType = this.adminConnectionData.GetType();
 
                             // Properties are copied by name onto ServiceConnectionData. A source
-                            // property with no matching target leaves pi2 null and throws, and the
-                            // empty catch then keeps whatever was copied so far.
+                            // property with no matching target is skipped; any other failure
+                            // leaves the old entry in place.
                             foreach (PropertyInfo pi1 in obj.GetType().GetProperties())
                             {
                                 PropertyInfo pi2 = parentType.GetProperty(pi1.Name);
-                                if (pi1.CanRead && pi2.CanWrite)
+                                if (pi2 != null && pi1.CanRead && pi2.CanWrite)
                                 {
                                     object o = pi1.GetValue(obj);
                                     pi2.SetValue(this.adminConnectionData, o);
                                 }
                             }
                         }
-                        catch { }
+                        catch
+                        {
+                            exists = false;
+                        }
 
                     }
                 }
@@ -298,6 +303,8 @@ namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer
                         object obj = null;
                         try
                         {
+                            AppDomain.CurrentDomain.AssemblyResolve += new ResolveEventHandler(assemblyResolve);
+
                             SCTUtility.Verify(FConfig.GetEntityValue(localDbUsersGuid.ToString(), ConfigEntryScope.WholeApplication, out obj));
 
                             users = new LocalDbConnectionUsers();
@@ -340,18 +347,21 @@ namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer
                             }
 
                             users = new LocalDbConnectionUsers(ssDbAdmin, ssDbAdminPassword, ssDbUser, ssDbUserPassword);
+                            isSaved = true;
 
                         }
                         catch { }
                     }
 
-                    // This runs even when the untyped read also failed, so users may still be null
-                    // or empty here.
-                    this.personalFilesRepository.SaveLocalDbUser(users);
+                    // This runs only when one of the reads succeeded; otherwise the old entry is kept.
+                    if (isSaved)
+                    {
+                        this.personalFilesRepository.SaveLocalDbUser(users);
 
-                    SCTUtility.Verify(FConfig.SetEntityValue(localDbUsersGuid.ToString(), null, ConfigEntryScope.WholeApplication));
+                        SCTUtility.Verify(FConfig.SetEntityValue(localDbUsersGuid.ToString(), null, ConfigEntryScope.WholeApplication));
 
-                    SCTUtility.Verify(DALFInitialization.SaveDatabaseConfig());
+                        SCTUtility.Verify(DALFInitialization.SaveDatabaseConfig());
+                    }
                 }
             }
             catch
