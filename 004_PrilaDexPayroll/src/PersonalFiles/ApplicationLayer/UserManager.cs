@@ -187,9 +187,8 @@ namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer
             var userClient = GetUserClient();
             if (userClient == null)
                 return false;
-            // The admin-permission check here is made on pfUser.Id, the target user, not on the
-            // current user.
-            if (pfUser.Id == Guid.Empty || !userPermissionPersonalFiles.CheckIPersonalFilesHasAdminPermission(pfUser.Id))
+            // The admin-permission check here is made on the current user, not on the target user.
+            if (pfUser.Id == Guid.Empty || !userPermissionPersonalFiles.CheckIPersonalFilesHasAdminPermission(userSettingSynchronization.GetCurrentUserIdPersonalFiles()))
                 return false;
 
             SecureString newPassword = GenerateRandomPassword();
@@ -257,12 +256,18 @@ namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer
                 }
 
                 // An existing login is reused and relinked to this local user. The generated or
-                // given password is stored only locally here; the remote account keeps its own.
+                // given password is set on the remote account too, so both sides match.
                 responseMessageWithUserByLogin.Data.ExternalId = idKiPUser;
                 var responseMessageWithUser =
                     GetUserClient().AddUpdateUser(responseMessageWithUserByLogin.Data);
                 if (responseMessageWithUser.Success)
                 {
+                    responseMessageWithUser.Data.Password = newPassword.ConvertToUnsecureString();
+                    var resResetPassword = GetUserClient().ResetUserPassword(responseMessageWithUser.Data);
+                    if (!resResetPassword.Success)
+                        throw new Exception(resResetPassword.ErrorMsg);
+                    if (connectionManager.GetConnectionLogin(true) == responseMessageWithUser.Data.Login)
+                        container.Resolve<IPersonalFilesSettings>().SetNewPasswordForAdmin(newPassword.ConvertToUnsecureString(), true);
                     userSettingSynchronization.AddChangeNewUser(idKiPUser,
                         responseMessageWithUser.Data.Id, newPassword, login.ToLower());
                     return responseMessageWithUser.Data;
