@@ -209,10 +209,9 @@ namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer
                 return false;
             }
 
-            // The result of the update is not inspected, so true here only means the read
-            // succeeded.
-            GetUserClient().AddUpdateUser(userClientRequest.Data);
-            return true;
+            // True here means the update itself succeeded.
+            var resultAddUpdateUser = GetUserClient().AddUpdateUser(userClientRequest.Data);
+            return resultAddUpdateUser.Success;
         }
 
         /// <summary>
@@ -407,12 +406,12 @@ namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer
             }
 
             var userPermRequest = GetUserDbPermissionClient().GetUserPermissionById(userPersonalFilesGuid.ToString());
-            if (userPermRequest.Success)
+            if (userPermRequest.Success && userPermRequest.Data != null)
             {
-                // Deletion is attempted even when Data is null. The delete result is ignored, so
-                // true only reflects the successful lookup.
-                GetUserDbPermissionClient().DeleteUserPermission(userPermRequest.Data);
-                return true;
+                // Deletion is attempted only for a stored permission, and true reflects the
+                // result of the delete.
+                var resultDelete = GetUserDbPermissionClient().DeleteUserPermission(userPermRequest.Data);
+                return resultDelete.Success;
             }
             return false;
         }
