@@ -116,7 +116,7 @@ namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer
                     }
                     catch (Exception e)
                     {
-
+                        listData = null;
                     }
                 }
 
