@@ -182,8 +182,8 @@ namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer.ViewModels
                     if (filters.Localizations != null && filters.Localizations.Count > 0 && Localizations != null)
                         filters.Localizations = Localizations.Where(x => filters.Localizations.Select(y => y.Id).Contains(x.Id)).ToList();
 
-                    // If the passed filters are not a DocumentFilters, this sets Filters to null.
-                    Filters = filters as DocumentFilters;
+                    // If the passed filters are not a DocumentFilters, Filters keeps its current instance.
+                    Filters = filters as DocumentFilters ?? Filters;
                 }
                 else
                 {
