@@ -114,6 +114,7 @@ namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer.ViewModels
             Task.Factory.StartNew(() =>
             {
                 bool result = false;
+                string previousName = group?.Name;
                 try
                 {
                     // The group is saved only when the name actually changed; an unchanged name
@@ -121,12 +122,15 @@ namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer.ViewModels
                     if (group?.Name != GroupName)
                     {
                         group.Name = GroupName;
-                        documentGroups.AddUpdateGroup(group);
+                        // AddUpdateGroup returns null instead of throwing when the save fails.
+                        if (documentGroups.AddUpdateGroup(group) == null)
+                            throw new Exception();
                     }
                     result = true;
                 }
                 catch
                 {
+                    group.Name = previousName;
                     // This runs on the worker thread; ShowErrorMessage blocks it on the dispatcher
                     // until the message box is closed.
                     ShowErrorMessage("Zapis dokumentu do e-Teczki nie powiódł się");
