@@ -47,6 +47,7 @@ namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer.ViewModels
         private DocumentType selectedDocumentType;
         private Group selectedGroupType;
         private bool disposedValue;
+        private bool unsavedChanges;
 
         #endregion private variables
 
@@ -875,6 +876,7 @@ namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer.ViewModels
             {
                 SelectedEmployee = selectedEmployee;
                 EmployeeText = $"{selectedEmployee.Surname} {selectedEmployee.Name1}";
+                selectedDocumentTypeSecionIDBeforeEdit = null;
                 GetGroupsForEmployee();
             }
 
@@ -1122,7 +1124,7 @@ namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer.ViewModels
                                 // Each field is compared with the loaded document and copied only
                                 // when it differs. UpdateDocument is called only if something
                                 // changed or files must be uploaded.
-                                bool hasChange = false;
+                                bool hasChange = unsavedChanges;
 
                                 if (document.DocumentStatusId != SelectedDocumentStatus.Id)
                                 {
@@ -1166,6 +1168,7 @@ namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer.ViewModels
                                     document.DocumentTypeId = SelectedDocumentType.Id;
                                     hasChange = true;
                                 }
+                                unsavedChanges = hasChange;
 
                                 //get source data
                                 Dictionary<string, byte[]> filesInList = new Dictionary<string, byte[]>();
@@ -1260,6 +1263,7 @@ namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer.ViewModels
                                 if (hasChange)
                                 {
                                     result = manager.UpdateDocument(document);
+                                    unsavedChanges = !result;
                                 }
                                 else
                                 {
