@@ -125,6 +125,8 @@ namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer.ViewModels
             {
                 Task.Factory.StartNew(() =>
                 {
+                    try
+                    {
                     // When there is no active connection, the list is left as it was and only the
                     // loading state is cleared.
                     if (this.connectionManager != null && this.connectionManager.IsConnectionActive(false))
@@ -251,6 +253,16 @@ namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer.ViewModels
                             this.CopyOfUsers = this.Users.Select(x => (UsersInfo)x.Clone()).ToList();
                         }
                     }
+                    }
+                    catch (Exception)
+                    {
+                        Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(() =>
+                        {
+                            var iApplicationInfo = this.container.Resolve<IApplicationInfo>();
+
+                            this.MessageBoxService.ShowMessage("Błąd operacji. Spróbuj ponownie.", iApplicationInfo.ProductName, MessageButton.OK, MessageIcon.Information);
+                        }));
+                    }
 
                     // LoadingVisible = false
                     this.LoadingVisible = false;
@@ -329,6 +341,8 @@ namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer.ViewModels
             {
                 Task.Factory.StartNew(() =>
                 {
+                    try
+                    {
                     if (this.SelectedUsers != null && this.SelectedUsers.Count > 0)
                     {
                         foreach (UsersInfo item in SelectedUsers)
@@ -348,6 +362,16 @@ namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer.ViewModels
                             var iApplicationInfo = this.container.Resolve<IApplicationInfo>();
 
                             this.MessageBoxService.ShowMessage("Operacja wykonana poprawnie.", iApplicationInfo.ProductName, MessageButton.OK, MessageIcon.Information);
+                        }));
+                    }
+                    }
+                    catch (Exception)
+                    {
+                        Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(() =>
+                        {
+                            var iApplicationInfo = this.container.Resolve<IApplicationInfo>();
+
+                            this.MessageBoxService.ShowMessage("Błąd operacji. Spróbuj ponownie.", iApplicationInfo.ProductName, MessageButton.OK, MessageIcon.Information);
                         }));
                     }
 
