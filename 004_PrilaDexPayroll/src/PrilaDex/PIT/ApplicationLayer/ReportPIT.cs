@@ -858,6 +858,7 @@ namespace PrilaDex.PIT.ApplicationLayer
             employeeMgr = container.Resolve<IEmployeeMgr>();
             foreach (IIdentifier declarationId in identifiersList)
             {
+                result = new CResult("GetRexpDataFromRDF");
                 result.Add(ClientFacade.GetDocumentInfo(declarationId, ref document));
                 if (document != null && result.Success)
                 {
