@@ -112,10 +112,12 @@ namespace PrilaDex.PIT.ApplicationLayer.ViewModels
 
                         iReportPIT.GetRexpDataFromRDF(identifiersList, out listDeclaration, PrintExplanations, PrintNameAndSurname, PrintDualSide, PrintUSAddress, footer);
 
+                        WaitShow = false;
                         DialogResult = true;
                     }
                     catch (Exception)
                     {
+                        WaitShow = false;
                         DialogResult = false;
                     }
                     finally
