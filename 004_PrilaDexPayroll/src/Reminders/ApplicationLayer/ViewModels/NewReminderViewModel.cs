@@ -148,7 +148,7 @@ namespace PrilaDex.Payroll.Reminders.ApplicationLayer.ViewModels
             
             // An existing appointment keeps its own lead time; if that value is not in the list,
             // FirstOrDefault gives a pair with a null key and zero span, which the last step then
-            // writes back as zero.
+            // does not write back, so the reminder keeps its lead time.
             if (apt != null && apt.Reminder != null && !Controller.IsNewAppointment)
             {
                 ReminderSpansSelected = ReminderSpans.FirstOrDefault(x => x.Value.Equals(apt.Reminder.TimeBeforeStart));
@@ -163,22 +163,23 @@ namespace PrilaDex.Payroll.Reminders.ApplicationLayer.ViewModels
             
             else
             {
-                // This branch runs when apt is null or has no reminder; with apt null the call
-                // throws, so the constructors that pass null rely on the appointment already
-                // carrying a reminder only through the first two branches never being reached. A
-                // missing reminder is created with zero lead time and alert time equal to the
-                // start.
-                Reminder pp = apt.CreateNewReminder();
-                pp.TimeBeforeStart = TimeSpan.Zero;
-                pp.AlertTime = apt.Start;
-                apt.Reminders.Add(pp);
+                // This branch runs when apt is null or has no reminder; with apt null only the
+                // selection is set. A missing reminder is created with zero lead time and alert
+                // time equal to the start.
+                if (apt != null)
+                {
+                    Reminder pp = apt.CreateNewReminder();
+                    pp.TimeBeforeStart = TimeSpan.Zero;
+                    pp.AlertTime = apt.Start;
+                    apt.Reminders.Add(pp);
+                }
 
                 ReminderSpansSelected = ReminderSpans.FirstOrDefault(x => x.Value.Equals(TimeSpan.Zero));
             }
 
             // Writes the chosen span back so the reminder and the selection agree from the start;
             // this is also why IsAppointmentChanged compares against values set here.
-            if (apt.Reminder != null)
+            if (apt != null && apt.Reminder != null && ReminderSpansSelected.Key != null)
             {
                 apt.Reminder.TimeBeforeStart = ReminderSpansSelected.Value;
             }
@@ -204,8 +205,7 @@ namespace PrilaDex.Payroll.Reminders.ApplicationLayer.ViewModels
             try
             {
                 // Batches the new copies and the save into one storage update; if anything throws,
-                // EndUpdate is skipped and the exception is swallowed, yet DialogResult still
-                // becomes true.
+                // EndUpdate still runs, the error is shown and the dialog stays open.
                 scheduler.Storage.BeginUpdate();
 
                 // A zero lead time means the alert would fire at the start itself, so the reminder
@@ -262,11 +262,16 @@ namespace PrilaDex.Payroll.Reminders.ApplicationLayer.ViewModels
                 // CancelCustomEditing and ask about discarding changes.
                 windowsIsClosing = true;
                 this.SaveAppointment();
-                
-                scheduler.Storage.EndUpdate();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                windowsIsClosing = false;
+                MessageBoxService.ShowMessage(ex.Message, Container.Resolve<IApplicationInfo>().ProductName, MessageButton.OK, MessageIcon.Error);
+                return;
+            }
+            finally
+            {
+                scheduler.Storage.EndUpdate();
             }
 
             DialogResult = true;
