@@ -211,7 +211,7 @@ namespace PrilaDex.Payroll.Reminders.ApplicationLayer.ViewModels
                 // in SelectedTypes are kept.
                 ICustomAppointmentFormController controller = this.aal.GetController(notification);
 
-                if (controller != null && filters.SelectedTypes.Contains(controller.ReminderType))
+                if (controller != null && (filters == null || filters.SelectedTypes.Contains(controller.ReminderType)))
                 {
                     if (!converter.ContainsKey(controller.ReminderType))
                     {
@@ -232,7 +232,7 @@ namespace PrilaDex.Payroll.Reminders.ApplicationLayer.ViewModels
 
                 // Sorting by name orders by employee data first and then by start. Otherwise it is
                 // start first, then name.
-                if (filters.SortByEmployeeName)
+                if (filters != null && filters.SortByEmployeeName)
                 {
                     var birthdayAppointmentList = converter[ReminderType.Birthday].OrderBy(x => x.Appointment.GetEmployeeData()).ThenBy(x => x.Appointment.Start).ToList();
                     birthDayLsit.SetAppointmentsWithoutSorting(birthdayAppointmentList);
@@ -269,7 +269,7 @@ namespace PrilaDex.Payroll.Reminders.ApplicationLayer.ViewModels
                     Type = ReminderType.DocumentExpiration
                 };
 
-                documentList.SetAppointmentsWithoutSorting(filters.SortByEmployeeName ? documents.OrderBy(x => x.Appointment.GetEmployeeData()).ThenBy(x => x.Appointment.Start)
+                documentList.SetAppointmentsWithoutSorting(filters != null && filters.SortByEmployeeName ? documents.OrderBy(x => x.Appointment.GetEmployeeData()).ThenBy(x => x.Appointment.Start)
                                                 : documents.OrderBy(x => x.Appointment.Start).ThenBy(x => x.Appointment.GetEmployeeData()));
                 newData.Add(documentList);
             }
@@ -282,7 +282,7 @@ namespace PrilaDex.Payroll.Reminders.ApplicationLayer.ViewModels
                     Type = ReminderType.AgreementEndDate
                 };
 
-                annualAgreementList.SetAppointmentsWithoutSorting(filters.SortByEmployeeName ? converter[ReminderType.AgreementEndDate].OrderBy(x => x.Appointment.GetEmployeeData()).ThenBy(x => x.Appointment.Start)
+                annualAgreementList.SetAppointmentsWithoutSorting(filters != null && filters.SortByEmployeeName ? converter[ReminderType.AgreementEndDate].OrderBy(x => x.Appointment.GetEmployeeData()).ThenBy(x => x.Appointment.Start)
                                                 : converter[ReminderType.AgreementEndDate].OrderBy(x => x.Appointment.Start).ThenBy(x => x.Appointment.GetEmployeeData()));
 
                 newData.Add(annualAgreementList);
@@ -296,7 +296,7 @@ namespace PrilaDex.Payroll.Reminders.ApplicationLayer.ViewModels
                     Type = ReminderType.AniversaryDate
                 };
 
-                anniversaryDateList.SetAppointmentsWithoutSorting(filters.SortByEmployeeName ? converter[ReminderType.AniversaryDate].OrderBy(x => x.Appointment.GetEmployeeData()).ThenBy(x => x.Appointment.Start)
+                anniversaryDateList.SetAppointmentsWithoutSorting(filters != null && filters.SortByEmployeeName ? converter[ReminderType.AniversaryDate].OrderBy(x => x.Appointment.GetEmployeeData()).ThenBy(x => x.Appointment.Start)
                                                 : converter[ReminderType.AniversaryDate].OrderBy(x => x.Appointment.Start).ThenBy(x => x.Appointment.GetEmployeeData()));
 
                 newData.Add(anniversaryDateList);
