@@ -241,9 +241,9 @@ namespace PrilaDex.Payroll.Reminders.ApplicationLayer.ViewModels
                     {
                         if (apt.Appointment.Id != null)
                         {
-                            // Both Ids are cast to int, so a storage item with a null or non-int
-                            // Id throws here.
-                            Appointment apnt = reminderUIService.Scheduler.Storage.AppointmentStorage.Items.Where(a => (int)a.Id == (int)apt.Appointment.Id).FirstOrDefault();
+                            // Both Ids are cast to int; storage items with a null Id are skipped,
+                            // and a non-int Id throws here.
+                            Appointment apnt = reminderUIService.Scheduler.Storage.AppointmentStorage.Items.Where(a => a.Id != null && (int)a.Id == (int)apt.Appointment.Id).FirstOrDefault();
                             if (apnt != null)
                             {
                                 appointments.Add(apnt);
@@ -349,6 +349,7 @@ namespace PrilaDex.Payroll.Reminders.ApplicationLayer.ViewModels
         {
             if (reminderUIService != null)
             {
+                reminderUIService.SelectedEmpolyeesFilterChanged -= ReminderUIService_SelectedEmpolyeesFilterChanged;
                 if (reminderUIService.SelectedEmployees != null)
                 {
                     reminderUIService.SelectedEmployees.Clear();
