@@ -371,7 +371,7 @@ namespace PrilaDex.Payroll.eZLA.ApplicationLayer
                         {
                             case XmlNodeType.Element:
                                 {
-                                    xmlTextWriter.WriteStartElement(xmlReader.Prefix, xmlReader.Name, xmlReader.NamespaceURI);
+                                    xmlTextWriter.WriteStartElement(xmlReader.Prefix, xmlReader.LocalName, xmlReader.NamespaceURI);
                                     xmlTextWriter.WriteAttributes(xmlReader, true);
                                     if (xmlReader.IsEmptyElement)
                                     {
