@@ -59,5 +59,27 @@ namespace PrilaDex.Tests.Absence
 
             Assert.Equal(new[] { AbsenceHost.Monday, AbsenceHost.Monday.AddDays(2) }, list.AbsenceDataVM.EventsToDisplay.Select(x => x.BeginDate).OrderBy(x => x));
         }
+
+        /// <summary>
+        /// A vacation not yet settled, while the employee's settlement holds rows of another one.
+        /// </summary>
+        [Fact]
+        public void AbsenceWithoutSettlementRowsOfItsOwnIsStillListed()
+        {
+            var host = new AbsenceHost();
+            var employee = new EmplData { id = 7, Surname = "Nowak", Name1 = "Anna" };
+            host.AddEmployee(employee);
+            ((AdministrationStateManager)host.Container.Resolve<IAdministrationStateManager>()).SyncContext = new SynchronizationContext();
+            ((HRMgr)host.Container.Resolve<IHRMgr>()).Component(7, 14457, 14455).AddRow(new DateTime(2024, 2, 5), new DateTime(2024, 2, 6), "800").EventId = 99;
+            var vacation = host.EventMgr.AddEvent(7, AbsenceMappings.EventsIds["Urlop wypoczynkowy"], AbsenceHost.Monday, AbsenceHost.Monday.AddDays(1), null);
+            var list = ViewModelSource.Create(() => new AbsenceListViewModel(host.Container, new List<int> { 7 }, new DateTime(2024, 3, 1), new DateTime(2024, 3, 31), 0,
+                null, null, null, null, null));
+            ((ISupportServices)list.AbsenceDataVM).ServiceContainer.RegisterService(new ViewServices(null, new List<string>()));
+            list.AbsenceDataVM.LoadEventForEmployees(new DateTime(2024, 3, 1), new DateTime(2024, 3, 31), new List<IEmplData> { employee });
+
+            list.RefreshDataInInstance(vacation);
+
+            Assert.Equal(vacation.IdInst, list.AbsenceDataVM.EventsToDisplay.Single().IdInst);
+        }
     }
 }

@@ -6,6 +6,7 @@ using PrilaDex.Payroll.BusinessLayer;
 using PrilaDex.Payroll.Common.ApplicationLayer.Absence.Lists.ViewModels;
 using PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.ConfigurationAndConstants;
 using PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.Models;
+using PrilaDex.Payroll.Common.ApplicationLayer.Absence.Registration.Models.Interfaces;
 using PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration;
 using PrilaDex.Payroll.Common.ApplicationLayer.AbsenceRegistration.Models.Interfaces;
 using PrilaDex.Payroll.Interfaces.Business;
@@ -47,6 +48,28 @@ namespace PrilaDex.Tests.Absence
             Assert.Equal(AbsenceMappings.EventsIds["Urlop wypoczynkowy"], host.EventMgr.Events.Single(e => e.IdInst == id).IdDef);
             Assert.True(model.ConfirmAbsence(id));
             Assert.True(host.EventMgr.Events.Single(e => e.IdInst == id).IsClosed);
+        }
+
+        [Fact]
+        public void UpdateRefusedForAnOverlapIsNotReportedAsSaved()
+        {
+            var model = Model("Urlop wypoczynkowy");
+            int id = model.SaveAbsence(Monday, Monday.AddDays(1), false, 0);
+            host.Container.Resolve<IEventsModel>().SaveEvent(EmpId, AbsenceMappings.EventsIds["Urlop bezpłatny"], Monday.AddDays(3), Monday.AddDays(4));
+
+            Assert.Equal(0, model.SaveAbsence(Monday, Monday.AddDays(4), false, id));
+        }
+
+        [Fact]
+        public void KindChangeThatCannotBeSavedKeepsTheOldAbsence()
+        {
+            var eventsModel = host.Container.Resolve<IEventsModel>();
+            var old = eventsModel.SaveEvent(EmpId, 2997, Monday, Monday.AddDays(1));
+            eventsModel.SaveEvent(EmpId, AbsenceMappings.EventsIds["Urlop bezpłatny"], Monday.AddDays(3), Monday.AddDays(4));
+            var change = new UpdateEvent(eventsModel, EmpId, AbsenceMappings.EventsIds["Urlop okolicznościowy"], Monday, Monday.AddDays(4), old, x => { });
+
+            Assert.False(UpdateEvent.UpdateEventsList(new List<UpdateEvent> { change }, out _, null));
+            Assert.Contains(host.EventMgr.Events, e => e.IdDef == 2997 && e.DataOd == Monday && e.DataDo == Monday.AddDays(1));
         }
 
         [Fact]
