@@ -65,5 +65,20 @@ namespace PrilaDex.Tests.FK
             Assert.Equal(4.2m, saved.AverageRate);
             Assert.Equal(string.Empty, saved.Remarks);
         }
+
+        [Fact]
+        public void RateRemovedInEditIsDeleted()
+        {
+            var kept = new CurrencyRate { Currency = "USD", Date = new DateTime(2024, 1, 2), BuyingRate = 4m, SellingRate = 4.2m };
+            var removed = new CurrencyRate { Currency = "EUR", Date = new DateTime(2024, 1, 2), BuyingRate = 4.3m, SellingRate = 4.4m };
+            repository.Save(new[] { kept, removed });
+            var viewModel = new EditCurrencyRateViewModel(repository, new CurrencyRepository(), new MessageService());
+            viewModel.Edit(new[] { kept.Id, removed.Id });
+
+            viewModel.CurrencyRates.Remove(viewModel.CurrencyRates.Single(r => r.Id == removed.Id));
+            viewModel.Save();
+
+            Assert.Equal(kept.Id, Assert.Single(repository.Rates).Id);
+        }
     }
 }

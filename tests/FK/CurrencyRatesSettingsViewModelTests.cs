@@ -36,5 +36,20 @@ namespace PrilaDex.Tests.FK
                 Assert.Empty(messages.Messages);
             }
         }
+
+        [Fact]
+        public void StoredAutoImportIsShownAfterReading()
+        {
+            var rates = new CurrencyRateRepository();
+            rates.Settings.AutoImport = true;
+            var messages = new MessageService();
+            var viewModel = new CurrencyRatesSettingsViewModel(new ImportCurrencyRateViewModel(rates, new NbpCurrencyRateService(), new CurrencyRepository(), messages), rates, messages);
+            var shown = false;
+            viewModel.PropertyChanged += (s, e) => { if (e.PropertyName == "AutoImport") shown = viewModel.AutoImport; };
+
+            viewModel.ReadSettingsCommand.Execute(null);
+
+            Assert.True(shown);
+        }
     }
 }

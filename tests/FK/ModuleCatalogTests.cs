@@ -20,6 +20,20 @@ namespace PrilaDex.Tests.FK
             Assert.Equal(new[] { "Native", nameof(EarlyModule), nameof(LateModule), nameof(UnmarkedModule) }, sorted.Select(m => m.ModuleName));
         }
 
+        [Fact]
+        public void ModuleIsOrderedAfterItsIndirectDependencyOfLaterPriority()
+        {
+            var late = Info(typeof(LateModule));
+            var unmarked = Info(typeof(UnmarkedModule));
+            unmarked.DependsOn.Add(nameof(LateModule));
+            var early = Info(typeof(EarlyModule));
+            early.DependsOn.Add(nameof(UnmarkedModule));
+
+            var sorted = new Catalog().SortModules(new[] { late, unmarked, early });
+
+            Assert.Equal(new[] { nameof(LateModule), nameof(UnmarkedModule), nameof(EarlyModule) }, sorted.Select(m => m.ModuleName));
+        }
+
         private static ModuleInfo Info(System.Type type)
         {
             return new ModuleInfo { ModuleName = type.Name, ModuleType = type.AssemblyQualifiedName, Ref = type.Assembly.Location };
