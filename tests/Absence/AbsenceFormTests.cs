@@ -89,6 +89,34 @@ namespace PrilaDex.Tests.Absence
         }
 
         [Fact]
+        public void ClearingTheDateOfAnHourlyRangeWithNoHoursLeavesItEmpty()
+        {
+            var model = host.Container.Resolve<IAbsenceModel>();
+            model.ChangeEmp(EmpId);
+            var range = ViewModelSource.Create(() => new TimeRangeViewModel(model, host.Container.Resolve<IMainFrame>()));
+            range.Date = Monday;
+            range.From = null;
+
+            range.Date = null;
+
+            Assert.True(range.IsRangeEmpty());
+        }
+
+        [Fact]
+        public void FathersLeaveOfMoreThanFourteenDaysIsSavableWithAWarning()
+        {
+            var fathers = ViewModelSource.Create(() => new FathersAbsenceViewModel(host.Container, EmpId, false, host.Container.Resolve<IHRMgr>(),
+                host.Container.Resolve<IReportMgr>(), null, null, null));
+            fathers.SelectDateVM.ApplicationPeriodFrom = Monday;
+            fathers.SelectDateVM.ApplicationPeriodTo = Monday.AddDays(14);
+
+            Assert.True(fathers.CanSave(false, out _));
+
+            Assert.Equal("Urlop ojcowski nie powinien trwać dłużej niż 14 dni.", fathers.SelectDateVM.ErrorMessage);
+            Assert.True(fathers.SelectDateVM.ShowWarningInsteadOfErrorIcon);
+        }
+
+        [Fact]
         public void EveryTypeOfTheAllAbsencesListHasItsOwnIdAndPickingOneNamesIt()
         {
             var all = ViewModelSource.Create(() => new AllAbsencesViewModel(Employee(), null, Closed));
