@@ -57,6 +57,17 @@ namespace PrilaDex.Tests.NewEmployee
         }
 
         [Fact]
+        public void TemplateMovedToAnOpenEndLosesItsOldEndDate()
+        {
+            templateMgr.Assigned.Add(new TemplEmpl { IdEmpl = 7, IdTempl = 501, BeginDate = Hired, EndDate = new DateTime(2024, 12, 31) });
+            var templates = Templates();
+
+            Assert.True(templates.Assign(501, new DateTime(2024, 3, 20), DateTime.MaxValue));
+
+            Assert.Null(templateMgr.Assigned.Single().EndDate);
+        }
+
+        [Fact]
         public void TemplateDataWithoutAttributeIsReadFromTheComponent()
         {
             templateMgr.HrData[501] = new List<ITemplateHrData> { new TemplateHrData(8489, 0, 13) };

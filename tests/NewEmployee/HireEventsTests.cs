@@ -57,5 +57,15 @@ namespace PrilaDex.Tests.NewEmployee
             Assert.Single(events.Events, x => x.Item1 == 2832 && x.Item3.Begin == Hired);
             Assert.Throws<InvalidProgramException>(() => WizardEvents().AssignAndExecuteEvent(13, Hired));
         }
+
+        [Fact]
+        public void EventChosenAfterTheHireIsAddedToTheEmployeeEvents()
+        {
+            events.Add(13, Hired, Hired);
+
+            WizardEvents().AssignAndExecuteEvent(2832, Hired);
+
+            Assert.Single(events.Events, x => x.Item1 == 2832 && x.Item3.Begin == Hired);
+        }
     }
 }

@@ -109,6 +109,40 @@ namespace PrilaDex.Tests.NewEmployee
         }
 
         [Fact]
+        public void WorkingTimeWithAWholePartIsReportedAsAboveOne()
+        {
+            var page = Load(ViewModelSource.Create(() => new EmploymentViewModel(new EmployeeTemplates(new TemplateMgr(), new int[0]), null, messages, null, null, null)),
+                NewEmployeeResources.EmploymentStepTitle);
+
+            page.WorkingTime.WorkingTime = "1,5";
+            page.WorkingTime.WorkingTimeLostFocus();
+            Assert.Equal("3/2", page.WorkingTime.WorkingTime);
+            Assert.Equal(NewEmployeeResources.Emp_NumberGreaterThanOne, page.WorkingTime.WorkingTimeError);
+
+            page.WorkingTime.WorkingTime = "3";
+            page.WorkingTime.WorkingTimeLostFocus();
+            Assert.Equal(NewEmployeeResources.Emp_NumberGreaterThanOne, page.WorkingTime.WorkingTimeError);
+        }
+
+        [Fact]
+        public void SchoolEditedAfterAnotherWasDeletedIsPutBack()
+        {
+            var page = Load(ViewModelSource.Create(() => new EducationViewModel(messages)), NewEmployeeResources.EducationStepTitle,
+                new Dictionary<int, HrDataComponentValue[]>
+                {
+                    [(int)HrDataComponentId.School] = new[] { School(null, 3), School(Hired.AddYears(-1), 2) },
+                    [(int)HrDataComponentId.HighestEducationLevel] = new HrDataComponentValue[0]
+                });
+            var edited = page.Schools.AddedItems[1];
+            page.Schools.EditAddedItem(edited);
+            page.Schools.DeleteItem(page.Schools.AddedItems[0]);
+
+            edited.AddItem();
+
+            Assert.Single(page.Schools.AddedItems);
+        }
+
+        [Fact]
         public void HireMadeThroughTheEventManagerIsSeenAndUndone()
         {
             var eventMgr = new EventMgr(new EventStore());
