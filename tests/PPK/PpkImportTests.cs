@@ -3,9 +3,11 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
+using PrilaDex.Payroll.Common.ApplicationLayer.PPK;
 using PrilaDex.Payroll.Common.BusinessLayer.PPK.Xml;
 using PrilaDex.Payroll.BusinessLayer;
 using PrilaDex.Payroll.Common.Interfaces.PPK.Enums;
+using PrilaDex.Payroll.Interfaces;
 using PrilaDex.Payroll.Interfaces.Cpp;
 using Stubs.Host;
 using Xunit;
@@ -65,6 +67,22 @@ namespace PrilaDex.Tests.PPK
 
             Assert.Equal(new[] { 7 }, employees);
             Assert.Equal(new[] { "PPK-000123", "11112222" }, numbers.Rows.Single().Values);
+        }
+
+        [Fact]
+        public void ParticipantWhoseIdCheckEndsInAnErrorIsNotImported()
+        {
+            // Connection mode with saved optional data but no connector: the ID_KADRY check fails.
+            host.Settings.SetValue(0, SettingsType.PPK_WarunekPracyNaUmowieZlecenie, 2);
+            host.SettingsService.SetOptionalDataToSettings(true, new List<IOptionalDataItem> { new OptionalDataItem(OptionalDataItemsEnum.Phone) });
+            var numbers = host.Hr.Component(7, 15929, 15927, 15928);
+            var employees = new List<int>();
+
+            var messages = host.Import(shown.Add).ProcessFromXml(InstitutionFile("123-456-32-18"), employees).ToList();
+
+            Assert.Empty(employees);
+            Assert.Empty(numbers.Rows);
+            Assert.Contains(messages, m => m.ImportElement == ImportElementType.Employee && m.Status == ImportStatusType.Error);
         }
 
         [Fact]

@@ -49,6 +49,18 @@ namespace PrilaDex.Tests.PPK
         }
 
         [Fact]
+        public void FileInThePluginFolderThatIsNoAssemblyLeavesTheOtherPluginsAvailable()
+        {
+            functions.Active.Add(FunctionActivityType.PPKSAGE);
+            var folder = PluginFolder();
+            File.WriteAllText(Path.Combine(folder, "Notatki.dll"), "to nie jest biblioteka");
+
+            var loader = new DynamicPluginLoader(folder, container);
+
+            Assert.Equal("TestPlugin.dll", ((PluginInfo)loader.GetAvailablePlugins().Single()).FileName);
+        }
+
+        [Fact]
         public void PluginSignedLikeTheProgramIsLeftOutWhenOnlyOtherMakersPluginsAreSwitchedOn()
         {
             functions.Active.Add(FunctionActivityType.PPKINFO);

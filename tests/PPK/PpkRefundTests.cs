@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
+using Lorvomex.Common.StructTree.Struct;
 using PrilaDex.Payroll.BusinessLayer;
 using PrilaDex.Payroll.Common.ApplicationLayer.PPK.Services;
 using PrilaDex.Payroll.Common.BusinessLayer.PPK.DisplayObjects;
@@ -53,6 +54,33 @@ namespace PrilaDex.Tests.PPK
             Assert.Equal("90010112345", refund.PESEL);
             Assert.Equal(new DateTime(2024, 4, 15), refund.DATA_WYPLATY);
             Assert.Equal(new DateTime(2024, 4, 20), ((PaymentAfter60)display.GetPaymentAfter60().Single()).DATA_WYPLATY);
+        }
+
+        [Fact]
+        public void TransferPaymentIsShownWhenTwoInstitutionsShareTheNip()
+        {
+            var institutions = new Guid("6B526DB8-CD63-4B07-83D6-EBFA487AFFCD");
+            FElements.Elements[institutions] = new List<CElement>
+            {
+                new CElement { Title = "Fundusz A", Active = true, ExtendedAttributes = { new CExtendedAttribute { Name = "NIP", Value = "5260000000" } } },
+                new CElement { Title = "Fundusz B", Active = true, ExtendedAttributes = { new CExtendedAttribute { Name = "NIP", Value = "5260000000" } } },
+            };
+            try
+            {
+                ((EmployeeMgr)host.Get<IEmployeeMgr>()).Employees.Add(new EmplData { id = 7, Name1 = "Anna", Surname = "Nowak", Pesel = "90010112345" });
+                var xml = new StringWriter();
+                new XmlSerializer(typeof(WYPLATA_TRANSFEROWA)).Serialize(xml, new WYPLATA_TRANSFEROWA { DATA_WYPLATY = new DateTime(2024, 5, 10), PZIF_WYPLACAJACA_NIP = "5260000000" });
+                host.Get<IPpkRecivedDataRepository>().AddRecivedData(7, ReceivedDataType.ReadTransferPayment, xml.ToString());
+
+                var payment = (TransferPayment)new RefundToDisplay(host.Get<IPpkRecivedDataRepository>(), host.Get<IEmployeeMgr>()).GetTransferPayments().Single();
+
+                Assert.Equal("Fundusz A", payment.NazwaInstytucji);
+                Assert.Equal(new DateTime(2024, 5, 10), payment.DATA_WYPLATY);
+            }
+            finally
+            {
+                FElements.Elements.Remove(institutions);
+            }
         }
     }
 }
