@@ -90,6 +90,15 @@ namespace PrilaDex.Tests.PIT
         }
 
         [Fact]
+        public void ExecutionPersonIsPrintedOnAForm28WhoseOnlyAmountIsP101()
+        {
+            var declaration = new PIT11_28Declaration { PozycjeSzczegolowe = new PIT11_28DetailedItems { P_101 = 250m } };
+            declaration.SetStatementOfPayerLastName("Kowalska");
+
+            Assert.Equal("Kowalska", declaration.ExecutionPersonFullName);
+        }
+
+        [Fact]
         public void PlaceholderNipOfTheEmployeeIsBlanked()
         {
             var declaration = NewDeclaration();

@@ -94,6 +94,17 @@ namespace PrilaDex.Tests.PPK
         }
 
         [Fact]
+        public void StoredCorrectionWithoutTheLoweringFlagGoesToTheApiAsNotLowering()
+        {
+            var stored = (KOREKTA)new XmlSerializer(typeof(KOREKTA)).Deserialize(new StringReader("<KOREKTA><SKL_ZA_OKRES>2024-02</SKL_ZA_OKRES></KOREKTA>"));
+
+            var correction = new Correction(Participant(DeclarationType.ZMIANA_ABSE), stored);
+
+            Assert.False(correction.LoweringBasicContribution);
+            Assert.Equal(2, correction.Month);
+        }
+
+        [Fact]
         public void CompanyDataKeepsOnlyDigitsOfStoredTaxNumbersAndDropsDocument()
         {
             var stored = new PRACODAWCA { NIP = "123-456-78-90", DOK_TOZ_TYP = "D", DOK_TOZ_SYM = "X1", NR_UMOWY_PPK = "U/1" };
