@@ -185,6 +185,27 @@ namespace PrilaDex.Tests.GUS
         }
 
         /// <summary>
+        /// Employee 1 is below the minimum in 2023 only (1000 paid for 8 hours a day against 4000);
+        /// the details of 2022 are asked first.
+        /// </summary>
+        [Fact]
+        public void Z06EmployeeBelowMinimumWageIsCountedForTheYearAsked()
+        {
+            var container = Start();
+            var employee = new EmplData { id = 1, Surname = "Nowak", Name1 = "Anna" };
+            var procedures = (StoredProcedureParallelManager)container.Resolve<IStoredProcedureParallelManager>();
+            procedures.Answers["[KD].[kd_GUS_POS_Z06_D1_MinimumWages]"] = p => new object[] { new Z06MinimumWages.MinimalForEmployeeResult { Id = 1, czyminimalne = Date(p).Year == 2023 ? 1 : 0, Value = 1000, Wymiar = 1, Dobowa = 8, Minimalne = 4000 } };
+            procedures.Answers["[kd].[kd_GUS_POS_Z06_D1_MinimumWagesTimeAndDayWork]"] = p => new object[] { new Z06MinimumWages.DayWorkData { empId = 1, czas = 480, dni = 1 } };
+            var report = container.Resolve<IZ06Report>();
+
+            var first = report.GetDataForEmployees(new DateTime(2022, 12, 31), AverageCalcMethod.Arithmetic, new List<IEmplData> { employee }, CancellationToken.None).Cast<Z06EmployeeData>().Single();
+            var second = report.GetDataForEmployees(new DateTime(2023, 12, 31), AverageCalcMethod.Arithmetic, new List<IEmplData> { employee }, CancellationToken.None).Cast<Z06EmployeeData>().Single();
+
+            Assert.Equal(0, first.LiczbaPracownikowPonizejMinimalnegoWynagrodzeniaNaKoniecRoku);
+            Assert.Equal(1, second.LiczbaPracownikowPonizejMinimalnegoWynagrodzeniaNaKoniecRoku);
+        }
+
+        /// <summary>
         /// The Z-06 of 2023 with the details of employee 1, written as the viewer writes them: that
         /// employee's figures and the company's.
         /// </summary>

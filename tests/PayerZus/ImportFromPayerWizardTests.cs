@@ -85,6 +85,17 @@ namespace PrilaDex.Tests.PayerZus
             Assert.Equal(2, database.Queries.Last().Item2.Single().Value);
         }
 
+        [Fact]
+        public void WithoutCompanyDataTheFirstPayerIsChosen()
+        {
+            company.CompanyData = null;
+            database.Add("Platnik", new FirmPayerData { ID_Platnik = 1, ShortName = "B", PayerType = "P" }, new FirmPayerData { ID_Platnik = 2, ShortName = "A", PayerType = "F" });
+            var payers = CreatePayerPage();
+            new PagesWizard(payers, CreateEmployeesPage());
+
+            Assert.Equal("A", payers.SelectedPayer.ShortName);
+        }
+
         [Theory]
         [InlineData(true)]
         [InlineData(false)]

@@ -98,6 +98,28 @@ namespace PrilaDex.Tests.PersonalFiles
             Assert.Equal("Login lub hasło jest nieprawidłowe!", message);
         }
 
+        /// <summary>
+        /// An old configuration entry of a type that no longer binds, with a property that
+        /// ServiceConnectionData lacks between the login and the address.
+        /// </summary>
+        [Fact]
+        public void OldAdminEntryWithAnUnknownPropertyIsMigratedWhole()
+        {
+            ((SettingsSafe)container.Resolve<ISettingsSafe>()).SetValue(0, SettingsType.PersonalFiles, 0);
+            Lorvomex.Common.DAL.FConfig.DefineEntity("a0636d15-0eca-42cf-8a7c-fca45dcaac8f", new OldConnectionData { LoginName = "kadry", Note = "x", ConnectionURL = url + "/stare" }, Lorvomex.Common.DAL.ConfigEntryScope.WholeApplication);
+
+            container.Resolve<IPersonalFilesSettings>().MigrateConnectionSettings();
+
+            Assert.Equal(url + "/stare", container.Resolve<IPersonalFilesRepository>().ReadAdminConnection().ConnectionURL);
+        }
+
+        private class OldConnectionData
+        {
+            public string LoginName { get; set; }
+            public string Note { get; set; }
+            public string ConnectionURL { get; set; }
+        }
+
         [Fact]
         public void DocumentOfANewEmployeeSynchronizesHimAndTakesTheDefaultStateAndPlace()
         {
