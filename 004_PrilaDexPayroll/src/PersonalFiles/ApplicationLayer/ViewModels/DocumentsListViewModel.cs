@@ -270,7 +270,7 @@ namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer.ViewModels
 
             if (filters != null)
             {
-                selectedFilters = filters as DocumentFilters;
+                selectedFilters = filters as DocumentFilters ?? new DocumentFilters();
                 if (selectedFilters.SelectedEmployeeMode == true)
                 {
                     selectedEmployeeMode = true;
