@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using DevExpress.Mvvm.POCO;
+using Lorvomex.Common.DAL;
 using Lorvomex.Common.Defs;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.ServiceLocation;
@@ -307,6 +308,37 @@ namespace PrilaDex.Tests.PersonalFiles
         }
 
         [Fact]
+        public void AccountGivenForAnExistingLoginTakesTheStoredPassword()
+        {
+            server.AddUser("anna", "Anna1!");
+
+            container.Resolve<IUserManager>().AddUpdateUser(9, "Anna");
+
+            var mapping = container.Resolve<IUserSettingSynchronization>().GetMapingDataForUser(9);
+            Assert.True(container.Resolve<IConnectionManager>().TestConnection(out _, url, "anna", mapping.PasswordPersonalFiles.ConvertToUnsecureString(), FirmId));
+        }
+
+        private class OldUserMapping
+        {
+            public int IdKiP { get; set; }
+
+            public string PasswordPersonalFiles { get; set; }
+        }
+
+        [Fact]
+        public void OldUserMappingsThatCannotBeReadAreKept()
+        {
+            var entry = new Guid("F43394D4-30BB-4BEE-AF19-9F0CEC63D639").ToString();
+            FConfig.SetEntityValue(entry, new List<OldUserMapping> { new OldUserMapping { IdKiP = 9, PasswordPersonalFiles = "Anna1!" } }, ConfigEntryScope.Global);
+
+            container.Resolve<IUserSettingSynchronization>().MigrateSettingsUsers();
+
+            FConfig.EntityExists(entry, ConfigEntryScope.Global, out var kept);
+            FConfig.SetEntityValue(entry, null, ConfigEntryScope.Global);
+            Assert.True(kept);
+        }
+
+        [Fact]
         public void OnlyAnAdministratorGivesAccounts()
         {
             server.Permissions.Single().Permission = "ReadWrite";
@@ -374,6 +406,24 @@ namespace PrilaDex.Tests.PersonalFiles
             dialog.SelectedGroupType = new Group { Name = "Świadectwa" };
             Assert.True(dialog.SendButtonIsEnabled);
             System.IO.File.Delete(file);
+        }
+
+        [Fact]
+        public void EmployeeChosenAgainInTheAddDocumentDialogGetsHisOwnGroups()
+        {
+            container.Resolve<IDocumentManager>().SendDocument(Employee(27), new Group { Name = "Umowy", ExternalEmployeeId = 27, SectionId = 2 }, null, null, 11, null);
+            var picked = ((CppEmployeeMgr)container.Resolve<ICppEmployeeMgr>()).Picked;
+            picked.Add(Employee(27));
+            var dialog = ViewModelSource.Create(() => new ImportFilesPropertiesViewModel(container));
+            dialog.EmployeeSelection();
+            dialog.SelectedDocumentType = dialog.DocumentTypes.Single(t => t.Id == 11);
+            dialog.SelectedDocumentType = dialog.DocumentTypes.First(t => t.SectionId == 2 && t.Id != 11);
+            Assert.Equal("Umowy", dialog.GroupsList.Single().Name);
+
+            picked[0] = Employee(28);
+            dialog.EmployeeSelection();
+
+            Assert.Empty(dialog.GroupsList);
         }
 
         private class Session : ISession
