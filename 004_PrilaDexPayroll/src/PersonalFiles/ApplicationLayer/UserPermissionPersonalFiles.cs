@@ -210,8 +210,7 @@ namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer
             }
 
             // True here means the update itself succeeded.
-            var resultAddUpdateUser = GetUserClient().AddUpdateUser(userClientRequest.Data);
-            return resultAddUpdateUser.Success;
+            return GetUserClient().AddUpdateUser(userClientRequest.Data).Success;
         }
 
         /// <summary>
@@ -410,8 +409,7 @@ namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer
             {
                 // Deletion is attempted only for a stored permission, and true reflects the
                 // result of the delete.
-                var resultDelete = GetUserDbPermissionClient().DeleteUserPermission(userPermRequest.Data);
-                return resultDelete.Success;
+                return GetUserDbPermissionClient().DeleteUserPermission(userPermRequest.Data).Success;
             }
             return false;
         }

@@ -222,7 +222,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.PPK.Services
                            
                                 // When two active elements share an NIP value, the first one
                                 // read keeps its name in the map.
-                                var nipKey = ((object)nipAttribute.Value).ToString();
+                                var nipKey = nipAttribute.Value.ToString();
                                 if (!nipNameDict.ContainsKey(nipKey))
                                 {
                                     nipNameDict.Add(nipKey, e.Title);
