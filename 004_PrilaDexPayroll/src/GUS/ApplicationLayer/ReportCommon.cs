@@ -212,11 +212,11 @@ namespace PrilaDex.Payroll.GUS.ApplicationLayer
                         {
                             if (token != null)
                                 token.Value.ThrowIfCancellationRequested();
-                            var flag = procedureManager.RunProcedureWithSingleResult<double?>(procedureName, new List<SqlParameter>(addParameters)
+                            var dayValue = procedureManager.RunProcedureWithSingleResult<double?>(procedureName, new List<SqlParameter>(addParameters)
                             {
                                 new SqlParameter("date", day),
                             }.ToArray(), token);
-                            sum += flag.HasValue ? flag.Value : 0.0;
+                            sum += dayValue.HasValue ? dayValue.Value : 0.0;
                         }
                         // date1 is the last day of the month, so date1.Day is the number of days.
                         // Example: April sums 30 daily values and divides by 30. Days where the
@@ -226,58 +226,58 @@ namespace PrilaDex.Payroll.GUS.ApplicationLayer
                     case AverageCalcMethod.HourlyArithmetic:
                         if (token != null)
                             token.Value.ThrowIfCancellationRequested();
-                        var nullable2 = procedureManager.RunProcedureWithSingleResult<double?>(procedureName, new List<SqlParameter>(addParameters)
+                        var firstDayResult = procedureManager.RunProcedureWithSingleResult<double?>(procedureName, new List<SqlParameter>(addParameters)
                         {
                             new SqlParameter("date", new DateTime(date.Year, date.Month, 1)),
                         }.ToArray(), token);
-                        var num3 = nullable2.HasValue ? nullable2.Value : 0.0;
+                        var firstDayValue = firstDayResult.HasValue ? firstDayResult.Value : 0.0;
                         if (token != null)
                             token.Value.ThrowIfCancellationRequested();
-                        var nullable3 = procedureManager.RunProcedureWithSingleResult<double?>(procedureName, new List<SqlParameter>(addParameters)
+                        var midMonthResult = procedureManager.RunProcedureWithSingleResult<double?>(procedureName, new List<SqlParameter>(addParameters)
                         {
                             new SqlParameter("date", new DateTime(date.Year, date.Month, 15)),
                         }.ToArray(), token);
-                        var num4 = nullable3.HasValue ? nullable3.Value : 0.0;
+                        var midMonthValue = midMonthResult.HasValue ? midMonthResult.Value : 0.0;
                         if (token != null)
                             token.Value.ThrowIfCancellationRequested();
-                        var nullable4 = procedureManager.RunProcedureWithSingleResult<double?>(procedureName, new List<SqlParameter>(addParameters)
+                        var lastDayResult = procedureManager.RunProcedureWithSingleResult<double?>(procedureName, new List<SqlParameter>(addParameters)
                         {
                             new SqlParameter("date", new DateTime(date.Year, date.Month, DateTime.DaysInMonth(date.Year, date.Month))),
                         }.ToArray(), token);
-                        var num5 = nullable4.HasValue ? nullable4.Value : 0.0;
+                        var lastDayValue = lastDayResult.HasValue ? lastDayResult.Value : 0.0;
                         // The hourly arithmetic method weights the first and last day of the month
                         // by half and the 15th in full, then halves the total. Example: 10 on the
                         // 1st, 12 on the 15th and 14 on the last day gives (5 + 12 + 7) / 2 = 12.
-                        result = (num3 / 2.0 + num4 + num5 / 2.0) / 2.0;
+                        result = (firstDayValue / 2.0 + midMonthValue + lastDayValue / 2.0) / 2.0;
                         break;
                     case AverageCalcMethod.SemiAnnual:
                         if (token != null)
                             token.Value.ThrowIfCancellationRequested();
-                        var nullable5 = procedureManager.RunProcedureWithSingleResult<double?>(procedureName, new List<SqlParameter>(addParameters)
+                        var monthStartResult = procedureManager.RunProcedureWithSingleResult<double?>(procedureName, new List<SqlParameter>(addParameters)
                         {
                             new SqlParameter("date", new DateTime(date.Year, date.Month, 1)),
                         }.ToArray(), token);
-                        var num6 = nullable5.HasValue ? nullable5.Value : 0.0;
+                        var monthStartValue = monthStartResult.HasValue ? monthStartResult.Value : 0.0;
                         if (token != null)
                             token.Value.ThrowIfCancellationRequested();
-                        var nullable6 = procedureManager.RunProcedureWithSingleResult<double?>(procedureName, new List<SqlParameter>(addParameters)
+                        var monthEndResult = procedureManager.RunProcedureWithSingleResult<double?>(procedureName, new List<SqlParameter>(addParameters)
                         {
                             new SqlParameter("date", new DateTime(date.Year, date.Month, DateTime.DaysInMonth(date.Year, date.Month))),
                         }.ToArray(), token);
-                        var num7 = nullable6.HasValue ? nullable6.Value : 0.0;
+                        var monthEndValue = monthEndResult.HasValue ? monthEndResult.Value : 0.0;
                         // The semi-annual method averages only the first and last day of the
                         // month. Example: 10 on the 1st and 14 on the last day gives (10 + 14) / 2
                         // = 12.
-                        result = (num6 + num7) / 2.0;
+                        result = (monthStartValue + monthEndValue) / 2.0;
                         break;
                 }
             else
             {
-                var nullable7 = procedureManager.RunProcedureWithSingleResult<double?>(procedureName, new List<SqlParameter>(addParameters)
+                var yearEndResult = procedureManager.RunProcedureWithSingleResult<double?>(procedureName, new List<SqlParameter>(addParameters)
                 {
                     new SqlParameter("date", new DateTime(date.Year, 12, 31)),
                 }.ToArray(), token);
-                result = nullable7.HasValue ? nullable7.Value : 0.0;
+                result = yearEndResult.HasValue ? yearEndResult.Value : 0.0;
             }
             return result;
         }

@@ -1210,7 +1210,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.PPK.Services
                 // newest row are known.
                 hrMgr.LoadValues(DateTime.MinValue, DateTime.MaxValue);
                 hrMgr.GetComponent(out component, 15929L);
-                long num3;
+                long rowIndex;
                 bool flag = true;
                 string textPpkId = string.Empty;
                 string textPpkAccount = string.Empty;
@@ -1266,7 +1266,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.PPK.Services
 
                 if (flag)
                 {
-                    num3 = 0L;
+                    rowIndex = 0L;
                     if (component.GetValuesCount() > 0)
                     {
                         component.GetValue(out component2, component.GetValuesCount(), 1);
@@ -1279,16 +1279,16 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.PPK.Services
                                 // so the old row covers 1 March to 9 May and the new one starts 10
                                 // May.
                                 component.SetPeriod(component2.BeginDate.Value, DateTime.Now.AddDays(-1), component.GetValuesCount());
-                                // num3 becomes the index of the added row. If the newest row has
-                                // no begin date, nothing is added and num3 stays 0, so neither
+                                // rowIndex becomes the index of the added row. If the newest row has
+                                // no begin date, nothing is added and rowIndex stays 0, so neither
                                 // value is written below.
-                                num3 = component.AddValue2(component.GetValuesCount(), true, true, DateTime.Now, DateTime.MaxValue);
+                                rowIndex = component.AddValue2(component.GetValuesCount(), true, true, DateTime.Now, DateTime.MaxValue);
                             }
                         }
                     }
                     else
                     {
-                        num3 = component.AddValue2(0, true, true, DateTime.Now, DateTime.MaxValue);
+                        rowIndex = component.AddValue2(0, true, true, DateTime.Now, DateTime.MaxValue);
                     }
 
                     details = "Nie ustawiono ‘IDPPK’ i ‘Nr konta w instytucji’.";
@@ -1297,19 +1297,19 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.PPK.Services
                 else
                 {
                     // Without a new row, the values go into the newest existing row; with zero
-                    // rows num3 is 0 and nothing is written.
-                    num3 = component.GetValuesCount();
+                    // rows rowIndex is 0 and nothing is written.
+                    rowIndex = component.GetValuesCount();
                 }
 
                 bool isSetIdPpk = false;
                 bool isSetRachunekPpk = false;
                 bool isErrorIdPpk = false;
                 bool isErrorRachunekPpk = false;
-                // Writes only when there is a target row (num3 > 0) and a non-empty value; an
+                // Writes only when there is a target row (rowIndex > 0) and a non-empty value; an
                 // empty idPpk never overwrites a stored ID.
-                if ((idPpk != null && !string.IsNullOrEmpty(idPpk)) && num3 > 0L)
+                if ((idPpk != null && !string.IsNullOrEmpty(idPpk)) && rowIndex > 0L)
                 {
-                    if (component.SetValue(idPpk, num3, component.GetAttribIndexById(15927)))
+                    if (component.SetValue(idPpk, rowIndex, component.GetAttribIndexById(15927)))
                     {
                         // Counts as set only when the new value differs from what the newest row
                         // held, so rewriting the same ID gives no "set" wording.
@@ -1323,9 +1323,9 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.PPK.Services
                     }
                 }
 
-                if ((rachunekPpk != null && !string.IsNullOrEmpty(rachunekPpk)) && num3 > 0L)
+                if ((rachunekPpk != null && !string.IsNullOrEmpty(rachunekPpk)) && rowIndex > 0L)
                 {
-                    if (component.SetValue(rachunekPpk, num3, component.GetAttribIndexById(15928)))
+                    if (component.SetValue(rachunekPpk, rowIndex, component.GetAttribIndexById(15928)))
                     {
                         isSetRachunekPpk = (!rachunekPpk.Equals(textPpkAccount));
                     }
@@ -1517,7 +1517,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.PPK.Services
                 hrMgr.AddHRComponent(16044);
                 hrMgr.LoadValues(DateTime.MinValue, DateTime.MaxValue);
                 hrMgr.GetComponent(out component, 16044L);
-                long num3;
+                long rowIndex;
                 bool flag = true;
                 bool isError = false;
                 string textProcessedStatus = string.Empty;
@@ -1551,7 +1551,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.PPK.Services
 
                 if (flag)
                 {
-                    num3 = 0L;
+                    rowIndex = 0L;
                     if (component.GetValuesCount() > 0)
                     {
                         component.GetValue(out component2, component.GetValuesCount(), 0);
@@ -1560,13 +1560,13 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.PPK.Services
                             if (component2.BeginDate.HasValue)
                             {
                                 component.SetPeriod(component2.BeginDate.Value, DateTime.Now.AddDays(-1), component.GetValuesCount());
-                                num3 = component.AddValue2(component.GetValuesCount(), true, true, DateTime.Now, DateTime.MaxValue);
+                                rowIndex = component.AddValue2(component.GetValuesCount(), true, true, DateTime.Now, DateTime.MaxValue);
                             }
                         }
                     }
                     else
                     {
-                        num3 = component.AddValue2(0, true, true, DateTime.Now, DateTime.MaxValue);
+                        rowIndex = component.AddValue2(0, true, true, DateTime.Now, DateTime.MaxValue);
                     }
 
                     details = string.Format("Nie ustawiono {0}.", nameDK);
@@ -1574,7 +1574,7 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.PPK.Services
                 }
                 else if (isError)
                 {
-                    num3 = 0L;
+                    rowIndex = 0L;
                     if (component.GetValuesCount() > 0)
                     {
                         component.GetValue(out component2, component.GetValuesCount(), 0);
@@ -1582,13 +1582,13 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.PPK.Services
                         {
                             if (component2.BeginDate.HasValue)
                             {
-                                num3 = component.GetValuesCount();
+                                rowIndex = component.GetValuesCount();
                             }
                         }
                     }
                     else
                     {
-                        num3 = component.AddValue2(0, true, true, DateTime.Now, DateTime.MaxValue);
+                        rowIndex = component.AddValue2(0, true, true, DateTime.Now, DateTime.MaxValue);
                     }
 
                     details = string.Format("Nie ustawiono {0}.", nameDK);
@@ -1602,11 +1602,11 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.PPK.Services
 
                 bool isSet = false;
                 bool isError2 = false;
-                // num3 stays 0 when the newest row has no begin date, so no value is set but
+                // rowIndex stays 0 when the newest row has no begin date, so no value is set but
                 // SaveValues still runs.
-                if (num3 > 0)
+                if (rowIndex > 0)
                 {
-                    if (component.SetValue(processedStatus, num3, 1))
+                    if (component.SetValue(processedStatus, rowIndex, 1))
                     {
                         isSet = true;
                     }
