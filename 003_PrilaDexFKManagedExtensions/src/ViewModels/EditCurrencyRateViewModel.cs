@@ -122,17 +122,7 @@ namespace PrilaDex.FK.ManagedExtensions.ViewModels
                             // delete for them.
                             if (rate.Id > 0)
                             {
-                                toDelete.Add(new CurrencyRate()
-                                {
-                                    Id = rate.Id,
-                                    Date = rate.Date,
-                                    Currency = rate.Currency,
-                                    TableName = rate.TableName,
-                                    BuyingRate = rate.BuyingRate,
-                                    SellingRate = rate.SellingRate,
-                                    Remarks = rate.Remarks ?? String.Empty,
-                                    IsUsed = rate.IsUsed
-                                });
+                                toDelete.Add(ToCurrencyRate(rate));
                             }
                         }
                     }
@@ -278,21 +268,25 @@ namespace PrilaDex.FK.ManagedExtensions.ViewModels
            
             if(this.CurrencyRates != null)
             {
-                return this.CurrencyRates.Select(c => new CurrencyRate()
-                {
-                    Id = c.Id,
-                    Date = c.Date,
-                    Currency = c.Currency,
-                    TableName = c.TableName,
-                    BuyingRate = c.BuyingRate,
-                    SellingRate = c.SellingRate,
-                    Remarks = c.Remarks ?? String.Empty,
-                    IsUsed = c.IsUsed
-                }
-                ).ToList();
+                return this.CurrencyRates.Select(ToCurrencyRate).ToList();
             }
 
             return null;
+        }
+
+        private static CurrencyRate ToCurrencyRate(CurrencyRateViewModel c)
+        {
+            return new CurrencyRate()
+            {
+                Id = c.Id,
+                Date = c.Date,
+                Currency = c.Currency,
+                TableName = c.TableName,
+                BuyingRate = c.BuyingRate,
+                SellingRate = c.SellingRate,
+                Remarks = c.Remarks ?? String.Empty,
+                IsUsed = c.IsUsed
+            };
         }
     }
 }
