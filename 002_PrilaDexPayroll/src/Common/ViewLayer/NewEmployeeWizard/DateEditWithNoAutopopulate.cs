@@ -56,6 +56,7 @@ namespace PrilaDex.Payroll.Common.ViewLayer.NewEmployeeWizard {
 
             Unloaded += WizardDateEdit_Unloaded;
             LostFocus += WizardDateEdit_LostFocus;
+            Loaded -= WizardDateEdit_Loaded;
         }
 
         private void WizardDateEdit_LostFocus(object sender, RoutedEventArgs e) {
@@ -67,8 +68,8 @@ namespace PrilaDex.Payroll.Common.ViewLayer.NewEmployeeWizard {
         }
 
         /// <summary>
-        /// Handlers are detached on Unloaded only; if the template is applied again,
-        /// OnApplyTemplate subscribes once more.
+        /// Handlers are detached on Unloaded and attached again on the next Loaded; if the
+        /// template is applied again first, OnApplyTemplate subscribes once more instead.
         /// </summary>
         private void WizardDateEdit_Unloaded(object sender, RoutedEventArgs e) {
             Button.Click -= Button_Click;
@@ -76,6 +77,16 @@ namespace PrilaDex.Payroll.Common.ViewLayer.NewEmployeeWizard {
             TextEdit.EditValueChanged -= TextEdit_EditValueChanged;
             Unloaded -= WizardDateEdit_Unloaded;
             LostFocus -= WizardDateEdit_LostFocus;
+            Loaded += WizardDateEdit_Loaded;
+        }
+
+        private void WizardDateEdit_Loaded(object sender, RoutedEventArgs e) {
+            Loaded -= WizardDateEdit_Loaded;
+            Button.Click += Button_Click;
+            DateEdit.EditValueChanged += DateEdit_EditValueChanged;
+            TextEdit.EditValueChanged += TextEdit_EditValueChanged;
+            Unloaded += WizardDateEdit_Unloaded;
+            LostFocus += WizardDateEdit_LostFocus;
         }
 
         static void DateOrder_PropertyChanged(DependencyObject obj, DependencyPropertyChangedEventArgs e) {
@@ -120,9 +131,8 @@ namespace PrilaDex.Payroll.Common.ViewLayer.NewEmployeeWizard {
         void TextEdit_EditValueChanged(object sender, EditValueChangedEventArgs e) {
             string editValue = (sender as TextEdit).EditValue as string;
             string format = DateOrder == DateFormatOrder.DMY ? "dd-MM-yyyy" : "yyyy-MM-dd";
-            // ParseExact throws on text that fits the mask but is not a real date, such as
-            // 31-02-2020.
-            EditDate = string.IsNullOrEmpty(editValue) ? (DateTime?)null : DateTime.ParseExact(editValue, format, CultureInfo.InvariantCulture);
+            // Text that fits the mask but is not a real date, such as 31-02-2020, gives no date.
+            EditDate = DateTime.TryParseExact(editValue, format, CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime date) ? date : (DateTime?)null;
         }
     }
 }
