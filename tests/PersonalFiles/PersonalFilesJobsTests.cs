@@ -185,6 +185,10 @@ namespace PrilaDex.Tests.PersonalFiles
             server.DocumentStatuses.RemoveAll(s => s.Id == 2);
             Cache.Manager.Refresh();
             Assert.Equal(1, Cache.DocumentStatusCache.GetDefaultDocumentStatusId(container));
+
+            server.DocumentStatuses.Clear();
+            Cache.Manager.Refresh();
+            Assert.Equal(0, Cache.DocumentStatusCache.GetDefaultDocumentStatusId(container));
         }
 
         [Fact]

@@ -447,7 +447,7 @@ namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer
             // takes the default from the cache.
             if (documentStatusId == null)
             {
-                documentStatusId = DocumentStatusCache.GetDefaultDocumentStatus(container).Id;
+                documentStatusId = DocumentStatusCache.GetDefaultDocumentStatusId(container);
             }
             if (localizationId == null)
             {
@@ -502,7 +502,7 @@ namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer
             }
             if (documentStatusId == null)
             {
-                documentStatusId = DocumentStatusCache.GetDefaultDocumentStatus(container).Id;
+                documentStatusId = DocumentStatusCache.GetDefaultDocumentStatusId(container);
             }
             if (localizationId == null)
             {

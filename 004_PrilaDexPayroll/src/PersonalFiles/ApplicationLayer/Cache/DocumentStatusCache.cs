@@ -100,8 +100,8 @@ namespace PrilaDex.Payroll.PersonalFiles.ApplicationLayer.Cache
         public static long GetDefaultDocumentStatusId(IUnityContainer container)
         {
             var status = GetDefaultDocumentStatus(container);
-            // Throws when the cache is empty, because the default status is then null.
-            return status.Id;
+            // With no status at all the id is 0, as for the blank default localization.
+            return status?.Id ?? 0;
         }
 
         /// <summary>
