@@ -36,17 +36,18 @@ namespace Stubs.Nbp
         public string BaseUrl { get; }
 
         /// <summary>
-        /// Adds the rate of one currency in one table: mid for tables A and B, bid and ask for C.
+        /// Adds the rate of one currency in one table: mid for tables A and B, bid and ask for C,
+        /// which also gives the day the rates were listed on.
         /// </summary>
         public void AddRate(string table, string code, string currency, string no, DateTime effectiveDate,
-            decimal? mid, decimal? bid = null, decimal? ask = null)
+            decimal? mid, decimal? bid = null, decimal? ask = null, DateTime? tradingDate = null)
         {
             lock (rates)
             {
                 rates.Add(new NbpRate
                 {
                     Table = table, Code = code, Currency = currency, No = no,
-                    EffectiveDate = effectiveDate.Date, Mid = mid, Bid = bid, Ask = ask
+                    EffectiveDate = effectiveDate.Date, TradingDate = tradingDate, Mid = mid, Bid = bid, Ask = ask
                 });
             }
         }
@@ -142,6 +143,8 @@ namespace Stubs.Nbp
         private static string Values(NbpRate rate)
         {
             var text = new StringBuilder();
+            if (rate.TradingDate.HasValue)
+                text.Append(",\"tradingDate\":").Append(Quote(rate.TradingDate.Value.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)));
             if (rate.Mid.HasValue)
                 text.Append(",\"mid\":").Append(rate.Mid.Value.ToString(CultureInfo.InvariantCulture));
             if (rate.Bid.HasValue)
@@ -186,6 +189,7 @@ namespace Stubs.Nbp
             public string Currency;
             public string No;
             public DateTime EffectiveDate;
+            public DateTime? TradingDate;
             public decimal? Mid;
             public decimal? Bid;
             public decimal? Ask;

@@ -44,6 +44,32 @@ namespace PrilaDex.Tests.FK
         }
 
         [Fact]
+        public void TableCRatesImportedForTheListingDateAreDatedByIt()
+        {
+            using (var nbp = new NbpApiServer())
+            {
+                nbp.AddRate("C", "USD", "dolar amerykański", "002/C/NBP/2024", new DateTime(2024, 1, 3), null, 3.9m, 4.0m, new DateTime(2024, 1, 2));
+                var rates = new CurrencyRateRepository();
+                var currencies = new CurrencyRepository();
+                currencies.Currencies.Add(new Currency { Shortcut = "USD" });
+                var viewModel = new ImportCurrencyRateViewModel(rates, new NbpCurrencyRateService { ServiceURL = nbp.BaseUrl },
+                    currencies, new MessageService())
+                {
+                    TableType = CurrencyRateTableType.C,
+                    DateType = CurrencyRateDateType.ListingDate,
+                    DateFrom = new DateTime(2024, 1, 1),
+                    DateTo = new DateTime(2024, 1, 5)
+                };
+
+                var errors = new List<string>();
+                viewModel.ImportAsync(errors.Add).Wait();
+
+                Assert.Empty(errors);
+                Assert.Equal(new DateTime(2024, 1, 2), Assert.Single(rates.Rates).Date);
+            }
+        }
+
+        [Fact]
         public void PeriodLongerThanServiceLimitIsImportedInParts()
         {
             using (var nbp = new NbpApiServer())

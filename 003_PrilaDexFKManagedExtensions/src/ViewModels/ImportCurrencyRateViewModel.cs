@@ -416,7 +416,7 @@ namespace PrilaDex.FK.ManagedExtensions.ViewModels
                         new CurrencyRate
                         {
                             Currency = currency.Shortcut,
-                            Date = item.EffectiveDate,
+                            Date = dateType == CurrencyRateDateType.ListingDate ? item.TradingDate : item.EffectiveDate,
                             TableName = $"Tabela nr {item.No} z dnia {item.EffectiveDate:yyyy-MM-dd}",
                             Remarks = item.No,
                             SellingRate = ask,
