@@ -297,16 +297,15 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.NewEmployeeWizard
             // Before the base class reads the data, the checkbox state is copied into the address
             // models. A "same as" box copies the source address and an unticked box clears the
             // data, so a hidden address is never saved.
+            // Temporary is filled before correspondence copies from it, so "correspondence same as
+            // temporary" gets the temporary address as it will be saved, also when temporary is
+            // "same as registered".
+            if (TemporaryTheSameAsRegistered) TemporaryAddress.Populate(RegistrationAddress);
+            else if (!TemporaryAddressSelected) TemporaryAddress.ClearData();
+
             if (CorrespondenceTheSameAsRegistered) CorrespondenceAddress.Populate(RegistrationAddress);
             else if (CorrespondenceTheSameAsTemporary) CorrespondenceAddress.Populate(TemporaryAddress);
             else if (!CorrespondenceAddressSelected) CorrespondenceAddress.ClearData();
-
-            // Temporary is filled after correspondence has already copied from it. If both
-            // "correspondence same as temporary" and "temporary same as registered" were set,
-            // correspondence would get the old temporary address. The handlers stop that pair from
-            // being set together.
-            if (TemporaryTheSameAsRegistered) TemporaryAddress.Populate(RegistrationAddress);
-            else if (!TemporaryAddressSelected) TemporaryAddress.ClearData();
 
             // Key 8489 is removed from singleComponent before the base read, so this step never
             // passes that component on.
