@@ -77,6 +77,37 @@ namespace PrilaDex.Tests.ImportExcel
         }
 
         [Fact]
+        public void CancelledFileDialogKeepsTheFileToImport()
+        {
+            var viewModel = Open("Stawka");
+            dialogs.File = string.Empty;
+
+            viewModel.ChangeFile();
+
+            Assert.Equal(path, typeof(ImportDataFromExcelViewModel).GetField("FileNamePath", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(viewModel));
+        }
+
+        [Fact]
+        public void ReimportedReportGetsTheNewErrorUnderTheErrorHeader()
+        {
+            new ImportExcelExcel().SaveReport(path, new List<List<IMyCell>>
+            {
+                new List<IMyCell> { new MyCell("PESEL"), new MyCell("Stawka"), new MyCell("Błędy") },
+                new List<IMyCell> { new MyCell("90010112345"), new MyCell("2.5"), new MyCell("stary błąd") },
+            }, new DocumentFormat.OpenXml.Spreadsheet.Stylesheet());
+            var viewModel = Open("Stawka");
+            object stylesheet = null;
+            var rows = new ImportExcelExcel().GetDataFromFile(path, 1, ref stylesheet, false, false);
+            typeof(ImportDataFromExcelViewModel).GetField("Rows", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(viewModel, rows);
+            typeof(ImportDataFromExcelViewModel).GetField("Errors", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(viewModel, new[] { "nowy błąd" });
+
+            var report = (List<List<IMyCell>>)typeof(ImportDataFromExcelViewModel).GetMethod("CreateReport", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(viewModel, new object[0]);
+
+            Assert.Equal(new[] { "PESEL", "Stawka", "Błędy" }, report[0].Select(c => c.Value));
+            Assert.Equal(new[] { "90010112345", "2.5", "nowy błąd" }, report[1].Select(c => c.Value));
+        }
+
+        [Fact]
         public void ColumnTheProfileDoesNotMapStopsTheImport()
         {
             var viewModel = Open();

@@ -1184,7 +1184,9 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.ImportExcel.ViewModels
                 if (!String.IsNullOrWhiteSpace(Errors[idxRow]))
                 {
                     List<IMyCell> row = new List<IMyCell>();
-                    foreach (IMyCell cell in Rows[idxRow])
+                    // Cells past the headers, e.g. the old error column of a re-imported report,
+                    // are left out so the error text falls under the error header.
+                    foreach (IMyCell cell in Rows[idxRow].Take(headers.Count() - 1))
                     {
                         if (cell.Status == DataCellProcessingStatusEnum.Processed)
                         {
@@ -1212,10 +1214,11 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.ImportExcel.ViewModels
         public void ChangeFile()
         {
             // An empty path, e.g. from a cancelled dialog, leaves the current file and columns
-            // unchanged, while FileNamePath itself is overwritten.
-            FileNamePath = ImportExcelService.ChangeFile();
-            if (!String.IsNullOrEmpty(FileNamePath))
+            // unchanged.
+            string fileNamePath = ImportExcelService.ChangeFile();
+            if (!String.IsNullOrEmpty(fileNamePath))
             {
+                FileNamePath = fileNamePath;
                 ColumnsNamesFromFile.Clear();
                 FileName = Path.GetFileName(FileNamePath);
                 GetColumnsNamesFromFile();
