@@ -120,6 +120,26 @@ namespace PrilaDex.Tests.EvlaRix
         }
 
         [Fact]
+        public async Task EventOfAnOwnerWithIncompleteDataStaysQueuedAndIsNotRemovedFromTheService()
+        {
+            using (var link = new EvlaRixLink())
+            {
+                var sync = Start(link);
+                TwoEmployeesSecondWithoutPosition(link);
+                Guid holiday = Guid.NewGuid();
+                link.Sql.Register("[KD].[kd_EvlaRix_GetEventsForIDs]",
+                    new SQLEventDataToSend { UserIdentifier = 2, HolidayIdentifier = holiday, Type = (int)ExtraAbsence.Annual_leave, DateFrom = new DateTime(2026, 3, 3), DateTo = new DateTime(2026, 3, 3) });
+                link.Get<IEventDefinitionRepository>().AddNewEventToExport(new List<IEventSqlResultData> { new EventSqlResultData { ID = 11, GuidId = holiday, Employee = 2 } }, SynchronizationItemType.Events);
+                link.Api.Reply("v1/holiday/remove", null);
+
+                await sync.ExportAllDataFromBuffer(new HashSet<int>(), null);
+
+                Assert.DoesNotContain(link.Api.Requests, r => r.Item1 == "v1/holiday/remove");
+                Assert.Equal(holiday, Assert.Single(link.Get<IEventDefinitionRepository>().GetGuidsListToExport(SynchronizationItemType.Events)).Item1);
+            }
+        }
+
+        [Fact]
         public async Task EmployeeWhoseEmploymentEndedIsRemovedFromTheServiceAndMarkedInactive()
         {
             using (var link = new EvlaRixLink())

@@ -397,9 +397,10 @@ namespace PrilaDex.Payroll.EvlaRix.ApplicationLayer.Services
                 {
                     if (listEventGUIDsToRemove?.Count > 0)
                     {
-                        // A GUID sent as an add or update in this run is not also removed, so the
-                        // service does not delete what was just uploaded.
-                        listEventGUIDsToRemove.RemoveAll(x => listEventsToSend.Any(y => y.holidayIdentifier == x.Item1.ToString()));
+                        // A GUID of an event that still exists here is not removed: one sent in
+                        // this run, so the service does not delete what was just uploaded, and one
+                        // held back for its owner, so it stays buffered for a later run.
+                        listEventGUIDsToRemove.RemoveAll(x => listEvents.Any(y => y.HolidayIdentifier == x.Item1));
 
                         if (listEventGUIDsToRemove.Count > 0)
                         {
@@ -552,8 +553,7 @@ namespace PrilaDex.Payroll.EvlaRix.ApplicationLayer.Services
                 foreach (IHoliday item in listHoliday)
                 {
                     // Every fetched holiday is first saved to the import buffer, keyed by its
-                    // GUID. An item not processed in this run, for example because the import loop
-                    // threw, is kept and tried again next time.
+                    // GUID. An item not processed in this run is kept and tried again next time.
                     iEventDefinitionRepository.SaveItemToImport(JsonConvert.SerializeObject(item), SynchronizationItemType.Events, new Guid(item.holidayIdentifier));
                 }
             }
@@ -584,13 +584,13 @@ namespace PrilaDex.Payroll.EvlaRix.ApplicationLayer.Services
 
                 HashSet<Int32> listEmployeesWithChangedBalance = new HashSet<Int32>();
 
-                // Calendar changes run on the WPF dispatcher thread. Any exception stops the loop
-                // silently, and the GUIDs handled before it still count.
+                // Calendar changes run on the WPF dispatcher thread. An absence whose removal
+                // throws counts as not removed, and the loop goes on with the next GUID.
                 System.Windows.Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, (Action)delegate
                 {
-                    try
+                    foreach (Guid guid in eventsToRemove)
                     {
-                        foreach (Guid guid in eventsToRemove)
+                        try
                         {
                             if (guid != Guid.Empty)
                             {
@@ -607,9 +607,10 @@ namespace PrilaDex.Payroll.EvlaRix.ApplicationLayer.Services
                                 }
                             }
                         }
-                    }
-                    catch (Exception)
-                    {
+                        catch (Exception)
+                        {
+                            listEventNotRemoved.Add(guid);
+                        }
                     }
                 });
 
@@ -692,16 +693,16 @@ namespace PrilaDex.Payroll.EvlaRix.ApplicationLayer.Services
                 {
                     System.Windows.Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, (Action)delegate
                     {
-                        try
+                        foreach (String json in jsonListEvents)
                         {
-                            foreach (String json in jsonListEvents)
+                            // ReSharper disable once SuggestVarOrType_Elsewhere
+                            EAbsenceImportResultStatus importResult = EAbsenceImportResultStatus.BadDate;
+
+                            // ReSharper disable once SuggestVarOrType_SimpleTypes
+                            Holiday holiday = JsonConvert.DeserializeObject<Holiday>(json);
+
+                            try
                             {
-                                // ReSharper disable once SuggestVarOrType_Elsewhere
-                                EAbsenceImportResultStatus importResult = EAbsenceImportResultStatus.BadDate;
-
-                                // ReSharper disable once SuggestVarOrType_SimpleTypes
-                                Holiday holiday = JsonConvert.DeserializeObject<Holiday>(json);
-
                                 // An item without an owner or a holiday identifier stays in the
                                 // import buffer, because nothing below removes it.
                                 if (holiday != null && holiday.userIdentifier != null && !String.IsNullOrEmpty(holiday.holidayIdentifier))
@@ -819,9 +820,14 @@ namespace PrilaDex.Payroll.EvlaRix.ApplicationLayer.Services
                                     }
                                 }
                             }
-                        }
-                        catch (Exception)
-                        {
+                            catch (Exception)
+                            {
+                                // An item that throws is a failed import too: reported, queued for
+                                // export and removed from the buffer, and the next item goes on.
+                                listWrongImportedGuidsEvents.Add(new Tuple<int, EAbsenceImportResultStatus, DateTime?, DateTime?, Guid>(holiday.userIdentifier.Value, EAbsenceImportResultStatus.Unknown, null, null, new Guid(holiday.holidayIdentifier)));
+
+                                iEventDefinitionRepository.RemoveImportGuidWithType(new Guid(holiday.holidayIdentifier), SynchronizationItemType.Events);
+                            }
                         }
                     });
                 }
