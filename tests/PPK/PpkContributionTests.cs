@@ -1,9 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
+using System.Xml.Serialization;
 using PrilaDex.Payroll.Common.ApplicationLayer.PPK.Services;
+using PrilaDex.Payroll.Common.BusinessLayer.PPK.Entities;
 using PrilaDex.Payroll.Common.BusinessLayer.PPK.Xml;
 using PrilaDex.Payroll.Common.Interfaces.PPK;
+using PrilaDex.Payroll.Common.Interfaces.PPK.Enums;
 using Xunit;
 
 namespace PrilaDex.Tests.PPK
@@ -56,6 +61,30 @@ namespace PrilaDex.Tests.PPK
             var result = Calculate(new SKLADKA { ID_KIP = 7, IdOkresu = 1, UCZ_WAR_POD = 5, Proc_WPL_Podst_Prac = rate }).Single();
 
             Assert.Equal(flag, result.UCZ_OBNIZ_SKL_POD);
+        }
+
+        /// <summary>
+        /// The corrected period links to a payroll period whose calculated contribution has no
+        /// readable XML: that contribution is skipped and the month's other one takes the correction.
+        /// </summary>
+        [Fact]
+        public void CorrectionSkipsTheContributionOfItsLinkedPeriodWhenItsXmlIsUnreadable()
+        {
+            var writer = new StringWriter();
+            new XmlSerializer(typeof(SKLADKA)).Serialize(writer, new SKLADKA { ID_KIP = 7, UCZ_WAR_POD = 30 });
+            var contributions = host.Get<IPpkContributionRepository>();
+            contributions.SavePpkContribution(new PpkContribution { EmployeeId = 7, IdOkresu = 5, Year = 2024, Month = 2, Status = ContributionStatusType.Calculated, ContributionXml = string.Empty });
+            contributions.SavePpkContribution(new PpkContribution { EmployeeId = 7, IdOkresu = 6, Year = 2024, Month = 2, Status = ContributionStatusType.Calculated, ContributionXml = writer.ToString() });
+            host.Get<IPpkContributionCorrectionRepository>().AddUpdateCorrection(new PpkContributionCorrection { EmployeeId = 7, IdOkresu = 3, DateCorrection = new DateTime(2024, 2, 1), WPL_Podst_Prac = 10 });
+            host.Sql.Register("select korygowany from KD.OKRESY where Id = 3", (int?)5);
+            var calculation = new CalculationOfContributions(host.Get<IPpkContributionCorrectionRepository>(), host.Get<IPpkContributionCorrectionAccountRepository>(),
+                contributions, null, null, null, host.Sql, host.ActualData());
+            var participant = new UCZESTNIK { ID_KADRY = "7" };
+
+            Assert.True(Task.Run(() => calculation.PrepareCorectionToSend(new List<UCZESTNIK> { participant }, new DateTime(2024, 3, 1), new List<int> { 7 })).Wait(10000));
+            var korekta = participant.DANE_KOREKT.Single();
+            Assert.Equal(2, korekta.IdContribution);
+            Assert.Equal(10, korekta.UCZ_WAR_POD);
         }
     }
 }

@@ -816,10 +816,11 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.PPK.Services
             }
             catch (Exception ex)
             {
-                // An unreadable XML leaves contribution null. The contribution is then skipped and
-                // the correction stays unchanged.
+                // An unreadable XML leaves contribution null. The contribution is then skipped: the
+                // amounts stay unchanged and IdOkresu moves on as it does for a leftover amount.
                 FTrace.TraceEvent(SCTTraceEventType.Warning, "PrepareContributionsToSend", ex.StackTrace);
                 FTrace.TraceEvent(SCTTraceEventType.Warning, "PrepareContributionsToSend", ex.Message);
+                correction.IdOkresu = idOkresu;
             }
             if (contribution != null)
             {
