@@ -10,10 +10,13 @@ using PrilaDex.Common.Styles.Generic.Services;
 using PrilaDex.Payroll.BusinessLayer;
 using PrilaDex.Payroll.Common.ApplicationLayer.PPK.Services;
 using PrilaDex.Payroll.Common.ApplicationLayer.PPK.ViewModels;
+using PrilaDex.Payroll.Common.BusinessLayer.PPK.API;
 using PrilaDex.Payroll.Common.BusinessLayer.PPK.Entities;
 using PrilaDex.Payroll.Common.BusinessLayer.PPK.Xml;
 using PrilaDex.Payroll.Common.Interfaces.PPK;
 using PrilaDex.Payroll.Common.Interfaces.PPK.Enums;
+using PrilaDex.Payroll.Common.Interfaces.PPK.Exceptions;
+using PrilaDex.Payroll.Common.Interfaces.PPK.Models;
 using PrilaDex.Payroll.Interfaces.Business;
 using PrilaDex.Payroll.Interfaces.Cpp;
 using PrilaDex.Users.Interfaces.Services;
@@ -75,6 +78,37 @@ namespace PrilaDex.Tests.PPK
             Assert.Equal("1234563218", saved.PRACODAWCA.NIP);
             Assert.Equal("7", saved.DANE_UCZESTNIKA.Single().ID_KADRY);
             Assert.Empty(messages);
+        }
+
+        /// <summary>
+        /// The document re-sent through the institution's connection, which rejects its
+        /// contributions with an error naming no employee.
+        /// </summary>
+        [Fact]
+        public void HistoricalDocumentResentWithItsContributionsRejectedShowsTheRejection()
+        {
+            host.Sql.Register("[KD].[kd_PPK_GetCompanyData]", new PRACODAWCA { NIP = "1234563218" });
+            host.Get<IPpkParticipantRepository>().SavePpkParticipant(new PpkParticipant(), 7);
+            var file = new PpkDocument { DANE_UCZESTNIKA = new List<UCZESTNIK> { Participant("7", 12.5) } };
+            int documentId = host.Get<IPpkFileRepository>().SavePpkFile(new PpkFile { DateOfDocument = new DateTime(2024, 3, 10), FileXml = Xml(file) });
+
+            var vm = ViewModelSource.Create(() => new GenerateHistoricalPaymentsViewModel(documentId, Prepare(), host.Sql, host.Get<ILoginService>(),
+                host.Get<IEmployeeMgr>(), host.Get<ICppEmployeeMgr>(), host.Hr, host.Get<IEventMgr>(), host.Get<IPpkParticipantRepository>(), null,
+                host.Get<IPpkRecivedDataRepository>(), host.Settings, host.SettingsService, new PpkSettingsTests.ChosenPlugin(host.Container, new RejectingConnection()), true));
+            ((ISupportServices)vm).ServiceContainer.RegisterService(new ViewServices(null, messages) { Answer = MessageResult.Yes });
+            vm.Loaded();
+            SpinWait.SpinUntil(() => !vm.WaitShow, 10000);
+            vm.SaveFile();
+            SpinWait.SpinUntil(() => !vm.WaitShow, 10000);
+
+            Assert.Equal("Wpłata odrzucona", messages.Last());
+            Assert.False(vm.DialogResult);
+        }
+
+        private class RejectingConnection : PpkSettingsTests.Connection
+        {
+            public override string SendContributions(ContributionsList contributions) =>
+                throw new ValidationException("400", new List<ErrorModel> { new ErrorModel { Message = "Wpłata odrzucona" } });
         }
 
         [Fact]
@@ -188,6 +222,11 @@ namespace PrilaDex.Tests.PPK
 
         public int FilterIndex { get; set; }
 
+        /// <summary>
+        /// The answer to every question (OK unless the test sets another).
+        /// </summary>
+        public MessageResult Answer { get; set; } = MessageResult.OK;
+
         public System.Threading.Tasks.Task BeginInvoke(Action action)
         {
             action();
@@ -220,7 +259,7 @@ namespace PrilaDex.Tests.PPK
         public MessageResult Show(string messageBoxText, string caption, MessageButton button, MessageIcon icon, MessageResult defaultResult)
         {
             messages.Add(messageBoxText);
-            return MessageResult.OK;
+            return Answer;
         }
     }
 }

@@ -88,26 +88,26 @@ namespace PrilaDex.Tests.PPK
             Assert.Equal("500600700", row.KONTAKT_TEL);
         }
 
-        private class ChosenPlugin : ApiPluginService
+        internal class ChosenPlugin : ApiPluginService
         {
-            public ChosenPlugin(IUnityContainer container) : base(container)
+            public ChosenPlugin(IUnityContainer container, APIService connection = null) : base(container)
             {
-                SelectedPlugin = new Plugin();
+                SelectedPlugin = new Plugin(connection ?? new Connection());
             }
         }
 
         private class Plugin : PPKApiPlugin
         {
-            public Plugin()
+            public Plugin(APIService connection)
             {
-                ApiService = new Connection();
+                ApiService = connection;
             }
         }
 
         /// <summary>
         /// An institution's connection offering every optional item (the base list); it sends nothing.
         /// </summary>
-        private class Connection : APIService
+        internal class Connection : APIService
         {
             public Connection() : base(null, null)
             {

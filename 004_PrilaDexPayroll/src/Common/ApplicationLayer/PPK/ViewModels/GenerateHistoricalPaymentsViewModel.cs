@@ -13,6 +13,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Xml.Serialization;
 
@@ -250,21 +251,28 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.PPK.ViewModels
 						if (date.HasValue)
 						{
 
+							PPK sent = null;
+							var exportResult = new List<IExportMessage>();
+							string status = null;
 							this.DispatcherService.RunTaskWithDispatcher(() =>
 							{
 								int errCount = 0;
-								var exportResult = new List<IExportMessage>();
-								string status;
 
-								// The last argument set is false, and the per-employee results and
-								// error count are not shown by this dialog.
-								apiSendData?.SendDocumentToApi(this.document, date.Value, false, exportResult, out status, out errCount, false);
-								this.DialogResult = true;
+								// The last argument set is false, so the re-send saves no transfer
+								// record.
+								sent = apiSendData?.SendDocumentToApi(this.document, date.Value, false, exportResult, out status, out errCount, false);
 								
 							}, () =>
 							{
-								this.MessageBoxService.ShowMessage("Wysłano dane.", "", MessageButton.OK, MessageIcon.Information);
-								this.DialogResult = true;
+								// A stopped send shows its message and rejected parts their per-employee
+								// errors; either closes the dialog with false.
+								var errors = string.Join(Environment.NewLine, exportResult.Where(x => x.Error).Select(x => x.Details));
+								bool sentAll = sent != null && errors.Length == 0;
+								if (sentAll)
+									this.MessageBoxService.ShowMessage("Wysłano dane.", "", MessageButton.OK, MessageIcon.Information);
+								else
+									this.MessageBoxService.ShowMessage(status ?? (errors.Length > 0 ? errors : "Nie wysłano danych."), "Błąd", MessageButton.OK, MessageIcon.Error);
+								this.DialogResult = sentAll;
 								this.WaitShow = false;
 								this.WaitShowMessage = string.Empty;
 							}, null, t => 

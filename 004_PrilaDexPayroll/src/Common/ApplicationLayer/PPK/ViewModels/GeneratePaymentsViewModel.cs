@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using System.Xml.Serialization;
 using DevExpress.Mvvm;
@@ -171,10 +172,10 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.PPK.ViewModels
                 PPK sent = null;
                 string status = null;
                 int contributionsTransferId = 0;
+                var exportResult = new List<IExportMessage>();
                 this.DispatcherService.RunTaskWithDispatcher(() =>
                 {
-                    // The per-employee results stay with the sending, as in the historical dialog.
-                    sent = apiSendData.SendDocumentToApi(toSave, selectedMonth, true, new List<IExportMessage>(), out status, out contributionsTransferId, true);
+                    sent = apiSendData.SendDocumentToApi(toSave, selectedMonth, true, exportResult, out status, out contributionsTransferId, true);
                 }, () =>
                 {
                     this.WaitShow = false;
@@ -185,6 +186,12 @@ namespace PrilaDex.Payroll.Common.ApplicationLayer.PPK.ViewModels
                     }
                     else
                     {
+                        // The parts the institution rejected are reported before what went out is saved.
+                        if (exportResult.Any(x => x.Error))
+                        {
+                            MessageBoxService.ShowMessage(string.Join(Environment.NewLine, exportResult.Where(x => x.Error).Select(x => x.Details)), "Błąd", MessageButton.OK, MessageIcon.Error);
+                        }
+
                         SaveToDatabase(sent, FileStatusType.Sent, contributionsTransferId);
                     }
                 }, null, t =>
